@@ -1,0 +1,75 @@
+using UnityEngine;
+
+public class Unlock24HoursMoreApps : MonoBehaviour 
+{
+
+	Ray ray;
+	RaycastHit hit;
+	Transform localTransform;
+	bool allowTouch = true;
+	
+	void OnEnable() 
+	{
+		// Subscribed here and removed in OnDisable, so a disabled or destroyed popup stops getting
+		// touches.
+		Gesture.onTouchDownE += onTouchDownE;
+		Gesture.onMouse1DownE += onTouchDownE;
+		localTransform = transform;
+	}
+	
+	void OnDisable() 
+	{
+		Gesture.onTouchDownE -= onTouchDownE;
+		Gesture.onMouse1DownE -= onTouchDownE;
+	}
+	
+	void onTouchDownE(Vector2 pos) 
+	{
+		ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		if (Physics.Raycast(ray, out hit, 20)) 
+		{
+			if(hit.transform.name == ("04_btnOk") && allowTouch == true)
+			{
+				OnBtnClick(hit.transform);
+				// The 0.2 s delay lets the click sound and tap effect start before the popup is
+				// removed.
+				Invoke("MoreApps",0.2f);
+			}
+			else if(hit.transform.name == ("02_btnClose") && allowTouch == true)
+			{
+				OnBtnClick(hit.transform);
+				Invoke("closePopup",0.2f);
+			}
+		}	
+	}
+
+	void OnBtnClick(Transform hit)
+	{
+		if(Constants.SOUND_STATUS==0)
+		{
+			PopupManager.sInstance.OnBtnClickSound();
+		}
+		// Cleared once and never reset, so only the first button tap on this popup acts.
+		allowTouch = false;
+		PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
+		PopupManager.sInstance.disableClick(0.5f);
+	}
+
+	void closePopup()
+	{
+		Destroy(PopupManager.sInstance.popScreen());
+	}
+
+	void MoreApps()
+	{
+		Application.OpenURL("https://play.google.com/store/apps/developer?id=Northwind+Play");		
+		Destroy(PopupManager.sInstance.popScreen());
+	}
+
+	void Start()
+	{
+		// Depends on child order: the message TextMesh must stay the fourth child.
+		TextMesh textMesh = localTransform.GetChild(3).GetComponent<TextMesh>();
+		textMesh.text = "While You're Waiting For This Mode\nTo Unlock Checkout Another Free\nNorthwind Play Games.";
+	}
+}

@@ -1,0 +1,238 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using System.Collections.Generic;
+
+public class s_UnlockSawMode : MonoBehaviour {
+	private int allowClick=0;
+	bool isVideoAvailable = false;
+	Transform localtransform;
+	private bool isApplicationPaused=false;
+	private bool isAdEndedEventCalled=false;
+
+	private void OnEnable () {
+		localtransform=transform;
+		Gesture.onTouchDownE += onTouchDownE;
+		Gesture.onMouse1DownE += onTouchDownE;
+		Vungle.onAdViewedEvent += videoViewed;
+	}
+
+	private void Start () {
+		if (Gamedata_Manager.mlist_modeDetails!=null) {
+			if (Gamedata_Manager.mlist_modeDetails[1].status >= 1) {
+				UnlockSawMode();
+			}
+		}
+		tk2dTextMesh txt = localtransform.FindChild ("G+Container").FindChild("txt_msg_2").GetComponent<tk2dTextMesh>();
+		txt.text = Constants.unlockSawModeScore + "+"; txt.Commit();
+		settingVideoButtonText ();
+	}
+
+	void settingVideoButtonText () {
+		
+		GameObject go = localtransform.FindChild("G+Container").FindChild("btn_pay").FindChild("btn_pay_text").gameObject;
+		go.transform.localPosition = new Vector3(go.transform.localPosition.x,0f,go.transform.localPosition.z);
+		TextMesh tx = go.GetComponent<TextMesh>();
+		// The video option needs a connection, an available ad and a cached ad; otherwise the
+		// 24-hour unlock is offered.
+		if (PopupManager.sInstance.isInternetAvailable() && Vungle.isAdvertAvailable() && Constants.isVungleAdCached) {
+			isVideoAvailable = true;
+			tx.text = "Watch A Video To Unlock Now";
+		}
+		else {
+			tx.lineSpacing = 1f;
+			isVideoAvailable = false;
+			tx.text = "Click Here To Unlock\nFor Free In 24 Hrs";
+			checkTimerStart(tx);
+		}
+	}
+
+	void checkTimerStart (TextMesh txt) {
+		if (PlayerPrefs.GetInt("24HoursMode",0) == 1) {
+			double tsnw = Constants.GetCurrentTimeStamp();
+			double tsOld = double.Parse(PlayerPrefs.GetString("TimeStamp","0"));
+			// TimeStamp holds the unlock time, so this is the time left, which drops to zero or
+			// below once it has passed.
+			double diffTime = tsOld - tsnw;
+			TimeSpan t = TimeSpan.FromSeconds(diffTime);
+			// Only Hours and Minutes are checked; a TimeSpan of 24 hours or more has Hours wrapped
+			// into Days.
+			if (t.Hours <= 0 && t.Minutes <= 0) {
+				if (Gamedata_Manager.mlist_modeDetails!=null) {
+					if (Gamedata_Manager.mlist_modeDetails[1].status < 1) {
+						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
+						GameObject.Find("mode_selection_classic").transform.FindChild("btn_saw").FindChild("btn_lock").gameObject.SetActive(false);
+					}
+				}
+				txt.text = "Mode Unlocked";
+			}
+			else {
+				txt.text = "Unlocks in " + t.Hours +" hrs " + t.Minutes +" mins ";
+			}
+		}
+	}
+
+	public void authentication_Succeded () {
+		PopupManager.logFlurryEvent("Game_Play_Modes","2_Saw_Mode", "G+ Login");
+		UnlockSawMode();
+	}
+
+	public void authentication_FailedEvent () {
+		allowClick=0;
+	}
+
+	private void OnDisable () {
+		Gesture.onTouchDownE -= onTouchDownE;
+		Gesture.onMouse1DownE -= onTouchDownE;
+		Vungle.onAdViewedEvent -= videoViewed;
+	}
+
+	public void UnlockSawMode () {
+		allowClick=0;
+		PlayerPrefs.SetInt("mode_saw_unlocked",1);
+		transform.FindChild("G+Container").gameObject.SetActive(false);
+		transform.FindChild("saw_unlocked").gameObject.SetActive(true);
+	}
+
+	void onTouchDownE (Vector2 pos) {
+		// Ray
+		Ray ray=PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		RaycastHit hitInfo;
+		if (Physics.Raycast(ray, out hitInfo,20)) {
+			// allowClick stays at 1 after a tap until Enable_Click runs or a sign-in fails, which
+			// blocks double taps.
+			if (hitInfo.transform.name == "btn_g+" && allowClick == 0) {
+				if (Constants.SOUND_STATUS == 0) {
+					PopupManager.sInstance.OnBtnClickSound();
+				}
+				allowClick=1;
+				Invoke("Enable_Click",2f);
+				PopupManager.sInstance.AddButtonTapEffect(hitInfo.transform.gameObject,0.5f);
+				PopupManager.sInstance.disableClick(1.5f);
+				if (PopupManager.sInstance.isInternetAvailable ()) {
+					googleplaygameservices.googleBtn_pressed=1;
+					PopupManager.increase_count=0;
+					PlayGameServices.authenticate();
+				}
+				else {
+					PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+				}
+			}
+			else if(hitInfo.transform.name == "btn_close" && allowClick == 0) {
+				// close pop up
+				if (Constants.SOUND_STATUS == 0) {
+					PopupManager.sInstance.OnBtnClickSound();
+				}
+				allowClick=1;
+				Invoke("Enable_Click",2f);
+				PopupManager.sInstance.AddButtonTapEffect(hitInfo.transform.gameObject,0.5f);
+				PopupManager.sInstance.disableClick(1.5f);
+				StartCoroutine(closePopup(0));
+			}
+			else if (hitInfo.transform.name == "btn_ok" && allowClick == 0) {
+				// Done
+				if (Constants.SOUND_STATUS == 0) {
+					PopupManager.sInstance.OnBtnClickSound();
+				}
+				allowClick=1;
+				Invoke("Enable_Click",2f);
+				PopupManager.sInstance.AddButtonTapEffect(hitInfo.transform.gameObject,0.5f);
+				PopupManager.sInstance.disableClick(1.5f);
+				StartCoroutine(closePopup(1));
+				showLog("btn_ok");
+			}
+			else if (hitInfo.transform.name == "btn_pay" && allowClick == 0) {
+				// seeing 24Hrs Mode okay and Started.
+				if (Constants.SOUND_STATUS == 0) {
+					PopupManager.sInstance.OnBtnClickSound();
+				}
+				allowClick=1;
+				PopupManager.sInstance.AddButtonTapEffect(hitInfo.transform.gameObject,0.5f);
+				PopupManager.sInstance.disableClick(1.5f);
+				// Tapping the pay button after the mode is unlocked only closes the popup.
+				if (hitInfo.transform.FindChild("btn_pay_text").gameObject.GetComponent<TextMesh>().text.Equals("Saw Mode Unlocked")) {
+					Destroy(PopupManager.sInstance.popScreen());
+				}
+				else {
+					StartCoroutine(OnPayClick());
+				}
+			}
+		}
+	}
+
+	IEnumerator OnPayClick () {
+		if (isVideoAvailable) {
+			PopupManager.increase_count=0;
+			Vungle.displayAdvert (false);
+			Constants.setVideoTimeStamp();
+			StartCoroutine ("startTimer");
+		} 
+		else {
+			// The first tap stores the unlock time, now plus ModeUnlockInterval, and schedules a
+			// notification for 1440 minutes; later taps only show the waiting screen.
+			if (PlayerPrefs.GetInt("24HoursMode",0) == 0) {
+				PlayerPrefs.SetInt("24HoursMode",1);
+				PlayerPrefs.SetString("TimeStamp",(Constants.GetCurrentTimeStamp()+Constants.ModeUnlockInterval).ToString());
+				Destroy(PopupManager.sInstance.popScreen());
+				PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock","Unlock24HoursMoreApps"));
+				LocalNotificationPlugin.setNotification(1440,"Mode Unlocked","Saw Mode Unlocked! Have Fun With Addictive Gameplay!","tag","0","0"); // 1440 in Min
+			}
+			else {
+				Destroy(PopupManager.sInstance.popScreen());
+				PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock","Unlock24HoursOtherMode"));
+			}
+		}
+		yield return new WaitForSeconds (0.5f);
+	}
+
+	IEnumerator startTimer () {
+		yield return new WaitForSeconds (2f);
+		// If showing the ad paused the app, the popup is left for destroyPopupOnResume to close.
+		if (!isApplicationPaused) {
+			PopupManager.sInstance.onBackButtonPressed();
+		}
+	}
+
+	void OnApplicationPause (bool pause) {
+		if (pause) {
+			isApplicationPaused = true;
+		}
+		else {
+			Invoke("destroyPopupOnResume",0.5f);
+		}
+	}
+
+	void destroyPopupOnResume () {
+		// Closes the popup on return unless videoViewed already closed it, so it is not popped
+		// twice.
+		if (!isAdEndedEventCalled) {
+			Destroy(PopupManager.sInstance.popScreen());
+		}
+	}
+
+	IEnumerator closePopup (int startMode) {
+		yield return new WaitForSeconds (1f);
+		PopupManager.sInstance.onBackButtonPressed();
+		if (startMode == 1) {
+			Levelmanager.startLevel(2);
+		}
+	}
+
+	void showLog (string message) {
+	}
+
+	void Enable_Click () {
+		allowClick=0;
+	}
+
+	private void videoViewed(double timeWatched, double totalDuration) {
+		// A view counts as complete after more than 80% of the video has played; for example, more
+		// than 24 of 30 seconds.
+		if (timeWatched > 0.8*totalDuration) {
+			isAdEndedEventCalled=true;
+			PopupManager.sInstance.onBackButtonPressed();
+			GameObject.Find("mode_selection_classic").transform.FindChild("btn_saw").FindChild("btn_lock").gameObject.SetActive(false);
+			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
+		}
+	}
+}
