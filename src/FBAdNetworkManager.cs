@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 using AudienceNetwork;
 /// <summary>
 /// Banner ads from Audience Network, shown only while no "MainMenu" object exists; a failed load

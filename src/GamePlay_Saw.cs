@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SceneManagement;
 using System.Xml.Serialization;
 using Mono.Data.Sqlite;
 using System;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using MarchingBytes;
 
 public class GamePlay_WrecklessMode : MonoBehaviour {
 
