@@ -286,9 +286,9 @@ public class BeaKillerMode : MonoBehaviour {
 					allowTouch = false;
 					if(Constants.SOUND_STATUS == 0)
 					{
-						PopupManager.sInstance.OnBtnClickSound();
+						GameController.instance.OnBtnClickSound();
 					}
-					PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject, buttonEffectTime);
+					GameController.instance.AddButtonTouchEffect(hit.transform.gameObject, buttonEffectTime);
 
 					// The 0.5 s delay matches buttonEffectTime so the tap effect can finish before
 					// the dialog opens.
@@ -395,7 +395,7 @@ public class BeaKillerMode : MonoBehaviour {
 		// No pause dialog is shown over the game-over screen.
 		if(!GameObject.Find("ClassicGameOver"))
 		{
-			PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/PauseDialog", "PauseScreen"));
+			GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/PauseDialog/PauseScreen"));
 		}
 	}
 
@@ -621,7 +621,7 @@ public class BeaKillerMode : MonoBehaviour {
             
             // Blocks taps for one second so the game-over or second-chance popup is not hit by the
             // same touch.
-            PopupManager.sInstance.disableClick(1f);
+            GameController.instance.DisableTouchForDelay(1f, true);
             gameOverAnimation();
 		}
 
@@ -663,9 +663,9 @@ public class BeaKillerMode : MonoBehaviour {
         {
             if (GameObject.Find("ClassicGameOver") == null)
             {
-                GameObject gameover = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+                GameObject gameover = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
                 gameover.AddComponent<ClassicGameOver>();
-                PopupManager.sInstance.pushScreen(gameover);
+                GameController.instance.PushWindow(gameover);
             }
         }
 	}
@@ -673,8 +673,8 @@ public class BeaKillerMode : MonoBehaviour {
     public void setSecondChanceScreen()
     {
         onceShown = 1;
-        GameObject popup = PopupManager.sInstance.SpawnObjectFromResource("Prefabs", "secondChance");
-        PopupManager.sInstance.pushScreen(popup);
+        GameObject popup = GameController.instance.SpawnUIWindowFromResources("Prefabs/secondChance");
+        GameController.instance.PushWindow(popup);
     }
 
     public void secondChanceResult(bool result)
@@ -682,7 +682,7 @@ public class BeaKillerMode : MonoBehaviour {
         if (result)
         {
             Constants.isGamePlayMode = true;
-            PopupManager.sInstance.onCloseButtonPressed();
+            GameController.instance.OnCloseButtonPressed();
             resetGamePlayAfterSecondChance();
         }
         else
@@ -700,9 +700,9 @@ public class BeaKillerMode : MonoBehaviour {
             allowMoveFingoo = false;
             if (GameObject.Find("ClassicGameOver") == null)
             {
-                GameObject gameover = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+                GameObject gameover = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
                 gameover.AddComponent<ClassicGameOver>();
-                PopupManager.sInstance.pushScreen(gameover);
+                GameController.instance.PushWindow(gameover);
             }
         }
     }

@@ -132,7 +132,7 @@ public class ClassicGameOver : MonoBehaviour
 
 				if (Gamedata_Manager.mlist_modeDetails [1].status <= 0) {
 					if (bestScore >= Constants.unlockSawModeScore) {
-						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager> ().unlock_sawMode ("Score");
+						GameController.instance.UICamera.GetComponent<Gamedata_Manager> ().unlock_sawMode ("Score");
 					}
 				}
 
@@ -140,7 +140,7 @@ public class ClassicGameOver : MonoBehaviour
 				{
 					if (bestScore >= Constants.unlockWrecklessModeScore)
 					{
-						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
+						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
 					}
 				}
 				
@@ -159,7 +159,7 @@ public class ClassicGameOver : MonoBehaviour
 				{
 					if (bestScore >= Constants.unlockWrecklessModeScore)
 					{
-						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
+						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
 					}
 				}
 			}
@@ -179,7 +179,7 @@ public class ClassicGameOver : MonoBehaviour
 				{
 					if (bestScore >= Constants.unlockFingooMode)
 					{
-						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");
+						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");
 					}
 				}
 			}
@@ -228,7 +228,7 @@ public class ClassicGameOver : MonoBehaviour
             	if (Constants.showRateUs && PlayerPrefs.GetInt("rateus_done",0) == 0) {
 				if (showCB == 2 || showCB == 7 || showCB == 23 || showCB == 40) {
 					popup_showed =1;
-					PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/mode_selection","rate_us"));
+					GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/mode_selection/rate_us"));
 				}
 			}
 
@@ -283,7 +283,7 @@ public class ClassicGameOver : MonoBehaviour
 
 		}
 
-        PopupManager.sInstance.UpdateGameCurrencyFromConstans();
+        GameController.instance.UpdateGameCurrencyFromConstans();
 
         Resources.UnloadUnusedAssets();
         System.GC.Collect(0);
@@ -558,7 +558,7 @@ public class ClassicGameOver : MonoBehaviour
 		}
 
 		if (bestScore != 0 && slabbbb != string.Empty && mode_name != string.Empty) {
-			PopupManager.logFlurryEvent ("Score", "" + mode_name + "", "" + slabbbb + "");
+			GameController.logFlurryEvent ("Score", "" + mode_name + "", "" + slabbbb + "");
 		}
 
 	}
@@ -614,7 +614,7 @@ public class ClassicGameOver : MonoBehaviour
 		}
 
 		if (total_score != 0 && slabbbb != string.Empty) {
-			PopupManager.logFlurryEvent ("Score", "1_Total_Score", "" + slabbbb + "");
+			GameController.logFlurryEvent ("Score", "1_Total_Score", "" + slabbbb + "");
 		}
 
 
@@ -705,110 +705,110 @@ public class ClassicGameOver : MonoBehaviour
 		isGoogleLogin = true;
 		yield return new WaitForSeconds(0.5f);
 
-		if (PopupManager.sInstance.isInternetAvailable())
+		if (GameController.instance.isInternetAvailable())
 		{
 			if (Constants.MarketPlace == "google")
 			{
 				if (!PlayGameServices.isSignedIn())
 				{
 					googleplaygameservices.googleBtn_pressed = 3;
-					PopupManager.increase_count = 0;
+					GameController.increase_count = 0;
 					PlayGameServices.authenticate();
 				}
 			}
 		}
 		else {
-			PopupManager.sInstance.ShowMessage (Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage (Constants.connection_error_msg,"ALERT!");
 		}
 	}
 	
 	void touchDown(Vector2 pos)
     {
-        ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+        ray = GameController.instance.UICamera.ScreenPointToRay(pos);
         if (Physics.Raycast(ray, out hit, 20))
         {
-            if (hit.transform.name.Contains("00_fbLogin") && allowTouch == true && PopupManager.isTouchAvailable)
+            if (hit.transform.name.Contains("00_fbLogin") && allowTouch == true && GameController.instance.isTouchAvailable)
 			{
 				allowTouch = false;
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime);
 				StartCoroutine("enableClick");
                 if (Constants.SOUND_STATUS == 0)
                 {
-                    PopupManager.sInstance.OnBtnClickSound();
+                    GameController.instance.OnBtnClickSound();
                 }
 				StartCoroutine(OnGoogle_Click());	
 			}
-            else if (hit.transform.name.Contains("00_Menu") && allowTouch == true && PopupManager.isTouchAvailable)
+            else if (hit.transform.name.Contains("00_Menu") && allowTouch == true && GameController.instance.isTouchAvailable)
             {
                 allowTouch = false;
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime);
 				StartCoroutine("enableClick");
                 if (Constants.SOUND_STATUS == 0)
                 {
-                    PopupManager.sInstance.OnBtnClickSound();
+                    GameController.instance.OnBtnClickSound();
                 }
                 Invoke("onMenuClick", 0.5f);
 
             }
-            else if (hit.transform.name.Contains("01_try_Again") && allowTouch == true && PopupManager.isTouchAvailable)
+            else if (hit.transform.name.Contains("01_try_Again") && allowTouch == true && GameController.instance.isTouchAvailable)
             {
                 allowTouch = false;
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime);
                 if (Constants.SOUND_STATUS == 0)
                 {
-                    PopupManager.sInstance.OnBtnClickSound();
+                    GameController.instance.OnBtnClickSound();
                 }
                 Invoke("tryAgain",0.3f);
 
             }
-            else if (hit.transform.name.Contains("02_UnlockMore") && allowTouch == true && PopupManager.isTouchAvailable)
+            else if (hit.transform.name.Contains("02_UnlockMore") && allowTouch == true && GameController.instance.isTouchAvailable)
             {
                 if (Constants.SOUND_STATUS == 0)
                 {
-                    PopupManager.sInstance.OnBtnClickSound();
+                    GameController.instance.OnBtnClickSound();
                 }
                 allowTouch = false;
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime);
 				StartCoroutine("enableClick");
 				StartCoroutine(OnUnlockBtntap());
 
                 
             }
-			else if (hit.transform.name.Contains("BannerAd") && allowTouch == true && PopupManager.isTouchAvailable)
+			else if (hit.transform.name.Contains("BannerAd") && allowTouch == true && GameController.instance.isTouchAvailable)
 			{
 				allowTouch = false;
 				StartCoroutine("enableClick");
 				Constants.onButtonClick(hit);
 			}
-			else if (hit.transform.name.Contains("btn_lbToday") && allowTouch == true && PopupManager.isTouchAvailable) {
+			else if (hit.transform.name.Contains("btn_lbToday") && allowTouch == true && GameController.instance.isTouchAvailable) {
 				if(Last_Tap_Content_Id != 1){
 					allowTouch = false;
-					PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime);
+					GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime);
 					if (Constants.SOUND_STATUS == 0)
 					{
-						PopupManager.sInstance.OnBtnClickSound();
+						GameController.instance.OnBtnClickSound();
 					}
 					Display_Leaderboard_Click(1);
 				}
 			}
-			else if (hit.transform.name.Contains("btn_lbWeekly") && allowTouch == true && PopupManager.isTouchAvailable) {
+			else if (hit.transform.name.Contains("btn_lbWeekly") && allowTouch == true && GameController.instance.isTouchAvailable) {
 				if(Last_Tap_Content_Id != 2){
 					allowTouch = false;
-					PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime);
+					GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime);
 					if (Constants.SOUND_STATUS == 0)
 					{
-						PopupManager.sInstance.OnBtnClickSound();
+						GameController.instance.OnBtnClickSound();
 					}
 					Display_Leaderboard_Click(2);
 				}
 			}
-			else if (hit.transform.name.Contains("btn_lbOverAll") && allowTouch == true && PopupManager.isTouchAvailable) {
+			else if (hit.transform.name.Contains("btn_lbOverAll") && allowTouch == true && GameController.instance.isTouchAvailable) {
 				if(Last_Tap_Content_Id != 3){
 					allowTouch = false;
-					PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime);
+					GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime);
 					if (Constants.SOUND_STATUS == 0)
 					{
-						PopupManager.sInstance.OnBtnClickSound();
+						GameController.instance.OnBtnClickSound();
 					}
 					Display_Leaderboard_Click(3);
 				}
@@ -821,7 +821,7 @@ public class ClassicGameOver : MonoBehaviour
 	IEnumerator OnUnlockBtntap()
 	{
         yield return new WaitForSeconds(0.5f);
-		PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver","mode_unlock_all"));
+		GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/mode_unlock_all"));
 	}
 	
 	void tryAgain()
@@ -854,13 +854,13 @@ public class ClassicGameOver : MonoBehaviour
 
         Constants.isGamePlayMode = true;
 			
-		PopupManager.sInstance.onCloseButtonPressed();
+		GameController.instance.OnCloseButtonPressed();
 	}
 	
 	void onMenuClick()
 	{
-		PopupManager.sInstance.onBackButtonPressed();
-	    PopupManager.sInstance.onCloseButtonPressed();
+		GameController.instance.OnBackButtonPressed();
+	    GameController.instance.OnCloseButtonPressed();
 	}
 
     void OnDestroy()
@@ -1052,7 +1052,7 @@ public class ClassicGameOver : MonoBehaviour
 						GameObject FBData;
 	                    foreach(googleplaygameservices.GoogleFriendsData result in Display_Data)
 	                    {
-							FBData = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/InviteFriends","GoogleContainer");
+							FBData = GameController.instance.SpawnUIWindowFromResources("Prefabs/InviteFriends/GoogleContainer");
 							FBData.name = "GoogleContainer_"+Container;
 							FBData.transform.parent = FBMoveContainer.transform;
 							FBData.transform.localPosition = new Vector3(XPosition,Yposition,0);
@@ -1174,7 +1174,7 @@ public class ClassicGameOver : MonoBehaviour
 						GameObject FBData;
 	                    foreach(googleplaygameservices.GoogleFriendsData result in Display_Data)
 	                    {
-							FBData = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/InviteFriends","GoogleContainer");
+							FBData = GameController.instance.SpawnUIWindowFromResources("Prefabs/InviteFriends/GoogleContainer");
 							
 							FBData.name = "GoogleContainer_"+Container;
 							FBData.transform.parent = FBMoveContainer.transform;

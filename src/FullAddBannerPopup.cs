@@ -27,12 +27,12 @@ public class FullAddBannerPopup : MonoBehaviour {
 			if(hit.transform.name.Contains("00_Image"))
 			{
 				Application.OpenURL(FullAdBanner.sLINKURL);
-				PopupManager.sInstance.onCloseButtonPressed();
+				GameController.instance.OnCloseButtonPressed();
 			}
 				
 			else if(hit.transform.name.Contains("01_CloseButton"))
 			{
-				PopupManager.sInstance.onCloseButtonPressed();
+				GameController.instance.OnCloseButtonPressed();
 			}
 		}
 	}

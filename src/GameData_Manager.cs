@@ -112,7 +112,7 @@ public class Gamedata_Manager : MonoBehaviour {
 					if(str.Split('=')[0].Contains("ADInApp")){
 						if(int.Parse(str.Split('=')[1])== 1){
 							PlayerPrefs.SetInt("AnyInAppDone",1);
-							PopupManager.sInstance.setRemove_Ads_val();
+							GameController.instance.setRemove_Ads_val();
 						}
 					}else if(str.Split('=')[0].Contains("SawModeUnlocked")){
 						if(str.Split('=')[1].Contains("true")){
@@ -154,7 +154,7 @@ public class Gamedata_Manager : MonoBehaviour {
 							// Old coins are added to the value already loaded from the database,
 							// not put in its place.
 							Constants.coins += int.Parse(str.Split('=')[1]);
-							PopupManager.sInstance.UpdateGameCurrencyFromConstans();
+							GameController.instance.UpdateGameCurrencyFromConstans();
 						}
 					}else if(str.Split('=')[0].Contains("FSSound")){
 						if(str.Split('=')[1].Contains("true")){
@@ -173,17 +173,17 @@ public class Gamedata_Manager : MonoBehaviour {
 					}else if(str.Split('=')[0].Contains("LevalCheckRF")){
 						if(int.Parse(str.Split('=')[1]) == 1){
 							mlist_modeDetails[4].status = 1;
-							PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("CopyUpdated",5);
+							GameController.instance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("CopyUpdated",5);
 						}
 					}else if(str.Split('=')[0].Contains("LevalCheckBAK")){
 						if(int.Parse(str.Split('=')[1]) == 1){
 							mlist_modeDetails[6].status = 1;
-							PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("CopyUpdated", 7);
+							GameController.instance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("CopyUpdated", 7);
 						}
 					}else if(str.Split('=')[0].Contains("LevalCheckTF")){
 						if(int.Parse(str.Split('=')[1]) == 1){
 							mlist_modeDetails[5].status = 1;
-							PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("CopyUpdated", 6);
+							GameController.instance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("CopyUpdated", 6);
 						}
 					}else if(str.Split('=')[0].Contains("HelmetStatus")){
 						string strPowerStatus = str.Split('=')[1];
@@ -303,7 +303,7 @@ public class Gamedata_Manager : MonoBehaviour {
 
 		if(result_type.Contains("FB_")){
 			PlayerPrefs.SetInt("unlocked_other_mode_by_FB", 1);
-			PopupManager.logFlurryEvent("Game_Play_Modes", "3_Unlock_Other_Modes", "Facebook");
+			GameController.logFlurryEvent("Game_Play_Modes", "3_Unlock_Other_Modes", "Facebook");
 		}
 		if(GameObject.Find("MainScreen") != null){
 			GameObject.Find("MainScreen").transform.FindChild("06_btnShop").gameObject.SetActive(true);
@@ -322,7 +322,7 @@ public class Gamedata_Manager : MonoBehaviour {
 			PlayerPrefs.SetInt("unlocked_other_mode_by_FB", 1);
 		}
 		if(result_type.Contains("FB_") || result_type.Contains("TW_")){
-			PopupManager.logFlurryEvent("Game_Play_Modes", "4_Unlock_Play_With_Fingoo", "FB-Twitter Share");
+			GameController.logFlurryEvent("Game_Play_Modes", "4_Unlock_Play_With_Fingoo", "FB-Twitter Share");
 		}
 		
 		handlingModeUnlock();

@@ -173,14 +173,14 @@ public class Guillitone : MonoBehaviour
 	
 		public void setSecondChanceScreen ()
 		{
-			GameObject out_screen = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs", "secondChance");
-			PopupManager.sInstance.pushScreen (out_screen);
+			GameObject out_screen = GameController.instance.SpawnUIWindowFromResources ("Prefabs/secondChance");
+			GameController.instance.PushWindow (out_screen);
 		}
 	
 	    private void gameOver (bool playSound)
 		{
 			
-			PopupManager.isbackButtonAvailable = true;
+			GameController.isbackButtonAvailable = true;
 			
 			// The second-chance ad is offered at most once per play session, because onceShown is
 			// never cleared here. It needs a score above the threshold and a cached Vungle ad.
@@ -204,10 +204,10 @@ public class Guillitone : MonoBehaviour
 			{
 			
 				if (GameObject.Find ("ClassicGameOver") == null) {
-					GameObject obj = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/GameOver", "ClassicGameOver");
+					GameObject obj = GameController.instance.SpawnUIWindowFromResources ("Prefabs/GameOver/ClassicGameOver");
 					
 					obj.AddComponent<ClassicGameOver>();
-					PopupManager.sInstance.pushScreen (obj);
+					GameController.instance.PushWindow (obj);
 	
 				}
 			
@@ -336,9 +336,9 @@ public class Guillitone : MonoBehaviour
 					StartCoroutine("enableClick");
 					
 					if (Constants.SOUND_STATUS == 0)
-							PopupManager.sInstance.OnBtnClickSound ();
+							GameController.instance.OnBtnClickSound ();
 							
-					PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime);
+					GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime);
 					Invoke("showPauseDialog",0.5f);
 					
 					
@@ -436,7 +436,7 @@ public class Guillitone : MonoBehaviour
 	private void showPauseDialog()
 		{
 		
-			PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/PauseDialog", "PauseScreen"));
+			GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/PauseDialog/PauseScreen"));
 			
 		}
 	
@@ -455,7 +455,7 @@ public class Guillitone : MonoBehaviour
 		countDown.SetActive(true);	
 			}
 		
-		PopupManager.sInstance.disableClick();
+		GameController.instance.DisableTouch();
 		
 		if(counter == 0)
 		{
@@ -625,7 +625,7 @@ public class Guillitone : MonoBehaviour
 		if(result)
 		{
 			Constants.isGamePlayMode = true;
-			PopupManager.sInstance.onCloseButtonPressed();
+			GameController.instance.OnCloseButtonPressed();
 			resetGamePlayAfterSecondChance();
 		}
 		else
@@ -634,11 +634,11 @@ public class Guillitone : MonoBehaviour
 			
 			if (GameObject.Find ("ClassicGameOver") == null) 
 			{
-					PopupManager.isbackButtonAvailable = true;
-					GameObject obj = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/GameOver", "ClassicGameOver");
+					GameController.isbackButtonAvailable = true;
+					GameObject obj = GameController.instance.SpawnUIWindowFromResources ("Prefabs/GameOver/ClassicGameOver");
 					
 					obj.AddComponent<ClassicGameOver>();
-					PopupManager.sInstance.pushScreen (obj);
+					GameController.instance.PushWindow (obj);
 
 			}
 		}
@@ -691,12 +691,12 @@ public class Guillitone : MonoBehaviour
 			}
 		blood.SetActive(true);	
 		yield return new WaitForSeconds(.5f);
-		PopupManager.isbackButtonAvailable = true;
+		GameController.isbackButtonAvailable = true;
 		if (GameObject.Find ("ClassicGameOver") == null) {
-			GameObject game = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/GameOver", "ClassicGameOver");
+			GameObject game = GameController.instance.SpawnUIWindowFromResources ("Prefabs/GameOver/ClassicGameOver");
 			
 			game.AddComponent<ClassicGameOver>();
-			PopupManager.sInstance.pushScreen (game);
+			GameController.instance.PushWindow (game);
 
 			
 			
@@ -776,29 +776,29 @@ public class Guillitone : MonoBehaviour
 	{
 	case 0:
 	
-		unlockBanner = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Unlock", "UnlockBanner");
+		unlockBanner = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Unlock/UnlockBanner");
 		TextMesh txtMode = unlockBanner.transform.FindChild("02_Text").gameObject.GetComponent<TextMesh>();
 		txtMode.text = "Unlocked Saw Mode";
 		
 		iTween.MoveTo(unlockBanner,iTween.Hash("y", 4.41f*CameraAspectSetter.CurrentCameraAspectMultiplier,"time",  1.0f,"easeType", iTween.EaseType.linear,"onComplete","completeUnlockAnimation","onCompleteTarget",gameObject));
 		
-		PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
-		PopupManager.logFlurryEvent("Game_Play_Modes","2_Saw_Mode",""+Constants.unlockSawModeScore+"+Score");
+		GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
+		GameController.logFlurryEvent("Game_Play_Modes","2_Saw_Mode",""+Constants.unlockSawModeScore+"+Score");
 		break;
 	
 	
 	case 1:
 	
 		
-		unlockBanner = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Unlock", "UnlockBanner");
+		unlockBanner = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Unlock/UnlockBanner");
 		txtMode = unlockBanner.transform.FindChild("02_Text").gameObject.GetComponent<TextMesh>();
 		txtMode.text = "Unlocked Fun Mode";
 		
 		iTween.MoveTo(unlockBanner,iTween.Hash("y", 4.41f*CameraAspectSetter.CurrentCameraAspectMultiplier,"time",  1.0f,"easeType", iTween.EaseType.linear,"onComplete","completeUnlockAnimation","onCompleteTarget",gameObject));
 
 		
-		PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
-		PopupManager.logFlurryEvent("Game_Play_Modes","3_Unlock_Other_Modes",""+Constants.unlockWrecklessModeScore+"+Score");
+		GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
+		GameController.logFlurryEvent("Game_Play_Modes","3_Unlock_Other_Modes",""+Constants.unlockWrecklessModeScore+"+Score");
 		break;
 	}
 	
@@ -903,7 +903,7 @@ public class Guillitone : MonoBehaviour
 		{
 		yield return new WaitForSeconds(0.75f);
 		allowTouch = true;
-		PopupManager.isbackButtonAvailable = true;
+		GameController.isbackButtonAvailable = true;
 			
 		}
 		private void resetGamePlay (){

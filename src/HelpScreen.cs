@@ -18,7 +18,7 @@ private bool allow_touch = true;
 	
 	private void onTouchDownE (Vector2 pos)
 	{
-			Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay (pos);
+			Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 				RaycastHit hit;
 			
 				
@@ -29,14 +29,14 @@ private bool allow_touch = true;
 			{	
 				if (Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
 				
 				allow_touch = false;
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f);
 				// Locks input for 1 s, longer than the 0.5 s close delay, so no tap gets through
 				// during the close.
-				PopupManager.sInstance.disableClick(1.0f);
+				GameController.instance.DisableTouchForDelay(1.0f, true);
 				Invoke("OnClose",0.5f);
 
 				
@@ -47,6 +47,6 @@ private bool allow_touch = true;
 	
 	private void OnClose()
 	{
-			PopupManager.sInstance.onBackButtonPressed();
+			GameController.instance.OnBackButtonPressed();
 	}
 }

@@ -18,7 +18,7 @@ public class Levelmanager : MonoBehaviour
 
 		if(GameObject.Find("MainScreen") != null)
 		{
-				Destroy (PopupManager.sInstance.popScreen());
+				Destroy (GameController.instance.PopWindow());
 				
 			
 			
@@ -32,51 +32,51 @@ public class Levelmanager : MonoBehaviour
 	
 			Constants.GAMEMODETYPE = 1;
 			Constants.isGamePlayMode = true;
-			PopupManager.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Classic_Game_Guillotine_Mode");
-			PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Classic","Guillitone"));
+			GameController.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Classic_Game_Guillotine_Mode");
+			GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/Classic/Guillitone"));
 			
 		} else if (levelMode == 2) {
 		
 		
 			Constants.GAMEMODETYPE = 2;
 			Constants.isGamePlayMode = true;
-			PopupManager.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Classic_Game_Saw_Mode");
-			PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Classic","SawMode"));
+			GameController.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Classic_Game_Saw_Mode");
+			GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/Classic/SawMode"));
 		} else if (levelMode == 3) {
 			
 		
 			Constants.GAMEMODETYPE = 3;
 			Constants.isGamePlayMode = true;
-			PopupManager.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Wreckless_Mode");
-			PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/OtherModes","WrecklessMode"));
+			GameController.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Wreckless_Mode");
+			GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/OtherModes/WrecklessMode"));
 		} else if (levelMode == 4) {
 		
 			Constants.GAMEMODETYPE = 4;
-			PopupManager.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Play_With_Fingoo_Survival_Mode");
+			GameController.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Play_With_Fingoo_Survival_Mode");
 			Constants.isGamePlayMode = true;
-			PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/OtherModes","SurvivalMode"));
+			GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/OtherModes/SurvivalMode"));
 		} else if(levelMode == 5){
 		
 
 
 			Constants.GAMEMODETYPE = 5;
-			PopupManager.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Play_With_Fingoo_Rapid_Force_Mode");
+			GameController.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Play_With_Fingoo_Rapid_Force_Mode");
 			Constants.isGamePlayMode = true;
-			PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/OtherModes","RapidFireMode"));
+			GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/OtherModes/RapidFireMode"));
 		}else if (levelMode == 6) {
 
 
 			Constants.GAMEMODETYPE = 6;
-			PopupManager.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Play_With_Fingoo_Transformer_Mode");
+			GameController.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Play_With_Fingoo_Transformer_Mode");
 			Constants.isGamePlayMode = true;
-			PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/OtherModes","TransFormerMode"));
+			GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/OtherModes/TransFormerMode"));
 		}else if (levelMode == 7) {
 
 
 			Constants.GAMEMODETYPE = 7;
-			PopupManager.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Play_With_Fingoo_Be_A_Killer_Mode");
+			GameController.logFlurryEvent("Game_Play_Modes", "1_Game_Modes", "Other_Modes_Play_With_Fingoo_Be_A_Killer_Mode");
 			Constants.isGamePlayMode = true;
-			PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/OtherModes","BeAKillerMode"));
+			GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/OtherModes/BeAKillerMode"));
 		}
 		isLeaderboardCalled = true;
 		

@@ -21,7 +21,7 @@ public class PauseDialog : MonoBehaviour
 				Constants.isGamePaused = true;
 				Gesture.onTouchDownE += new Gesture.TouchDownHandler (onTouchDownE);
 				Gesture.onMouse1DownE += new Gesture.Mouse1DownHandler (onTouchDownE);
-				PopupManager.sInstance.UpdateGameCurrencyFromConstans ();
+				GameController.instance.UpdateGameCurrencyFromConstans ();
 				// Mode 2 uses its own pair of Quit/Resume buttons; the default pair is hidden.
 				if (Constants.GAMEMODETYPE == 2) {
 						Transform Container = transform.FindChild ("container");
@@ -81,7 +81,7 @@ public class PauseDialog : MonoBehaviour
 		
 		void onTouchDownE (Vector2 pos)
 		{
-				Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay (pos);
+				Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 				RaycastHit hit;
 				if (Physics.Raycast (ray, out hit, 20)) {
 						// The button collider is turned off and allow_touch is never reset, so the
@@ -91,10 +91,10 @@ public class PauseDialog : MonoBehaviour
 										hit.transform.collider.enabled = false;
 								allow_touch = false;
 								if (Constants.SOUND_STATUS == 0)
-										PopupManager.sInstance.OnBtnClickSound ();
+										GameController.instance.OnBtnClickSound ();
 								
-								PopupManager.sInstance.AddButtonTapEffect (hit.transform.gameObject, buttonEffectTime);
-								PopupManager.sInstance.disableClick (1.0f);
+								GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, buttonEffectTime);
+								GameController.instance.DisableTouchForDelay (1.0f, true);
 								button_clicked = 1;
 
 								Vector3 scaleX = hit.transform.gameObject.transform.localScale;
@@ -108,10 +108,10 @@ public class PauseDialog : MonoBehaviour
 										hit.transform.collider.enabled = false;
 								allow_touch = false;
 								if (Constants.SOUND_STATUS == 0)
-										PopupManager.sInstance.OnBtnClickSound ();
+										GameController.instance.OnBtnClickSound ();
 				
-								PopupManager.sInstance.AddButtonTapEffect (hit.transform.gameObject, buttonEffectTime);
-								PopupManager.sInstance.disableClick (1.0f);
+								GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, buttonEffectTime);
+								GameController.instance.DisableTouchForDelay (1.0f, true);
 								button_clicked = 2;
 								Vector3 scaleX = hit.transform.gameObject.transform.localScale;
 				
@@ -137,14 +137,14 @@ public class PauseDialog : MonoBehaviour
 		{
 				// Gameplay mode is cleared before the popup is destroyed, since destroying it runs
 				// OnDisable, which reads that flag.
-				PopupManager.sInstance.onCloseButtonPressed ();
+				GameController.instance.OnCloseButtonPressed ();
 				Constants.isGamePlayMode = false;
-				Destroy (PopupManager.sInstance.popScreen ());
-				PopupManager.sInstance.SpawnObjectFromResource ("Prefabs", "MainScreen");
+				Destroy (GameController.instance.PopWindow ());
+				GameController.instance.SpawnUIWindowFromResources ("Prefabs/MainScreen");
 		}
 		
 		void Resume ()
 		{
-				PopupManager.sInstance.onBackButtonPressed ();
+				GameController.instance.OnBackButtonPressed ();
 		}
 }

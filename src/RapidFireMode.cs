@@ -292,29 +292,29 @@ public class RapidFireMode : MonoBehaviour {
 				Invoke("setSecondChanceScreen", 0.5f);
 			}else if(GameObject.Find("ClassicGameOver") == null){
 			
-			GameObject  gameOverPopup = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+			GameObject  gameOverPopup = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
 			gameOverPopup.AddComponent<ClassicGameOver>();
-			PopupManager.sInstance.pushScreen(gameOverPopup);
+			GameController.instance.PushWindow(gameOverPopup);
 			}
 	}
 	
 	public void setSecondChanceScreen(){
 		onceShown = 1;
-		GameObject  secondPopup = PopupManager.sInstance.SpawnObjectFromResource("Prefabs", "secondChance");
-		PopupManager.sInstance.pushScreen(secondPopup);
+		GameObject  secondPopup = GameController.instance.SpawnUIWindowFromResources("Prefabs/secondChance");
+		GameController.instance.PushWindow(secondPopup);
 	}
 	
 	public void secondChanceResult(bool result){
 		if(result){
 			Constants.isGamePlayMode = true;
-			PopupManager.sInstance.onCloseButtonPressed();
+			GameController.instance.OnCloseButtonPressed();
 			resetGamePlayAfterSecondChance();
 		}else{
 			if(GameObject.Find("ClassicGameOver") == null){
 			
-			GameObject  gameOverPopup = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+			GameObject  gameOverPopup = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
 			gameOverPopup.AddComponent<ClassicGameOver>();
-			PopupManager.sInstance.pushScreen(gameOverPopup);
+			GameController.instance.PushWindow(gameOverPopup);
 			}
 		}
 	}
@@ -418,10 +418,10 @@ public class RapidFireMode : MonoBehaviour {
 					if(allowTouch){
 						allowTouch = false;
 						if(Constants.SOUND_STATUS == 0){
-									PopupManager.sInstance.OnBtnClickSound();
+									GameController.instance.OnBtnClickSound();
 								} 
 						
-						PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject, buttonEffectTime);
+						GameController.instance.AddButtonTouchEffect(hit.transform.gameObject, buttonEffectTime);
 						Invoke("showPauseDialog", 0.5f);
 					}
 			}else if(hit.transform.name.Contains("BannerAd") && allowTouch){
@@ -531,8 +531,8 @@ public class RapidFireMode : MonoBehaviour {
 	
 	private void showPauseDialog(){
 	
-		GameObject mGameObject = 	PopupManager.sInstance.SpawnObjectFromResource("Prefabs/PauseDialog", "PauseScreen");
-		PopupManager.sInstance.pushScreen(mGameObject);
+		GameObject mGameObject = 	GameController.instance.SpawnUIWindowFromResources("Prefabs/PauseDialog/PauseScreen");
+		GameController.instance.PushWindow(mGameObject);
 	}
 	
 	public void resumeGamePlay(){
@@ -585,11 +585,11 @@ public class RapidFireMode : MonoBehaviour {
 			case 1 :
 			
 			Constants.helmetHealth = 3;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Bronze", "BronzeHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Bronze/BronzeHelmet");
 			helmet.transform.parent = transform.FindChild("06_character");
 			helmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.3f);	
 			
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Bronze", "BronzeHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Bronze/BronzeHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3(helmet.transform.localPosition.x, helmet.transform.localPosition.y, 0);
 			helmet.transform.name = "HelmetProgressBar";
@@ -604,11 +604,11 @@ public class RapidFireMode : MonoBehaviour {
 			
 			case 2 :
 			Constants.helmetHealth = 4;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Silver", "SilverHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Silver/SilverHelmet");
 			helmet.transform.parent = transform.FindChild("06_character");
 			helmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.3f);	
 			
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Silver", "SilverHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Silver/SilverHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3(helmet.transform.localPosition.x, helmet.transform.localPosition.y, 0);
 			helmet.transform.name = "HelmetProgressBar";
@@ -620,11 +620,11 @@ public class RapidFireMode : MonoBehaviour {
 			
 			case 3 :
 			Constants.helmetHealth = 5;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Gold", "GoldHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Gold/GoldHelmet");
 			helmet.transform.parent = transform.FindChild("06_character");
 			helmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.3f);	
 			
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Gold", "GoldHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Gold/GoldHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3(helmet.transform.localPosition.x, helmet.transform.localPosition.y, 0);
 			helmet.transform.name = "HelmetProgressBar";
@@ -636,11 +636,11 @@ public class RapidFireMode : MonoBehaviour {
 			
 			case 4 :
 			Constants.helmetHealth = 6;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Iron", "IronHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Iron/IronHelmet");
 			helmet.transform.parent = transform.FindChild("06_character");
 			helmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.3f);	
 			
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Iron", "IronHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Iron/IronHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3(helmet.transform.localPosition.x, helmet.transform.localPosition.y, 0);
 			helmet.transform.name = "HelmetProgressBar";

@@ -357,9 +357,9 @@ public class SawMode : MonoBehaviour
 				StartCoroutine("enableClick");
 				if (Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject, 0.3f);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject, 0.3f);
 				Invoke("showPauseDialog", 0.5f);
 			}
 			else if (hit.transform.name.Contains("BannerAd") && allowTouch)
@@ -409,7 +409,7 @@ public class SawMode : MonoBehaviour
 		if (result)
 		{
 			Constants.isGamePlayMode = true;
-			PopupManager.sInstance.onCloseButtonPressed();
+			GameController.instance.OnCloseButtonPressed();
 			resetGamePlayAfterSecondChance();
 			return;
 		}
@@ -417,10 +417,10 @@ public class SawMode : MonoBehaviour
 		// round.
 		if (GameObject.Find("ClassicGameOver") == null)
 		{
-			PopupManager.isbackButtonAvailable = true;
-			GameObject gameObject = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+			GameController.isbackButtonAvailable = true;
+			GameObject gameObject = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
 			gameObject.AddComponent<ClassicGameOver>();
-			PopupManager.sInstance.pushScreen(gameObject);
+			GameController.instance.PushWindow(gameObject);
 		}
 	}
 
@@ -441,7 +441,7 @@ public class SawMode : MonoBehaviour
 	/// </summary>
 	private void gameOver(bool playAudio)
 	{
-		PopupManager.isbackButtonAvailable = true;
+		GameController.isbackButtonAvailable = true;
 		if (score > Constants.SawVideoScore && onceShown == 0 && Vungle.isAdvertAvailable() && Constants.isVungleAdCached)
 		{
 			onceShown = 1;
@@ -481,9 +481,9 @@ public class SawMode : MonoBehaviour
 			}
 			if (GameObject.Find("ClassicGameOver") == null)
 			{
-				GameObject gameObject = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+				GameObject gameObject = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
 				gameObject.AddComponent<ClassicGameOver>();
-				PopupManager.sInstance.pushScreen(gameObject);
+				GameController.instance.PushWindow(gameObject);
 			}
 		}
 		saw.transform.audio.Stop();
@@ -491,7 +491,7 @@ public class SawMode : MonoBehaviour
 
 	private void showPauseDialog()
 	{
-		PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/PauseDialog", "PauseScreen"));
+		GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/PauseDialog/PauseScreen"));
 	}
 
 	public void resetAllowTouch()
@@ -512,8 +512,8 @@ public class SawMode : MonoBehaviour
 		// back button.
 		if (countCountDown == 0)
 		{
-			PopupManager.sInstance.disableClick();
-			PopupManager.isbackButtonAvailable = false;
+			GameController.instance.DisableTouch();
+			GameController.isbackButtonAvailable = false;
 		}
 		if (countCountDown == 0 && touchStarted)
 		{
@@ -717,19 +717,19 @@ public class SawMode : MonoBehaviour
 		}
 		bloodbg.SetActive(true);
 		yield return new WaitForSeconds(1f);
-		PopupManager.isbackButtonAvailable = true;
+		GameController.isbackButtonAvailable = true;
 		if (GameObject.Find("ClassicGameOver") == null)
 		{
-			GameObject game = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+			GameObject game = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
 			game.AddComponent<ClassicGameOver>();
-			PopupManager.sInstance.pushScreen(game);
+			GameController.instance.PushWindow(game);
 		}
 	}
 
 	public void setSecondChanceScreen()
 	{
-		GameObject obj = PopupManager.sInstance.SpawnObjectFromResource("Prefabs", "secondChance");
-		PopupManager.sInstance.pushScreen(obj);
+		GameObject obj = GameController.instance.SpawnUIWindowFromResources("Prefabs/secondChance");
+		GameController.instance.PushWindow(obj);
 	}
 
 	private IEnumerator scoreUpdate()
@@ -767,12 +767,12 @@ public class SawMode : MonoBehaviour
 
 	private void unlockMode()
 	{
-		unlockBanner = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock", "UnlockBanner");
+		unlockBanner = GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/UnlockBanner");
 		TextMesh textMesh = ((Component)unlockBanner.transform.FindChild("02_Text")).gameObject.GetComponent<TextMesh>();
 		textMesh.text = "Unlocked Fun Mode";
 		iTween.MoveTo(unlockBanner, iTween.Hash("y", 4.41f * CameraAspectSetter.CurrentCameraAspectMultiplier, "time", 1f, "easeType", iTween.EaseType.linear, "onComplete", "completeUnlockAnimation", "onCompleteTarget", base.gameObject));
-		PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
-		PopupManager.logFlurryEvent("Game_Play_Modes", "3_Unlock_Other_Modes", string.Empty + Constants.unlockWrecklessModeScore + "+Score");
+		GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
+		GameController.logFlurryEvent("Game_Play_Modes", "3_Unlock_Other_Modes", string.Empty + Constants.unlockWrecklessModeScore + "+Score");
 	}
 
 	private void completeUnlockAnimation()
@@ -837,7 +837,7 @@ public class SawMode : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.75f);
 		allowTouch = true;
-		PopupManager.isbackButtonAvailable = true;
+		GameController.isbackButtonAvailable = true;
 	}
 
 	private void resetGamePlay()

@@ -135,20 +135,20 @@ public class SecondChance : MonoBehaviour
 	{
 		if (Constants.SOUND_STATUS == 0) 
 		{
-			PopupManager.sInstance.OnBtnClickSound();
+			GameController.instance.OnBtnClickSound();
 		}
 		allowTouch = false;
-		PopupManager.sInstance.AddButtonTapEffect (hit.transform.transform.gameObject, 0.5f);
+		GameController.instance.AddButtonTouchEffect (hit.transform.transform.gameObject, 0.5f);
 		// The close button locks clicks for 0.5 s to match the OnNoClick delay; the video button
 		// locks with no argument, so it stays locked while the ad runs.
 		if (hit.name != "02_btn_watchVideo")
 		{
-			PopupManager.sInstance.disableClick (0.5f);
+			GameController.instance.DisableTouchForDelay (0.5f, true);
 		} 
 		else 
 		{
 			
-			PopupManager.sInstance.disableClick ();
+			GameController.instance.DisableTouch ();
 		}
 	}
 
@@ -156,7 +156,7 @@ public class SecondChance : MonoBehaviour
 
     private void onTouchDownE(Vector2 pos)
 	{
-		ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		if(Physics.Raycast(ray, out hit, 20))
 		{
 			if(hit.transform.name =="01_btn_close" && allowTouch)
@@ -167,7 +167,7 @@ public class SecondChance : MonoBehaviour
 			}
 			else if(hit.transform.name =="02_btn_watchVideo" && allowTouch  && Vungle.isAdvertAvailable() && Constants.isVungleAdCached)
 			{
-				PopupManager.sInstance.disableClick();
+				GameController.instance.DisableTouch();
 				OnBtnClick(hit.transform);
 				OnYesClick();
 			}
@@ -178,7 +178,7 @@ public class SecondChance : MonoBehaviour
 
 	private void OnNoClick()
 	{
-		Destroy(PopupManager.sInstance.popScreen());
+		Destroy(GameController.instance.PopWindow());
 		switch (Constants.GAMEMODETYPE) {
 		case 1:
 			game.GetComponent<Guillitone>().secondChanceResult(false);
@@ -213,7 +213,7 @@ public class SecondChance : MonoBehaviour
 	{	
 		StopCoroutine("VideoCheck");
 		StopCoroutine("startTimer");
-		PopupManager.increase_count = 0; 
+		GameController.increase_count = 0; 
 		Vungle.displayAdvert (false);
 		Constants.setVideoTimeStamp();
 
@@ -246,7 +246,7 @@ public class SecondChance : MonoBehaviour
 		}
 		else
 		{
-			PopupManager.isbackButtonAvailable = true;
+			GameController.isbackButtonAvailable = true;
 			isApplicationPaused = false;
 			StartCoroutine("VideoCheck");
 		}
@@ -274,7 +274,7 @@ public class SecondChance : MonoBehaviour
 			giveReward = true;
 		}
 		allowTouch = false;
-		Destroy(PopupManager.sInstance.popScreen());
+		Destroy(GameController.instance.PopWindow());
 		if(Constants.GAMEMODETYPE == 1)
 		{
 			game.GetComponent<Guillitone>().secondChanceResult(giveReward);

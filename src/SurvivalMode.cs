@@ -348,17 +348,17 @@ public class SurvivalMode : MonoBehaviour {
 		{
 			if(GameObject.Find("ClassicGameOver") == null)
 			{
-				GameObject gameOver = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver","classicGameOver");
+				GameObject gameOver = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/classicGameOver");
 				gameOver.AddComponent<ClassicGameOver>();
-				PopupManager.sInstance.pushScreen(gameOver);
+				GameController.instance.PushWindow(gameOver);
 			}
 		}
 	}
 	public void setSecondChanceScreen()
 	{
 		onceShown = 1;
-		GameObject secondChance = PopupManager.sInstance.SpawnObjectFromResource("Prefabs", "secondChance");
-		PopupManager.sInstance.pushScreen(secondChance);
+		GameObject secondChance = GameController.instance.SpawnUIWindowFromResources("Prefabs/secondChance");
+		GameController.instance.PushWindow(secondChance);
 	}
 
 	/// <summary>
@@ -370,16 +370,16 @@ public class SurvivalMode : MonoBehaviour {
 		if(result)
 		{
 			Constants.isGamePlayMode = true;
-			PopupManager.sInstance.onCloseButtonPressed();
+			GameController.instance.OnCloseButtonPressed();
 			resetGamePlayAfterSecondChance();
 		}
 		else
 		{
 			if(GameObject.Find("ClassicGameOver") == null)
 			{
-				GameObject gameOver = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+				GameObject gameOver = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
 				gameOver.AddComponent<ClassicGameOver>();
-				PopupManager.sInstance.pushScreen(gameOver);
+				GameController.instance.PushWindow(gameOver);
 			}
 		}
 	}
@@ -493,9 +493,9 @@ public class SurvivalMode : MonoBehaviour {
 				allowTouch = false;
 				if(Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound();	
+					GameController.instance.OnBtnClickSound();	
 				}
-					PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject, buttonEffectTime);
+					GameController.instance.AddButtonTouchEffect(hit.transform.gameObject, buttonEffectTime);
 					// Input stays disabled until resumeGamePlay is called from the pause screen.
 					Invoke("showPauseDialog", 0.5f);
 				}
@@ -632,7 +632,7 @@ public class SurvivalMode : MonoBehaviour {
 	
 	void showPauseDialog()
 	{
-		PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/PauseDialog", "PauseScreen"));	
+		GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/PauseDialog/PauseScreen"));	
 	}
 	
 	public void resumeGamePlay()
@@ -695,11 +695,11 @@ public class SurvivalMode : MonoBehaviour {
 			break;
 		case 1:
 			Constants.helmetHealth = 3;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Bronze","BronzeHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Bronze/BronzeHelmet");
 			helmet.transform.parent = transform.FindChild("06_character");
 			helmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.3f);
 			
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Bronze","BronzeHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Bronze/BronzeHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3(helmet.transform.localPosition.x, helmet.transform.localPosition.y, 0);
 			helmet.name = "HelmetProgressBar";
@@ -709,11 +709,11 @@ public class SurvivalMode : MonoBehaviour {
 			break;
 		case 2:
 			Constants.helmetHealth = 4;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Silver","SilverHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Silver/SilverHelmet");
 			helmet.transform.parent = transform.FindChild("06_character");
 			helmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.3f);
 			
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Silver","SilverHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Silver/SilverHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3(helmet.transform.localPosition.x, helmet.transform.localPosition.y, 0);
 			helmet.name = "HelmetProgressBar";
@@ -723,11 +723,11 @@ public class SurvivalMode : MonoBehaviour {
 			break;
 		case 3:
 			Constants.helmetHealth = 5;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Gold","GoldHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Gold/GoldHelmet");
 			helmet.transform.parent = transform.FindChild("06_character");
 			helmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.3f);
 
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Gold","GoldHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Gold/GoldHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3(helmet.transform.localPosition.x, helmet.transform.localPosition.y, 0);
 			helmet.name = "HelmetProgressBar";
@@ -737,11 +737,11 @@ public class SurvivalMode : MonoBehaviour {
 			break;
 		case 4:
 			Constants.helmetHealth = 6;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Iron","IronHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Iron/IronHelmet");
 			helmet.transform.parent = transform.FindChild("06_character");
 			helmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.3f);
 			
-			helmet = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Helmets/Iron","IronHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources("Prefabs/Helmets/Iron/IronHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3(helmet.transform.localPosition.x, helmet.transform.localPosition.y, 0);
 			helmet.name = "HelmetProgressBar";

@@ -469,9 +469,9 @@ using System;
         {
             if (GameObject.Find("ClassicGameOver") == null)
             {
-                GameObject mGameOver = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+                GameObject mGameOver = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
                 mGameOver.AddComponent<ClassicGameOver>();
-                PopupManager.sInstance.pushScreen(mGameOver);
+                GameController.instance.PushWindow(mGameOver);
             }
         }
     }
@@ -479,8 +479,8 @@ using System;
     public void setSecondChanceScreen()
     {
         onceShown = 1;
-        GameObject secondChance = PopupManager.sInstance.SpawnObjectFromResource("Prefabs","secondChance");
-        PopupManager.sInstance.pushScreen(secondChance);
+        GameObject secondChance = GameController.instance.SpawnUIWindowFromResources("Prefabs/secondChance");
+        GameController.instance.PushWindow(secondChance);
     }
 
     /// <summary>
@@ -492,7 +492,7 @@ using System;
         if (result)
         {
             Constants.isGamePlayMode = true;
-            PopupManager.sInstance.onCloseButtonPressed();
+            GameController.instance.OnCloseButtonPressed();
             resetGamePlayAfterSecondChance();
         }
 
@@ -500,9 +500,9 @@ using System;
         {
             if (GameObject.Find("ClassicGameOver") == null)
             {
-                GameObject mGameOver = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver", "ClassicGameOver");
+                GameObject mGameOver = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
                 mGameOver.AddComponent<ClassicGameOver>();
-                PopupManager.sInstance.pushScreen(mGameOver);
+                GameController.instance.PushWindow(mGameOver);
             }
         }
     }
@@ -652,10 +652,10 @@ using System;
 
                         if (Constants.SOUND_STATUS == 0)
                         {
-                            PopupManager.sInstance.OnBtnClickSound();
+                            GameController.instance.OnBtnClickSound();
                         }
 
-                        PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject, buttonEffectTime);
+                        GameController.instance.AddButtonTouchEffect(hit.transform.gameObject, buttonEffectTime);
                         Invoke("showPauseDialog", 0.5f);
                     }
                 }
@@ -826,8 +826,7 @@ using System;
 
     void showPauseDialog()
     {
-        PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/PauseDialog",
-            "PauseScreen"));
+        GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/PauseDialog/PauseScreen"));
     }
 
     public void resumeGamePlay()
@@ -894,13 +893,13 @@ using System;
 
             case 1:
                 Constants.helmetHealth = 3;
-                GameObject bronzeHelmet = PopupManager.sInstance.SpawnObjectFromResource(
-                    "Prefabs/Helmets/Bronze", "BronzeHelmet");
+                GameObject bronzeHelmet = GameController.instance.SpawnUIWindowFromResources(
+                    "Prefabs/Helmets/Bronze/BronzeHelmet");
                 bronzeHelmet.transform.parent = transform.FindChild("06_character");
                 bronzeHelmet.transform.localScale = new Vector3(1f, 1f,bronzeHelmet.transform.localScale.z);
                 bronzeHelmet.transform.localPosition = new Vector3(0.03f,0.62f,-0.6f);
-                bronzeHelmet = PopupManager.sInstance.SpawnObjectFromResource(
-                    "Prefabs/Helmets/Bronze", "BronzeHelmetHealth");
+                bronzeHelmet = GameController.instance.SpawnUIWindowFromResources(
+                    "Prefabs/Helmets/Bronze/BronzeHelmetHealth");
                 bronzeHelmet.transform.parent = transform;
                 bronzeHelmet.transform.localPosition = new Vector3(bronzeHelmet.transform.localPosition.x,
                     bronzeHelmet.transform.localPosition.y, 0f);
@@ -915,13 +914,13 @@ using System;
             case 2:
                 Constants.helmetHealth = 4;
 
-                GameObject silverHelmet = PopupManager.sInstance.SpawnObjectFromResource(
-                    "Prefabs/Helmets/Silver", "SilverHelmet");
+                GameObject silverHelmet = GameController.instance.SpawnUIWindowFromResources(
+                    "Prefabs/Helmets/Silver/SilverHelmet");
                 silverHelmet.transform.parent = transform.FindChild("06_character");
                 silverHelmet.transform.localScale = new Vector3(1f, 1f,silverHelmet.transform.localScale.z);
                 silverHelmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.6f);
-                silverHelmet = PopupManager.sInstance.SpawnObjectFromResource(
-                    "Prefabs/Helmets/Silver", "SilverHelmetHealth");
+                silverHelmet = GameController.instance.SpawnUIWindowFromResources(
+                    "Prefabs/Helmets/Silver/SilverHelmetHealth");
                 silverHelmet.transform.parent = transform;
                 silverHelmet.transform.localPosition = new Vector3(silverHelmet.transform.localPosition.x,
                     silverHelmet.transform.localPosition.y, 0f);
@@ -937,13 +936,13 @@ using System;
                 Constants.helmetHealth = 5;
 
 
-                GameObject goldHelmet = PopupManager.sInstance.SpawnObjectFromResource(
-                    "Prefabs/Helmets/Gold", "GoldHelmet");
+                GameObject goldHelmet = GameController.instance.SpawnUIWindowFromResources(
+                    "Prefabs/Helmets/Gold/GoldHelmet");
                 goldHelmet.transform.parent = transform.FindChild("06_character");
                 goldHelmet.transform.localScale = new Vector3(1f, 1f,goldHelmet.transform.localScale.z);
                 goldHelmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.6f);
-                goldHelmet = PopupManager.sInstance.SpawnObjectFromResource(
-                    "Prefabs/Helmets/Gold", "GoldHelmetHealth");
+                goldHelmet = GameController.instance.SpawnUIWindowFromResources(
+                    "Prefabs/Helmets/Gold/GoldHelmetHealth");
                 goldHelmet.transform.parent = transform;
                 goldHelmet.transform.localPosition = new Vector3(goldHelmet.transform.localPosition.x,
                     goldHelmet.transform.localPosition.y, 0f);
@@ -959,13 +958,13 @@ using System;
                 Constants.helmetHealth = 6;
 
 
-                GameObject ironHelmet = PopupManager.sInstance.SpawnObjectFromResource(
-                    "Prefabs/Helmets/Iron", "IronHelmet");
+                GameObject ironHelmet = GameController.instance.SpawnUIWindowFromResources(
+                    "Prefabs/Helmets/Iron/IronHelmet");
                 ironHelmet.transform.parent = transform.FindChild("06_character");
                 ironHelmet.transform.localScale = new Vector3(1f, 1f,ironHelmet.transform.localScale.z);
                 ironHelmet.transform.localPosition = new Vector3(0.03f, 0.62f, -0.6f);
-                ironHelmet = PopupManager.sInstance.SpawnObjectFromResource(
-                    "Prefabs/Helmets/Iron", "IronHelmetHealth");
+                ironHelmet = GameController.instance.SpawnUIWindowFromResources(
+                    "Prefabs/Helmets/Iron/IronHelmetHealth");
                 ironHelmet.transform.parent = transform;
                 ironHelmet.transform.localPosition = new Vector3(ironHelmet.transform.localPosition.x,
                     ironHelmet.transform.localPosition.y, 0f);

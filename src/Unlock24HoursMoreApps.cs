@@ -25,7 +25,7 @@ public class Unlock24HoursMoreApps : MonoBehaviour
 	
 	void onTouchDownE(Vector2 pos) 
 	{
-		ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		if (Physics.Raycast(ray, out hit, 20)) 
 		{
 			if(hit.transform.name == ("04_btnOk") && allowTouch == true)
@@ -47,23 +47,23 @@ public class Unlock24HoursMoreApps : MonoBehaviour
 	{
 		if(Constants.SOUND_STATUS==0)
 		{
-			PopupManager.sInstance.OnBtnClickSound();
+			GameController.instance.OnBtnClickSound();
 		}
 		// Cleared once and never reset, so only the first button tap on this popup acts.
 		allowTouch = false;
-		PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
-		PopupManager.sInstance.disableClick(0.5f);
+		GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f);
+		GameController.instance.DisableTouchForDelay(0.5f, true);
 	}
 
 	void closePopup()
 	{
-		Destroy(PopupManager.sInstance.popScreen());
+		Destroy(GameController.instance.PopWindow());
 	}
 
 	void MoreApps()
 	{
 		Application.OpenURL("https://play.google.com/store/apps/developer?id=Northwind+Play");		
-		Destroy(PopupManager.sInstance.popScreen());
+		Destroy(GameController.instance.PopWindow());
 	}
 
 	void Start()

@@ -24,7 +24,7 @@ public class Unlock24HoursOtherMode : MonoBehaviour
 	
 	void onTouchDownE(Vector2 pos) 
 	{
-		ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		if (Physics.Raycast(ray, out hit, 20)) 
 		{
 			if(hit.transform.name == ("00_btn_close") && allowTouch == true)
@@ -40,16 +40,16 @@ public class Unlock24HoursOtherMode : MonoBehaviour
 	{
 		if(Constants.SOUND_STATUS==0)
 		{
-			PopupManager.sInstance.OnBtnClickSound();
+			GameController.instance.OnBtnClickSound();
 		}
 		allowTouch = false;
-		PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
-		PopupManager.sInstance.disableClick(0.5f);
+		GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f);
+		GameController.instance.DisableTouchForDelay(0.5f, true);
 	}
 
 	void closePopup()
 	{
-		Destroy(PopupManager.sInstance.popScreen());
+		Destroy(GameController.instance.PopWindow());
 	}
 
 	void Start()

@@ -65,7 +65,7 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 				GameObject vedioText = localTransform.FindChild ("btn_pay").FindChild ("txt_pay").gameObject;
 				TextMesh textmesh = vedioText.GetComponent<TextMesh> ();
 				textmesh.text = string.Empty;
-				if (PopupManager.sInstance.isInternetAvailable () && Vungle.isAdvertAvailable () && Constants.isVungleAdCached) {
+				if (GameController.instance.isInternetAvailable () && Vungle.isAdvertAvailable () && Constants.isVungleAdCached) {
 						isVideoAvailable = true;
 						textmesh.text = "Watch A Video To Unlock Now";
 
@@ -98,7 +98,7 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 								// Index is level - 1, so level 5 reads entry 4; status <= 0 means
 								// still locked, which keeps the unlock from running twice.
 								if (Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails [level - 1].status <= 0) {
-										PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager> ().unlock_other_mode ("Score");
+										GameController.instance.UICamera.GetComponent<Gamedata_Manager> ().unlock_other_mode ("Score");
 										if (level == 5) {
 												GameObject.Find ("FingooModeSelection").transform.FindChild ("02_rapid_force").FindChild ("00_btn_lock").gameObject.SetActive (false);
 										} else if (level == 6) {
@@ -116,36 +116,36 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 
 		void onTouchDownE (Vector2 pos)
 		{
-				Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay (pos);
+				Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 				RaycastHit hit;
 				if (Physics.Raycast (ray, out hit, 20)) {
-						if (PopupManager.isTouchAvailable) {
+						if (GameController.instance.isTouchAvailable) {
 								if (hit.transform.name.Contains ("btn_back") && allow_touch) {
 
 										if (Constants.SOUND_STATUS == 0) {
-												PopupManager.sInstance.OnBtnClickSound ();
+												GameController.instance.OnBtnClickSound ();
 										}
 										// Blocks further taps on this popup until it closes;
 										// buttons are also disabled globally for 1 s.
 										allow_touch = false;
-										PopupManager.sInstance.AddButtonTapEffect (hit.transform.gameObject, 0.5f);
-										PopupManager.sInstance.disableClick (1.0f);
+										GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, 0.5f);
+										GameController.instance.DisableTouchForDelay (1.0f, true);
 										Invoke ("OnClose", 0.5f);
 
 								} else if (hit.transform.name.Contains ("btn_get") && allow_touch) {
 										allow_touch = false;
 										if (Constants.SOUND_STATUS == 0) {
-												PopupManager.sInstance.OnBtnClickSound ();
+												GameController.instance.OnBtnClickSound ();
 										}
-										PopupManager.sInstance.AddButtonTapEffect (hit.transform.gameObject, 0.5f);
-										PopupManager.sInstance.disableClick (1.0f);
+										GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, 0.5f);
+										GameController.instance.DisableTouchForDelay (1.0f, true);
 										Invoke ("OnFreeCoins", 0.5f);
 								} else if (hit.transform.name == "btn_pay" && allow_touch) {
 										allow_touch = false;
 										if (Constants.SOUND_STATUS == 0) {
-												PopupManager.sInstance.OnBtnClickSound ();
+												GameController.instance.OnBtnClickSound ();
 										}
-										PopupManager.sInstance.AddButtonTapEffect (hit.transform.gameObject, 0.5f);
+										GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, 0.5f);
 										StartCoroutine (OnPayClick ());
 								}
 						}
@@ -156,19 +156,19 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 		{
             if (isVideoAvailable)
             {
-                PopupManager.increase_count = 0;
+                GameController.increase_count = 0;
                 // Cursor is disabled with no duration while the ad plays; startTimer or the ad
                 // callback closes the popup.
                 Vungle.displayAdvert(false);
                 isVideoClick = true;
                 Constants.setVideoTimeStamp();
                 StartCoroutine("startTimer");
-                PopupManager.sInstance.disableClick();
+                GameController.instance.DisableTouch();
             }
             else
             {
-                Destroy(PopupManager.sInstance.popScreen());
-                PopupManager.sInstance.disableClick(1.0f);
+                Destroy(GameController.instance.PopWindow());
+                GameController.instance.DisableTouchForDelay(1.0f, true);
                 // Only one 24-hour free unlock may run at a time; a second request for any mode
                 // shows the other-mode popup instead of restarting the timer.
                 if (PlayerPrefs.GetInt("24HoursMode", 0) == 0)
@@ -177,14 +177,14 @@ public class UnlockNotEnoughCoins : MonoBehaviour
                     // Stores the deadline as a string because PlayerPrefs has no double type;
                     // parsed back with double.Parse in checkTimerStart.
                     PlayerPrefs.SetString("TimeStamp", (Constants.GetCurrentTimeStamp() + Constants.ModeUnlockInterval).ToString());
-                    PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock", "Unlock24HoursMoreApps"));
+                    GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/Unlock24HoursMoreApps"));
                     // 1440 minutes matches the 24-hour wait shown in the button text.
                     LocalNotificationPlugin.setNotification(1440, "Mode Unlocked", Constants.getModeName(level) + " Mode Unlocked! Have Fun With Addictive Gameplay!", "tag", "0", "0");
 
                 }
                 else
                 {
-                    PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock", "Unlock24HoursOtherMode"));
+                    GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/Unlock24HoursOtherMode"));
                 }
             }
             yield return new WaitForSeconds(0.5f);
@@ -205,7 +205,7 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 				if (pause) {
 						isApplicationPaused = true;
 				} else {
-						PopupManager.isbackButtonAvailable = true;
+						GameController.isbackButtonAvailable = true;
 						// Delay lets videoViewed run first on resume so isAdEndedEventCalled is
 						// already set when checked.
 						Invoke ("destroyPopupOnResume", 0.2f);
@@ -215,21 +215,21 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 		void destroyPopupOnResume ()
 		{
 				if (!isAdEndedEventCalled) {
-						Destroy (PopupManager.sInstance.popScreen ());
+						Destroy (GameController.instance.PopWindow ());
 				}
 		}
 
 		void OnFreeCoins ()
 		{
 
-				PopupManager.logFlurryEvent ("Store", "7_Free_Coins_Click", "Not_Enough_Coins");
-				PopupManager.sInstance.onBackButtonPressed ();
-				PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs", "FreeCoins"));
+				GameController.logFlurryEvent ("Store", "7_Free_Coins_Click", "Not_Enough_Coins");
+				GameController.instance.OnBackButtonPressed ();
+				GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/FreeCoins"));
 		}
 
 		void OnClose ()
 		{
-				PopupManager.sInstance.onBackButtonPressed ();
+				GameController.instance.OnBackButtonPressed ();
 		}
 
 		void videoViewed (double timeWatched, double totalDuration)
@@ -256,9 +256,9 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 						// Covers every level generically; the branches above only differ in which
 						// lock sprite they hide.
 						Gamedata_Manager.mlist_modeDetails [level - 1].status = 1;
-						DestroyObject (PopupManager.sInstance.popScreen ());
-						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager> ().Unlock_fingoo_subMode ("Score", level);
-						PopupManager.sInstance.ShowUnlockMessage (Constants.mode_unlocked_msg + " " + Constants.getModeName (level) + ".", level, "Congratulations!");
+						DestroyObject (GameController.instance.PopWindow ());
+						GameController.instance.UICamera.GetComponent<Gamedata_Manager> ().Unlock_fingoo_subMode ("Score", level);
+						GameController.instance.ShowUnlockMessage (Constants.mode_unlocked_msg + " " + Constants.getModeName (level) + ".", level, "Congratulations!");
 				}
 		}
 }

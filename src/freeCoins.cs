@@ -31,8 +31,8 @@ public class freeCoins : MonoBehaviour
 		Gesture.onTouchDownE       += onTouchDownE;
 		Gesture.onMouse1DownE += onTouchDownE;
 
-		PopupManager.shop_count++;
-		PlayerPrefs.SetInt("shop_count",PopupManager.shop_count);
+		GameController.shop_count++;
+		PlayerPrefs.SetInt("shop_count",GameController.shop_count);
 	}
 
 	void OnDisable() {
@@ -41,11 +41,11 @@ public class freeCoins : MonoBehaviour
 
 		if(Gamedata_Manager.mlist_modeDetails!=null){
 			if(Gamedata_Manager.mlist_modeDetails[1].status<=0 || Gamedata_Manager.mlist_modeDetails[2].status<=0 || Gamedata_Manager.mlist_modeDetails[3].status<=0) {
-				if(PopupManager.sInstance.isInternetAvailable() && PlayerPrefs.GetInt("AnyInAppDone",0)==0)
+				if(GameController.instance.isInternetAvailable() && PlayerPrefs.GetInt("AnyInAppDone",0)==0)
 					Constants.showInterstitialAd();
 			}
 		}
-		PopupManager.sInstance.UpdateGameCurrencyFromConstans ();
+		GameController.instance.UpdateGameCurrencyFromConstans ();
 	}
 
 	// Use this for initialization
@@ -89,7 +89,7 @@ public class freeCoins : MonoBehaviour
 		if(result){
 			if(reward_value != 0) { 
 				Constants.coins += reward_value;
-				PopupManager.sInstance.UpdateGameCurrencyFromConstans();
+				GameController.instance.UpdateGameCurrencyFromConstans();
 				if(GameObject.Find("Shopscreen")!=null)
 					GameObject.Find("Shopscreen").GetComponent<s_shopScreen>().update_currancy();
 			}
@@ -132,17 +132,17 @@ public class freeCoins : MonoBehaviour
 		}
 
 		if(called_from_Start == 0) {
-			PopupManager.sInstance.ShowMessage("You've Earned FREE "+reward_value+" Coins.","Congratulations");
+			GameController.instance.ShowMessage("You've Earned FREE "+reward_value+" Coins.","Congratulations");
 		}
 
 		if(Gamedata_Manager.mlist_modeDetails!=null) {
 			if(Gamedata_Manager.mlist_modeDetails[2].status<=0 && PlayerPrefs.GetInt("FacebookLike_mode",0) == 1 && PlayerPrefs.GetInt("FacebookPost_mode",0) == 1 && PlayerPrefs.GetInt("Facebook_Invite_mode",0) >= 1) {
-				PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("FreeCoins");
+				GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("FreeCoins");
 				showUnlockMessage("Fun Mode");
 			}
 			
 			if(Gamedata_Manager.mlist_modeDetails[3].status<=0 && PlayerPrefs.GetInt("Twitter_Tweet_mode",0) == 1 && PlayerPrefs.GetInt("Twitter_Twitter_Follow_mode",0) == 1) {
-				PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FreeCoins");
+				GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FreeCoins");
 				
 				if(GameObject.Find("FingooModeSelection")!=null) {
 					GameObject.Find("FingooModeSelection").transform.FindChild("01_survival").FindChild("00_btn_lock").gameObject.SetActive(false);
@@ -155,16 +155,16 @@ public class freeCoins : MonoBehaviour
 
 	void OnBtnClick(Transform hit) {
 		if(Constants.SOUND_STATUS == 0)
-			PopupManager.sInstance.OnBtnClickSound();
+			GameController.instance.OnBtnClickSound();
 		
 		allow_touch = false;
 		Invoke("Enable_Click",delay/2);
-		PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,delay/2);
-		PopupManager.sInstance.disableClick(delay);
+		GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,delay/2);
+		GameController.instance.DisableTouchForDelay(delay, true);
 	}
 	
 	void showUnlockMessage(string Mode_name) {
-		GameObject UnloackBanner = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock","UnlockBanner");
+		GameObject UnloackBanner = GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/UnlockBanner");
 		TextMesh mTextMash = UnloackBanner.transform.FindChild("02_Text").GetComponent<TextMesh>();
 		mTextMash.fontSize = 80;
 		mTextMash.text = Constants.mode_unlocked_msg+"\n"+Mode_name+".";
@@ -176,7 +176,7 @@ public class freeCoins : MonoBehaviour
 	
 	private void onTouchDownE(Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit hit;
 		
 		if(Physics.Raycast(ray, out hit, 20f))	{
@@ -226,21 +226,21 @@ public class freeCoins : MonoBehaviour
 
 	IEnumerator OnFB_Like() {
 		yield return new WaitForSeconds(delay/2);   
-		if(PopupManager.sInstance.isInternetAvailable()) {		
+		if(GameController.instance.isInternetAvailable()) {		
 			if(FacebookHelper.facebookInstance.IsUserLogedIn()) {
 				CheckforPageLiked();
 			} else {
 				OnFBLogin();
 			}
 		} else {
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 	// to check PageLiked
 	public void CheckforPageLiked()
 	{
 		if(FBLoadingbar==null) { 
-			FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading","Loading");
+			FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 			FBLoadingbar.transform.parent		= transform;
 			FBLoadingbar.transform.localPosition= new Vector3(0,0,-1);
 		}
@@ -256,8 +256,8 @@ public class freeCoins : MonoBehaviour
 		if(isresult) {
 			#if UNITY_EDITOR
 			#else
-			PopupManager.logFlurryEvent("Store","4_Free_Coins","Like_Us_On_Facebook");
-			PopupManager.logFlurryEvent("Social","5_Like_Us_On_Facebook","Free_Coins");
+			GameController.logFlurryEvent("Store","4_Free_Coins","Like_Us_On_Facebook");
+			GameController.logFlurryEvent("Social","5_Like_Us_On_Facebook","Free_Coins");
 			#endif
 			OnSuccess(true);
 		} 
@@ -290,20 +290,20 @@ public class freeCoins : MonoBehaviour
 		if(isresult) {
 			#if UNITY_EDITOR
 			#else
-			PopupManager.logFlurryEvent("Store","4_Free_Coins","Like_Us_On_Facebook");
-			PopupManager.logFlurryEvent("Social","5_Like_Us_On_Facebook","Free_Coins");
+			GameController.logFlurryEvent("Store","4_Free_Coins","Like_Us_On_Facebook");
+			GameController.logFlurryEvent("Social","5_Like_Us_On_Facebook","Free_Coins");
 			#endif
 			OnSuccess(true);
 		} 
 	}
 	
 	void OnFBLogin() {
-		if(PopupManager.sInstance.isInternetAvailable()) {
-			FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading","Loading");
+		if(GameController.instance.isInternetAvailable()) {
+			FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 			FBLoadingbar.transform.parent 		= transform;
 			FBLoadingbar.transform.localPosition= new Vector3(0,0,-1);
 			
-			PopupManager.sInstance.UICamera.GetComponent<FacebookHelper>().Login(delegate(bool IsUserLogedIn) {	
+			GameController.instance.UICamera.GetComponent<FacebookHelper>().Login(delegate(bool IsUserLogedIn) {	
 				FBLoadingbar = transform.FindChild("Loading").gameObject;
 				if(FBLoadingbar!=null) {
 					Destroy(FBLoadingbar);
@@ -312,7 +312,7 @@ public class freeCoins : MonoBehaviour
 				if(IsUserLogedIn) {
 					#if UNITY_EDITOR
 					#else
-					PopupManager.logFlurryEvent("Social","2_Facebook_Login","FREE_Coins");
+					GameController.logFlurryEvent("Social","2_Facebook_Login","FREE_Coins");
 					#endif
 					if(FBClickValue == 1) {
 						StartCoroutine(On_FB_Invite());
@@ -324,15 +324,15 @@ public class freeCoins : MonoBehaviour
 				}
 			});
 		} else {
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
 	IEnumerator OnFB_Post() {
 		yield return new WaitForSeconds(delay/2);
-		if(PopupManager.sInstance.isInternetAvailable()) {
+		if(GameController.instance.isInternetAvailable()) {
 			if(FacebookHelper.facebookInstance.IsUserLogedIn()) {
-				FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading","Loading");
+				FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 				FBLoadingbar.transform.parent 		= transform;
 				FBLoadingbar.transform.localPosition= new Vector3(0,0,-1);
 				string MessagetoDisplay = "This is hard, but loving the game. Addicted to Finger Slayer! http://short.example/game"; 
@@ -343,7 +343,7 @@ public class freeCoins : MonoBehaviour
 				OnFBLogin();
 			}
 		} else {
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
@@ -359,8 +359,8 @@ public class freeCoins : MonoBehaviour
         {
 #if UNITY_EDITOR
 #else
-			PopupManager.logFlurryEvent("Store","4_Free_Coins","Post_On_Facebook");
-			PopupManager.logFlurryEvent("Social","4_Share_On_Facebook","Free_Coins");
+			GameController.logFlurryEvent("Store","4_Free_Coins","Post_On_Facebook");
+			GameController.logFlurryEvent("Social","4_Share_On_Facebook","Free_Coins");
 #endif
             OnSuccess(true);
         }
@@ -377,8 +377,8 @@ public class freeCoins : MonoBehaviour
         {
 #if UNITY_EDITOR
 #else
-			PopupManager.logFlurryEvent("Store","4_Free_Coins","Post_On_Facebook");
-			PopupManager.logFlurryEvent("Social","4_Share_On_Facebook","Free_Coins");
+			GameController.logFlurryEvent("Store","4_Free_Coins","Post_On_Facebook");
+			GameController.logFlurryEvent("Social","4_Share_On_Facebook","Free_Coins");
 #endif
             OnSuccess(true);
         }
@@ -386,26 +386,26 @@ public class freeCoins : MonoBehaviour
 
 	IEnumerator On_FB_Invite() {
 		yield return new WaitForSeconds(delay/2);		
-		if(PopupManager.sInstance.isInternetAvailable()) {
+		if(GameController.instance.isInternetAvailable()) {
 			if(FacebookHelper.facebookInstance.IsUserLogedIn()) {
-				PopupManager.sInstance.onBackButtonPressed();
-				GameObject Temp = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/InviteFriends","supportYourFriends");
+				GameController.instance.OnBackButtonPressed();
+				GameObject Temp = GameController.instance.SpawnUIWindowFromResources("Prefabs/InviteFriends/supportYourFriends");
 				Temp.GetComponent<s_FBInviteFriend>().called_screen = "FreeCoins";
-				PopupManager.sInstance.pushScreen(Temp);
+				GameController.instance.PushWindow(Temp);
 				Temp = null;
 			} else {
 				OnFBLogin();
 			}
 		} else {
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
 	IEnumerator OnTW_Tweet() {
 		yield return new WaitForSeconds(delay/2);
-		if(PopupManager.sInstance.isInternetAvailable()) {
+		if(GameController.instance.isInternetAvailable()) {
 			if(!FacebookHelper.twitterInstance.isUserLoggin()) {
-				FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading","Loading");
+				FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 				FBLoadingbar.transform.parent 		= transform;
 				FBLoadingbar.transform.localPosition= new Vector3(0,0,-1);
 				FacebookHelper.twitterInstance.Login(delegate(bool IsUserLogedIn) {	
@@ -422,12 +422,12 @@ public class freeCoins : MonoBehaviour
 				TwittwePost();
 			}
 		} else {
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
 	void TwittwePost() {
-		FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading","Loading");
+		FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 		FBLoadingbar.transform.parent 		= transform;
 		FBLoadingbar.transform.localPosition= new Vector3(0,0,-1);
 		FacebookHelper.twitterInstance.PostDialog(string.Empty,delegate(bool isShare) {	
@@ -439,8 +439,8 @@ public class freeCoins : MonoBehaviour
 			if(isShare) {
 				#if UNITY_EDITOR
 				#else
-				PopupManager.logFlurryEvent("Store","4_Free_Coins","Share_On_Twitter");
-				PopupManager.logFlurryEvent("Social","7_Post_On_Twitter","Free_Coins");
+				GameController.logFlurryEvent("Store","4_Free_Coins","Share_On_Twitter");
+				GameController.logFlurryEvent("Social","7_Post_On_Twitter","Free_Coins");
 				#endif
 				OnSuccess(true);
 			}
@@ -449,21 +449,21 @@ public class freeCoins : MonoBehaviour
 
 	IEnumerator OnVideo() {
 		yield return new WaitForSeconds(delay/2);
-		if(PopupManager.sInstance.isInternetAvailable()) {
-			PopupManager.logFlurryEvent("Store","4_Free_Coins ","Subscribe_To_You_Tube");
+		if(GameController.instance.isInternetAvailable()) {
+			GameController.logFlurryEvent("Store","4_Free_Coins ","Subscribe_To_You_Tube");
 			Application.OpenURL("http://m.youtube.com/user/ExampleStudio?sub_confirmation=1");
 			isYoutubeCalled = true;
 		} else {
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
 	IEnumerator On_TW_Follow() {
 		yield return new WaitForSeconds(delay/2);
-		if(PopupManager.sInstance.isInternetAvailable()) {
+		if(GameController.instance.isInternetAvailable()) {
 			TwittweFollowUs();
 		} else {
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
@@ -471,15 +471,15 @@ public class freeCoins : MonoBehaviour
 		isTwitterFollowUsCalled = true;
 		#if UNITY_EDITOR
 		#else
-		PopupManager.logFlurryEvent("Store","4_Free_Coins","Follow_On_Twitter");
-		PopupManager.logFlurryEvent("Social","6_Follow_On_Twitter ","Free_Coins");
+		GameController.logFlurryEvent("Store","4_Free_Coins","Follow_On_Twitter");
+		GameController.logFlurryEvent("Social","6_Follow_On_Twitter ","Free_Coins");
 		#endif
         Application.OpenURL("https://mobile.twitter.com/ExampleStudio");
 		OnSuccess(true);
 	}
 
 	void OnClose() {
-		PopupManager.sInstance.onBackButtonPressed();
+		GameController.instance.OnBackButtonPressed();
 	}
 	
 	void Enable_Click() {

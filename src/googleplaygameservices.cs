@@ -57,7 +57,7 @@ public class googleplaygameservices : MonoBehaviour {
 		if (Gamedata_Manager.mlist_modeDetails!=null) {
 			// Index 1 is the saw mode; a status of 1 or more means it is unlocked.
 			if (Gamedata_Manager.mlist_modeDetails[1].status <= 0) {
-				PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("GPGS_Login");
+				GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("GPGS_Login");
 				if (Gamedata_Manager.mlist_modeDetails!=null) {
 					Gamedata_Manager.mlist_modeDetails[1].status=1;
 				}
@@ -70,7 +70,7 @@ public class googleplaygameservices : MonoBehaviour {
 						GetGoogleLeaderboard(0);
 					}
 				} else {
-					GameObject go=PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock", "UnlockBanner");
+					GameObject go=GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/UnlockBanner");
 					TextMesh txt=go.transform.FindChild("02_Text").GetComponent<TextMesh>();
 					txt.fontSize=80;
 					txt.text = Constants.mode_unlocked_msg+"\nSaw Mode.";
@@ -83,12 +83,12 @@ public class googleplaygameservices : MonoBehaviour {
 		// googleBtn_pressed records which screen started the sign-in, so that screen gets its own
 		// message and analytics tag; it is always reset to 0 afterwards.
 		if (googleBtn_pressed == 1) {
-			PopupManager.logFlurryEvent("Social","1_G+_Login", "SawMode_Unlock");
+			GameController.logFlurryEvent("Social","1_G+_Login", "SawMode_Unlock");
 			googleBtn_pressed = 0 ;
 		} 
 		else if (googleBtn_pressed == 2) {
-			PopupManager.sInstance.ShowMessage(Constants.google_login_success_msg,"Congratulations!");
-			PopupManager.logFlurryEvent("Social","1_G+_Login", "Main_Screen");
+			GameController.instance.ShowMessage(Constants.google_login_success_msg,"Congratulations!");
+			GameController.logFlurryEvent("Social","1_G+_Login", "Main_Screen");
 			if (!isLeaderboardFatchData) {
 				isLeaderboardFatchData=true;
 				GetGoogleLeaderboard(0);
@@ -103,8 +103,8 @@ public class googleplaygameservices : MonoBehaviour {
 				isLeaderboardFatchData=true;
 				GetGoogleLeaderboard(0);
 			}
-			PopupManager.sInstance.ShowMessage(Constants.google_login_success_msg,"Congratulations!");
-			PopupManager.logFlurryEvent("Social","1_G+_Login", "Game_Over");
+			GameController.instance.ShowMessage(Constants.google_login_success_msg,"Congratulations!");
+			GameController.logFlurryEvent("Social","1_G+_Login", "Game_Over");
 			if (GameObject.Find("ClassicGameOver")!=null) {
 				GameObject.Find("ClassicGameOver").GetComponent<ClassicGameOver>().SetCharacterPosition();
 				StartCoroutine(GameObject.Find("ClassicGameOver").GetComponent<ClassicGameOver>().Display_FBContainer());
@@ -113,8 +113,8 @@ public class googleplaygameservices : MonoBehaviour {
 		} 
 		else if (googleBtn_pressed == 4) {
 			if (GameObject.Find("setting_screen")!=null) {
-				PopupManager.logFlurryEvent("Social","1_G+_Login", "Setting_Screen");
-				PopupManager.sInstance.ShowMessage(Constants.google_login_success_msg,"Congratulations!");
+				GameController.logFlurryEvent("Social","1_G+_Login", "Setting_Screen");
+				GameController.instance.ShowMessage(Constants.google_login_success_msg,"Congratulations!");
 				GameObject.Find("setting_screen").GetComponent<SettingsScreen>().GoogleLoginSuccessfully ();
 				googleBtn_pressed = 0 ;
 				if (!isLeaderboardFatchData) {
@@ -143,10 +143,10 @@ public class googleplaygameservices : MonoBehaviour {
 				GameObject.Find("mode_unlock_saw").GetComponent<s_UnlockSawMode>().authentication_FailedEvent();
 			}
 			if (googleBtn_pressed == 2 || googleBtn_pressed == 3 || googleBtn_pressed == 1) {
-				PopupManager.sInstance.ShowMessage(Constants.google_login_Failed_msg,"Oops!");
+				GameController.instance.ShowMessage(Constants.google_login_Failed_msg,"Oops!");
 			} else if (googleBtn_pressed == 4) {
 				if (GameObject.Find("setting_screen")!=null) {
-					PopupManager.sInstance.ShowMessage(Constants.google_login_Failed_msg,"Oops!");
+					GameController.instance.ShowMessage(Constants.google_login_Failed_msg,"Oops!");
 					GameObject.Find("setting_screen").GetComponent<SettingsScreen>().google_txt.text="Login";
 					GameObject.Find("setting_screen").GetComponent<SettingsScreen>().GoogleLoginSuccessfully ();
 				}

@@ -76,7 +76,7 @@ public class s_FBInviteFriend : MonoBehaviour {
 	{
 		// Selection happens on release rather than press, so that a drag can cancel it through
 		// isDragging.
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit hit;
 		
 		int layerMask = (1 << 8);
@@ -99,11 +99,11 @@ public class s_FBInviteFriend : MonoBehaviour {
                 {
                     if (Constants.SOUND_STATUS == 0)
 		            {
-                        PopupManager.sInstance.OnBtnClickSound();
+                        GameController.instance.OnBtnClickSound();
 		            }
 		         
-		            PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject, 0.5f);
-                    PopupManager.sInstance.disableClick(delay);
+		            GameController.instance.AddButtonTouchEffect(hit.transform.gameObject, 0.5f);
+                    GameController.instance.DisableTouchForDelay(delay, true);
                     tk2dSprite tmpSprite = hit.transform.FindChild("check_image").GetComponent<tk2dSprite>();
                     // The sprite is chosen from the old Id before it flips: 1 becomes
                     // "arrow-disable", 0 becomes "arrow-active".
@@ -142,7 +142,7 @@ public class s_FBInviteFriend : MonoBehaviour {
 	/// </summary>
 	private void OnShortTapEvent(Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit hit;
 		if (Physics.Raycast (ray, out hit, 20.0f)) 
 		{
@@ -151,7 +151,7 @@ public class s_FBInviteFriend : MonoBehaviour {
 				allowClick = false;
                 InviteFriend();
                 Invoke("Enable_Click", delay);
-                PopupManager.sInstance.disableClick(delay);
+                GameController.instance.DisableTouchForDelay(delay, true);
 			}
 			else if (hit.transform.name == "btn-fbinviteclose" && allowClick)
 			{
@@ -162,10 +162,10 @@ public class s_FBInviteFriend : MonoBehaviour {
                 Invoke("onClose", delay/2);
 				if(Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
-                PopupManager.sInstance.disableClick(delay);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f);
+                GameController.instance.DisableTouchForDelay(delay, true);
 			}
             else if (hit.transform.name == "btn-selectall" && allowClick)
             {
@@ -177,7 +177,7 @@ public class s_FBInviteFriend : MonoBehaviour {
             {
                 if(Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
                 allowClick = false;
                 UnSelectAll_InviteFriend();
@@ -193,7 +193,7 @@ public class s_FBInviteFriend : MonoBehaviour {
 	
 	private void onClose()
 	{
-		PopupManager.sInstance.onBackButtonPressed();
+		GameController.instance.OnBackButtonPressed();
 	}
 	
 	/// <summary>
@@ -232,9 +232,9 @@ public class s_FBInviteFriend : MonoBehaviour {
 	
 	void OnFBLoginBtnClick()
 	{
-		if(PopupManager.sInstance.isInternetAvailable())
+		if(GameController.instance.isInternetAvailable())
 		{
-			PopupManager.sInstance.UICamera.GetComponent<FacebookHelper>().Login((bool IsUserLogedIn) => 
+			GameController.instance.UICamera.GetComponent<FacebookHelper>().Login((bool IsUserLogedIn) => 
 			{
 				if(IsUserLogedIn)
 				{
@@ -256,11 +256,11 @@ public class s_FBInviteFriend : MonoBehaviour {
         {
             if(Constants.SOUND_STATUS == 0)
 		    {
-                PopupManager.sInstance.OnBtnClickSound();
+                GameController.instance.OnBtnClickSound();
             }
 
-            PopupManager.sInstance.AddButtonTapEffect(transform.FindChild("btn-invitefriend").gameObject, 0.5f);
-            FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading", "Loading");
+            GameController.instance.AddButtonTouchEffect(transform.FindChild("btn-invitefriend").gameObject, 0.5f);
+            FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
             FBLoadingbar.transform.parent = transform;
             FBLoadingbar.transform.localPosition = new Vector3(0, 0, -2);
             foreach (FriendsData s in tmpSelectedFriends)
@@ -320,7 +320,7 @@ public class s_FBInviteFriend : MonoBehaviour {
             {
                 Destroy(child.gameObject);
             }
-            GameObject banner = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock", "UnlockBanner");
+            GameObject banner = GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/UnlockBanner");
             TextMesh txt01 = banner.transform.FindChild("02_Text").GetComponent<TextMesh>();
             txt01.fontSize = 98;
             txt01.text = "You've Successfully Invited!";
@@ -340,13 +340,13 @@ public class s_FBInviteFriend : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("Facebook_Invite_mode", 1);
                 }
-                PopupManager.logFlurryEvent("Social", "3_Invite_Friends", "Other_Mode");
+                GameController.logFlurryEvent("Social", "3_Invite_Friends", "Other_Mode");
 				// Mode 2 unlocks only after the like and post flags are also 1.
 				if (Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails[2].status <=0)
 				{
 					if (PlayerPrefs.GetInt("FacebookLike_mode", 0) == 1 && PlayerPrefs.GetInt("FacebookPost_mode", 0) == 1)
 					{
-						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("FB_Invite");
+						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("FB_Invite");
 					}
 				}
             }
@@ -356,14 +356,14 @@ public class s_FBInviteFriend : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("Facebook_Invite_mode", 2);
                 }
-                PopupManager.logFlurryEvent("Social", "3_Invite_Friends", "Play_With_Fingoo_Mode");
+                GameController.logFlurryEvent("Social", "3_Invite_Friends", "Play_With_Fingoo_Mode");
 				if (Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails[3].status <=0)
 				{
 					if (PlayerPrefs.GetInt("FacebookPost_mode", 0) == 1 && PlayerPrefs.GetInt("FacebookLike_mode", 0) == 1
 					    && PlayerPrefs.GetInt("Twitter_Tweet_mode", 0) == 1 && PlayerPrefs.GetInt("Twitter_Twitter_Follow_mode", 0) == 1
 					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) == 2)
 					{
-						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FB_Invite");
+						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FB_Invite");
 					}
 				}
 
@@ -377,8 +377,8 @@ public class s_FBInviteFriend : MonoBehaviour {
                     PlayerPrefs.SetInt("Facebook_Invite_mode", 2);
                 }
 
-                PopupManager.logFlurryEvent("Store", "4_Free_Coins", "Invite_Friends");
-                PopupManager.logFlurryEvent("Social", "3_Invite_Friends", "Free_Coins");
+                GameController.logFlurryEvent("Store", "4_Free_Coins", "Invite_Friends");
+                GameController.logFlurryEvent("Social", "3_Invite_Friends", "Free_Coins");
 
                 if (PlayerPrefs.GetInt("Facebook_Invite_mode", 0) == 2)
                 {
@@ -386,12 +386,12 @@ public class s_FBInviteFriend : MonoBehaviour {
 
                     int ecoins = 20000;
                     Constants.coins += ecoins;
-                    PopupManager.sInstance.UpdateGameCurrencyFromConstans();
+                    GameController.instance.UpdateGameCurrencyFromConstans();
                     if (GameObject.Find("Shopscreen") != null)
                     {
                         GameObject.Find("Shopscreen").GetComponent<s_shopScreen>().update_currancy();
                     }
-                    PopupManager.sInstance.ShowMessage("You've Earned FREE " + ecoins + " Coins.", "Congratulations");
+                    GameController.instance.ShowMessage("You've Earned FREE " + ecoins + " Coins.", "Congratulations");
                 }
 				// This check runs after the value may have become 3, so it only matches when the
 				// value was already 2 and the coins had not been paid.
@@ -401,7 +401,7 @@ public class s_FBInviteFriend : MonoBehaviour {
 					    && PlayerPrefs.GetInt("Twitter_Tweet_mode", 0) == 1 && PlayerPrefs.GetInt("Twitter_Twitter_Follow_mode", 0) == 1
 					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) == 2)
 					{
-						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FB_Invite");
+						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FB_Invite");
 					}
 				}
             }
@@ -419,7 +419,7 @@ public class s_FBInviteFriend : MonoBehaviour {
         FBDetails = this.gameObject;
         // This local hides the FBLoadingbar field, so invite_Callback never destroys this spinner;
         // the end of this coroutine does.
-        GameObject FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading", "Loading");
+        GameObject FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
         FBLoadingbar.transform.parent = transform;
         FBLoadingbar.transform.localPosition = new Vector3(0, 0, -2);
         transform.FindChild("txtDisplayMsg").gameObject.SetActive(false);
@@ -427,10 +427,10 @@ public class s_FBInviteFriend : MonoBehaviour {
 		{
 			if(FacebookHelper.fb_InviteData.Count < 1)
 			{
-				PopupManager.sInstance.UICamera.GetComponent<FacebookHelper>().getAllFriendData();
+				GameController.instance.UICamera.GetComponent<FacebookHelper>().getAllFriendData();
 				yield return new WaitForSeconds(2);
 			}
-			PopupManager.sInstance.UICamera.GetComponent<FacebookHelper>().StartCoroutine("InvitedownloadImage");
+			GameController.instance.UICamera.GetComponent<FacebookHelper>().StartCoroutine("InvitedownloadImage");
 			yield return new WaitForSeconds(1);
 		}
 		if (FacebookHelper.fb_InviteData.Count > 0)
@@ -522,7 +522,7 @@ public class s_FBInviteFriend : MonoBehaviour {
             GameObject FBData;
             foreach (FriendsData FD in lstFriendSort)
             {
-                FBData = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/InviteFriends", "FB_InviteContainer");
+                FBData = GameController.instance.SpawnUIWindowFromResources("Prefabs/InviteFriends/FB_InviteContainer");
                 FBData.name = "FB_InviteContainer_" + Container;
                 FBData.transform.parent = FBMoveContainer.transform;
                 FBData.transform.localPosition = new Vector3(XPosition, Yposition, 0);
@@ -591,10 +591,10 @@ public class s_FBInviteFriend : MonoBehaviour {
         {
             if(Constants.SOUND_STATUS == 0)
 		    {
-                PopupManager.sInstance.OnBtnClickSound();
+                GameController.instance.OnBtnClickSound();
             }
             
-            PopupManager.sInstance.AddButtonTapEffect(transform.FindChild("btn-selectall").gameObject, 0.5f);
+            GameController.instance.AddButtonTouchEffect(transform.FindChild("btn-selectall").gameObject, 0.5f);
             // GetChild(0) is taken to be "Content-FBFriends", and the child at Index to be that
             // row; destroyed rows that have not yet been removed would shift these indexes.
             GameObject tmpContainer = FBDetails.transform.FindChild("FBMoveContainer").GetChild(0).gameObject; 

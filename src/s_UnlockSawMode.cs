@@ -35,7 +35,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 		TextMesh tx = go.GetComponent<TextMesh>();
 		// The video option needs a connection, an available ad and a cached ad; otherwise the
 		// 24-hour unlock is offered.
-		if (PopupManager.sInstance.isInternetAvailable() && Vungle.isAdvertAvailable() && Constants.isVungleAdCached) {
+		if (GameController.instance.isInternetAvailable() && Vungle.isAdvertAvailable() && Constants.isVungleAdCached) {
 			isVideoAvailable = true;
 			tx.text = "Watch A Video To Unlock Now";
 		}
@@ -60,7 +60,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 			if (t.Hours <= 0 && t.Minutes <= 0) {
 				if (Gamedata_Manager.mlist_modeDetails!=null) {
 					if (Gamedata_Manager.mlist_modeDetails[1].status < 1) {
-						PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
+						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
 						GameObject.Find("mode_selection_classic").transform.FindChild("btn_saw").FindChild("btn_lock").gameObject.SetActive(false);
 					}
 				}
@@ -73,7 +73,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 	}
 
 	public void authentication_Succeded () {
-		PopupManager.logFlurryEvent("Game_Play_Modes","2_Saw_Mode", "G+ Login");
+		GameController.logFlurryEvent("Game_Play_Modes","2_Saw_Mode", "G+ Login");
 		UnlockSawMode();
 	}
 
@@ -96,62 +96,62 @@ public class s_UnlockSawMode : MonoBehaviour {
 
 	void onTouchDownE (Vector2 pos) {
 		// Ray
-		Ray ray=PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		Ray ray=GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit hitInfo;
 		if (Physics.Raycast(ray, out hitInfo,20)) {
 			// allowClick stays at 1 after a tap until Enable_Click runs or a sign-in fails, which
 			// blocks double taps.
 			if (hitInfo.transform.name == "btn_g+" && allowClick == 0) {
 				if (Constants.SOUND_STATUS == 0) {
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
 				allowClick=1;
 				Invoke("Enable_Click",2f);
-				PopupManager.sInstance.AddButtonTapEffect(hitInfo.transform.gameObject,0.5f);
-				PopupManager.sInstance.disableClick(1.5f);
-				if (PopupManager.sInstance.isInternetAvailable ()) {
+				GameController.instance.AddButtonTouchEffect(hitInfo.transform.gameObject,0.5f);
+				GameController.instance.DisableTouchForDelay(1.5f, true);
+				if (GameController.instance.isInternetAvailable ()) {
 					googleplaygameservices.googleBtn_pressed=1;
-					PopupManager.increase_count=0;
+					GameController.increase_count=0;
 					PlayGameServices.authenticate();
 				}
 				else {
-					PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+					GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 				}
 			}
 			else if(hitInfo.transform.name == "btn_close" && allowClick == 0) {
 				// close pop up
 				if (Constants.SOUND_STATUS == 0) {
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
 				allowClick=1;
 				Invoke("Enable_Click",2f);
-				PopupManager.sInstance.AddButtonTapEffect(hitInfo.transform.gameObject,0.5f);
-				PopupManager.sInstance.disableClick(1.5f);
+				GameController.instance.AddButtonTouchEffect(hitInfo.transform.gameObject,0.5f);
+				GameController.instance.DisableTouchForDelay(1.5f, true);
 				StartCoroutine(closePopup(0));
 			}
 			else if (hitInfo.transform.name == "btn_ok" && allowClick == 0) {
 				// Done
 				if (Constants.SOUND_STATUS == 0) {
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
 				allowClick=1;
 				Invoke("Enable_Click",2f);
-				PopupManager.sInstance.AddButtonTapEffect(hitInfo.transform.gameObject,0.5f);
-				PopupManager.sInstance.disableClick(1.5f);
+				GameController.instance.AddButtonTouchEffect(hitInfo.transform.gameObject,0.5f);
+				GameController.instance.DisableTouchForDelay(1.5f, true);
 				StartCoroutine(closePopup(1));
 				showLog("btn_ok");
 			}
 			else if (hitInfo.transform.name == "btn_pay" && allowClick == 0) {
 				// seeing 24Hrs Mode okay and Started.
 				if (Constants.SOUND_STATUS == 0) {
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
 				allowClick=1;
-				PopupManager.sInstance.AddButtonTapEffect(hitInfo.transform.gameObject,0.5f);
-				PopupManager.sInstance.disableClick(1.5f);
+				GameController.instance.AddButtonTouchEffect(hitInfo.transform.gameObject,0.5f);
+				GameController.instance.DisableTouchForDelay(1.5f, true);
 				// Tapping the pay button after the mode is unlocked only closes the popup.
 				if (hitInfo.transform.FindChild("btn_pay_text").gameObject.GetComponent<TextMesh>().text.Equals("Saw Mode Unlocked")) {
-					Destroy(PopupManager.sInstance.popScreen());
+					Destroy(GameController.instance.PopWindow());
 				}
 				else {
 					StartCoroutine(OnPayClick());
@@ -162,7 +162,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 
 	IEnumerator OnPayClick () {
 		if (isVideoAvailable) {
-			PopupManager.increase_count=0;
+			GameController.increase_count=0;
 			Vungle.displayAdvert (false);
 			Constants.setVideoTimeStamp();
 			StartCoroutine ("startTimer");
@@ -173,13 +173,13 @@ public class s_UnlockSawMode : MonoBehaviour {
 			if (PlayerPrefs.GetInt("24HoursMode",0) == 0) {
 				PlayerPrefs.SetInt("24HoursMode",1);
 				PlayerPrefs.SetString("TimeStamp",(Constants.GetCurrentTimeStamp()+Constants.ModeUnlockInterval).ToString());
-				Destroy(PopupManager.sInstance.popScreen());
-				PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock","Unlock24HoursMoreApps"));
+				Destroy(GameController.instance.PopWindow());
+				GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/Unlock24HoursMoreApps"));
 				LocalNotificationPlugin.setNotification(1440,"Mode Unlocked","Saw Mode Unlocked! Have Fun With Addictive Gameplay!","tag","0","0"); // 1440 in Min
 			}
 			else {
-				Destroy(PopupManager.sInstance.popScreen());
-				PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock","Unlock24HoursOtherMode"));
+				Destroy(GameController.instance.PopWindow());
+				GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/Unlock24HoursOtherMode"));
 			}
 		}
 		yield return new WaitForSeconds (0.5f);
@@ -189,7 +189,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 		yield return new WaitForSeconds (2f);
 		// If showing the ad paused the app, the popup is left for destroyPopupOnResume to close.
 		if (!isApplicationPaused) {
-			PopupManager.sInstance.onBackButtonPressed();
+			GameController.instance.OnBackButtonPressed();
 		}
 	}
 
@@ -206,13 +206,13 @@ public class s_UnlockSawMode : MonoBehaviour {
 		// Closes the popup on return unless videoViewed already closed it, so it is not popped
 		// twice.
 		if (!isAdEndedEventCalled) {
-			Destroy(PopupManager.sInstance.popScreen());
+			Destroy(GameController.instance.PopWindow());
 		}
 	}
 
 	IEnumerator closePopup (int startMode) {
 		yield return new WaitForSeconds (1f);
-		PopupManager.sInstance.onBackButtonPressed();
+		GameController.instance.OnBackButtonPressed();
 		if (startMode == 1) {
 			Levelmanager.startLevel(2);
 		}
@@ -230,9 +230,9 @@ public class s_UnlockSawMode : MonoBehaviour {
 		// than 24 of 30 seconds.
 		if (timeWatched > 0.8*totalDuration) {
 			isAdEndedEventCalled=true;
-			PopupManager.sInstance.onBackButtonPressed();
+			GameController.instance.OnBackButtonPressed();
 			GameObject.Find("mode_selection_classic").transform.FindChild("btn_saw").FindChild("btn_lock").gameObject.SetActive(false);
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
 		}
 	}
 }

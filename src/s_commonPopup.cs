@@ -43,33 +43,33 @@ public class s_commonpopup : MonoBehaviour {
 	
 	void onTouchDownE (Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay (pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 		RaycastHit hit;
-		if(Physics.Raycast(ray,out hit,20f) && PopupManager.isTouchAvailable)
+		if(Physics.Raycast(ray,out hit,20f) && GameController.instance.isTouchAvailable)
 		{
 			if(hit.transform.name.Contains("btn_back") && allow_touch == true)
 			{
 				if(Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
 				
 				// allow_touch is never set back to true here, so each enabled instance acts on
 				// only one button tap.
 				allow_touch = false;
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
-						PopupManager.sInstance.disableClick(1f);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f);
+						GameController.instance.DisableTouchForDelay(1f, true);
 				Invoke("OnClose",(0.5f));
 			}
 			else if(hit.transform.name.Contains("btn_play") && allow_touch == true)
 			{
 				if(Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
 				allow_touch = false;
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
-						PopupManager.sInstance.disableClick(1f);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f);
+						GameController.instance.DisableTouchForDelay(1f, true);
 				Invoke("OnPlay",(0.5f));
 			}
 			else if(hit.transform.name.Contains("btn_get") && allow_touch == true)
@@ -77,10 +77,10 @@ public class s_commonpopup : MonoBehaviour {
 				allow_touch = false;
 				if(Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
-				PopupManager.sInstance.disableClick(1f);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f);
+				GameController.instance.DisableTouchForDelay(1f, true);
 				Invoke("OnFreeCoins",(0.5f));
 			}
 		}
@@ -88,14 +88,14 @@ public class s_commonpopup : MonoBehaviour {
 	
 	void OnFreeCoins()
 	{
-		PopupManager.logFlurryEvent("Store","7_Free_Coins_Click","Not_Enough_Coins");
-		PopupManager.sInstance.onBackButtonPressed();	
-		PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs","FreeCoins"));
+		GameController.logFlurryEvent("Store","7_Free_Coins_Click","Not_Enough_Coins");
+		GameController.instance.OnBackButtonPressed();	
+		GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/FreeCoins"));
 	}
 	
 	void OnPlay()
 	{
-		PopupManager.sInstance.onBackButtonPressed();
+		GameController.instance.OnBackButtonPressed();
 		 // Level 0 and negative levels start nothing; 1 and 2 only close this popup first.
 		 if(level != 0 && level < 3)
 		{
@@ -109,9 +109,9 @@ public class s_commonpopup : MonoBehaviour {
 			}
 			// Popping stops once MainScreen is on the stack, so the level starts from the main
 			// screen.
-			if(!PopupManager.sInstance.getItemOnStack().Contains("MainScreen"))
+			if(!GameController.instance.getItemOnStack().Contains("MainScreen"))
 			{
-				PopupManager.sInstance.onBackButtonPressed();
+				GameController.instance.OnBackButtonPressed();
 			}
 			Levelmanager.startLevel(level);
 		}
@@ -119,20 +119,20 @@ public class s_commonpopup : MonoBehaviour {
 		{
 			// Level 4 always pops two more screens with no stack check, three in all counting the
 			// first pop.
-			PopupManager.sInstance.onBackButtonPressed();
+			GameController.instance.OnBackButtonPressed();
 			if(GameObject.Find("FingooModeSelection"))
 			{
 				GameObject.Find("FingooModeSelection").GetComponent<s_fingooSelection>().level_Start = true;	
 			}
-			PopupManager.sInstance.onBackButtonPressed();
+			GameController.instance.OnBackButtonPressed();
 			Levelmanager.startLevel(level);
 		}
 		else if(level > 4)
 		{
-			PopupManager.sInstance.onBackButtonPressed();
-			if(!PopupManager.sInstance.getItemOnStack().Contains("MainScreen"))
+			GameController.instance.OnBackButtonPressed();
+			if(!GameController.instance.getItemOnStack().Contains("MainScreen"))
 			{
-				PopupManager.sInstance.onBackButtonPressed();
+				GameController.instance.OnBackButtonPressed();
 			}
 			Levelmanager.startLevel(level);
 		}
@@ -140,6 +140,6 @@ public class s_commonpopup : MonoBehaviour {
 	
 	void OnClose()
 	{
-		PopupManager.sInstance.onBackButtonPressed();
+		GameController.instance.OnBackButtonPressed();
 	}
 }

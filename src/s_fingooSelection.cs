@@ -57,22 +57,22 @@ public class s_fingooSelection : MonoBehaviour
 		// Timer slots 4 to 7 map to the same four modes, one above the mode list index.
 		if(Constants.checkTimerStart(4))
 		{
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");		
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");		
 			localTransform.FindChild("01_survival").FindChild("00_btn_lock").gameObject.SetActive(false);
 		}	
 		if(Constants.checkTimerStart(5))
 		{			
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("Score",5);		
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("Score",5);		
 			localTransform.FindChild("02_rapid_force").FindChild("00_btn_lock").gameObject.SetActive(false);
 		}
 		if(Constants.checkTimerStart(6))
 		{			
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("Score",6);		
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("Score",6);		
 			localTransform.FindChild("03_transformers-lock").FindChild("00_btn_lock").gameObject.SetActive(false);
 		}	
 		if(Constants.checkTimerStart(7))
 		{			
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("Score",7);		
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("Score",7);		
 			localTransform.FindChild("04_be-a-killer-lock").FindChild("00_btn_lock").gameObject.SetActive(false);
 		}
 	}
@@ -86,7 +86,7 @@ public class s_fingooSelection : MonoBehaviour
 		// mode_selection_other.
 		if(!level_Start)
 		{
-			PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/mode_selection","mode_selection_other"));
+			GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/mode_selection/mode_selection_other"));
 		}
 
 	}
@@ -95,23 +95,23 @@ public class s_fingooSelection : MonoBehaviour
 	{
 		if(Constants.SOUND_STATUS == 0)
 		{
-			PopupManager.sInstance.OnBtnClickSound();
+			GameController.instance.OnBtnClickSound();
 		}
 		
 		allow_touch = false;
-		// Touch returns after half of delay, 0.5 s, while disableClick blocks the popup manager
+		// Touch returns after half of delay, 0.5 s, while DisableTouchForDelay blocks the controller
 		// for the full 1 s.
 		Invoke("Enable_Click", delay / 2);
-		PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject, buttonEffectTime);
-		PopupManager.sInstance.disableClick(delay);
+		GameController.instance.AddButtonTouchEffect(hit.transform.gameObject, buttonEffectTime);
+		GameController.instance.DisableTouchForDelay(delay, true);
 	
 	}
 
 	void onTouchDownE (Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay (pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 		RaycastHit hit;
-		if(Physics.Raycast(ray,out hit,20f) && PopupManager.isTouchAvailable)
+		if(Physics.Raycast(ray,out hit,20f) && GameController.instance.isTouchAvailable)
 		{
 			// Saved so the delayed click handler can swap the sprite on the tapped button.
 			hitTransform = hit.transform;
@@ -153,12 +153,12 @@ public class s_fingooSelection : MonoBehaviour
 			if(Constants.coins > Constants.be_a_killer_value)
 			{
 				Constants.coins -= Constants.be_a_killer_value;
-				PopupManager.sInstance.UpdateGameCurrencyFromConstans();
+				GameController.instance.UpdateGameCurrencyFromConstans();
 				Gamedata_Manager.mlist_modeDetails[6].status = 1;
 			
 				hitTransform.gameObject.GetComponent<SpriteRenderer>().sprite = beAKiller;
-				PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("coins",7);
-				PopupManager.sInstance.ShowUnlockMessage(Constants.mode_unlocked_msg+ "Be A Killer Mode.",7,"Congratulations!");
+				GameController.instance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("coins",7);
+				GameController.instance.ShowUnlockMessage(Constants.mode_unlocked_msg+ "Be A Killer Mode.",7,"Congratulations!");
 				localTransform.FindChild("04_be-a-killer-lock").FindChild("00_btn_lock").gameObject.SetActive(false);
 			}
 			else
@@ -166,7 +166,7 @@ public class s_fingooSelection : MonoBehaviour
 
 				// Stores the level a not-enough-coins flow may start later.
 				level = 7;
-				PopupManager.sInstance.ShowNotEnough_Message(false);
+				GameController.instance.ShowNotEnough_Message(false);
 			}
 		}
 		else
@@ -183,18 +183,18 @@ public class s_fingooSelection : MonoBehaviour
 			if(Constants.coins > Constants.transformer_value)
 			{
 				Constants.coins -= Constants.transformer_value;
-				PopupManager.sInstance.UpdateGameCurrencyFromConstans();
+				GameController.instance.UpdateGameCurrencyFromConstans();
 				Gamedata_Manager.mlist_modeDetails[5].status = 1;
 				hitTransform.gameObject.GetComponent<SpriteRenderer>().sprite = transformer;
-				PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("coins",6);
-				PopupManager.sInstance.ShowUnlockMessage(Constants.mode_unlocked_msg+ "Transformer Mode.",6,"Congratulations!");
+				GameController.instance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("coins",6);
+				GameController.instance.ShowUnlockMessage(Constants.mode_unlocked_msg+ "Transformer Mode.",6,"Congratulations!");
 				localTransform.FindChild("03_transformers-lock").FindChild("00_btn_lock").gameObject.SetActive(false);
 			}
 			else
 			{
 
 				level = 6;
-				PopupManager.sInstance.ShowNotEnough_Message(false);
+				GameController.instance.ShowNotEnough_Message(false);
 			}
 		}
 		else
@@ -211,18 +211,18 @@ public class s_fingooSelection : MonoBehaviour
 			if(Constants.coins > Constants.rapidForce_Value)
 			{
 				Constants.coins -= Constants.rapidForce_Value;
-				PopupManager.sInstance.UpdateGameCurrencyFromConstans();
+				GameController.instance.UpdateGameCurrencyFromConstans();
 				Gamedata_Manager.mlist_modeDetails[4].status = 1;
 				hitTransform.gameObject.GetComponent<SpriteRenderer>().sprite = rapidForceUnlock;
-				PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("coins",5);
-				PopupManager.sInstance.ShowUnlockMessage(Constants.mode_unlocked_msg+ "Rapid Fire Mode.",5,"Congratulations!");
+				GameController.instance.UICamera.GetComponent<Gamedata_Manager>().Unlock_fingoo_subMode("coins",5);
+				GameController.instance.ShowUnlockMessage(Constants.mode_unlocked_msg+ "Rapid Fire Mode.",5,"Congratulations!");
 				localTransform.FindChild("02_rapid_force").FindChild("00_btn_lock").gameObject.SetActive(false);
 			}
 			else
 			{
 
 				level = 5;
-				PopupManager.sInstance.ShowNotEnough_Message(false);
+				GameController.instance.ShowNotEnough_Message(false);
 			}
 		}
 		else
@@ -237,7 +237,7 @@ public class s_fingooSelection : MonoBehaviour
 		if(Gamedata_Manager.mlist_modeDetails!=null && Gamedata_Manager.mlist_modeDetails[3].status == 0)
 		{
 			// Survival is not bought with coins; while locked it opens the twitter unlock popup.
-			PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/mode_selection","mode_unlock_fingoo_twitter"));
+			GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/mode_selection/mode_unlock_fingoo_twitter"));
 		}
 		else
 		{	
@@ -254,13 +254,13 @@ public class s_fingooSelection : MonoBehaviour
     
 		level_Start = true;
 		yield return new WaitForSeconds(delay / 2);	
-		PopupManager.sInstance.onBackButtonPressed();	
+		GameController.instance.OnBackButtonPressed();	
 		Levelmanager.startLevel(levelMode);	
 	}
 
 	void OnCloseTap()
 	{
-		PopupManager.sInstance.onBackButtonPressed();
+		GameController.instance.OnBackButtonPressed();
 	}
 	
 	// Use this for initialization

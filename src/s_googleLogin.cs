@@ -30,9 +30,9 @@ public class s_googleLogin : MonoBehaviour {
 	
 	void onTouchDownE (Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay (pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 		RaycastHit hit;
-		// Unlike the other popups, PopupManager.isTouchAvailable is not checked here; allowClick
+		// Unlike the other popups, GameController.instance.isTouchAvailable is not checked here; allowClick
 		// alone blocks repeat taps.
 		if(Physics.Raycast(ray,out hit,20f))
 		{
@@ -40,11 +40,11 @@ public class s_googleLogin : MonoBehaviour {
 			{
 				if(Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound();
+					GameController.instance.OnBtnClickSound();
 				}
 				allowClick = false;
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
-				PopupManager.sInstance.disableClick(1f);
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f);
+				GameController.instance.DisableTouchForDelay(1f, true);
 				// Touch returns after 1 s, after the 0.5 s action has run.
 				Invoke("Enable_Click",1f);
 				Invoke("OnLogin",(0.5f));
@@ -55,11 +55,11 @@ public class s_googleLogin : MonoBehaviour {
 				{
 					if(Constants.SOUND_STATUS == 0)
 					{
-						PopupManager.sInstance.OnBtnClickSound();
+						GameController.instance.OnBtnClickSound();
 					}
 					allowClick = false;
-					PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f);
-					PopupManager.sInstance.disableClick(1f);
+					GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f);
+					GameController.instance.DisableTouchForDelay(1f, true);
 					Invoke("Enable_Click",1f);
 					Invoke("closePopup",(0.5f));
 				}
@@ -71,27 +71,27 @@ public class s_googleLogin : MonoBehaviour {
 	
 	void OnLogin()
 	{
-		if(PopupManager.sInstance.isInternetAvailable())
+		if(GameController.instance.isInternetAvailable())
 		{
 			// MainScreen clicks are disabled first so nothing is tapped while authentication runs.
 			if(GameObject.Find("MainScreen"))
 			{
 				GameObject.Find("MainScreen").GetComponent<MainScreen>().disable_Click();
 			}
-			PopupManager.sInstance.onBackButtonPressed();
-			PopupManager.increase_count = 0;
+			GameController.instance.OnBackButtonPressed();
+			GameController.increase_count = 0;
 			// Value 2 is read elsewhere to tell which button started the sign in.
 			googleplaygameservices.googleBtn_pressed = 2;
 			PlayGameServices.authenticate();
 		}
 		else
 		{
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 	
 	void closePopup()
 	{
-		PopupManager.sInstance.onBackButtonPressed();
+		GameController.instance.OnBackButtonPressed();
 	}
 }

@@ -93,7 +93,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 
 		// The video route needs a connection, an available advert and a cached ad. If any is
 		// missing, the button offers the 24-hour unlock instead.
-		if (PopupManager.sInstance.isInternetAvailable () && Vungle.isAdvertAvailable() && Constants.isVungleAdCached) {
+		if (GameController.instance.isInternetAvailable () && Vungle.isAdvertAvailable() && Constants.isVungleAdCached) {
 			isVideoAvailable = true;
 			txt_playAVideo.text = "Watch A Video To Unlock Now";
 		} else {
@@ -127,7 +127,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 				// popup does not unlock it twice.
 				if(Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails[3].status <= 0)
 				{
-					PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");
+					GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");
 					GameObject.Find("FingooModeSelection").transform.FindChild("01_survival").FindChild("00_btn_lock").gameObject.SetActive(false);
 				}
 				txt.text = "Mode Unlocked";
@@ -166,19 +166,19 @@ public class s_playwithfingoo_locked : MonoBehaviour
 	{
 		if(Constants.SOUND_STATUS == 0)
 		{
-			PopupManager.sInstance.OnBtnClickSound ();
+			GameController.instance.OnBtnClickSound ();
 		}
-		// Local taps are blocked for half the delay, while PopupManager blocks taps globally for
+		// Local taps are blocked for half the delay, while GameController blocks taps globally for
 		// the full delay.
 		allowClick = false;
 		Invoke("Enable_Click",delay/2);
-		PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime); //Adding Effect
-		PopupManager.sInstance.disableClick (delay);
+		GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime); //Adding Effect
+		GameController.instance.DisableTouchForDelay (delay, true);
 	}
 
 	private void onTouchDownE(Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit hit;
 
 		if (Physics.Raycast(ray, out hit, 20.0f))
@@ -187,22 +187,22 @@ public class s_playwithfingoo_locked : MonoBehaviour
 			{
 				if(Constants.SOUND_STATUS == 0)
 				{
-					PopupManager.sInstance.OnBtnClickSound ();
+					GameController.instance.OnBtnClickSound ();
 				}
 				// The pay button never re-enables allowClick, because the screen is either left or
 				// replaced.
 				allowClick = false;
-				PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime); //Adding Effect
+				GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime); //Adding Effect
 
 				if(isVideoAvailable)
 				{
 					// Uses a longer global block so the ad has time to open before another tap is
 					// accepted.
-					PopupManager.sInstance.disableClick (1.5f);
+					GameController.instance.DisableTouchForDelay (1.5f, true);
 				}
 				else
 				{
-					PopupManager.sInstance.disableClick (delay);
+					GameController.instance.DisableTouchForDelay (delay, true);
 				}
 				StartCoroutine(OnPayClick());
 
@@ -238,7 +238,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		if(isVideoAvailable)
 		{
 			// The count is reset to 0 before an ad is shown.
-			PopupManager.increase_count = 0; //setting variable to load ads
+			GameController.increase_count = 0; //setting variable to load ads
 			Vungle.displayAdvert(false);
 			isTwitterFollowUsCalled = true;
 			Constants.setVideoTimeStamp();
@@ -248,7 +248,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 		else
 		{
-			Destroy(PopupManager.sInstance.popScreen());
+			Destroy(GameController.instance.PopWindow());
 			//locking with 24 hours
 			if(PlayerPrefs.GetInt("24HoursMode",0) == 0)
 			{
@@ -256,13 +256,13 @@ public class s_playwithfingoo_locked : MonoBehaviour
 				// The unlock time is stored as a string because PlayerPrefs has no double type.
 				// checkTimerStart parses it back.
 				PlayerPrefs.SetString("TimeStamp", (Constants.GetCurrentTimeStamp()+Constants.ModeUnlockInterval).ToString());
-				PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock","Unlock24HoursMoreApps"));
+				GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/Unlock24HoursMoreApps"));
 				// 1440 minutes equals the 24-hour wait.
 				LocalNotificationPlugin.setNotification(1440, "Mode Unlocked","Fingoo Modes Unlocked! Have Fun With Addictive Gameplay!", "tag","0","0"); //Setting Local Notification
 			}
 			else
 			{
-				PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock","Unlock24HoursOtherMode"));
+				GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/Unlock24HoursOtherMode"));
 			}
 
 		}
@@ -276,7 +276,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		yield return new WaitForSeconds(2);
 			if(!isApplicationPaused)
 		{
-			PopupManager.sInstance.onBackButtonPressed();
+			GameController.instance.OnBackButtonPressed();
 		}
 
 	}
@@ -284,15 +284,15 @@ public class s_playwithfingoo_locked : MonoBehaviour
 	private IEnumerator OnCommon_share_Click()
 	{
 		yield return new WaitForSeconds(delay/2);
-		PopupManager.sInstance.onBackButtonPressed();
-		PopupManager.sInstance.disableClick (1.0f);
-		PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/mode_selection", "share_fb_twitter"));
+		GameController.instance.OnBackButtonPressed();
+		GameController.instance.DisableTouchForDelay (1.0f, true);
+		GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/mode_selection/share_fb_twitter"));
 	}
 
 	private IEnumerator On_FB_Share_Click()
 	{
 		yield return new WaitForSeconds(delay/2);
-		if(PopupManager.sInstance.isInternetAvailable ())
+		if(GameController.instance.isInternetAvailable ())
 		{
 			if(FacebookHelper.facebookInstance.IsUserLogedIn())
 			{
@@ -307,7 +307,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 		else
 		{
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
@@ -316,7 +316,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		// An empty or whitespace post id counts as a failed share.
 		if(PostId.Trim().Length > 0)
 		{
-			PopupManager.logFlurryEvent("Social","4_Share_On_Facebook","Play_With_Fingoo_Mode");
+			GameController.logFlurryEvent("Social","4_Share_On_Facebook","Play_With_Fingoo_Mode");
 			OnSuccess(true,"FB_Share");
 		}
 	}
@@ -351,7 +351,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		{
 			// Skipped when the ad already unlocked the mode, because videoViewed has closed this
 			// screen itself.
-			Destroy(PopupManager.sInstance.popScreen());
+			Destroy(GameController.instance.PopWindow());
 		}
 	}
 
@@ -363,7 +363,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 		if(isresult)
 		{
-			PopupManager.logFlurryEvent ("Social", "5_Like_Us_On_Facebook", "Play_With_Fingoo_Mode");
+			GameController.logFlurryEvent ("Social", "5_Like_Us_On_Facebook", "Play_With_Fingoo_Mode");
 			OnSuccess(true,"FB_Like");
 		}
 	}
@@ -371,7 +371,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 	private IEnumerator On_FB_Like_Click()
 	{
 		yield return new WaitForSeconds(delay/2);
-		if(PopupManager.sInstance.isInternetAvailable ())
+		if(GameController.instance.isInternetAvailable ())
 		{
 			if(FacebookHelper.facebookInstance.IsUserLogedIn())
 			{
@@ -384,14 +384,14 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 		else
 		{
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
 	public void CheckforPageLiked()
 	{
 		if(FBLoadingbar == null){
-			FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading","Loading");
+			FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 			FBLoadingbar.transform.parent = base.transform;
 			FBLoadingbar.transform.localPosition = new Vector3(0.0f,0.0f,-1.0f); // To Remove Z Fighting.
 		}
@@ -406,7 +406,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 		if(isresult)
 		{
-			PopupManager.logFlurryEvent ("Social", "5_Like_Us_On_Facebook", "Play_With_Fingoo_Mode");
+			GameController.logFlurryEvent ("Social", "5_Like_Us_On_Facebook", "Play_With_Fingoo_Mode");
 			OnSuccess(true,"FB_Like");
 		}
 		else
@@ -421,15 +421,15 @@ public class s_playwithfingoo_locked : MonoBehaviour
 	private IEnumerator On_FB_Invite_Click()
 	{
 		yield return new WaitForSeconds(delay/2);
-		if(PopupManager.sInstance.isInternetAvailable ())
+		if(GameController.instance.isInternetAvailable ())
 		{
 			if(FacebookHelper.facebookInstance.IsUserLogedIn())
 			{
-				PopupManager.sInstance.onBackButtonPressed();
+				GameController.instance.OnBackButtonPressed();
 
-				GameObject Temp = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/InviteFriends","supportYourFriends");
+				GameObject Temp = GameController.instance.SpawnUIWindowFromResources("Prefabs/InviteFriends/supportYourFriends");
 				Temp.GetComponent<s_FBInviteFriend>().called_screen = "playWithFingoo_mode";
-				PopupManager.sInstance.pushScreen(Temp);
+				GameController.instance.PushWindow(Temp);
 				Temp = null;
 			}
 			else
@@ -439,18 +439,18 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 		else
 		{
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
 	private void OnFBLogin()
 	{
-		if(PopupManager.sInstance.isInternetAvailable ())
+		if(GameController.instance.isInternetAvailable ())
 		{
-			FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading","Loading");
+			FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 			FBLoadingbar.transform.parent = base.transform;
 			FBLoadingbar.transform.localPosition = new Vector3(0.0f,0.0f,-1.0f); // To Remove z Fighting.
-			PopupManager.sInstance.UICamera.GetComponent<FacebookHelper>().Login((bool IsUserLogedIn) =>
+			GameController.instance.UICamera.GetComponent<FacebookHelper>().Login((bool IsUserLogedIn) =>
 			{
 				// The loading bar is looked up again by child name because another spawn may have
 				// replaced the field.
@@ -461,7 +461,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 				}
 				if(IsUserLogedIn)
 				{
-					PopupManager.logFlurryEvent("Social","2_Facebook_Login","Play_With_Fingoo_Mode");
+					GameController.logFlurryEvent("Social","2_Facebook_Login","Play_With_Fingoo_Mode");
 					// FBClickValue selects which action to retry after login: 1 invite, 2 like, 3
 					// share.
 					if(FBClickValue == 1)
@@ -481,19 +481,19 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 		else
 		{
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
 	private IEnumerator On_TW_Post_Click()
 	{
 		yield return new WaitForSeconds(delay/2);
-		if(PopupManager.sInstance.isInternetAvailable ())
+		if(GameController.instance.isInternetAvailable ())
 		{
 			isTwitterFollowUsCalled = true;
 			if(!FacebookHelper.twitterInstance.isUserLoggin())
 			{
-				FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading","Loading");
+				FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 				FBLoadingbar.transform.parent = base.transform;
 				FBLoadingbar.transform.localPosition = new Vector3(0.0f,0.0f,-1.0f); // To Remove z Fighting.
 				FacebookHelper.twitterInstance.Login((bool IsUserLogedIn) =>
@@ -515,13 +515,13 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 		else
 		{
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
 	private void TwittwePost()
 	{
-		FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Loading","Loading");
+		FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 		FBLoadingbar.transform.parent = base.transform;
 		FBLoadingbar.transform.localPosition = new Vector3(0.0f,0.0f,-1.0f); // To Remove z Fighting.
 		FacebookHelper.twitterInstance.PostDialog(string.Empty, (bool isShare) => {
@@ -531,7 +531,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 			}
 			if(isShare)
 			{
-				PopupManager.logFlurryEvent("Social","7_Post_On_Twitter ","Play_With_Fingoo_Mode");
+				GameController.logFlurryEvent("Social","7_Post_On_Twitter ","Play_With_Fingoo_Mode");
 				OnSuccess(true,"TW_Post");
 			}
 			MoPubAndroid.hideBanner(true);
@@ -541,20 +541,20 @@ public class s_playwithfingoo_locked : MonoBehaviour
 	private IEnumerator On_TW_Follow_Click()
 	{
 		yield return new WaitForSeconds(delay/2);
-		if(PopupManager.sInstance.isInternetAvailable ())
+		if(GameController.instance.isInternetAvailable ())
 		{
 			TwittweFollowUs();
 		}
 		else
 		{
-			PopupManager.sInstance.ShowMessage(Constants.connection_error_msg,"ALERT!");
+			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
 	private void TwittweFollowUs()
 	{
-		PopupManager.logFlurryEvent("Store","4_Free_Coins","Follow_On_Twitter");
-		PopupManager.logFlurryEvent("Social","6_Follow_On_Twitter ","Free_Coins");
+		GameController.logFlurryEvent("Store","4_Free_Coins","Follow_On_Twitter");
+		GameController.logFlurryEvent("Social","6_Follow_On_Twitter ","Free_Coins");
 		Application.OpenURL("https://mobile.twitter.com/LannoLin");
 		// Counts as success as soon as the page is opened, without checking that a follow
 		// happened.
@@ -566,7 +566,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 	private IEnumerator OnCloseClick()
 	{
 		yield return new WaitForSeconds(delay/2);
-		PopupManager.sInstance.onBackButtonPressed();
+		GameController.instance.OnBackButtonPressed();
 	}
 
 	private void Enable_Click()
@@ -600,9 +600,9 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		if(Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails[3].status <= 0 && PlayerPrefs.GetInt("Twitter_Tweet_mode",0) >= 1 && PlayerPrefs.GetInt("Twitter_Twitter_Follow_mode",0) >= 1)
 		{
 			GameObject.Find("FingooModeSelection").transform.FindChild("01_survival").FindChild("00_btn_lock").gameObject.SetActive(false);
-			PopupManager.sInstance.onBackButtonPressed();
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode(result_type);
-			PopupManager.sInstance.ShowUnlockMessage(Constants.mode_unlocked_msg+"Survival Mode.", 4, "Congratulations!");
+			GameController.instance.OnBackButtonPressed();
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode(result_type);
+			GameController.instance.ShowUnlockMessage(Constants.mode_unlocked_msg+"Survival Mode.", 4, "Congratulations!");
 		}
 
 		if(Clicked_object != null && result)
@@ -628,9 +628,9 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		if (timeWatched >= (0.8 * totalDuration)) {
 			isAdEndedEventCalled = true;
 			GameObject.Find("FingooModeSelection").transform.FindChild("01_survival").FindChild("00_btn_lock").gameObject.SetActive(false);
-			PopupManager.sInstance.onBackButtonPressed();
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");
-			PopupManager.sInstance.ShowUnlockMessage(Constants.mode_unlocked_msg+"Survival Mode.", 4, "Congratulations!");
+			GameController.instance.OnBackButtonPressed();
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");
+			GameController.instance.ShowUnlockMessage(Constants.mode_unlocked_msg+"Survival Mode.", 4, "Congratulations!");
 		}
 	}
 }

@@ -26,16 +26,16 @@ public class s_rateus : MonoBehaviour
 	{
 		if(Constants.SOUND_STATUS == 0)
 		{
-			PopupManager.sInstance.OnBtnClickSound ();
+			GameController.instance.OnBtnClickSound ();
 		}
 		allowClick = false;
-		PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,0.5f); //Adding Effect
-		PopupManager.sInstance.disableClick (0.5f);
+		GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,0.5f); //Adding Effect
+		GameController.instance.DisableTouchForDelay (0.5f, true);
 	}
 
 	private void onTouchDownE(Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay (pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 		RaycastHit hit;
 
 		if (Physics.Raycast (ray, out hit, 20f)) {
@@ -43,7 +43,7 @@ public class s_rateus : MonoBehaviour
 				OnBtnClick (hit.transform);
 				StartCoroutine (OnNoClick ());
 			} else if (hit.transform.name == "btn_yes" && allowClick) {
-				PopupManager.logFlurryEvent("Main_Screen","8_Rate_US","Popup");
+				GameController.logFlurryEvent("Main_Screen","8_Rate_US","Popup");
 				OnBtnClick (hit.transform);
 				StartCoroutine (OnYesClick ());
 			}
@@ -53,18 +53,18 @@ public class s_rateus : MonoBehaviour
 	private IEnumerator OnNoClick()
 	{
 		yield return new WaitForSeconds (0.5f);
-		PopupManager.sInstance.onBackButtonPressed ();
+		GameController.instance.OnBackButtonPressed ();
 	}
 
 	private IEnumerator OnYesClick()
 	{
 		yield return new WaitForSeconds (0.5f);
 		// The count is reset to 0 before an ad is shown.
-		PopupManager.increase_count = 0; //setting variable to load ads
+		GameController.increase_count = 0; //setting variable to load ads
 		// Saved before the store opens, so the prompt can tell that rating was done even if the
 		// app is left.
 		PlayerPrefs.SetInt("rateus_done", 1);
 		Application.OpenURL(Constants.RATE_US_URL);
-		PopupManager.sInstance.onBackButtonPressed ();
+		GameController.instance.OnBackButtonPressed ();
 	}
 }

@@ -38,7 +38,7 @@ public class s_selectClassicMode : MonoBehaviour
 		// shown.
 		if(Constants.checkTimerStart(1))
 		{
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Score");
 			this.localTransform.FindChild("btn_saw").FindChild("btn_lock").gameObject.SetActive(false);
 		}
 	}
@@ -60,7 +60,7 @@ public class s_selectClassicMode : MonoBehaviour
 		// sees it right away.
 		if(Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails[1].status <= 0  && PlayGameServices.isSignedIn())
 		{
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("GPGS_Login");
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("GPGS_Login");
 			if (Gamedata_Manager.mlist_modeDetails != null)
 			{
 				Gamedata_Manager.mlist_modeDetails[1].status = 1;
@@ -74,11 +74,11 @@ public class s_selectClassicMode : MonoBehaviour
 	{
 		if(Constants.SOUND_STATUS == 0)
 		{
-			PopupManager.sInstance.OnBtnClickSound ();
+			GameController.instance.OnBtnClickSound ();
 		}
 		allowClick = 1;
-		PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime); //Adding Effect
-		PopupManager.sInstance.disableClick (delay);
+		GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime); //Adding Effect
+		GameController.instance.DisableTouchForDelay (delay, true);
 		Invoke("EnableClick",2f);
 	}
 
@@ -87,7 +87,7 @@ public class s_selectClassicMode : MonoBehaviour
 	}
 	private void onTouchDownE(Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit hit;
 
 		if (Physics.Raycast(ray, out hit, 20.0f))
@@ -117,24 +117,24 @@ public class s_selectClassicMode : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		if (mode == 1) // Bitten Mode
 		{
-			PopupManager.sInstance.onBackButtonPressed ();
+			GameController.instance.OnBackButtonPressed ();
 			Levelmanager.startLevel(1);
 		}
 		else if(mode == 2) // Smiley Mode
 		{
 			if(Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails[1].status >= 1)
 			{
-				PopupManager.sInstance.onBackButtonPressed();
+				GameController.instance.OnBackButtonPressed();
 				Levelmanager.startLevel(2);
 			}
 			else if(Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails[1].status == 0)
 			{
-				PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/mode_selection","mode_unlock_saw")); // showing locked popup by default
+				GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/mode_selection/mode_unlock_saw")); // showing locked popup by default
 			}
 		}
 		else if (mode == 0)
 		{
-			PopupManager.sInstance.onBackButtonPressed ();
+			GameController.instance.OnBackButtonPressed ();
 		}
 	}
 

@@ -305,24 +305,24 @@ public class s_shopScreen : MonoBehaviour
 
 	void OnTouchDown (Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay (pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 		RaycastHit hit;
 		// 1 << 8 is 256, and inverting it lets the ray hit every layer except layer 8.
 		int layer_mask = 1 << 8;
 		layer_mask = ~layer_mask;//It gives us all layers layers except layer 8
 		// A release that ends a drag, misses everything or arrives while popups block touches does
 		// nothing except clear isDragging.
-		if (Physics.Raycast (ray, out hit, 20f, layer_mask) && !isDragging && PopupManager.isTouchAvailable) {
+		if (Physics.Raycast (ray, out hit, 20f, layer_mask) && !isDragging && GameController.instance.isTouchAvailable) {
 			// Names are matched by substring, so "ch_", "weapon_", "power_" and "IAP_" must not
 			// appear in the names of other tappable objects. allow_touch blocks further taps until
 			// Enable_Click runs after delay (1 s).
 			if (hit.transform.name.Contains ("ch_") && allow_touch) {
 				allow_touch = false;
 				if (Constants.SOUND_STATUS == 0 && hit.transform.FindChild ("light_character") == null) {
-					PopupManager.sInstance.OnBtnClickSound ();
+					GameController.instance.OnBtnClickSound ();
 				}
 				Invoke ("Enable_Click", delay);
-				PopupManager.sInstance.disableClick (delay);
+				GameController.instance.DisableTouchForDelay (delay, true);
 				// Tapping the character that already carries the highlight plays no sound and
 				// changes nothing, but still locks input for the delay.
 				if (hit.transform.FindChild ("light_character") == null) {
@@ -331,29 +331,29 @@ public class s_shopScreen : MonoBehaviour
 			} else if (hit.transform.name.Contains ("weapon_") && allow_touch) {
 				allow_touch = false;
 				if (Constants.SOUND_STATUS == 0 && hit.transform.FindChild ("light_weapon") == null) {
-					PopupManager.sInstance.OnBtnClickSound ();
+					GameController.instance.OnBtnClickSound ();
 				}
 				Invoke ("Enable_Click", delay);
-				PopupManager.sInstance.disableClick (delay);
+				GameController.instance.DisableTouchForDelay (delay, true);
 				OnBtn_BuyClick (hit.transform, mlist_wp_details, 1);
 			} else if (hit.transform.name.Contains ("power_") && allow_touch) {
 				allow_touch = false;
 				if (Constants.SOUND_STATUS == 0 && hit.transform.FindChild ("light_power") == null) {
-					PopupManager.sInstance.OnBtnClickSound ();
+					GameController.instance.OnBtnClickSound ();
 				}
 				Invoke ("Enable_Click", delay);
-				PopupManager.sInstance.disableClick (delay);
+				GameController.instance.DisableTouchForDelay (delay, true);
 				OnBtn_BuyClick (hit.transform, mlist_pwr_details, 2);
 			} else if (hit.transform.name == "fingoo" && allow_touch) {
 				if (Constants.SOUND_STATUS == 0 && !character_tab.gameObject.activeSelf) {
-					PopupManager.sInstance.OnBtnClickSound ();
+					GameController.instance.OnBtnClickSound ();
 				}
 				allow_touch = false;
 				Invoke ("Enable_Click", delay);
 				Change_tab (0);
 			} else if (hit.transform.name == "weapons" && allow_touch) {
 				if (Constants.SOUND_STATUS == 0 && !weapon_tab.gameObject.activeSelf) {
-					PopupManager.sInstance.OnBtnClickSound ();
+					GameController.instance.OnBtnClickSound ();
 				}
 				allow_touch = false;
 				Invoke ("Enable_Click", delay);
@@ -361,30 +361,30 @@ public class s_shopScreen : MonoBehaviour
 			} else if (hit.transform.name == "btn-close" && allow_touch) {
 				allow_touch = false;
 				if (Constants.SOUND_STATUS == 0) {
-					PopupManager.sInstance.OnBtnClickSound ();
+					GameController.instance.OnBtnClickSound ();
 				}
 				// Closing waits half the delay so the tap effect can play first.
 				Invoke ("OnClose", delay / 2.0f);
 				Invoke ("Enable_Click", delay);
-				PopupManager.sInstance.AddButtonTapEffect (hit.transform.gameObject, delay / 2.0f);
-				PopupManager.sInstance.disableClick (delay);
+				GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, delay / 2.0f);
+				GameController.instance.DisableTouchForDelay (delay, true);
 			} else if (hit.transform.name == "getFreeCoins" && allow_touch) {
 				allow_touch = false;
 				if (Constants.SOUND_STATUS == 0) {
-					PopupManager.sInstance.OnBtnClickSound ();
+					GameController.instance.OnBtnClickSound ();
 				}
 				Invoke ("Enable_Click", delay);
 				Invoke ("OnFreeCoinsClick", delay / 2.0f);
-				PopupManager.sInstance.AddButtonTapEffect (hit.transform.gameObject, delay / 2.0f);
-				PopupManager.sInstance.disableClick (delay);
+				GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, delay / 2.0f);
+				GameController.instance.DisableTouchForDelay (delay, true);
 			} else if (hit.transform.name.Contains ("IAP_") && allow_touch) {
 				allow_touch = false;
 				if (Constants.SOUND_STATUS == 0) {
-					PopupManager.sInstance.OnBtnClickSound ();
+					GameController.instance.OnBtnClickSound ();
 				}
 				Invoke ("Enable_Click", delay);
-				PopupManager.sInstance.AddButtonTapEffect (hit.transform.gameObject, delay / 2.0f);
-				PopupManager.sInstance.disableClick (delay);
+				GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, delay / 2.0f);
+				GameController.instance.DisableTouchForDelay (delay, true);
 				// Records which coin pack was tapped, as "coins;" followed by the object name, for
 				// example "coins;IAP_3".
 				PlayerPrefs.SetString ("Clicked_inapp", "coins;" + hit.transform.name);
@@ -406,7 +406,7 @@ public class s_shopScreen : MonoBehaviour
 		// The half-second wait lets the button tap effect finish before the store or alert
 		// appears.
 		yield return new WaitForSeconds (.5f);
-		if (PopupManager.sInstance.isInternetAvailable ()) {
+		if (GameController.instance.isInternetAvailable ()) {
 			// The pack number is the text after the first underscore, for example "IAP_3" gives 3.
 			// Numbers 1 to 5 map to a product and a coin amount. Any other number leaves
 			// reward_value at 0, and no click event is logged.
@@ -431,23 +431,23 @@ public class s_shopScreen : MonoBehaviour
 			}
 			
 			if (reward_value != 0) {
-				PopupManager.logFlurryEvent ("Store", "3_Click_Coins", "Click_On_Coins_" + reward_value + string.Empty);
+				GameController.logFlurryEvent ("Store", "3_Click_Coins", "Click_On_Coins_" + reward_value + string.Empty);
 			}
 			// Coins are added only inside the success callback, so a cancelled or failed purchase
 			// changes nothing but shows the failure message.
 			s_inapp_manager.PurchaseProduct (product_id, true, (didsucceded, productID) => {
 				if (didsucceded) {
 					Constants.coins += reward_value;
-					PopupManager.sInstance.UpdateGameCurrencyFromConstans ();
+					GameController.instance.UpdateGameCurrencyFromConstans ();
 					update_currancy ();
 					if (reward_value != 0) {
-						PopupManager.logFlurryEvent ("Store", "3_Click_Coins", "Successfully_Purchased_Coins_" + reward_value + string.Empty);
+						GameController.logFlurryEvent ("Store", "3_Click_Coins", "Successfully_Purchased_Coins_" + reward_value + string.Empty);
 					}
 					// Any successful coin purchase also marks that an in-app purchase has been
 					// made and updates the ads setting.
 					PlayerPrefs.SetInt ("AnyInAppDone", 1);
-					PopupManager.sInstance.setRemove_Ads_val ();
-					PopupManager.sInstance.ShowMessage (Constants.inapp_success_msg, "Congratulations!");
+					GameController.instance.setRemove_Ads_val ();
+					GameController.instance.ShowMessage (Constants.inapp_success_msg, "Congratulations!");
 					
                     GameObject remove_ad = GameObject.Find("12_christmas-logo-1");
                     if (remove_ad != null)
@@ -456,7 +456,7 @@ public class s_shopScreen : MonoBehaviour
                         remove_ad.SetActive(false);
                     }
 				} else {
-					PopupManager.sInstance.ShowMessage (Constants.inapp_Failed_msg, "Oops!");
+					GameController.instance.ShowMessage (Constants.inapp_Failed_msg, "Oops!");
 				}
 			});
 		} else {
@@ -482,9 +482,9 @@ public class s_shopScreen : MonoBehaviour
 				reward_value = 2000000;
 			}
 			if (reward_value != 0) {
-				PopupManager.logFlurryEvent ("Store", "3_Click_Coins", "Click_On_Coins_" + reward_value + string.Empty);
+				GameController.logFlurryEvent ("Store", "3_Click_Coins", "Click_On_Coins_" + reward_value + string.Empty);
 			}
-			PopupManager.sInstance.ShowMessage (Constants.connection_error_msg, "ALERT!");
+			GameController.instance.ShowMessage (Constants.connection_error_msg, "ALERT!");
 		}
 	}
 
@@ -492,22 +492,22 @@ public class s_shopScreen : MonoBehaviour
 	{
 		// The analytics label records which tab was open when free coins was tapped.
 		if (current_open_tab == 0) {
-			PopupManager.logFlurryEvent ("Store", "7_Free_Coins_Click", "Tab_Character");
+			GameController.logFlurryEvent ("Store", "7_Free_Coins_Click", "Tab_Character");
 		} else {
-			PopupManager.logFlurryEvent ("Store", "7_Free_Coins_Click", "Tab_Weapons");
+			GameController.logFlurryEvent ("Store", "7_Free_Coins_Click", "Tab_Weapons");
 		}
-		PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs", "FreeCoins"));
+		GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/FreeCoins"));
 	}
 
 	void OnClose ()
 	{
-		string obc = PopupManager.sInstance.getItemOnStack ();
+		string obc = GameController.instance.getItemOnStack ();
 		// The weapons tab has its own screen on the popup stack. Pop and destroy it first so the
 		// back action closes the shop itself.
 		if (obc.Contains ("weapons")) {
-			Destroy (PopupManager.sInstance.popScreen ());
+			Destroy (GameController.instance.PopWindow ());
 		}
-		PopupManager.sInstance.onBackButtonPressed ();
+		GameController.instance.OnBackButtonPressed ();
 	}
 
 	public void Change_tab (int tab)
@@ -521,16 +521,16 @@ public class s_shopScreen : MonoBehaviour
 			temp2dSprite.spriteId = temp2dSprite.GetSpriteIdByName (temp2dSprite.CurrentSprite.name.Replace ("active", "disable"));
 			// Leaving the weapons tab pops its stacked screen if it is on top, matching the push
 			// made when that tab opens.
-			string obc = PopupManager.sInstance.getItemOnStack ();
+			string obc = GameController.instance.getItemOnStack ();
 			if (obc.Contains ("weapons")) {
-				Destroy (PopupManager.sInstance.popScreen ());
+				Destroy (GameController.instance.PopWindow ());
 			}
 			weapon_tab.gameObject.SetActive (false);
 			if (!character_tab.gameObject.activeSelf) {
 				character_tab.gameObject.SetActive (true);
 			}
 			this.transform.FindChild ("paging").gameObject.SetActive (true);
-			PopupManager.logFlurryEvent ("Store", "5_Tab_Character", "Count");
+			GameController.logFlurryEvent ("Store", "5_Tab_Character", "Count");
 			current_open_tab = 0;
 		} else if (tab == 1) {
 			tab_image.FlipX = true;
@@ -543,12 +543,12 @@ public class s_shopScreen : MonoBehaviour
 			// The weapons screen is pushed only when the tab was hidden, so repeated taps do not
 			// stack duplicates.
 			if (!weapon_tab.gameObject.activeSelf) {
-				PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Shopscreen", "weapons"));
+				GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/Shopscreen/weapons"));
 				weapon_tab.gameObject.SetActive (true);
 			}
 			// Page dots only apply to the character pages.
 			this.transform.FindChild ("paging").gameObject.SetActive (false);
-			PopupManager.logFlurryEvent ("Store", "6_Tab_Weapons", "Count");
+			GameController.logFlurryEvent ("Store", "6_Tab_Weapons", "Count");
 			current_open_tab = 1;
 		}
 	}
@@ -583,7 +583,7 @@ public class s_shopScreen : MonoBehaviour
 			// negative here.
 			if (Constants.coins >= price) {
 				Constants.coins -= price;
-				PopupManager.sInstance.UpdateGameCurrencyFromConstans ();
+				GameController.instance.UpdateGameCurrencyFromConstans ();
 				// The in-memory status is updated together with the database so a second tap
 				// selects the item instead of buying it again.
 				mlist_temp [id - 1].ch_status = 1;
@@ -599,8 +599,8 @@ public class s_shopScreen : MonoBehaviour
 					light_ch.gameObject.SetActive (true);
 					light_ch.parent = GO.transform;
 					light_ch.localPosition = new Vector3 (-0.25f, 0.12f, 0.15f);
-					PopupManager.logFlurryEvent ("Store", "1_Fingoo_Character", "Fingoo_" + id + "_" + price + string.Empty);
-					PopupManager.sInstance.ShowMessage ("You've Successfully Unlocked New Character.", "Congratulations!");
+					GameController.logFlurryEvent ("Store", "1_Fingoo_Character", "Fingoo_" + id + "_" + price + string.Empty);
+					GameController.instance.ShowMessage ("You've Successfully Unlocked New Character.", "Congratulations!");
 				} else if (type == 1) {
 					PlayerPrefs.SetInt ("current_helmet", id);
 					// Helmet rows are keyed by the "id" column, while characters above use
@@ -610,8 +610,8 @@ public class s_shopScreen : MonoBehaviour
 					Constants.current_helmet_weapon = id;
 					light_wp.parent = GO.transform;
 					light_wp.localPosition = new Vector3 (-0.14f, 0.07f, 0.15f);
-					PopupManager.logFlurryEvent ("Store", "2_Weapon", "Helmet_" + price + string.Empty);
-					PopupManager.sInstance.ShowMessage ("You've Successfully Purchased New Weapon.", "Congratulations!");
+					GameController.logFlurryEvent ("Store", "2_Weapon", "Helmet_" + price + string.Empty);
+					GameController.instance.ShowMessage ("You've Successfully Purchased New Weapon.", "Congratulations!");
 				} else if (type == 2) {
 					PlayerPrefs.SetInt ("current_health", id);
 					// Lives share the power_manager table after the four helmet rows, so life 1 is
@@ -621,8 +621,8 @@ public class s_shopScreen : MonoBehaviour
 					light_pw.gameObject.SetActive (true);
 					light_pw.parent = GO.transform;
 					light_pw.localPosition = new Vector3 (-0.2f, 0.2f, 0.15f);
-					PopupManager.logFlurryEvent ("Store", "2_Weapon", "Health_" + price + string.Empty);
-					PopupManager.sInstance.ShowMessage ("You've Successfully Purchased New Life.", "Congratulations!");
+					GameController.logFlurryEvent ("Store", "2_Weapon", "Health_" + price + string.Empty);
+					GameController.instance.ShowMessage ("You've Successfully Purchased New Life.", "Congratulations!");
 				}
 				update_currancy ();
 				GO.FindChild ("price_bar").gameObject.SetActive (false);
@@ -633,14 +633,14 @@ public class s_shopScreen : MonoBehaviour
 				// "sold".
 				CheckForOther_activeItems (id, type);
 			} else {
-				PopupManager.sInstance.ShowNotEnough_Message (true);
+				GameController.instance.ShowNotEnough_Message (true);
 			}
 		} else {
 			if (type == 0) {
 				Gamedata_Manager.setField_status ("game_data", "current_character", 1, id, "id");
 				// The "Active" event is logged only when re-selecting character 1.
 				if (id == 1) {
-					PopupManager.logFlurryEvent ("Store", "1_Fingoo_Character", "Active");
+					GameController.logFlurryEvent ("Store", "1_Fingoo_Character", "Active");
 				}
 				Constants.character = id;
 				Constants.characterHealth = mlist_temp [id - 1].ch_health + 1;

@@ -23,7 +23,7 @@ public class s_unlockAll : MonoBehaviour {
         //fix for ipod
         if(s_unlockAll.unlocked_all == 1)
         {
-            PopupManager.sInstance.onBackButtonPressed();
+            GameController.instance.OnBackButtonPressed();
         }
     }
 
@@ -33,16 +33,16 @@ public class s_unlockAll : MonoBehaviour {
         if (Constants.SOUND_STATUS == 0)
         {
             //play btn click
-            PopupManager.sInstance.OnBtnClickSound();
+            GameController.instance.OnBtnClickSound();
         }
 
         //disable further clicking
         allowClick = false;
 
         //Add pop effect
-        PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject, delay / 2);
+        GameController.instance.AddButtonTouchEffect(hit.transform.gameObject, delay / 2);
 
-        PopupManager.sInstance.disableClick(delay); // disable further click for some time
+        GameController.instance.DisableTouchForDelay(delay, true); // disable further click for some time
         Invoke ("Enable_Click", delay);
     }
 
@@ -54,7 +54,7 @@ public class s_unlockAll : MonoBehaviour {
     void onTouchDownE(Vector2 pos)
     {
 
-        Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay(pos);
+        Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 
         RaycastHit hit;
 
@@ -80,7 +80,7 @@ public class s_unlockAll : MonoBehaviour {
         // A zero-second wait still defers the close to the next frame, so this handler returns
         // before the popup is torn down.
         yield return new WaitForSeconds(0);
-        PopupManager.sInstance.onBackButtonPressed();
+        GameController.instance.OnBackButtonPressed();
         yield break;
     }
 
@@ -90,7 +90,7 @@ public class s_unlockAll : MonoBehaviour {
         // takes over the screen.
         yield return new WaitForSeconds(0.5f);
 
-        if (PopupManager.sInstance.isInternetAvailable())
+        if (GameController.instance.isInternetAvailable())
         {
             s_inapp_manager.PurchaseProduct("fs.unlock_all_mode", false, (didsucceded, productID) =>
             {
@@ -115,13 +115,13 @@ public class s_unlockAll : MonoBehaviour {
 
                     // Each unlock call gets "Restore", the same argument used when a purchase is
                     // restored.
-                    PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Restore");
-                    PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Restore");
-                    PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Restore");
+                    GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_sawMode("Restore");
+                    GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Restore");
+                    GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Restore");
 
                     PlayerPrefs.SetInt("AnyInAppDone", 1);
 
-                    PopupManager.sInstance.setRemove_Ads_val();
+                    GameController.instance.setRemove_Ads_val();
 
                     //Hide Unlock btn
                     tk2dSprite unlockbtn = GameObject.Find("ClassicGameOver").transform.FindChild("01_AnimateLeaderBoard").FindChild("04_Bottom_Panel").FindChild("02_UnlockMore").GetComponent<tk2dSprite>();
@@ -131,13 +131,13 @@ public class s_unlockAll : MonoBehaviour {
                     {
                         Destroy(unlockbtn.transform.GetComponent<BoxCollider>());
                     }
-                    PopupManager.logFlurryEvent("Game_Play_Modes", "3_Game_Over", "Unlock_All_Modes");
+                    GameController.logFlurryEvent("Game_Play_Modes", "3_Game_Over", "Unlock_All_Modes");
 
                     // Once set, every later OnDisable of this popup also calls
                     // onBackButtonPressed, so the flag stays 1 for the rest of the session.
                     s_unlockAll.unlocked_all = 1;
 
-                    PopupManager.sInstance.onBackButtonPressed();
+                    GameController.instance.OnBackButtonPressed();
                 }
                 else
                 {
@@ -145,13 +145,13 @@ public class s_unlockAll : MonoBehaviour {
                     // closes, and with no connection the Invoke from OnBtnClick re-enables it
                     // after the delay.
                     allowClick = true;//to retry the unlock btn tap
-                    PopupManager.sInstance.ShowMessage(Constants.inapp_Failed_msg, "Oops!");
+                    GameController.instance.ShowMessage(Constants.inapp_Failed_msg, "Oops!");
                 }
             });
         }
         else
         {
-            PopupManager.sInstance.ShowMessage(Constants.connection_error_msg, "ALERT!");
+            GameController.instance.ShowMessage(Constants.connection_error_msg, "ALERT!");
         }
       
     }

@@ -74,7 +74,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 		txt.text = string.Empty;
 		// The video is offered only when there is a connection, the ad reports available and the
 		// cached flag is set; otherwise the button falls back to the 24-hour wait.
-		if (PopupManager.sInstance.isInternetAvailable () && Vungle.isAdvertAvailable () && Constants.isVungleAdCached) {
+		if (GameController.instance.isInternetAvailable () && Vungle.isAdvertAvailable () && Constants.isVungleAdCached) {
 						isVideoAvailable = true;
 						txt.characterSize = 0.12f;
 						txt.text = "Watch A Video To Unlock Now";
@@ -102,7 +102,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 				// Unlocks only if the mode at index 2 is still locked, so repeated opens do not
 				// unlock twice.
 				if (Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails [2].status <= 0) {
-					PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager> ().unlock_other_mode ("Score");
+					GameController.instance.UICamera.GetComponent<Gamedata_Manager> ().unlock_other_mode ("Score");
 					GameObject.Find ("mode_selection_other").transform.FindChild ("02_Container").
 						FindChild ("03_btn_wreckless").FindChild ("00_btnLock").gameObject.SetActive (false);
 				}
@@ -129,19 +129,19 @@ public class s_unlock_OtherMode : MonoBehaviour
 	void OnBtnClick (Transform hit)
 	{
 		if (Constants.SOUND_STATUS == 0)
-			PopupManager.sInstance.OnBtnClickSound ();
+			GameController.instance.OnBtnClickSound ();
 
 		// Taps are blocked for the 1.5 s delay and the tap effect runs for half of it (0.75 s), so
 		// one tap cannot start an action twice.
 		allowClick = false;
 		Invoke ("Enable_Click", delay);
-		PopupManager.sInstance.AddButtonTapEffect (hit.transform.gameObject, delay / 2);
-		PopupManager.sInstance.disableClick (delay);
+		GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, delay / 2);
+		GameController.instance.DisableTouchForDelay (delay, true);
 	}
 	
 	void onTouchDownE (Vector2 pos)
 	{
-		Ray ray = PopupManager.sInstance.UICamera.ScreenPointToRay (pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 		RaycastHit hit;
 		if (Physics.Raycast (ray, out hit, 20)) {
 			if (hit.transform.name == "btn_pay" && allowClick) {
@@ -174,7 +174,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 	{
 		if (isVideoAvailable) {
 			isVideoAddClick = true;
-			PopupManager.increase_count = 0;
+			GameController.increase_count = 0;
 			// The timestamp is saved and a 2 s timer started; the popup closes on its own only if
 			// the app did not pause for the video.
 			Vungle.displayAdvert (false);
@@ -183,18 +183,18 @@ public class s_unlock_OtherMode : MonoBehaviour
 			StartCoroutine ("startTimer");
 		}else {
 			yield return new WaitForSeconds (0.5f);
-			Destroy(PopupManager.sInstance.popScreen());
+			Destroy(GameController.instance.PopWindow());
 			// The first tap sets the unlock time to now plus the interval and schedules a
 			// 1440-minute (24 h) notification; later taps only show the waiting screen.
 			if (PlayerPrefs.GetInt ("24HoursMode", 0) == 0) {
 				PlayerPrefs.SetInt ("24HoursMode", 2);
 				PlayerPrefs.SetString ("TimeStamp", (Constants.GetCurrentTimeStamp () + Constants.ModeUnlockInterval).ToString ());
-				PopupManager.sInstance.pushScreen (PopupManager.sInstance.
-					SpawnObjectFromResource ("Prefabs/Unlock", "Unlock24HoursMoreApps"));
+				GameController.instance.PushWindow (GameController.instance.
+					SpawnUIWindowFromResources ("Prefabs/Unlock/Unlock24HoursMoreApps"));
 				LocalNotificationPlugin.setNotification (1440, "Mode Unlocked", "Other Modes Unlocked! Have Fun With Addictive Gameplay!", "tag", "0", "0");
 			} else {
-				PopupManager.sInstance.pushScreen (PopupManager.sInstance.
-					SpawnObjectFromResource ("Prefabs/Unlock", "Unlock24HoursOtherMode"));
+				GameController.instance.PushWindow (GameController.instance.
+					SpawnUIWindowFromResources ("Prefabs/Unlock/Unlock24HoursOtherMode"));
 			}
 		}
 	}
@@ -202,24 +202,24 @@ public class s_unlock_OtherMode : MonoBehaviour
 	private IEnumerator startTimer() {
 		yield return new WaitForSeconds (2.0f);
 		if (!isApplicationPaused)
-			PopupManager.sInstance.onBackButtonPressed ();
+			GameController.instance.OnBackButtonPressed ();
 	}
 
 	IEnumerator OnFB_Open_Click ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		PopupManager.sInstance.onBackButtonPressed ();
-		PopupManager.sInstance.disableClick (1.0f);
-		PopupManager.sInstance.pushScreen (PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/mode_selection", "share_facebook"));
+		GameController.instance.OnBackButtonPressed ();
+		GameController.instance.DisableTouchForDelay (1.0f, true);
+		GameController.instance.PushWindow (GameController.instance.SpawnUIWindowFromResources ("Prefabs/mode_selection/share_facebook"));
 	}
 
 	IEnumerator On_FB_Share_Click ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		if (PopupManager.sInstance.isInternetAvailable ()) {
+		if (GameController.instance.isInternetAvailable ()) {
 			if (FacebookHelper.facebookInstance.IsUserLogedIn ()) {
 				if (FBLoadingbar == null) {
-					FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Loading", "Loading");
+					FBLoadingbar = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Loading/Loading");
 					FBLoadingbar.transform.parent = localTransfrom;
 					FBLoadingbar.transform.localPosition = new Vector3 (0.0f, 0.0f, -1.0f);
 				}
@@ -230,7 +230,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 				OnFBLogin ();
 			}
 		} else {
-			PopupManager.sInstance.ShowMessage (Constants.connection_error_msg, "ALERT!");
+			GameController.instance.ShowMessage (Constants.connection_error_msg, "ALERT!");
 		}
 	}
 
@@ -245,7 +245,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 		}
 
 		if (PostId.Trim ().Length > 0) {
-			PopupManager.logFlurryEvent ("Social", "4_Share_On_Facebook", "Other_Mode");
+			GameController.logFlurryEvent ("Social", "4_Share_On_Facebook", "Other_Mode");
 			OnSuccess (true, "FB_Share");
 			PlayerPrefs.SetInt ("FacebookPost_mode", 1);
 		}
@@ -259,7 +259,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 		}
 		
 		if (isresult) {
-			PopupManager.logFlurryEvent ("Social", "4_Share_On_Facebook", "Other_Mode");
+			GameController.logFlurryEvent ("Social", "4_Share_On_Facebook", "Other_Mode");
 			OnSuccess (true, "FB_Share");
 			PlayerPrefs.SetInt ("FacebookPost_mode", 1);
 		}
@@ -290,7 +290,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 	/// </summary>
 	private void destroyPopupOnResume () {
 		if (!isAdEndedEventCalled)
-			Destroy(PopupManager.sInstance.popScreen());
+			Destroy(GameController.instance.PopWindow());
 	}
 
 	void pageLikedHandler (bool isresult)
@@ -301,7 +301,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 		}
 		
 		if (isresult) {
-			PopupManager.logFlurryEvent ("Social", "5_Like_Us_On_Facebook", "Other_Modes");
+			GameController.logFlurryEvent ("Social", "5_Like_Us_On_Facebook", "Other_Modes");
 			OnSuccess (true, "FB_Like");
 			PlayerPrefs.SetInt ("FacebookLike_mode", 1);
 		}
@@ -310,21 +310,21 @@ public class s_unlock_OtherMode : MonoBehaviour
 	IEnumerator On_FB_Like_Click ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		if (PopupManager.sInstance.isInternetAvailable ()) {
+		if (GameController.instance.isInternetAvailable ()) {
 			if (FacebookHelper.facebookInstance.IsUserLogedIn ()) {
 				CheckforPageLiked ();
 			} else {
 				OnFBLogin ();
 			}
 		} else {
-			PopupManager.sInstance.ShowMessage (Constants.connection_error_msg, "ALERT!");
+			GameController.instance.ShowMessage (Constants.connection_error_msg, "ALERT!");
 		}
 	}
 	
 	public void CheckforPageLiked ()
 	{
 		if (FBLoadingbar == null) {
-			FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Loading", "Loading");
+			FBLoadingbar = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Loading/Loading");
 			FBLoadingbar.transform.parent = localTransfrom;
 			FBLoadingbar.transform.localPosition = new Vector3 (0.0f, 0.0f, -1.0f);
 		}
@@ -340,7 +340,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 		}
 		
 		if (isresult) {
-			PopupManager.logFlurryEvent ("Social", "5_Like_Us_On_Facebook", "Other_Modes");
+			GameController.logFlurryEvent ("Social", "5_Like_Us_On_Facebook", "Other_Modes");
 			OnSuccess (true, "FB_Like");
 			PlayerPrefs.SetInt ("FacebookLike_mode", 1);
 		} else {
@@ -352,38 +352,38 @@ public class s_unlock_OtherMode : MonoBehaviour
 	IEnumerator On_FB_Invite_Click ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		if (PopupManager.sInstance.isInternetAvailable ()) {
+		if (GameController.instance.isInternetAvailable ()) {
 			if (FacebookHelper.facebookInstance.IsUserLogedIn ()) {
-				PopupManager.sInstance.onBackButtonPressed ();
-				GameObject Temp = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/InviteFriends", "supportYourFriends");
+				GameController.instance.OnBackButtonPressed ();
+				GameObject Temp = GameController.instance.SpawnUIWindowFromResources ("Prefabs/InviteFriends/supportYourFriends");
 				Temp.GetComponent<s_FBInviteFriend> ().called_screen = "other_mode";
-				PopupManager.sInstance.pushScreen (Temp);
+				GameController.instance.PushWindow (Temp);
 				Temp = null;
 			} else {
 				OnFBLogin ();
 			}
 		} else {
-			PopupManager.sInstance.ShowMessage (Constants.connection_error_msg, "ALERT!");
+			GameController.instance.ShowMessage (Constants.connection_error_msg, "ALERT!");
 		}
 	}
 
 	void OnFBLogin ()
 	{
-		if (PopupManager.sInstance.isInternetAvailable ()) {
-			FBLoadingbar = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Loading", "Loading");
+		if (GameController.instance.isInternetAvailable ()) {
+			FBLoadingbar = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Loading/Loading");
 			FBLoadingbar.transform.parent = localTransfrom;
 			FBLoadingbar.transform.localPosition = new Vector3 (0.0f, 0.0f, -1.0f);
 			
 			// The lambda looks the loading bar up by name, since FBLoadingbar may have been
 			// replaced while the login was pending.
-			PopupManager.sInstance.UICamera.GetComponent<FacebookHelper> ().Login ((bool IsUserLogedIn) => {
+			GameController.instance.UICamera.GetComponent<FacebookHelper> ().Login ((bool IsUserLogedIn) => {
 				FBLoadingbar = localTransfrom.FindChild ("Loading").gameObject;
 				if (FBLoadingbar != null) {
 					Destroy (FBLoadingbar);
 					FBLoadingbar = null;
 				}
 				if (IsUserLogedIn) {
-					PopupManager.logFlurryEvent("Social", "2_Facebook_Login", "Other_Modes");
+					GameController.logFlurryEvent("Social", "2_Facebook_Login", "Other_Modes");
 					if (FBClickValue == 1) {
 						StartCoroutine (On_FB_Invite_Click ());
 					} else if (FBClickValue == 2) {
@@ -398,14 +398,14 @@ public class s_unlock_OtherMode : MonoBehaviour
 			});
 		} else {
 			FBClickValue = 0;
-			PopupManager.sInstance.ShowMessage (Constants.connection_error_msg, "ALERT!");
+			GameController.instance.ShowMessage (Constants.connection_error_msg, "ALERT!");
 		}
 	}
 
 	IEnumerator OnCloseClick ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		PopupManager.sInstance.onBackButtonPressed ();
+		GameController.instance.OnBackButtonPressed ();
 	}
 
 	void OnSuccess (bool result, string result_type = "")
@@ -420,9 +420,9 @@ public class s_unlock_OtherMode : MonoBehaviour
 		// button is marked completed.
 		if (PlayerPrefs.GetInt ("FacebookPost_mode", 0) == 1 && PlayerPrefs.GetInt ("FacebookLike_mode", 0) == 1 &&
 				PlayerPrefs.GetInt ("Facebook_Invite_mode", 0) >= 1) {
-			PopupManager.sInstance.onBackButtonPressed ();
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager> ().unlock_other_mode (result_type);
-			PopupManager.sInstance.ShowUnlockMessage (Constants.mode_unlocked_msg + "Fun Mode.", 3, "Congratulations!");
+			GameController.instance.OnBackButtonPressed ();
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager> ().unlock_other_mode (result_type);
+			GameController.instance.ShowUnlockMessage (Constants.mode_unlocked_msg + "Fun Mode.", 3, "Congratulations!");
 		}
 
 		if (Clicked_object != null && result) {
@@ -450,10 +450,10 @@ public class s_unlock_OtherMode : MonoBehaviour
 				FindChild ("03_btn_wreckless").FindChild ("00_btnLock").gameObject.SetActive (false);
 			// Two screens are popped here, one for this popup and one for the screen under it,
 			// before the unlock message is shown.
-			PopupManager.sInstance.onBackButtonPressed ();
-			PopupManager.sInstance.onBackButtonPressed ();
-			PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager> ().unlock_other_mode ("Score");
-			PopupManager.sInstance.ShowUnlockMessage (Constants.mode_unlocked_msg + "Fun Mode.", 3, "Congratulations!");
+			GameController.instance.OnBackButtonPressed ();
+			GameController.instance.OnBackButtonPressed ();
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager> ().unlock_other_mode ("Score");
+			GameController.instance.ShowUnlockMessage (Constants.mode_unlocked_msg + "Fun Mode.", 3, "Congratulations!");
 		}
 	}
 }

@@ -123,10 +123,10 @@ public class wrecklessMode : MonoBehaviour {
 			break;
 		case 1:
 			Constants.helmetHealth = 3;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Helmets/Bronze", "BronzeHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Bronze/BronzeHelmet");
 			helmet.transform.parent = transform.FindChild ("03_character");
 			helmet.transform.localPosition = new Vector3 (0.03f, 0.62f, -0.3f);
-			helmet = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Helmets/Bronze", "BronzeHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Bronze/BronzeHelmetHealth");
 			helmet.transform.parent = transform;
 			// Uses the health bar's world x as the local x of the helmet bar.
 			helmet.transform.localPosition = new Vector3 (child.transform.position.x, helmet.transform.localPosition.y, 0.1f);
@@ -138,10 +138,10 @@ public class wrecklessMode : MonoBehaviour {
 			break;
 		case 2:
 			Constants.helmetHealth = 4;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Helmets/Silver", "SilverHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Silver/SilverHelmet");
 			helmet.transform.parent = transform.FindChild ("03_character");
 			helmet.transform.localPosition = new Vector3 (0.03f, 0.62f, -0.3f);
-			helmet = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Helmets/Silver", "SilverHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Silver/SilverHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3 (child.transform.position.x, helmet.transform.localPosition.y, 0.1f);
 			helmet.transform.name = "HelmetProgressBar";
@@ -151,10 +151,10 @@ public class wrecklessMode : MonoBehaviour {
 			break;
 		case 3:
 			Constants.helmetHealth = 5;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Helmets/Gold", "GoldHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Gold/GoldHelmet");
 			helmet.transform.parent = transform.FindChild ("03_character");
 			helmet.transform.localPosition = new Vector3 (0.03f, 0.62f, -0.3f);
-			helmet = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Helmets/Gold", "GoldHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Gold/GoldHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3 (child.transform.position.x, helmet.transform.localPosition.y, 0.1f);
 			helmet.transform.name = "HelmetProgressBar";
@@ -164,10 +164,10 @@ public class wrecklessMode : MonoBehaviour {
 			break;
 		case 4:
 			Constants.helmetHealth = 6;
-			helmet = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Helmets/Iron", "IronHelmet");
+			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Iron/IronHelmet");
 			helmet.transform.parent = transform.FindChild ("03_character");
 			helmet.transform.localPosition = new Vector3 (0.03f, 0.62f, -0.3f);
-			helmet = PopupManager.sInstance.SpawnObjectFromResource ("Prefabs/Helmets/Iron", "IronHelmetHealth");
+			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Iron/IronHelmetHealth");
 			helmet.transform.parent = transform;
 			helmet.transform.localPosition = new Vector3 (child.transform.position.x, helmet.transform.localPosition.y, 0.1f);
 			helmet.transform.name = "HelmetProgressBar";
@@ -252,9 +252,9 @@ public class wrecklessMode : MonoBehaviour {
 				if(allowTouch){
 					allowTouch = false;
 					if(Constants.SOUND_STATUS == 0)
-						PopupManager.sInstance.OnBtnClickSound();
+						GameController.instance.OnBtnClickSound();
 					
-					PopupManager.sInstance.AddButtonTapEffect(hit.transform.gameObject,buttonEffectTime);
+					GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime);
 					// Delayed half a second so the button tap effect can finish before the pause
 					// screen opens.
 					Invoke("showPauseDialog",0.5f);
@@ -510,7 +510,7 @@ public class wrecklessMode : MonoBehaviour {
 	}
 	
 	void showPauseDialog() {
-		PopupManager.sInstance.pushScreen(PopupManager.sInstance.SpawnObjectFromResource("Prefabs/PauseDialog", "PauseScreen"));
+		GameController.instance.PushWindow(GameController.instance.SpawnUIWindowFromResources("Prefabs/PauseDialog/PauseScreen"));
 	}
 
 	/// <summary>
@@ -639,13 +639,13 @@ public class wrecklessMode : MonoBehaviour {
 	}
 	
 	void unlockMode(){
-		unlockBanner = PopupManager.sInstance.SpawnObjectFromResource("Prefabs/Unlock","UnlockBanner");
+		unlockBanner = GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/UnlockBanner");
 		TextMesh txt = unlockBanner.transform.FindChild("02_Text").gameObject.GetComponent<TextMesh>();
 		txt.fontSize = 93;
 		txt.text = "Unlocked Play With Fingoo Mode";
-		PopupManager.logFlurryEvent("Game_Play_Modes","4_Unlock_Play_With_Fingoo",""+Constants.unlockFingooMode+"+Score");
+		GameController.logFlurryEvent("Game_Play_Modes","4_Unlock_Play_With_Fingoo",""+Constants.unlockFingooMode+"+Score");
 		iTween.MoveTo(unlockBanner,iTween.Hash("y", 4.41f * CameraAspectSetter.CurrentCameraAspectMultiplier,"time",1f,"easeType",iTween.EaseType.linear,"onComplete","completeUnlockAnimation","onCompleteTarget",gameObject));
-		PopupManager.sInstance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");
+		GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");
 	}
 	void completeUnlockAnimation(){
 		iTween.MoveTo(unlockBanner,iTween.Hash("y", 6.02 * CameraAspectSetter.CurrentCameraAspectMultiplier,"time",0.5f,"delay",1f,"easeType",iTween.EaseType.linear,"onComplete","destroyBanner","onCompleteTarget",gameObject));
@@ -771,9 +771,9 @@ public class wrecklessMode : MonoBehaviour {
 		if (score > Constants.WrecklessVideoScore && onceShown == 0 && Vungle.isAdvertAvailable() && Constants.isVungleAdCached ) {
 			Invoke("setSecondChanceScreen", 0.5f);
 		} else if (GameObject.Find("ClassicGameOver") == null) {
-			GameObject gameOver=PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver","ClassicGameOver");
+			GameObject gameOver=GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
 			gameOver.AddComponent<ClassicGameOver>();
-			PopupManager.sInstance.pushScreen(gameOver);
+			GameController.instance.PushWindow(gameOver);
 		}
 	}
 
@@ -781,20 +781,20 @@ public class wrecklessMode : MonoBehaviour {
 		// Set before the screen is shown, so a later game over in the same run goes straight to
 		// the game-over screen.
 		onceShown = 1;
-		GameObject dummy = PopupManager.sInstance.SpawnObjectFromResource("Prefabs","secondChance");
-		PopupManager.sInstance.pushScreen(dummy);
+		GameObject dummy = GameController.instance.SpawnUIWindowFromResources("Prefabs/secondChance");
+		GameController.instance.PushWindow(dummy);
 	}
 
 	public void secondChanceResult(bool result) {
 		if (result) {
 			Constants.isGamePlayMode = true;
-			PopupManager.sInstance.onCloseButtonPressed();
+			GameController.instance.OnCloseButtonPressed();
 			resetGamePlayAfterSecondChance();
 		} else {
 			if (GameObject.Find("ClassicGameOver") == null) {
-				GameObject gameOver=PopupManager.sInstance.SpawnObjectFromResource("Prefabs/GameOver","ClassicGameOver");
+				GameObject gameOver=GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
 				gameOver.AddComponent<ClassicGameOver>();
-				PopupManager.sInstance.pushScreen(gameOver);
+				GameController.instance.PushWindow(gameOver);
 			}
 		}
 	}

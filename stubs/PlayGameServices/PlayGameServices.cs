@@ -82,6 +82,14 @@ public static class PlayGameServices
 		StandIns.Later.Run(1, () => GPGManager.OnScoresLoaded(rows));
 	}
 
+	/// <summary>The service's own leaderboard view: printed, one line a board, best first.</summary>
+	public static void showLeaderboards()
+	{
+		foreach (var b in boards)
+			System.Console.WriteLine("leaderboard " + b.Key + ": " + string.Join(", ", b.Value.OrderByDescending(kv => kv.Value).Select(kv => (kv.Key == player.playerId ? player.name : kv.Key) + " " + kv.Value)));
+		if (boards.Count == 0) System.Console.WriteLine("leaderboard: no scores yet");
+	}
+
 	/// <summary>Players here have no avatar (avatarUrl is null), so no image is ever reported.</summary>
 	public static void loadProfileImageForUri(string uri) { }
 
