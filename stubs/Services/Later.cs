@@ -1,4 +1,4 @@
-// Stand-in helper for the service stand-ins (Vungle, Play Games, billing, FacebookHelper): runs their
+// Stand-in helper for the service and ad stand-ins (Vungle, Play Games, billing, FacebookHelper, ads): runs their
 // callbacks a few frames later, as a device's SDK answers asynchronously. Not part of any SDK.
 using System;
 using System.Collections.Generic;
