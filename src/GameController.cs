@@ -42,6 +42,7 @@ public class GameController : MonoBehaviour
 
 	private List<GameObject> windowStack = new List<GameObject>();
 	private List<GameObject> screenStack = new List<GameObject>();
+	private Coroutine touchLock;
 	public List<string> shownMessages = new List<string>();
 
 	void Awake()
@@ -175,14 +176,14 @@ public class GameController : MonoBehaviour
 	#region Touch
 	public void DisableTouchForDelay(float delay, bool ignoreTimeScale)
 	{
-		isTouchAvailable = false;
-		StopCoroutine("EnableTouchAfter");
-		StartCoroutine(EnableTouchAfter(delay, ignoreTimeScale));
+		DisableTouch();
+		touchLock = StartCoroutine(EnableTouchAfter(delay, ignoreTimeScale));
 	}
 
 	public void DisableTouch()
 	{
-		StopCoroutine("EnableTouchAfter");
+		if (touchLock != null)
+			StopCoroutine(touchLock);
 		isTouchAvailable = false;
 	}
 
