@@ -9,6 +9,8 @@ public class FBAdNetworkManager : MonoBehaviour
 {
     public AdView adView;
     public bool isFBAdShow = false;
+    public bool isBannerAvaiable = false;
+    public bool isGameStart = false;
     private void OnEnable()
     {
     }
@@ -25,8 +27,9 @@ public class FBAdNetworkManager : MonoBehaviour
     }
     private void AdViewLoadedSuccess()
     {
+        isBannerAvaiable = true;
         // A banner that finishes loading while the main menu is open is kept but not shown.
-        if (GameObject.Find("MainMenu") == null)
+        if (GameObject.Find("MainScreen") == null)
         {
             // Clear the game's own banner first so the two do not overlap at the bottom.
             GameController.instance.BannerAdRemove();
@@ -41,6 +44,7 @@ public class FBAdNetworkManager : MonoBehaviour
     }
     private void AdViewLoadedFailed(string Error)
     {
+        isBannerAvaiable = false;
         // Fallback: every failed load asks MoPub for a bottom banner, so repeated failures each
         // trigger a new MoPub request.
         MoPubAdManager.instance.LoadBannerBottom();
@@ -88,6 +92,15 @@ public class FBAdNetworkManager : MonoBehaviour
 
             adView.Dispose();
             adView = null;
+        }
+        isBannerAvaiable = false;
+    }
+    public void ShowBanner()
+    {
+        if (adView)
+        {
+            adView.Show(AudienceNetwork.Utility.AdUtility.convert(Screen.height) - 50);
+            isFBAdShow = true;
         }
     }
     public static FBAdNetworkManager instance;

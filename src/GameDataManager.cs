@@ -261,10 +261,10 @@ public class GameDataManager : MonoBehaviour {
             instance.setlevelDataField("successAtempt", id, successAtempt);
             instance.setlevelDataField("status", id, status);
 
-            if (id == 3 && MainMenu.instance)
+            if (id == 3 && MainScreen.instance)
             {
-                MainMenu.instance.FunLock.SetActive(false);
-                MainMenu.instance.FunModeStatus = 1;
+                MainScreen.instance.FunLock.SetActive(false);
+                MainScreen.instance.FunModeStatus = 1;
             }
 
 

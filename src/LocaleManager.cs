@@ -73,10 +73,10 @@ public class LocaleManager : MonoBehaviour {
 		// Saved on every change, so the startup load in Awake also writes the pref back.
 		PlayerPrefs.SetInt("LastSelectedLanguage", localeIndex);
 		currentLocale = (Locales)localeIndex;
-		if(MainMenu.instance != null)
+		if(MainScreen.instance != null)
 		{
 		  // Upper-cased, so ZHtr loads "Flags/ZHTR".
-		  MainMenu.instance.SelectLanguageFlag.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Flags/" + locale.ToString().ToUpper());
+		  MainScreen.instance.SelectLanguageFlag.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Flags/" + locale.ToString().ToUpper());
 		}
 		// Matched by name because the enum values are scales. Casting would turn EN (index 1) into
 		// 1 instead of 100.

@@ -55,6 +55,16 @@ public class MoPubAdManager : MonoBehaviour
     {
         MoPub.showBanner(false);
     }
+    public bool isBannerAvaiable = false;
+    public void ShowBanner()
+    {
+        MoPub.showBanner(true);
+    }
+    public void RemoveAdBanner()
+    {
+        DestroyBanner();
+        isBannerAvaiable = false;
+    }
     public void LoadInterstitialAd()
     {
         // The empty string passes no targeting keywords.
@@ -129,8 +139,9 @@ public class MoPubAdManager : MonoBehaviour
 
     void onAdLoadedEvent(float height)
     {
+        isBannerAvaiable = true;
         // Same main-menu rule as the Audience Network banner: a banner loaded there stays hidden.
-        if (GameObject.Find("MainMenu") == null)
+        if (GameObject.Find("MainScreen") == null)
         {
             Debug.Log("Banner Ad Remove :: mobpub onAdLoadedEvent");
             // Removes the game's own banner before MoPub's is made visible.

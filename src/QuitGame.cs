@@ -25,10 +25,10 @@ public class QuitGame : MonoBehaviour {
         GameController.instance.DisableTouch();
         GameDataManager.instance.SaveXMLData();
         PlayerPrefs.SetInt("isGameQuitCalled", 1);
-        FBAdsController.instance.RemoveFBAdBanner();
-        FBAdsController.instance.isGameStart = false;
+        FBAdNetworkManager.instance.RemoveFBAdBanner();
+        FBAdNetworkManager.instance.isGameStart = false;
         FBInterstitialAdsController.instance.RemoveFBAdInterstitial();
-        MopubAdsController.instance.RemoveAdBanner();
+        MoPubAdManager.instance.RemoveAdBanner();
         // The half-second wait lets the save and ad removals run before the app closes.
         yield return new WaitForSeconds(0.5f);
         Application.Quit();
