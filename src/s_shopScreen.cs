@@ -435,7 +435,7 @@ public class s_shopScreen : MonoBehaviour
 			}
 			// Coins are added only inside the success callback, so a cancelled or failed purchase
 			// changes nothing but shows the failure message.
-			s_inapp_manager.PurchaseProduct (product_id, true, (didsucceded, productID) => {
+			IAPManager.instance.purchaseProduct (product_id, true, (didsucceded, productID) => {
 				if (didsucceded) {
 					Constants.coins += reward_value;
 					GameController.instance.UpdateGameCurrencyFromConstans ();

@@ -92,7 +92,7 @@ public class s_unlockAll : MonoBehaviour {
 
         if (GameController.instance.isInternetAvailable())
         {
-            s_inapp_manager.PurchaseProduct("fs.unlock_all_mode", false, (didsucceded, productID) =>
+            IAPManager.instance.purchaseProduct("fs.unlock_all_mode", false, (didsucceded, productID) =>
             {
                 if (didsucceded)
                 {

@@ -1,5 +1,5 @@
-// Stand-in for Unity's engine (UnityEngine): assets and renderer-side components. Not the real engine:
-// they hold their values and draw nothing; AudioSource records what would sound.
+// Stand-in for Unity's engine (UnityEngine): assets, renderer-side components and immediate-mode GUI. Not
+// the real engine: they hold their values and draw nothing; AudioSource records what would sound.
 using System;
 using System.Collections.Generic;
 
@@ -151,5 +151,12 @@ namespace UnityEngine
 	{
 		public float alpha = 1f;
 		public bool interactable = true, blocksRaycasts = true;
+	}
+
+	/// <summary>Immediate-mode GUI: nothing is drawn, so no button is ever pressed (OnGUI is not called).</summary>
+	public static class GUI
+	{
+		public static Matrix4x4 matrix = Matrix4x4.identity;
+		public static bool Button(Rect position, string text) { return false; }
 	}
 }
