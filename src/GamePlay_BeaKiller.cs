@@ -194,6 +194,17 @@ public class GamePlay_BeaKiller : MonoBehaviour
     /// reset checkAnimationStarted or countCountDown, which the round-end path and startBladeFall
     /// already reset.
     /// </summary>
+    /// <summary>
+    /// A revive (Rescue): the round starts again as on retry, keeping the score reached.
+    /// </summary>
+    public void RescueGame()
+    {
+        int rescuedScore = score;
+        retryGame();
+        score = rescuedScore;
+        txtScore.text = score.ToString();
+    }
+
     public void retryGame()
     {
         Constants.BAKBSpeedMin = "0.45";
@@ -256,13 +267,13 @@ public class GamePlay_BeaKiller : MonoBehaviour
             {
                 BannerController.instance.Start_Session(0);
 
-                if (FBAdsController.instance.isBannerAvaiable)
+                if (FBAdNetworkManager.instance.isBannerAvaiable)
                 {
-                    FBAdsController.instance.ShowBanner();
+                    FBAdNetworkManager.instance.ShowBanner();
                 }
-                else if (MopubAdsController.instance.isBannerAvaiable)
+                else if (MoPubAdManager.instance.isBannerAvaiable)
                 {
-                    MopubAdsController.instance.ShowBanner();
+                    MoPubAdManager.instance.ShowBanner();
                 }
                 else
                 {
@@ -333,15 +344,15 @@ public class GamePlay_BeaKiller : MonoBehaviour
         if (GameController.RemoveAds == 0)
         {
             GameController.instance.BannerAdRemove();
-            MopubAdsController.instance.HideBanner();
+            MoPubAdManager.instance.HideBanner();
 
-            if (FBAdsController.instance.isBannerAvaiable)
+            if (FBAdNetworkManager.instance.isBannerAvaiable)
             {
-                FBAdsController.instance.ShowBanner();
+                FBAdNetworkManager.instance.ShowBanner();
             }
-            else if (MopubAdsController.instance.isBannerAvaiable)
+            else if (MoPubAdManager.instance.isBannerAvaiable)
             {
-                MopubAdsController.instance.ShowBanner();
+                MoPubAdManager.instance.ShowBanner();
             }
             else if (AmazonAdController.instance.isBannerAvaiable)
             {
@@ -713,7 +724,7 @@ public class GamePlay_BeaKiller : MonoBehaviour
     /// The game-over window is spawned only if no object named "ClassicGameOver" exists. Its
     /// sibling index 0 puts it first among its siblings.
     /// </summary>
-    void gameOverAnimation()
+    public void gameOverAnimation()
     {
         if (GameObject.Find("ClassicGameOver") == null)
         {

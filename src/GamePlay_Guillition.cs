@@ -262,13 +262,13 @@ public class GamePlay_Guillition : MonoBehaviour
         {
             BannerController.instance.Start_Session(0);
 
-            if (FBAdsController.instance.isBannerAvaiable)
+            if (FBAdNetworkManager.instance.isBannerAvaiable)
             {
-                FBAdsController.instance.ShowBanner();
+                FBAdNetworkManager.instance.ShowBanner();
             }
-            else if (MopubAdsController.instance.isBannerAvaiable)
+            else if (MoPubAdManager.instance.isBannerAvaiable)
             {
-                MopubAdsController.instance.ShowBanner();
+                MoPubAdManager.instance.ShowBanner();
             }
             else
             {
@@ -496,14 +496,14 @@ public class GamePlay_Guillition : MonoBehaviour
             GameController.instance.BannerAdRemove();
 
 
-            MopubAdsController.instance.HideBanner();
-            if (FBAdsController.instance.isBannerAvaiable)
+            MoPubAdManager.instance.HideBanner();
+            if (FBAdNetworkManager.instance.isBannerAvaiable)
             {
-                FBAdsController.instance.ShowBanner();
+                FBAdNetworkManager.instance.ShowBanner();
             }
-            else if (MopubAdsController.instance.isBannerAvaiable)
+            else if (MoPubAdManager.instance.isBannerAvaiable)
             {
-                MopubAdsController.instance.ShowBanner();
+                MoPubAdManager.instance.ShowBanner();
             }
             else if (AmazonAdController.instance.isBannerAvaiable)
             {
@@ -635,6 +635,22 @@ public class GamePlay_Guillition : MonoBehaviour
     /// Resets run state for a new round on this board. UnlockBladeId is zeroed here; OpenGift and
     /// StartGetReady read it again from GameDataManager.
     /// </summary>
+    public void HideBlood()
+    {
+        blood.SetActive(false);
+    }
+
+    /// <summary>
+    /// A revive (Rescue): the round starts again as on retry, keeping the score reached.
+    /// </summary>
+    public void RescueGame()
+    {
+        int rescuedScore = score;
+        retryGame();
+        score = rescuedScore;
+        txtScore.text = score.ToString();
+    }
+
     public void retryGame()
     {
         iTween.Stop(imgBlade);
@@ -758,7 +774,7 @@ public class GamePlay_Guillition : MonoBehaviour
         }
     }
 
-    void showgameOverScreen()
+    public void showgameOverScreen()
     {
         GameObject _guillotineOver = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
         GameController.instance.PushWindow(_guillotineOver);

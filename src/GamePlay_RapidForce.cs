@@ -99,6 +99,20 @@ public class GamePlay_RapidForce : MonoBehaviour {
 		iTween.MoveBy (mountain6, iTween.Hash ("islocal", true,"y",-0.07f,"time",2.5f,"loopType", iTween.LoopType.pingPong,"easeType", iTween.EaseType.linear));
 	}
 
+	public void HideBlood(){
+		bloodBg.SetActive(false);
+	}
+
+	/// <summary>
+	/// A revive (Rescue): the round starts again as on retry, keeping the score reached.
+	/// </summary>
+	public void RescueGame(){
+		int rescuedScore = score;
+		retryGame();
+		score = rescuedScore;
+		txtScore.text = score.ToString();
+	}
+
 	public void retryGame () {
 
 		// This resets the blade speed range to the first tier for the new round.
@@ -174,10 +188,10 @@ public class GamePlay_RapidForce : MonoBehaviour {
 			spriteRendererCharacter.sprite = Resources.Load<Sprite>("CharactersSprite/damagecharacter-"+GamePlayController.instance.currentcharacter+"-0");
 			if (GameController.RemoveAds == 0) {
 				BannerController.instance.Start_Session (0);
-				if(FBAdsController.instance.isBannerAvaiable){
-					FBAdsController.instance.ShowBanner();
-				}else if(MopubAdsController.instance.isBannerAvaiable){
-					MopubAdsController.instance.ShowBanner();
+				if(FBAdNetworkManager.instance.isBannerAvaiable){
+					FBAdNetworkManager.instance.ShowBanner();
+				}else if(MoPubAdManager.instance.isBannerAvaiable){
+					MoPubAdManager.instance.ShowBanner();
 				}else{
 					GameController.instance.BannerAdShow (0.1f);
 				}
@@ -343,11 +357,11 @@ public class GamePlay_RapidForce : MonoBehaviour {
 	void onBannerLoadResponse(){
 		if (GameController.RemoveAds == 0) {
 			GameController.instance.BannerAdRemove ();
-			MopubAdsController.instance.HideBanner();
-			if(FBAdsController.instance.isBannerAvaiable){
-				FBAdsController.instance.ShowBanner();
-			}else if(MopubAdsController.instance.isBannerAvaiable){
-				MopubAdsController.instance.ShowBanner();
+			MoPubAdManager.instance.HideBanner();
+			if(FBAdNetworkManager.instance.isBannerAvaiable){
+				FBAdNetworkManager.instance.ShowBanner();
+			}else if(MoPubAdManager.instance.isBannerAvaiable){
+				MoPubAdManager.instance.ShowBanner();
 			}else if(AmazonAdController.instance.isBannerAvaiable){
 			    AmazonAdController.instance.ShowBanner();
 			}else{
@@ -740,7 +754,7 @@ void startBladeFall(){
 		gameOverAnimation ();
 	}
 
-	void gameOverAnimation(){
+	public void gameOverAnimation(){
 		// No second game-over window is spawned if one named ClassicGameOver already exists.
 		if (GameObject.Find ("ClassicGameOver") == null) {
 			GameObject soloGamePage = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");

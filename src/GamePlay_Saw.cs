@@ -137,10 +137,10 @@ public class GamePlay_Saw : MonoBehaviour
 		// banner is the last fallback.
 		if(GameController.RemoveAds == 0){
 			BannerController.instance.Start_Session(0);
-			if(FBAdsController.instance.isBannerAvaiable){
-				FBAdsController.instance.ShowBanner();
-			}else if(MopubAdsController.instance.isBannerAvaiable){
-				MopubAdsController.instance.ShowBanner();
+			if(FBAdNetworkManager.instance.isBannerAvaiable){
+				FBAdNetworkManager.instance.ShowBanner();
+			}else if(MoPubAdManager.instance.isBannerAvaiable){
+				MoPubAdManager.instance.ShowBanner();
 			}else{
 				GameController.instance.BannerAdShow(0.1f);
 			}
@@ -193,13 +193,13 @@ public class GamePlay_Saw : MonoBehaviour
 	void onBannerLoadResponse(){
 		if(GameController.RemoveAds == 0){
 			GameController.instance.BannerAdRemove();
-			MopubAdsController.instance.HideBanner();
+			MoPubAdManager.instance.HideBanner();
 
 			// Same fallback order as in Start, with Amazon tried before GameController's banner.
-			if(FBAdsController.instance.isBannerAvaiable){
-				FBAdsController.instance.ShowBanner();
-			}else if(MopubAdsController.instance.isBannerAvaiable){
-				MopubAdsController.instance.ShowBanner();
+			if(FBAdNetworkManager.instance.isBannerAvaiable){
+				FBAdNetworkManager.instance.ShowBanner();
+			}else if(MoPubAdManager.instance.isBannerAvaiable){
+				MoPubAdManager.instance.ShowBanner();
 			}else if(AmazonAdController.instance.isBannerAvaiable){
 				AmazonAdController.instance.ShowBanner();
 			}else{
@@ -282,6 +282,20 @@ public class GamePlay_Saw : MonoBehaviour
 		}
 	}
 	
+	public void HideBlood(){
+		blood.SetActive(false);
+	}
+
+	/// <summary>
+	/// A revive (Rescue): the round starts again as on retry, keeping the score reached.
+	/// </summary>
+	public void RescueGame(){
+		int rescuedScore = score;
+		retryGame();
+		score = rescuedScore;
+		txtScore.text = score.ToString();
+	}
+
 	public void retryGame(){
 		iTween.Stop(imgBlade);
 		if(RetryBloodFlag == true){
@@ -355,7 +369,7 @@ public class GamePlay_Saw : MonoBehaviour
 		GameController.instance.PushWindow(helpViewObj);
 	}
 	
-	void showgameOverScreen(){
+	public void showgameOverScreen(){
 		GameObject levelCompleted = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
 		levelCompleted.transform.SetSiblingIndex(0);
 		GameController.instance.PushWindow(levelCompleted);

@@ -103,6 +103,20 @@ public class GamePlay_Survival : MonoBehaviour {
 	/// This does not reset countCountDown, helmet state or the blade iTweens. It relies on game
 	/// over having already stopped the drop chain.
 	/// </summary>
+	public void HideBlood(){
+		bloodBg.SetActive(false);
+	}
+
+	/// <summary>
+	/// A revive (Rescue): the round starts again as on retry, keeping the score reached.
+	/// </summary>
+	public void RescueGame(){
+		int rescuedScore = score;
+		retryGame();
+		score = rescuedScore;
+		txtScore.text = score.ToString();
+	}
+
 	public void retryGame(){
 		Constants.SurvivalBSpeedMin = "0.6";
 		Constants.SurvivalBSpeedMax = "0.75";
@@ -176,10 +190,10 @@ public class GamePlay_Survival : MonoBehaviour {
 
 			if(GameController.RemoveAds==0){
 				BannerController.instance.Start_Session(0);
-				if(FBAdsController.instance.isBannerAvaiable){
-					FBAdsController.instance.ShowBanner();
-				}else if(MopubAdsController.instance.isBannerAvaiable){
-					MopubAdsController.instance.ShowBanner();
+				if(FBAdNetworkManager.instance.isBannerAvaiable){
+					FBAdNetworkManager.instance.ShowBanner();
+				}else if(MoPubAdManager.instance.isBannerAvaiable){
+					MoPubAdManager.instance.ShowBanner();
 				}else{
 					GameController.instance.BannerAdShow(0.1f);
 				}
@@ -365,11 +379,11 @@ public class GamePlay_Survival : MonoBehaviour {
 	void onBannerLoadResponse(){
 		if(GameController.RemoveAds==0){
 			GameController.instance.BannerAdRemove();
-			MopubAdsController.instance.HideBanner();
-			if(FBAdsController.instance.isBannerAvaiable){
-				FBAdsController.instance.ShowBanner();
-			}else if(MopubAdsController.instance.isBannerAvaiable){
-				MopubAdsController.instance.ShowBanner();
+			MoPubAdManager.instance.HideBanner();
+			if(FBAdNetworkManager.instance.isBannerAvaiable){
+				FBAdNetworkManager.instance.ShowBanner();
+			}else if(MoPubAdManager.instance.isBannerAvaiable){
+				MoPubAdManager.instance.ShowBanner();
 			}else if(AmazonAdController.instance.isBannerAvaiable){
 				AmazonAdController.instance.ShowBanner();
 			}else{
@@ -765,7 +779,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		allowTouch=false;
 		gameOverAnimation();
 	}
-	void gameOverAnimation(){
+	public void gameOverAnimation(){
 		if(GameObject.Find("ClassicGameOver") == null){
 			GameObject GameOverCanvas = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
 			GameController.instance.PushWindow (GameOverCanvas);

@@ -106,6 +106,20 @@ public class GamePlay_Transformer : MonoBehaviour {
 	/// Puts a finished round back to its starting state. Speed strings, score, coins, the health
 	/// bar, the blades, and the character's size, position and sprite are reset.
 	/// </summary>
+	public void HideBlood(){
+		bloodBg.SetActive(false);
+	}
+
+	/// <summary>
+	/// A revive (Rescue): the round starts again as on retry, keeping the score reached.
+	/// </summary>
+	public void RescueGame(){
+		int rescuedScore = score;
+		retryGame();
+		score = rescuedScore;
+		txtScore.text = score.ToString();
+	}
+
 	public void retryGame(){
 		highScoreRibbonFallFlag = true;
 		highScoreRibbonFall.SetActive (false);
@@ -174,10 +188,10 @@ public class GamePlay_Transformer : MonoBehaviour {
 			// fallback.
 			if (GameController.RemoveAds == 0){
 					BannerController.instance.Start_Session(0);
-					if (FBAdsController.instance.isBannerAvaiable)
-						FBAdsController.instance.ShowBanner();
-					else if (MopubAdsController.instance.isBannerAvaiable)
-						MopubAdsController.instance.ShowBanner();
+					if (FBAdNetworkManager.instance.isBannerAvaiable)
+						FBAdNetworkManager.instance.ShowBanner();
+					else if (MoPubAdManager.instance.isBannerAvaiable)
+						MoPubAdManager.instance.ShowBanner();
 					else
 						GameController.instance.BannerAdShow(0.1f);
 			}
@@ -211,11 +225,11 @@ public class GamePlay_Transformer : MonoBehaviour {
         if (GameController.RemoveAds == 0)
         {
             GameController.instance.BannerAdRemove();
-            MopubAdsController.instance.HideBanner();
-            if (FBAdsController.instance.isBannerAvaiable)
-                FBAdsController.instance.ShowBanner();
-            else if (MopubAdsController.instance.isBannerAvaiable)
-                MopubAdsController.instance.ShowBanner();
+            MoPubAdManager.instance.HideBanner();
+            if (FBAdNetworkManager.instance.isBannerAvaiable)
+                FBAdNetworkManager.instance.ShowBanner();
+            else if (MoPubAdManager.instance.isBannerAvaiable)
+                MoPubAdManager.instance.ShowBanner();
             else if (AmazonAdController.instance.isBannerAvaiable)
                 AmazonAdController.instance.ShowBanner();
             else
@@ -762,7 +776,7 @@ public class GamePlay_Transformer : MonoBehaviour {
 		allowTouch = false;
 		gameOverAnimation();
 	}
-    void gameOverAnimation() {
+    public void gameOverAnimation() {
 		// Guards against opening a second game-over window.
 		if (GameObject.Find ("ClassicGameOver") == null) {
 			GameObject win = GameController.instance.SpawnUIWindowFromResources ("Prefabs/UI/gameOver_Ios");

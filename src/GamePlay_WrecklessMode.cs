@@ -190,13 +190,13 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 			if(GameController.RemoveAds == 0)
 			{
 				BannerController.instance.Start_Session(0);
-				if(FBAdsController.instance.isBannerAvaiable)
+				if(FBAdNetworkManager.instance.isBannerAvaiable)
 				{
-					FBAdsController.instance.ShowBanner();
+					FBAdNetworkManager.instance.ShowBanner();
 				}
-				else if(MopubAdsController.instance.isBannerAvaiable)
+				else if(MoPubAdManager.instance.isBannerAvaiable)
 				{
-					MopubAdsController.instance.ShowBanner();
+					MoPubAdManager.instance.ShowBanner();
 				}
 				else
 				{
@@ -234,14 +234,14 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 		if(GameController.RemoveAds == 0)
 		{		
 			GameController.instance.BannerAdRemove();
-			MopubAdsController.instance.HideBanner();
-			if(FBAdsController.instance.isBannerAvaiable)
+			MoPubAdManager.instance.HideBanner();
+			if(FBAdNetworkManager.instance.isBannerAvaiable)
 			{
-				FBAdsController.instance.ShowBanner();
+				FBAdNetworkManager.instance.ShowBanner();
 			}
-			else if(MopubAdsController.instance.isBannerAvaiable)
+			else if(MoPubAdManager.instance.isBannerAvaiable)
 			{
-				MopubAdsController.instance.ShowBanner();
+				MoPubAdManager.instance.ShowBanner();
 			}
 			else if(AmazonAdController.instance.isBannerAvaiable)
             {
@@ -252,6 +252,20 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 				GameController.instance.BannerAdShow(0.1f);
 			}
 		}
+	}
+
+	public void HideBlood(){
+		bloodBg.SetActive(false);
+	}
+
+	/// <summary>
+	/// A revive (Rescue): the round starts again as on retry, keeping the score reached.
+	/// </summary>
+	public void RescueGame(){
+		int rescuedScore = score;
+		retryGame();
+		score = rescuedScore;
+		txtScore.text = score.ToString();
 	}
 
 	public void retryGame()
@@ -1258,7 +1272,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 		gameOverAnimation();
 	}
 	
-	void gameOverAnimation()
+	public void gameOverAnimation()
 	{						
 		// This guard stops a second game-over window from opening.
 		if(GameObject.Find("ClassicGameOver") == null)

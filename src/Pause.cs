@@ -106,9 +106,9 @@ public class Pause : MonoBehaviour {
                     // Pop before push keeps the screen stack holding one entry for the outgoing
                     // screen and one for MainMenu.
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu", true);
+                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
                     GameObject panel1 = GameObject.Find("GUI_Guillotine");
-                    GameController.instance.PushScreen("Prefabs/MainMenu");
+                    GameController.instance.PushScreen("Prefabs/MainScreen");
                     // The old screen moves to x = -6.7 while the menu comes in from x = 6.7, so
                     // over 0.01 s the menu replaces it from the right.
                     iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
@@ -120,9 +120,9 @@ public class Pause : MonoBehaviour {
 
                     if (GameObject.Find("GamePlay_Guillition") != null) {
                         GameController.instance.PopScreeen();
-                        GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu", true);
+                        GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
                         GameObject panel1 = GameObject.Find("GamePlay_Guillition");
-                        GameController.instance.PushScreen("Prefabs/MainMenu");
+                        GameController.instance.PushScreen("Prefabs/MainScreen");
                         iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                         iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     }
@@ -135,9 +135,9 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_Saw") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu", true);
+                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
                     GameObject panel1 = GameObject.Find("GamePlay_Saw");
-                    GameController.instance.PushScreen("Prefabs/MainMenu");
+                    GameController.instance.PushScreen("Prefabs/MainScreen");
                     iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
@@ -149,9 +149,9 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_Survival") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu", true);
+                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
                     GameObject panel1 = GameObject.Find("GamePlay_Survival");
-                    GameController.instance.PushScreen("Prefabs/MainMenu");
+                    GameController.instance.PushScreen("Prefabs/MainScreen");
                     iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
@@ -162,9 +162,9 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_RapidForce") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu", true);
+                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
                     GameObject panel1 = GameObject.Find("GamePlay_RapidForce");
-                    GameController.instance.PushScreen("Prefabs/MainMenu");
+                    GameController.instance.PushScreen("Prefabs/MainScreen");
                     iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
@@ -175,9 +175,9 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_Transformer") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu", true);
+                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
                     GameObject panel1 = GameObject.Find("GamePlay_Transformer");
-                    GameController.instance.PushScreen("Prefabs/MainMenu");
+                    GameController.instance.PushScreen("Prefabs/MainScreen");
                     iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
@@ -187,9 +187,9 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_BeaKiller") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu", true);
+                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
                     GameObject panel1 = GameObject.Find("GamePlay_BeaKiller");
-                    GameController.instance.PushScreen("Prefabs/MainMenu");
+                    GameController.instance.PushScreen("Prefabs/MainScreen");
                     iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
@@ -199,9 +199,9 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_WrecklessMode") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu", true);
+                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
                     GameObject panel1 = GameObject.Find("GamePlay_WrecklessMode");
-                    GameController.instance.PushScreen("Prefabs/MainMenu");
+                    GameController.instance.PushScreen("Prefabs/MainScreen");
                     iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }

@@ -412,9 +412,9 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GUI_Guillotine") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainMeunscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu",true);
+					GameObject mainMeunscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
 					GameObject otherMeuscreen = GameObject.Find("GUI_Guillotine");
-					GameController.instance.PushScreen("Prefabs/MainMenu");
+					GameController.instance.PushScreen("Prefabs/MainScreen");
 					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					iTween.MoveFrom(mainMeunscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					GameController.instance.DespawnUIScreen(GameObject.Find("GUI_Guillotine").transform);
@@ -424,9 +424,9 @@ public class gameOver : MonoBehaviour {
 					if(GameObject.Find("GamePlay_Guillition") != null)
 					{
 						GameController.instance.PopScreeen();
-						GameObject mainMeunscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu",true);
+						GameObject mainMeunscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
 						GameObject otherMeuscreen = GameObject.Find("GamePlay_Guillition");
-						GameController.instance.PushScreen("Prefabs/MainMenu");
+						GameController.instance.PushScreen("Prefabs/MainScreen");
 						iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 						iTween.MoveFrom(mainMeunscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					}
@@ -438,9 +438,9 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_Saw") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu",true);
+					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
 					GameObject otherMeuscreen = GameObject.Find("GamePlay_Saw");
-					GameController.instance.PushScreen("Prefabs/MainMenu");
+					GameController.instance.PushScreen("Prefabs/MainScreen");
 					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
@@ -451,9 +451,9 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_Survival") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu",true);
+					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
 					GameObject otherMeuscreen = GameObject.Find("GamePlay_Survival");
-					GameController.instance.PushScreen("Prefabs/MainMenu");
+					GameController.instance.PushScreen("Prefabs/MainScreen");
 					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
@@ -464,9 +464,9 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_RapidForce") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu",true);
+					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
 					GameObject otherMeuscreen = GameObject.Find("GamePlay_RapidForce");
-					GameController.instance.PushScreen("Prefabs/MainMenu");
+					GameController.instance.PushScreen("Prefabs/MainScreen");
 					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
@@ -477,9 +477,9 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_Transformer") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu",true);
+					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
 					GameObject otherMeuscreen = GameObject.Find("GamePlay_Transformer");
-					GameController.instance.PushScreen("Prefabs/MainMenu");
+					GameController.instance.PushScreen("Prefabs/MainScreen");
 					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
@@ -490,9 +490,9 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_BeaKiller") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu",true);
+					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
 					GameObject otherMeuscreen = GameObject.Find("GamePlay_BeaKiller");
-					GameController.instance.PushScreen("Prefabs/MainMenu");
+					GameController.instance.PushScreen("Prefabs/MainScreen");
 					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
@@ -502,9 +502,9 @@ public class gameOver : MonoBehaviour {
 			{
 				if(GameObject.Find("GamePlay_WrecklessMode") != null)
 				{
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainMenu",true);
+					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
 					GameObject otherMeuscreen = GameObject.Find("GamePlay_WrecklessMode");
-					GameController.instance.PushScreen("Prefabs/MainMenu");
+					GameController.instance.PushScreen("Prefabs/MainScreen");
 					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
@@ -536,7 +536,7 @@ public class gameOver : MonoBehaviour {
 			// The Guillotine retry goes to whichever of the two Guillotine screens exists.
 			if(GameObject.Find("GUI_Guillotine") != null)
 			{
-				Guillotine.instance.retryGame();
+				GamePlay_Guillition.instance.retryGame();
 			}
 			else
 			{
@@ -640,7 +640,7 @@ public class gameOver : MonoBehaviour {
 				}
 				string gameDescriptionString = "I just scored "+Score+" points in "+gameImageTitle+" of Finger Slayer.";
 				string title									=	"Can you beat my score?";
-				FacebookHelper.instance.facebookInstance.PostDialog("https://play.google.com/store/apps/details?id=com.lannolin.fingerslayer",title, gameImageURL, gameDescriptionString, PostHandler1);
+				FacebookHelper.facebookInstance.PostDialog("https://play.google.com/store/apps/details?id=com.lannolin.fingerslayer",title, gameImageURL, gameDescriptionString, PostHandler1);
 			} else {
 				this.FBLogin();
 			}
@@ -719,8 +719,8 @@ public class gameOver : MonoBehaviour {
 				// reward is left.
 				if(PlayerPrefs.GetInt("isTwitterPost",0)==0){// 0 for twitter shere 1 for follow us
 					GameController.instance.DisableTouchForDelay (2f, true);
-					if (!FacebookHelper.instance.twitterInstance.isUserLoggin()) {
-						FacebookHelper.instance.twitterInstance.Login (delegate(bool IsUserLogedIn) {
+					if (!FacebookHelper.twitterInstance.isUserLoggin()) {
+						FacebookHelper.twitterInstance.Login (delegate(bool IsUserLogedIn) {
 							if(IsUserLogedIn){
 								OnTWShare_click();
 							}
@@ -748,7 +748,7 @@ public class gameOver : MonoBehaviour {
 	/// </summary>
 	void OnTWShare_click(){
 		GameController.instance.DisableTouchForDelay (5f, true);
-		FacebookHelper.instance.twitterInstance.PostDialog("This is hard, but loving the game. Addicted to Finger Slayer! https://t.co/fCQX4ohMxh", delegate(bool isShare) {
+		FacebookHelper.twitterInstance.PostDialog("This is hard, but loving the game. Addicted to Finger Slayer! https://t.co/fCQX4ohMxh", delegate(bool isShare) {
 				if(isShare){
 					PlayerPrefs.SetInt("isTwitterPost",1);
 					// Adds 200 coins and saves the currency, centres the retry button
