@@ -54,6 +54,7 @@ public class GameController : MonoBehaviour
 			buttonClickSound = Resources.Load<AudioClip>("Sounds/buttonclick");
 		shop_count = PlayerPrefs.GetInt("shop_count", 0);
 		RemoveAds = PlayerPrefs.GetInt("AnyInAppDone", 0);
+		IAPManager.initIAP();
 	}
 
 	void Start()
