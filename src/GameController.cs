@@ -24,7 +24,6 @@ public class GameController : MonoBehaviour
 
 	public Camera UICamera;
 	public GameObject ScreenCanvas;
-	public Transform UIRoot;
 	public AudioClip buttonClickSound;
 
 	public bool isTouchAvailable = true;
@@ -48,8 +47,6 @@ public class GameController : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		if (UIRoot == null)
-			UIRoot = transform;
 		if (buttonClickSound == null)
 			buttonClickSound = Resources.Load<AudioClip>("Sounds/buttonclick");
 		shop_count = PlayerPrefs.GetInt("shop_count", 0);
@@ -69,7 +66,8 @@ public class GameController : MonoBehaviour
 	}
 
 	#region Spawning
-	private GameObject Spawn(string path, Transform parent)
+	/// <summary>A prefab from Resources as an object of the scene's own, named after the last part of the path.</summary>
+	private GameObject Spawn(string path)
 	{
 		Object prefab = Resources.Load(path);
 		if (prefab == null)
@@ -79,15 +77,13 @@ public class GameController : MonoBehaviour
 		}
 		GameObject go = (GameObject)Instantiate(prefab);
 		go.name = path.Substring(path.LastIndexOf('/') + 1);
-		if (parent != null)
-			go.transform.parent = parent;
 		return go;
 	}
 
 	/// <summary>A popup or screen, placed in front of everything already on the stack.</summary>
 	public GameObject SpawnUIWindowFromResources(string path)
 	{
-		GameObject go = Spawn(path, UIRoot);
+		GameObject go = Spawn(path);
 		if (go != null)
 			go.transform.localPosition = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y, -(windowStack.Count + 1));
 		return go;
@@ -96,7 +92,7 @@ public class GameController : MonoBehaviour
 	/// <summary>A full screen of the later UI; shown at once when show is true.</summary>
 	public GameObject SpawnUIScreenFromResources(string path, bool show)
 	{
-		GameObject go = Spawn(path, UIRoot);
+		GameObject go = Spawn(path);
 		if (go != null)
 			go.SetActive(show);
 		return go;
@@ -104,12 +100,12 @@ public class GameController : MonoBehaviour
 
 	public GameObject SpawnPrefabFromResources(string path)
 	{
-		return Spawn(path, null);
+		return Spawn(path);
 	}
 
 	public GameObject SpawnUIPrefabsFromResources(string path)
 	{
-		return Spawn(path, UIRoot);
+		return Spawn(path);
 	}
 	#endregion
 
@@ -227,9 +223,11 @@ public class GameController : MonoBehaviour
 	public void UpdateGameCurrencyFromConstans()
 	{
 		Coins = Constants.coins;
-		foreach (TextMesh text in UIRoot.GetComponentsInChildren<TextMesh>())
-			if (text.name == "txt_coins")
-				text.text = Constants.coins.ToString();
+		windowStack.RemoveAll(w => w == null);
+		foreach (GameObject window in windowStack)
+			foreach (TextMesh text in window.GetComponentsInChildren<TextMesh>())
+				if (text.name == "txt_coins")
+					text.text = Constants.coins.ToString();
 	}
 
 	public void UpdateGameCurrencyFromConstans(int delta)

@@ -6,7 +6,7 @@ public class StartTests
 	public void BootShowsTheMainScreenWithItsButtonsAndTheCoinCount()
 	{
 		string screen = new GameSession().Show();
-		Assert.Contains("  MainScreen\n", screen);
+		Assert.Contains("\nMainScreen\n", screen);
 		Assert.Contains("01_btnClassic \"Classic Modes\"", screen);
 		Assert.Contains("02_btnOther", screen);
 		Assert.Contains("07_btnSettings", screen);
