@@ -43,7 +43,8 @@ public class s_selectOtherMode : MonoBehaviour
 	{
 		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit hit;
-		if (Physics.Raycast(ray, out hit, 20f) && allowClick && GameController.instance.isTouchAvailable)
+		// Only while on top: the popups opened from here have a btn_close of their own.
+		if (Physics.Raycast(ray, out hit, 20f) && allowClick && GameController.instance.isTouchAvailable && GameController.instance.getItemOnStack() == name)
 		{
 			if (hit.transform.name == "03_btn_wreckless" || hit.transform.name == "04_btn_fingoo" || hit.transform.name == "btn_close")
 			{
