@@ -42,8 +42,9 @@ public class Constants
 	public static bool isGamePaused = false;
 	// Background level for GamePlayBackgroundUpdator; nothing sets it, so the first background.
 	public static string LevelNo = "1";
-	// Nothing caches ads here; whoever handles the ad events may set it.
-	public static bool isVungleAdCached = false;
+	// A video is cached once the ad service has one ready; no script caches one itself, so it
+	// follows the service's availability (it was never set, so no video offer could show).
+	public static bool isVungleAdCached { get { return Vungle.isAdvertAvailable(); } }
 	// ClassicGameOver sets it after a game over and SecondChance clears it when an ad starts.
 	public static bool showRateUs = true;
 	public static GameObject bannerAd = null;

@@ -214,6 +214,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 		yield return new WaitForSeconds (1f);
 		GameController.instance.OnBackButtonPressed();
 		if (startMode == 1) {
+			GameController.instance.OnBackButtonPressed(); // the picker too, so startLevel closes the main screen
 			Levelmanager.startLevel(2);
 		}
 	}

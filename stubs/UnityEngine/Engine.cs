@@ -39,6 +39,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// As when the app quits, behaviours are disabled first, so none stays on a static event.
+			foreach (MonoBehaviour b in behaviours.ToArray())
+				if (b.enableSent && !b.destroyed) { b.enableSent = false; Call(b, "OnDisable", null); }
 			foreach (GameObject go in objects.ToArray()) go.destroyed = true;
 			objects.Clear(); behaviours.Clear(); doomed.Clear(); invokes.Clear();
 			BeforeFrame = null;
@@ -235,10 +238,12 @@ namespace UnityEngine
 		/// <summary>Calls a method by name with one argument (or none if it takes none). Returns false when there is no such method.</summary>
 		internal static bool CallByName(MonoBehaviour b, string name, object value, bool quiet)
 		{
+			// A message sent to a method that returns IEnumerator starts it as a coroutine, as in Unity.
 			MethodInfo m = Method(b.GetType(), name, 1);
-			if (m != null) { Run(b, m, new[] { Convert(value, m.GetParameters()[0].ParameterType) }); return true; }
-			m = Method(b.GetType(), name, 0);
-			if (m != null) { Run(b, m, new object[0]); return true; }
+			object r = m != null ? Run(b, m, new[] { Convert(value, m.GetParameters()[0].ParameterType) }) : null;
+			if (m == null && (m = Method(b.GetType(), name, 0)) != null) r = Run(b, m, new object[0]);
+			if (r is IEnumerator e) StartCoroutine(b, e, null);
+			if (m != null) return true;
 			if (!quiet) Debug.LogError("Trying to Invoke method: " + b.GetType().Name + "." + name + " couldn't be called.");
 			return false;
 		}
