@@ -20,6 +20,7 @@ public class Host
 		Engine.SendToAll("OnApplicationQuit", null);
 		Engine.Reset();
 		Gamedata_Manager.DB_CON = null;
+		Gamedata_Manager.mlist_modeDetails = null;
 		Host host = new Host(output);
 		Console.SetOut(output);
 
