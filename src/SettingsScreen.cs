@@ -78,6 +78,12 @@ public class SettingsScreen : MonoBehaviour
 		{
 			PlayGameServices.signOut();
 			FindObjectOfType<googleplaygameservices>().Logout();
+			// The leaderboard button goes back to its signed-out sprite (sign-in turns "login" into "logout").
+			if (GameObject.Find("MainScreen") != null)
+			{
+				tk2dSprite sp = GameObject.Find("MainScreen").transform.FindChild("09_btnleaderboard").FindChild("00_btn").GetComponent<tk2dSprite>();
+				sp.spriteId = sp.GetSpriteIdByName(sp.CurrentSprite.name.Replace("logout", "login"));
+			}
 			GoogleLoginSuccessfully();
 		}
 		else if (GameController.instance.isInternetAvailable())
