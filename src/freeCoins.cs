@@ -217,6 +217,11 @@ public class freeCoins : MonoBehaviour
 				result_type		= "Video";
 				StartCoroutine(OnVideo());
 			}
+			else if(hit.transform.name.Contains("btn_FB_invite") && allow_touch) {
+				OnBtnClick(hit.transform);
+				FBClickValue	= 1;
+				StartCoroutine(On_FB_Invite());
+			}
 			else if(hit.transform.name.Contains("btn_close_coins") && allow_touch) {
 				OnBtnClick(hit.transform);
 				Invoke("OnClose",delay/2);
