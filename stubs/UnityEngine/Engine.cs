@@ -41,7 +41,7 @@ namespace UnityEngine
 		{
 			// As a scene unloads: enabled behaviours get OnDisable, so what they hooked to static events is unhooked.
 			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.enableSent && !mb.destroyed) { mb.enableSent = false; Call(mb, "OnDisable", null); }
-			foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+			foreach (GameObject go in objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); doomed.Clear(); invokes.Clear();
 			BeforeFrame = null;
 			Input.Clear();
