@@ -16,11 +16,11 @@ public class Host
 	/// <summary>Starts the game as the device would: a fresh scene, the first objects, one second of frames.</summary>
 	public static Host Boot(TextWriter output)
 	{
-		// A new start is a new process: what the last run left open is closed first.
+		// A new start is a new process: what the last run left open is closed first, and nothing it held is saved again.
+		Gamedata_Manager.mlist_modeDetails = null;
 		Engine.SendToAll("OnApplicationQuit", null);
 		Engine.Reset();
 		Gamedata_Manager.DB_CON = null;
-		Gamedata_Manager.mlist_modeDetails = null;
 		Host host = new Host(output);
 		Console.SetOut(output);
 
