@@ -422,31 +422,31 @@ public class ClassicGameOver : MonoBehaviour
             {
                 if (Constants.GAMEMODETYPE == 1)
                 {
-                    PlayGameServices.submitScore("YOUR_CLASSIC_LEADERBOARD_ID", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_1", long.Parse(bestScore.ToString()));
                 }
                 else if (Constants.GAMEMODETYPE == 2)
                 {
-                    PlayGameServices.submitScore("YOUR_SAW_LEADERBOARD_ID", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_2", long.Parse(bestScore.ToString()));
                 }
                 else if (Constants.GAMEMODETYPE == 3)
                 {
-                    PlayGameServices.submitScore("YOUR_WRECKLESS_LEADERBOARD_ID", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_3", long.Parse(bestScore.ToString()));
                 }
                 else if (Constants.GAMEMODETYPE == 4)
                 {
-                    PlayGameServices.submitScore("YOUR_SURVIVAL_LEADERBOARD_ID", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_4", long.Parse(bestScore.ToString()));
                 }
                 else if (Constants.GAMEMODETYPE == 5)
                 {
-                    PlayGameServices.submitScore("YOUR_RAPIDFIRE_LEADERBOARD_ID", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_5", long.Parse(bestScore.ToString()));
                 }
                 else if (Constants.GAMEMODETYPE == 6)
                 {
-                    PlayGameServices.submitScore("YOUR_TRANSFORMER_LEADERBOARD_ID", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_6", long.Parse(bestScore.ToString()));
                 }
                 else if (Constants.GAMEMODETYPE == 7)
                 {
-                    PlayGameServices.submitScore("YOUR_BEAKILLER_LEADERBOARD_ID", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_7", long.Parse(bestScore.ToString()));
                 }
             }
         }

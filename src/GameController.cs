@@ -57,6 +57,8 @@ public class GameController : MonoBehaviour
 
 	void Start()
 	{
+		// Billing is started with the first scene.
+		IAPManager.initIAP();
 		SpawnUIWindowFromResources("Prefabs/MainScreen");
 	}
 

@@ -455,7 +455,7 @@ public class Guillitone : MonoBehaviour
 		countDown.SetActive(true);	
 			}
 		
-		GameController.instance.DisableTouch();
+		GameController.instance.DisableTouchForDelay(0.5f, true);
 		
 		if(counter == 0)
 		{

@@ -140,7 +140,7 @@ public class SecondChance : MonoBehaviour
 		allowTouch = false;
 		GameController.instance.AddButtonTouchEffect (hit.transform.transform.gameObject, 0.5f);
 		// The close button locks clicks for 0.5 s to match the OnNoClick delay; the video button
-		// locks with no argument, so it stays locked while the ad runs.
+		// locks them for 1 s while the ad starts (nothing else unlocks them after the round goes on).
 		if (hit.name != "02_btn_watchVideo")
 		{
 			GameController.instance.DisableTouchForDelay (0.5f, true);
@@ -148,7 +148,7 @@ public class SecondChance : MonoBehaviour
 		else 
 		{
 			
-			GameController.instance.DisableTouch ();
+			GameController.instance.DisableTouchForDelay (1f, true);
 		}
 	}
 
@@ -274,7 +274,9 @@ public class SecondChance : MonoBehaviour
 			giveReward = true;
 		}
 		allowTouch = false;
-		Destroy(GameController.instance.PopWindow());
+		// A rewarded mode closes this popup itself (secondChanceResult(true) calls onCloseButtonPressed).
+		if(!giveReward)
+			Destroy(GameController.instance.PopWindow());
 		if(Constants.GAMEMODETYPE == 1)
 		{
 			game.GetComponent<Guillitone>().secondChanceResult(giveReward);
