@@ -42,7 +42,8 @@ namespace UnityEngine
 			// As when the app quits, behaviours are disabled first, so none stays on a static event.
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.enableSent && !b.destroyed) { b.enableSent = false; Call(b, "OnDisable", null); }
-			foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+			// Components too, so a static reference to one (IAPManager.instance) is null afterwards.
+			foreach (GameObject go in objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); doomed.Clear(); invokes.Clear();
 			BeforeFrame = null;
 			Input.Clear();

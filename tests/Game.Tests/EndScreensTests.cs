@@ -8,8 +8,7 @@ public class EndScreensTests
 	static GameSession Guillotine(GameSession game, int best = 0)
 	{
 		PlayerPrefs.SetInt("classicBestScore", best);
-		Levelmanager.startLevel(1);
-		game.Run("wait 2");
+		game.Run("tap 01_btnClassic", "wait 1", "tap btn_gullitone", "wait 2");
 		return game;
 	}
 
