@@ -42,7 +42,6 @@ public class GameController : MonoBehaviour
 	private List<GameObject> windowStack = new List<GameObject>();
 	private List<GameObject> screenStack = new List<GameObject>();
 	private Coroutine touchLock;
-	private bool touchLockOpen;
 	public List<string> shownMessages = new List<string>();
 
 	void Awake()
@@ -117,16 +116,6 @@ public class GameController : MonoBehaviour
 	{
 		if (window != null && !windowStack.Contains(window))
 			windowStack.Add(window);
-		EndOpenTouchLock();
-	}
-
-	// A lock without a delay (DisableTouch) lasts until a window opens or closes.
-	private void EndOpenTouchLock()
-	{
-		if (!touchLockOpen)
-			return;
-		touchLockOpen = false;
-		isTouchAvailable = true;
 	}
 
 	public GameObject PopWindow()
@@ -136,7 +125,6 @@ public class GameController : MonoBehaviour
 			return null;
 		GameObject top = windowStack[windowStack.Count - 1];
 		windowStack.RemoveAt(windowStack.Count - 1);
-		EndOpenTouchLock();
 		return top;
 	}
 
@@ -158,6 +146,10 @@ public class GameController : MonoBehaviour
 	/// <summary>Closes the top item; with nothing left open, the main screen comes back.</summary>
 	public void OnCloseButtonPressed(bool destroy = true)
 	{
+		// A mode that goes on (second chance, try again) is not closed: it stays in play under the popup that went.
+		windowStack.RemoveAll(w => w == null);
+		if (Constants.isGamePlayMode && windowStack.Count > 0 && windowStack[windowStack.Count - 1].transform.FindChild("GamePlay") != null)
+			return;
 		OnBackButtonPressed(destroy);
 		if (windowStack.Count == 0)
 			SpawnUIWindowFromResources("Prefabs/MainScreen");
@@ -188,7 +180,6 @@ public class GameController : MonoBehaviour
 	public void DisableTouchForDelay(float delay, bool ignoreTimeScale)
 	{
 		DisableTouch();
-		touchLockOpen = false;
 		touchLock = StartCoroutine(EnableTouchAfter(delay, ignoreTimeScale));
 	}
 
@@ -196,7 +187,6 @@ public class GameController : MonoBehaviour
 	{
 		if (touchLock != null)
 			StopCoroutine(touchLock);
-		touchLockOpen = true;
 		isTouchAvailable = false;
 	}
 

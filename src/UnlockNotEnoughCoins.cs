@@ -163,7 +163,7 @@ public class UnlockNotEnoughCoins : MonoBehaviour
                 isVideoClick = true;
                 Constants.setVideoTimeStamp();
                 StartCoroutine("startTimer");
-                GameController.instance.DisableTouch();
+                GameController.instance.DisableTouchForDelay(1f, true);
             }
             else
             {

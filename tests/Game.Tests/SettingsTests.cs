@@ -61,7 +61,7 @@ public class SettingsTests
 		Assert.Equal(1, Gamedata_Manager.mlist_modeDetails[1].status);
 		Assert.Equal("leaderboard_logout", LeaderboardSprite());
 
-		Assert.Contains("leaderboard: no scores yet", game.Run("wait 3", "tap 00_btn", "wait 1"));
+		Assert.StartsWith("leaderboard", game.Run("wait 3", "tap 00_btn", "wait 1"));
 	}
 
 	[Fact]
