@@ -97,7 +97,10 @@ public class EndScreensTests
 			PlayGameServices.authenticate();  // as the sign-in popup does
 			Guillotine(game);
 			Dodge(game);
-			string screen = game.Run("down 02_FingerPlaceCollision", "wait 0.5", "up", "wait 6", "show");
+			string screen = game.Run("down 02_FingerPlaceCollision", "wait 0.5", "up", "wait 2", "show");
+			// A score past the video score first offers the second chance: refused, the game over follows.
+			if (screen.Contains("secondChance")) game.Run("tap 01_btn_close", "wait 1");
+			screen = game.Run("wait 4", "show");
 			Assert.Contains("Container_todaydata", screen);
 			// The service keeps each player's best (of this whole run), so the row shows the best.
 			Assert.Contains("GoogleContainer_0\n            fr_name \"Player\"\n            fr_score", screen);
