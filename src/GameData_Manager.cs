@@ -324,6 +324,9 @@ public class Gamedata_Manager : MonoBehaviour {
 		if(result_type.Contains("FB_") || result_type.Contains("TW_")){
 			GameController.logFlurryEvent("Game_Play_Modes", "4_Unlock_Play_With_Fingoo", "FB-Twitter Share");
 		}
+		if(mlist_modeDetails != null){
+			mlist_modeDetails[mode_id - 1].status = 1;
+		}
 		
 		handlingModeUnlock();
 	}

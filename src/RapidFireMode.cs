@@ -392,7 +392,7 @@ public class RapidFireMode : MonoBehaviour {
 		yield return new WaitForSeconds (0.5f);
 		game1.SetActive(false);
 		game2.SetActive(false);
-		Destroy(GameObject.Find("Base"));
+		Destroy(baseObject);
 		transform.FindChild("06_character").GetChild(1).gameObject.SetActive(false);
 		transform.FindChild("HelmetProgressBar").gameObject.SetActive(false);	
 	}

@@ -348,7 +348,7 @@ public class SurvivalMode : MonoBehaviour {
 		{
 			if(GameObject.Find("ClassicGameOver") == null)
 			{
-				GameObject gameOver = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/classicGameOver");
+				GameObject gameOver = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
 				gameOver.AddComponent<ClassicGameOver>();
 				GameController.instance.PushWindow(gameOver);
 			}
@@ -449,8 +449,8 @@ public class SurvivalMode : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The delays let the helmet halves fly apart first. The base object is then removed by the
-	/// name "Base", so the spawned prefab must carry that name.
+	/// The delays let the helmet halves fly apart first. The base object spawned for them is then
+	/// removed.
 	/// </summary>
 	IEnumerator deactivateHelmet()
 	{
@@ -461,7 +461,7 @@ public class SurvivalMode : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		game1.SetActive(false);
 		game2.SetActive(false);
-		Destroy(GameObject.Find("Base"));
+		Destroy(baseObject);
 		transform.FindChild("06_character").GetChild(1).gameObject.SetActive(false);	
 		transform.FindChild("HelmetProgressBar").gameObject.SetActive(false);
 	}
@@ -796,7 +796,8 @@ public class SurvivalMode : MonoBehaviour {
 		iTween.RotateTo(instructions.transform.GetChild(5).gameObject, iTween.Hash("z", 30, "time", 1f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
 		iTween.MoveBy(instructions.transform.GetChild(6).gameObject, iTween.Hash("x", -0.2f, "y",0.2f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
 		mCharacterBlood = transform.GetChild(15).gameObject;
-		Constants.bannerAd = transform.root.FindChild("BannerAd").gameObject;
+		// The mode's own root: spawned windows sit under the UI root, which transform.root would give.
+		Constants.bannerAd = transform.parent.FindChild("BannerAd").gameObject;
 	}
 	
 	/// <summary>

@@ -608,7 +608,7 @@ using System;
         game1.SetActive(false);
         game2.SetActive(false);
 
-        Destroy(GameObject.Find("Base"));
+        Destroy(baseObject);
 
         transform.FindChild("06_character").GetChild(1).gameObject.SetActive(false);
         transform.FindChild("HelmetProgressBar").gameObject.SetActive(false);

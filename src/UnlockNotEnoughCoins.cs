@@ -98,7 +98,7 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 								// Index is level - 1, so level 5 reads entry 4; status <= 0 means
 								// still locked, which keeps the unlock from running twice.
 								if (Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails [level - 1].status <= 0) {
-										GameController.instance.UICamera.GetComponent<Gamedata_Manager> ().unlock_other_mode ("Score");
+										GameController.instance.UICamera.GetComponent<Gamedata_Manager> ().Unlock_fingoo_subMode ("Score", level);
 										if (level == 5) {
 												GameObject.Find ("FingooModeSelection").transform.FindChild ("02_rapid_force").FindChild ("00_btn_lock").gameObject.SetActive (false);
 										} else if (level == 6) {
