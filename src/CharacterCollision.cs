@@ -1,41 +1,46 @@
 using UnityEngine;
 
 /// <summary>
-/// On a blade or a pickup of the Play-with-Fingoo modes: when its box comes to overlap the box of
-/// the character ("06_character/00_character" beside it), it tells the mode on its parent once
-/// (reduceCharacterHealth for a blade, giveReward for a pickup). The modes' prefabs carried such
-/// collision scripts; the engine here has no collision events, so the boxes are compared each frame.
+/// What a blade or a pickup of a mode does when it meets the character (the prefabs' collision
+/// scripts are not among the scripts): when this object's box starts to overlap the box of
+/// "00_character", the message goes to the mode on the GamePlay object above. With halfHitArgument
+/// the message gets true when the character's middle is outside this box (a graze), else false;
+/// without it, true (the hit sounds: reduceCharacterHealth(allowSound) of modes 4-6).
 /// </summary>
 public class CharacterCollision : MonoBehaviour
 {
 	public string message = "reduceCharacterHealth";
-
+	public bool halfHitArgument;
 	private bool touching;
 
-	void OnDisable()
+	void OnEnable()
 	{
 		touching = false;
 	}
 
 	void Update()
 	{
-		Transform character = transform.parent.FindChild("06_character/00_character");
-		bool now = character != null && Overlaps(GetComponent<BoxCollider>(), character.GetComponent<BoxCollider>());
-		if(now && !touching)
+		GameObject character = GameObject.Find("00_character");
+		BoxCollider own = GetComponent<BoxCollider>();
+		BoxCollider other = character != null ? character.GetComponent<BoxCollider>() : null;
+		if (own == null || other == null)
+			return;
+		Vector3 a = transform.TransformPoint(own.center), b = character.transform.TransformPoint(other.center);
+		Vector3 sa = Vector3.Scale(own.size, transform.lossyScale) / 2f, sb = Vector3.Scale(other.size, character.transform.lossyScale) / 2f;
+		bool overlap = Mathf.Abs(a.x - b.x) < sa.x + sb.x && Mathf.Abs(a.y - b.y) < sa.y + sb.y;
+		if (overlap && !touching)
 		{
-			transform.parent.SendMessage(message, true);
+			Transform mode = transform;
+			while (mode != null && mode.name != "GamePlay")
+				mode = mode.parent;
+			if (mode != null)
+			{
+				if (halfHitArgument)
+					mode.SendMessage(message, Mathf.Abs(a.x - b.x) > sa.x);
+				else
+					mode.SendMessage(message, true);
+			}
 		}
-		touching = now;
-	}
-
-	static bool Overlaps(BoxCollider a, BoxCollider b)
-	{
-		if(a == null || b == null)
-		{
-			return false;
-		}
-		Vector3 pa = a.transform.TransformPoint(a.center), pb = b.transform.TransformPoint(b.center);
-		Vector3 sa = Vector3.Scale(a.size, a.transform.lossyScale), sb = Vector3.Scale(b.size, b.transform.lossyScale);
-		return Mathf.Abs(pa.x - pb.x) * 2f < sa.x + sb.x && Mathf.Abs(pa.y - pb.y) * 2f < sa.y + sb.y;
+		touching = overlap;
 	}
 }

@@ -85,9 +85,11 @@ public class GameController : MonoBehaviour
 	/// <summary>A popup or screen, placed in front of everything already on the stack.</summary>
 	public GameObject SpawnUIWindowFromResources(string path)
 	{
+		// The depth is taken before spawning: a screen that pushes itself in Awake (MainScreen) is not in front of itself.
+		int depth = windowStack.Count;
 		GameObject go = Spawn(path, UIRoot);
 		if (go != null)
-			go.transform.localPosition = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y, -(windowStack.Count + 1));
+			go.transform.localPosition = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y, -(depth + 1));
 		return go;
 	}
 
