@@ -130,6 +130,10 @@ public class s_commonpopup : MonoBehaviour {
 		else if(level > 4)
 		{
 			GameController.instance.OnBackButtonPressed();
+			if(GameObject.Find("FingooModeSelection"))
+			{
+				GameObject.Find("FingooModeSelection").GetComponent<s_fingooSelection>().level_Start = true;
+			}
 			if(!GameController.instance.getItemOnStack().Contains("MainScreen"))
 			{
 				GameController.instance.OnBackButtonPressed();

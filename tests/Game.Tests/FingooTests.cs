@@ -1,0 +1,77 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The Play-with-Fingoo picker, the unlocks of modes 4-7 and a round of each.</summary>
+public class FingooTests
+{
+	static GameSession OpenPicker(bool online = false, int coins = 0)
+	{
+		GameSession game = new GameSession(online: online);
+		Constants.coins = coins;
+		game.Run("tap 02_btnOther", "wait 1", "tap 04_btn_fingoo", "wait 1");
+		return game;
+	}
+
+	/// <summary>Touches the character and plays until the mode ends the round (the blood over the field, or the game over).</summary>
+	static string PlayRound(GameSession game, string mode)
+	{
+		string start = game.Show();
+		Assert.True(start.Contains("  " + mode + "\n"), start);
+		UnityEngine.Random.InitState(7);
+		game.Run("tap 00_character");
+		for (int i = 0; i < 240; i++)
+		{
+			string screen = game.Run("wait 0.5", "show");
+			if (screen.Contains("bloodBg") || screen.Contains("ClassicGameOver"))
+				return screen;
+		}
+		throw new Exception("the round did not end");
+	}
+
+	static int Status(int mode) { return Gamedata_Manager.mlist_modeDetails[mode - 1].status; }
+
+	[Fact]
+	public void SurvivalUnlocksByATweetAndAFollowAndPlaysARound()
+	{
+		GameSession game = OpenPicker(online: true);
+		game.Run("tap 01_survival", "wait 1", "tap btn_common_share", "wait 1", "tap btn-twPost", "wait 1");
+		// The tweet alone is not enough.
+		Assert.Equal(0, Status(4));
+		Assert.Contains("open url", game.Run("tap btn-twFollow", "wait 1"));
+		Assert.Contains("txt_message \"You have unlocked Survival Mode.\"", game.Show());
+		Assert.Equal(1, Status(4));
+		game.Run("tap btn_play", "wait 1");
+		string end = PlayRound(game, "SurvivalMode");
+		Assert.DoesNotContain("02_txt_score \"0\"", end);
+	}
+
+	[Fact]
+	public void RapidFireIsBoughtWithCoinsKeptAfterARestartAndPlaysARound()
+	{
+		GameSession game = OpenPicker(coins: Constants.rapidForce_Value + 1000);
+		game.Run("tap 02_rapid_force", "wait 1");
+		Assert.Contains("txt_message \"You have unlocked Rapid Fire Mode.\"", game.Show());
+		Assert.Equal(1000, Constants.coins);
+		game.Run("tap btn_play", "wait 1");
+		PlayRound(game, "RapidFireMode");
+		game.Run("quit");
+
+		game.Restart();
+		Assert.Equal(1, Status(5));
+	}
+
+	[Fact]
+	public void TransformerUnlocksByAVideoWhenCoinsAreShortAndPlaysARound()
+	{
+		GameSession game = OpenPicker(online: true);
+		Constants.isVungleAdCached = true;
+		game.Run("tap 03_transformers-lock", "wait 1");
+		Assert.Contains("title \"75,000 Coins Required\"", game.Show());
+		game.Run("tap btn_pay", "wait 1");
+		Assert.Contains("Transformer.\"", game.Show());
+		Assert.Equal(1, Status(6));
+		game.Run("tap btn_play", "wait 1");
+		PlayRound(game, "TransFormerMode");
+	}
+}
