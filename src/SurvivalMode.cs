@@ -796,8 +796,7 @@ public class SurvivalMode : MonoBehaviour {
 		iTween.RotateTo(instructions.transform.GetChild(5).gameObject, iTween.Hash("z", 30, "time", 1f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
 		iTween.MoveBy(instructions.transform.GetChild(6).gameObject, iTween.Hash("x", -0.2f, "y",0.2f, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
 		mCharacterBlood = transform.GetChild(15).gameObject;
-		// The mode's own root: spawned windows sit under the UI root, which transform.root would give.
-		Constants.bannerAd = transform.parent.FindChild("BannerAd").gameObject;
+		Constants.bannerAd = transform.root.FindChild("BannerAd").gameObject;
 	}
 	
 	/// <summary>

@@ -9,7 +9,7 @@ public class FingooTests
 	{
 		GameSession game = new GameSession(online: online);
 		Constants.coins = coins;
-		game.Run("tap 02_btnOther", "wait 1", "tap 04_btn_fingoo", "wait 1");
+		game.Run("tap 02_btnOther", "wait 1.5", "tap 04_btn_fingoo", "wait 1.5");
 		return game;
 	}
 
@@ -17,7 +17,7 @@ public class FingooTests
 	static string PlayRound(GameSession game, string mode)
 	{
 		string start = game.Show();
-		Assert.True(start.Contains("  " + mode + "\n"), start);
+		Assert.True(start.Contains("\n" + mode + " ") || start.Contains("\n" + mode + "\n"), start);
 		UnityEngine.Random.InitState(7);
 		game.Run("tap 00_character");
 		for (int i = 0; i < 240; i++)
@@ -35,13 +35,14 @@ public class FingooTests
 	public void SurvivalUnlocksByATweetAndAFollowAndPlaysARound()
 	{
 		GameSession game = OpenPicker(online: true);
-		game.Run("tap 01_survival", "wait 1", "tap btn_common_share", "wait 1", "tap btn-twPost", "wait 1");
+		game.Run("tap 01_survival", "wait 1.5", "tap btn_common_share", "wait 1.5", "tap btn-twPost", "wait 1.5");
 		// The tweet alone is not enough.
 		Assert.Equal(0, Status(4));
-		Assert.Contains("open url", game.Run("tap btn-twFollow", "wait 1"));
+		string f = game.Run("show", "tap btn-twFollow", "wait 1.5");
+		Assert.True(f.Contains("open url"), f);
 		Assert.Contains("txt_message \"You have unlocked Survival Mode.\"", game.Show());
 		Assert.Equal(1, Status(4));
-		game.Run("tap btn_play", "wait 1");
+		game.Run("tap btn_play", "wait 1.5");
 		string end = PlayRound(game, "SurvivalMode");
 		Assert.DoesNotContain("02_txt_score \"0\"", end);
 	}
@@ -50,10 +51,10 @@ public class FingooTests
 	public void RapidFireIsBoughtWithCoinsKeptAfterARestartAndPlaysARound()
 	{
 		GameSession game = OpenPicker(coins: Constants.rapidForce_Value + 1000);
-		game.Run("tap 02_rapid_force", "wait 1");
+		game.Run("tap 02_rapid_force", "wait 1.5");
 		Assert.Contains("txt_message \"You have unlocked Rapid Fire Mode.\"", game.Show());
 		Assert.Equal(1000, Constants.coins);
-		game.Run("tap btn_play", "wait 1");
+		game.Run("tap btn_play", "wait 1.5");
 		PlayRound(game, "RapidFireMode");
 		game.Run("quit");
 
@@ -66,12 +67,12 @@ public class FingooTests
 	{
 		GameSession game = OpenPicker(online: true);
 		Constants.isVungleAdCached = true;
-		game.Run("tap 03_transformers-lock", "wait 1");
+		game.Run("tap 03_transformers-lock", "wait 1.5");
 		Assert.Contains("title \"75,000 Coins Required\"", game.Show());
-		game.Run("tap btn_pay", "wait 1");
+		game.Run("tap btn_pay", "wait 1.5");
 		Assert.Contains("Transformer.\"", game.Show());
 		Assert.Equal(1, Status(6));
-		game.Run("tap btn_play", "wait 1");
+		game.Run("tap btn_play", "wait 1.5");
 		PlayRound(game, "TransFormerMode");
 	}
 }

@@ -20,7 +20,7 @@ public class OtherModesTests
 		Constants.isVungleAdCached = true;   // as the ad SDK reports a cached video
 		try
 		{
-			Assert.Contains("03_btn_wreckless \"Wreckless\"\n        00_btnLock \"Locked\"", game.Run("tap 02_btnOther", "wait 1.5", "show"));
+			Assert.Contains("03_btn_wreckless \"Wreckless\"\n      00_btnLock \"Locked\"", game.Run("tap 02_btnOther", "wait 1.5", "show"));
 			Assert.Contains("txt_pay \"Watch A Video To Unlock Now\"", game.Run("tap 03_btn_wreckless", "wait 1", "show"));
 			string screen = game.Run("tap btn_pay", "wait 2", "show");
 			Assert.Contains("txt_message \"You have unlocked Fun Mode.\"", screen);
