@@ -42,6 +42,7 @@ public class GameController : MonoBehaviour
 	private List<GameObject> windowStack = new List<GameObject>();
 	private List<GameObject> screenStack = new List<GameObject>();
 	private Coroutine touchLock;
+	private bool touchLockOpen;
 	public List<string> shownMessages = new List<string>();
 
 	void Awake()
@@ -116,6 +117,16 @@ public class GameController : MonoBehaviour
 	{
 		if (window != null && !windowStack.Contains(window))
 			windowStack.Add(window);
+		EndOpenTouchLock();
+	}
+
+	// A lock without a delay (DisableTouch) lasts until a window opens or closes.
+	private void EndOpenTouchLock()
+	{
+		if (!touchLockOpen)
+			return;
+		touchLockOpen = false;
+		isTouchAvailable = true;
 	}
 
 	public GameObject PopWindow()
@@ -125,6 +136,7 @@ public class GameController : MonoBehaviour
 			return null;
 		GameObject top = windowStack[windowStack.Count - 1];
 		windowStack.RemoveAt(windowStack.Count - 1);
+		EndOpenTouchLock();
 		return top;
 	}
 
@@ -176,6 +188,7 @@ public class GameController : MonoBehaviour
 	public void DisableTouchForDelay(float delay, bool ignoreTimeScale)
 	{
 		DisableTouch();
+		touchLockOpen = false;
 		touchLock = StartCoroutine(EnableTouchAfter(delay, ignoreTimeScale));
 	}
 
@@ -183,6 +196,7 @@ public class GameController : MonoBehaviour
 	{
 		if (touchLock != null)
 			StopCoroutine(touchLock);
+		touchLockOpen = true;
 		isTouchAvailable = false;
 	}
 
@@ -221,10 +235,12 @@ public class GameController : MonoBehaviour
 	#endregion
 
 	#region Currency, messages and services
-	/// <summary>Shows Constants.coins on every open coin count (objects named txt_coins).</summary>
+	/// <summary>Shows Constants.coins on every open coin count (objects named txt_coins) and, once the saved data is loaded, saves them.</summary>
 	public void UpdateGameCurrencyFromConstans()
 	{
 		Coins = Constants.coins;
+		if (Gamedata_Manager.mlist_modeDetails != null)
+			Gamedata_Manager.setField_status("game_data", "current_currency", 1, Constants.coins, "id");
 		windowStack.RemoveAll(w => w == null);
 		foreach (GameObject window in windowStack)
 			foreach (TextMesh text in window.GetComponentsInChildren<TextMesh>())

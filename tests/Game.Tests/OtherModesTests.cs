@@ -17,17 +17,12 @@ public class OtherModesTests
 	public void ThePickerOffersLockedWrecklessAVideoUnlocksItAndPlayStartsIt()
 	{
 		GameSession game = new GameSession(online: true);
-		Constants.isVungleAdCached = true;   // as the ad SDK reports a cached video
-		try
-		{
-			Assert.Contains("03_btn_wreckless \"Wreckless\"\n      00_btnLock \"Locked\"", game.Run("tap 02_btnOther", "wait 1.5", "show"));
-			Assert.Contains("txt_pay \"Watch A Video To Unlock Now\"", game.Run("tap 03_btn_wreckless", "wait 1", "show"));
-			string screen = game.Run("tap btn_pay", "wait 2", "show");
-			Assert.Contains("txt_message \"You have unlocked Fun Mode.\"", screen);
-			Assert.DoesNotContain("mode_unlock_other", screen);
-			Assert.Contains("11_instructions", game.Run("tap btn_play", "wait 1", "show"));
-		}
-		finally { Constants.isVungleAdCached = false; }
+		Assert.Contains("03_btn_wreckless \"Wreckless\"\n      00_btnLock \"Locked\"", game.Run("tap 02_btnOther", "wait 1.5", "show"));
+		Assert.Contains("txt_pay \"Watch A Video To Unlock Now\"", game.Run("tap 03_btn_wreckless", "wait 1", "show"));
+		string screen = game.Run("tap btn_pay", "wait 2", "show");
+		Assert.Contains("txt_message \"You have unlocked Fun Mode.\"", screen);
+		Assert.DoesNotContain("mode_unlock_other", screen);
+		Assert.Contains("11_instructions", game.Run("tap btn_play", "wait 1", "show"));
 		game.Run("quit");
 		game.Restart();
 		Assert.Equal(1, Gamedata_Manager.mlist_modeDetails[2].status);
@@ -81,7 +76,7 @@ public class OtherModesTests
 		double unlockAt = double.Parse(PlayerPrefs.GetString("TimeStamp", "0"));
 		Assert.InRange(unlockAt - Constants.GetCurrentTimeStamp(), 86390, 86400);
 
-		Assert.Contains("txt_pay \"Unlocks in 23 hrs 59 mins\"", game.Run("tap 03_btn_wreckless", "wait 1", "show"));
+		Assert.Contains("txt_pay \"Unlocks in 23 hrs 59 mins\"", game.Run("tap 02_btnClose", "wait 1", "tap 03_btn_wreckless", "wait 1", "show"));
 		Assert.Equal(0, Gamedata_Manager.mlist_modeDetails[2].status);
 
 		// A day later the popup unlocks the mode as it opens.
