@@ -66,7 +66,6 @@ public class FingooTests
 	public void TransformerUnlocksByAVideoWhenCoinsAreShortAndPlaysARound()
 	{
 		GameSession game = OpenPicker(online: true);
-		Constants.isVungleAdCached = true;
 		game.Run("tap 03_transformers-lock", "wait 1.5");
 		Assert.Contains("title \"75,000 Coins Required\"", game.Show());
 		game.Run("tap btn_pay", "wait 1.5");
