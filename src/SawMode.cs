@@ -512,7 +512,7 @@ public class SawMode : MonoBehaviour
 		// back button.
 		if (countCountDown == 0)
 		{
-			GameController.instance.DisableTouch();
+			GameController.instance.DisableTouchForDelay(1f, true);
 			GameController.isbackButtonAvailable = false;
 		}
 		if (countCountDown == 0 && touchStarted)

@@ -140,7 +140,7 @@ public class SecondChance : MonoBehaviour
 		allowTouch = false;
 		GameController.instance.AddButtonTouchEffect (hit.transform.transform.gameObject, 0.5f);
 		// The close button locks clicks for 0.5 s to match the OnNoClick delay; the video button
-		// locks with no argument, so it stays locked while the ad runs.
+		// locks them for the default second while the ad starts.
 		if (hit.name != "02_btn_watchVideo")
 		{
 			GameController.instance.DisableTouchForDelay (0.5f, true);
@@ -148,7 +148,7 @@ public class SecondChance : MonoBehaviour
 		else 
 		{
 			
-			GameController.instance.DisableTouch ();
+			GameController.instance.DisableTouchForDelay(1f, true);
 		}
 	}
 
@@ -167,7 +167,7 @@ public class SecondChance : MonoBehaviour
 			}
 			else if(hit.transform.name =="02_btn_watchVideo" && allowTouch  && Vungle.isAdvertAvailable() && Constants.isVungleAdCached)
 			{
-				GameController.instance.DisableTouch();
+				GameController.instance.DisableTouchForDelay(1f, true);
 				OnBtnClick(hit.transform);
 				OnYesClick();
 			}
