@@ -13,23 +13,25 @@ public class FingooTests
 		return game;
 	}
 
-	/// <summary>Touches the character and plays until the mode ends the round (the blood over the field, or the game over).</summary>
+	/// <summary>Touches the character and plays until the mode ends the round (the game over or the second-chance offer).</summary>
 	static string PlayRound(GameSession game, string mode)
 	{
 		string start = game.Show();
-		Assert.True(start.Contains("\n" + mode + " ") || start.Contains("\n" + mode + "\n"), start);
+		Assert.True(start.Contains("\n" + mode + "\n"), start);
 		UnityEngine.Random.InitState(7);
 		game.Run("tap 00_character");
 		for (int i = 0; i < 240; i++)
 		{
 			string screen = game.Run("wait 0.5", "show");
-			if (screen.Contains("bloodBg") || screen.Contains("ClassicGameOver"))
+			if (screen.Contains("\nClassicGameOver\n") || screen.Contains("\nsecondChance\n"))
 				return screen;
 		}
 		throw new Exception("the round did not end");
 	}
 
 	static int Status(int mode) { return Gamedata_Manager.mlist_modeDetails[mode - 1].status; }
+
+	static void ExpireTheWait() { PlayerPrefs.SetString("TimeStamp", (Constants.GetCurrentTimeStamp() - 60).ToString()); }
 
 	[Fact]
 	public void SurvivalUnlocksByATweetAndAFollowAndPlaysARound()
@@ -38,21 +40,25 @@ public class FingooTests
 		game.Run("tap 01_survival", "wait 1.5", "tap btn_common_share", "wait 1.5", "tap btn-twPost", "wait 1.5");
 		// The tweet alone is not enough.
 		Assert.Equal(0, Status(4));
-		string f = game.Run("show", "tap btn-twFollow", "wait 1.5");
-		Assert.True(f.Contains("open url"), f);
+		Assert.Contains("open url", game.Run("tap btn-twFollow", "wait 1.5"));
 		Assert.Contains("txt_message \"You have unlocked Survival Mode.\"", game.Show());
 		Assert.Equal(1, Status(4));
 		game.Run("tap btn_play", "wait 1.5");
-		string end = PlayRound(game, "SurvivalMode");
-		Assert.DoesNotContain("02_txt_score \"0\"", end);
+		Assert.DoesNotContain("02_txt_score \"0\"", PlayRound(game, "SurvivalMode"));
 	}
 
 	[Fact]
-	public void RapidFireIsBoughtWithCoinsKeptAfterARestartAndPlaysARound()
+	public void RapidFireIsBoughtOnlyWithMoreCoinsThanItsPriceAndPlaysARound()
 	{
-		GameSession game = OpenPicker(coins: Constants.rapidForce_Value + 1000);
-		game.Run("tap 02_rapid_force", "wait 1.5");
-		Assert.Contains("txt_message \"You have unlocked Rapid Fire Mode.\"", game.Show());
+		GameSession game = OpenPicker(coins: Constants.rapidForce_Value);
+		// The exact price is not enough.
+		Assert.Contains("title \"50,000 Coins Required\"", game.Run("tap 02_rapid_force", "wait 1.5", "show"));
+		game.Run("tap btn_back", "wait 1.5");
+		Assert.Equal(0, Status(5));
+		Assert.Equal(Constants.rapidForce_Value, Constants.coins);
+
+		Constants.coins = Constants.rapidForce_Value + 1000;
+		Assert.Contains("txt_message \"You have unlocked Rapid Fire Mode.\"", game.Run("tap 02_rapid_force", "wait 1.5", "show"));
 		Assert.Equal(1000, Constants.coins);
 		game.Run("tap btn_play", "wait 1.5");
 		PlayRound(game, "RapidFireMode");
@@ -66,12 +72,42 @@ public class FingooTests
 	public void TransformerUnlocksByAVideoWhenCoinsAreShortAndPlaysARound()
 	{
 		GameSession game = OpenPicker(online: true);
-		game.Run("tap 03_transformers-lock", "wait 1.5");
-		Assert.Contains("title \"75,000 Coins Required\"", game.Show());
-		game.Run("tap btn_pay", "wait 1.5");
-		Assert.Contains("Transformer.\"", game.Show());
+		Assert.Contains("title \"75,000 Coins Required\"", game.Run("tap 03_transformers-lock", "wait 1.5", "show"));
+		Assert.Contains("Transformer.\"", game.Run("tap btn_pay", "wait 1.5", "show"));
 		Assert.Equal(1, Status(6));
 		game.Run("tap btn_play", "wait 1.5");
 		PlayRound(game, "TransFormerMode");
+	}
+
+	[Fact]
+	public void BeAKillerUnlocksWhenItsDayOfWaitingIsOverAndPlaysARound()
+	{
+		GameSession game = OpenPicker();
+		game.Run("tap 04_be-a-killer-lock", "wait 1.5", "tap btn_pay", "wait 1.5");
+		Assert.Equal(7, PlayerPrefs.GetInt("24HoursMode"));
+		game.Run("tap 02_btnClose", "wait 1.5", "tap 05_closeButton", "wait 1.5");
+		Assert.Equal(0, Status(7));
+
+		ExpireTheWait();
+		game.Run("tap 04_btn_fingoo", "wait 1.5");
+		Assert.Equal(1, Status(7));
+		game.Run("tap 04_be-a-killer-lock", "wait 1.5");
+		PlayRound(game, "BeAKillerMode");
+	}
+
+	[Fact]
+	public void AnOverWaitUnlocksTheModeItWasStartedForAndStaysUnlocked()
+	{
+		GameSession game = OpenPicker();
+		// A wait for Rapid Fire that ran out while the picker was open: the not-enough popup unlocks it.
+		PlayerPrefs.SetInt("24HoursMode", 5);
+		ExpireTheWait();
+		Assert.Contains("txt_pay \"Mode Unlocked\"", game.Run("tap 02_rapid_force", "wait 1.5", "show"));
+		Assert.Equal(0, PlayerPrefs.GetInt("24HoursMode"));
+		game.Run("quit");
+
+		game.Restart();
+		Assert.Equal(1, Status(5));
+		Assert.Equal(0, Status(3));
 	}
 }
