@@ -39,8 +39,13 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			// As a scene unloads: enabled behaviours get OnDisable, so what they hooked to static events is unhooked.
-			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.enableSent && !mb.destroyed) { mb.enableSent = false; Call(mb, "OnDisable", null); }
+			// As a scene unloads: enabled behaviours get OnDisable, so what they hooked to static events is unhooked;
+			// again for what an OnDisable spawns meanwhile (a picker that reopens the one below it).
+			for (bool more = true; more; )
+			{
+				more = false;
+				foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.enableSent && !mb.destroyed) { mb.enableSent = false; Call(mb, "OnDisable", null); more = true; }
+			}
 			// Components too, so a static reference to one (IAPManager.instance) is null afterwards.
 			foreach (GameObject go in objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); doomed.Clear(); invokes.Clear();
