@@ -1,0 +1,113 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The Play-with-Fingoo picker, the unlocks of modes 4-7 and a round of each.</summary>
+public class FingooTests
+{
+	static GameSession OpenPicker(bool online = false, int coins = 0)
+	{
+		GameSession game = new GameSession(online: online);
+		Constants.coins = coins;
+		game.Run("tap 02_btnOther", "wait 1.5", "tap 04_btn_fingoo", "wait 1.5");
+		return game;
+	}
+
+	/// <summary>Touches the character and plays until the mode ends the round (the game over or the second-chance offer).</summary>
+	static string PlayRound(GameSession game, string mode)
+	{
+		string start = game.Show();
+		Assert.True(start.Contains("\n" + mode + "\n"), start);
+		UnityEngine.Random.InitState(7);
+		game.Run("tap 00_character");
+		for (int i = 0; i < 240; i++)
+		{
+			string screen = game.Run("wait 0.5", "show");
+			if (screen.Contains("\nClassicGameOver\n") || screen.Contains("\nsecondChance\n"))
+				return screen;
+		}
+		throw new Exception("the round did not end");
+	}
+
+	static int Status(int mode) { return Gamedata_Manager.mlist_modeDetails[mode - 1].status; }
+
+	static void ExpireTheWait() { PlayerPrefs.SetString("TimeStamp", (Constants.GetCurrentTimeStamp() - 60).ToString()); }
+
+	[Fact]
+	public void SurvivalUnlocksByATweetAndAFollowAndPlaysARound()
+	{
+		GameSession game = OpenPicker(online: true);
+		game.Run("tap 01_survival", "wait 1.5", "tap btn_common_share", "wait 1.5", "tap btn-twPost", "wait 1.5");
+		// The tweet alone is not enough.
+		Assert.Equal(0, Status(4));
+		Assert.Contains("open url", game.Run("tap btn-twFollow", "wait 1.5"));
+		Assert.Contains("txt_message \"You have unlocked Survival Mode.\"", game.Show());
+		Assert.Equal(1, Status(4));
+		game.Run("tap btn_play", "wait 1.5");
+		Assert.DoesNotContain("02_txt_score \"0\"", PlayRound(game, "SurvivalMode"));
+	}
+
+	[Fact]
+	public void RapidFireIsBoughtOnlyWithMoreCoinsThanItsPriceAndPlaysARound()
+	{
+		GameSession game = OpenPicker(coins: Constants.rapidForce_Value);
+		// The exact price is not enough.
+		Assert.Contains("title \"50,000 Coins Required\"", game.Run("tap 02_rapid_force", "wait 1.5", "show"));
+		game.Run("tap btn_back", "wait 1.5");
+		Assert.Equal(0, Status(5));
+		Assert.Equal(Constants.rapidForce_Value, Constants.coins);
+
+		Constants.coins = Constants.rapidForce_Value + 1000;
+		Assert.Contains("txt_message \"You have unlocked Rapid Fire Mode.\"", game.Run("tap 02_rapid_force", "wait 1.5", "show"));
+		Assert.Equal(1000, Constants.coins);
+		game.Run("tap btn_play", "wait 1.5");
+		PlayRound(game, "RapidFireMode");
+		game.Run("quit");
+
+		game.Restart();
+		Assert.Equal(1, Status(5));
+	}
+
+	[Fact]
+	public void TransformerUnlocksByAVideoWhenCoinsAreShortAndPlaysARound()
+	{
+		GameSession game = OpenPicker(online: true);
+		Assert.Contains("title \"75,000 Coins Required\"", game.Run("tap 03_transformers-lock", "wait 1.5", "show"));
+		Assert.Contains("Transformer.\"", game.Run("tap btn_pay", "wait 1.5", "show"));
+		Assert.Equal(1, Status(6));
+		game.Run("tap btn_play", "wait 1.5");
+		PlayRound(game, "TransFormerMode");
+	}
+
+	[Fact]
+	public void BeAKillerUnlocksWhenItsDayOfWaitingIsOverAndPlaysARound()
+	{
+		GameSession game = OpenPicker();
+		game.Run("tap 04_be-a-killer-lock", "wait 1.5", "tap btn_pay", "wait 1.5");
+		Assert.Equal(7, PlayerPrefs.GetInt("24HoursMode"));
+		game.Run("tap 02_btnClose", "wait 1.5", "tap 05_closeButton", "wait 1.5");
+		Assert.Equal(0, Status(7));
+
+		ExpireTheWait();
+		game.Run("tap 04_btn_fingoo", "wait 1.5");
+		Assert.Equal(1, Status(7));
+		game.Run("tap 04_be-a-killer-lock", "wait 1.5");
+		PlayRound(game, "BeAKillerMode");
+	}
+
+	[Fact]
+	public void AnOverWaitUnlocksTheModeItWasStartedForAndStaysUnlocked()
+	{
+		GameSession game = OpenPicker();
+		// A wait for Rapid Fire that ran out while the picker was open: the not-enough popup unlocks it.
+		PlayerPrefs.SetInt("24HoursMode", 5);
+		ExpireTheWait();
+		Assert.Contains("txt_pay \"Mode Unlocked\"", game.Run("tap 02_rapid_force", "wait 1.5", "show"));
+		Assert.Equal(0, PlayerPrefs.GetInt("24HoursMode"));
+		game.Run("quit");
+
+		game.Restart();
+		Assert.Equal(1, Status(5));
+		Assert.Equal(0, Status(3));
+	}
+}
