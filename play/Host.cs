@@ -20,7 +20,7 @@ public class Host
 		Gamedata_Manager.mlist_modeDetails = null;
 		Engine.SendToAll("OnApplicationQuit", null);
 		Engine.Reset();
-		Gamedata_Manager.DB_CON = null;
+		FreshStatics();
 		Host host = new Host(output);
 		Console.SetOut(output);
 
@@ -42,6 +42,27 @@ public class Host
 
 		host.Wait(1f);
 		return host;
+	}
+
+	static Dictionary<System.Reflection.FieldInfo, object> firstStatics;
+
+	/// <summary>The scripts' static fields as a new process has them: as they were at the first start.</summary>
+	static void FreshStatics()
+	{
+		var fields = typeof(GameController).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition)
+			.SelectMany(t => t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+			.Where(f => !f.IsLiteral && !f.IsInitOnly);
+		if (firstStatics == null)
+			firstStatics = fields.ToDictionary(f => f, f => Copy(f.GetValue(null)));
+		else
+			foreach (var first in firstStatics) first.Key.SetValue(null, Copy(first.Value));
+	}
+
+	static object Copy(object value)
+	{
+		if (value is Array array) return array.Clone();
+		if (value is System.Collections.ICollection && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), value);
+		return value;
 	}
 
 	public void Wait(float seconds)

@@ -94,9 +94,7 @@ public class EndScreensTests
 		GameSession game = new GameSession(online: true);
 		try
 		{
-			// A fresh sign-in, as the sign-in popup starts it, after a sign-out that clears what earlier ones fetched.
-			Object.FindObjectOfType<googleplaygameservices>().Logout();
-			PlayGameServices.authenticate();
+			PlayGameServices.authenticate();  // as the sign-in popup does
 			Guillotine(game);
 			Dodge(game);
 			string screen = game.Run("down 02_FingerPlaceCollision", "wait 0.5", "up", "wait 2", "show");
