@@ -163,11 +163,12 @@ public class Constants
 	/// <summary>The mode's name as the texts show it, without " Mode".</summary>
 	public static string getModeName(int mode)
 	{
+		// Numbered as the 24-hour unlock slots that Unlock24HoursOtherMode passes: Saw 1, Wreckless 2, then the
+		// Play-with-Fingoo modes by their mode ids (UnlockNotEnoughCoins passes those); Guillotine is never locked.
 		switch(mode)
 		{
-		case 1: return "Guillotine";
-		case 2: return "Saw";
-		case 3: return "Wreckless";
+		case 1: return "Saw";
+		case 2: return "Wreckless";
 		case 4: return "Survival";
 		case 5: return "Rapid Fire";
 		case 6: return "Transformer";

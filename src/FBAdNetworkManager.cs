@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using AudienceNetwork;
 /// <summary>
-/// Banner ads from Audience Network, shown only while no "MainMenu" object exists; a failed load
+/// Banner ads from Audience Network, shown only while no "MainScreen" object exists; a failed load
 /// hands the banner over to MoPub.
 /// </summary>
 public class FBAdNetworkManager : MonoBehaviour

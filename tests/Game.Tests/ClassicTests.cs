@@ -93,7 +93,9 @@ public class ClassicTests
 		// While it runs, the popup tells the time left and its button shows the countdown screen.
 		popup = game.Run("tap 02_btnClose", "wait 2", "tap btn_saw", "wait 1", "show");
 		Assert.Contains("btn_pay_text \"Unlocks in 23 hrs 59 mins \"", popup);
-		Assert.Contains("04_txt_msg_hours \"23\"", game.Run("tap btn_pay", "wait 1", "show"));
+		string wait = game.Run("tap btn_pay", "wait 1", "show");
+		Assert.Contains("03_txt_msg_Mode \"Saw\"", wait);
+		Assert.Contains("04_txt_msg_hours \"23\"", wait);
 		Assert.False(Constants.checkTimerStart(1));
 
 		// A day later: the picker, opened again, finds the timer run out and unlocks Saw.
