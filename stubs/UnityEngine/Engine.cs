@@ -238,7 +238,8 @@ namespace UnityEngine
 		static object Run(MonoBehaviour b, MethodInfo m, object[] args)
 		{
 			try { return m.Invoke(b, args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); return null; }
+			// As in the player: a script's exception is logged and the frame goes on.
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 		}
 		/// <summary>Calls a method by name with one argument (or none if it takes none). Returns false when there is no such method.</summary>
 		internal static bool CallByName(MonoBehaviour b, string name, object value, bool quiet)
@@ -307,7 +308,7 @@ namespace UnityEngine
 				IEnumerator top = c.stack.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
-				catch { Finish(c); throw; }
+				catch (Exception e) { Finish(c); Debug.LogException(e); return; }
 				if (c.done) return;
 				if (!more)
 				{
