@@ -27,7 +27,8 @@ public class ShopTests
 		Assert.Equal(500, Constants.coins);
 		game.Run("quit");
 
-		new GameSession(game.DataDir).Run("wait 1.5");
+		// The coins left are saved too: the main screen shows them after the restart.
+		Assert.Contains("txt_coins \"500\"", new GameSession(game.DataDir).Run("wait 1.5", "show"));
 		Assert.Equal(1, Gamedata_Manager.getField_status("character_manager", "status", 2));
 		Assert.Equal(2, Constants.character);
 		Assert.Equal(1, Gamedata_Manager.getField_status("power_manager", "status", 1));
@@ -46,13 +47,7 @@ public class ShopTests
 		Assert.Equal(1, Gamedata_Manager.getField_status("game_data", "current_character", 1));
 		Assert.Equal(0, Constants.coins);
 
-		// The popup is Prefabs/Unlock/NotEnoughCoins: its name shows, or its absence is logged.
-		System.IO.TextWriter errors = System.Console.Error;
-		System.IO.StringWriter log = new System.IO.StringWriter();
-		System.Console.SetError(log);
-		string said = game.Run("tap ch_2", "wait 1.5", "show");
-		System.Console.SetError(errors);
-		Assert.Contains("NotEnoughCoins", said + log);
+		Assert.Contains("\nNotEnoughCoins\n", game.Run("tap ch_2", "wait 1.5", "show"));
 		Assert.Equal(0, Gamedata_Manager.getField_status("character_manager", "status", 2));
 	}
 
