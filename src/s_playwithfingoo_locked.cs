@@ -225,6 +225,12 @@ public class s_playwithfingoo_locked : MonoBehaviour
 				Clicked_object = hit.transform;
 				StartCoroutine(On_TW_Post_Click());
 			}
+			else if(hit.transform.name == "btn_fbinvite" && allowClick) // Invite Friends
+			{
+				OnBtnClick(hit.transform);
+				FBClickValue = 1;
+				StartCoroutine(On_FB_Invite_Click());
+			}
 			else if(hit.transform.name == "btn_close" && allowClick) // Close
 			{
 				OnBtnClick(hit.transform);

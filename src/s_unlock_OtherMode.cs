@@ -163,6 +163,10 @@ public class s_unlock_OtherMode : MonoBehaviour
 				FBClickValue = 2;
 				StartCoroutine (On_FB_Like_Click ());
 				Clicked_object = hit.transform;
+			}else if (hit.transform.name == "btn_fbinvite" && allowClick) {
+				OnBtnClick (hit.transform);
+				FBClickValue = 1;
+				StartCoroutine (On_FB_Invite_Click ());
 			}else if (hit.transform.name == "btn_close" && allowClick) {
 				OnBtnClick (hit.transform);
 				StartCoroutine (OnCloseClick ());

@@ -100,11 +100,10 @@ public class OtherModesTests
 		Assert.Equal("like-active", GameObject.Find("btn_fblike").transform.FindChild("result_icon").GetComponent<tk2dSprite>().spriteName);
 		Assert.Equal(0, Gamedata_Manager.mlist_modeDetails[2].status);
 
-		// With a friend invited (as the invite screen stores it), sharing again completes the unlock.
-		PlayerPrefs.SetInt("Facebook_Invite_mode", 1);
-		PlayerPrefs.SetInt("FacebookPost_mode", 0);
-		game.Run("tap btn_close", "wait 2", "tap 03_btn_wreckless", "wait 1.5", "tap btn_fb_open", "wait 1.5");
-		Assert.Contains("Congratulations!", game.Run("tap btn_fbshare", "wait 2", "show"));
+		// Inviting friends from the same popup completes the unlock.
+		Assert.Contains("supportYourFriends", game.Run("tap btn_fbinvite", "wait 5", "show"));
+		game.Run("tap btn-invitefriend", "wait 1.5");
+		Assert.Equal(1, PlayerPrefs.GetInt("Facebook_Invite_mode", 0));
 		Assert.Equal(1, Gamedata_Manager.mlist_modeDetails[2].status);
 		Assert.Equal(1, PlayerPrefs.GetInt("unlocked_other_mode_by_FB", 0));
 	}
