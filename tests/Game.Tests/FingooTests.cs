@@ -48,6 +48,20 @@ public class FingooTests
 	}
 
 	[Fact]
+	public void AnInviteFromTheSurvivalPopupUnlocksItOnlyAfterTheFacebookAndTwitterSteps()
+	{
+		GameSession game = OpenPicker(online: true);
+		game.Run("tap 01_survival", "wait 1.5", "tap btn_fbinvite", "wait 5", "tap btn-invitefriend", "wait 1.5");
+		Assert.Equal(2, PlayerPrefs.GetInt("Facebook_Invite_mode", 0));
+		Assert.Equal(0, Status(4));
+		// With the post, the like, the tweet and the follow done (as the game stores them), an invite unlocks it.
+		foreach (string done in new[] { "FacebookPost_mode", "FacebookLike_mode", "Twitter_Tweet_mode", "Twitter_Twitter_Follow_mode" })
+			PlayerPrefs.SetInt(done, 1);
+		game.Run("tap btn-fbinviteclose", "wait 1.5", "tap 01_survival", "wait 1.5", "tap btn_fbinvite", "wait 5", "tap btn-invitefriend", "wait 1.5");
+		Assert.Equal(1, Status(4));
+	}
+
+	[Fact]
 	public void RapidFireIsBoughtOnlyWithMoreCoinsThanItsPriceAndPlaysARound()
 	{
 		GameSession game = OpenPicker(coins: Constants.rapidForce_Value);
