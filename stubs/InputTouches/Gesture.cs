@@ -1,10 +1,9 @@
 // Stand-in for Input.Touches' Gesture events (the early API with static events on class Gesture) and
 // DragInfo. Not the real library. One Gesture component reads the host's finger from UnityEngine.Input
-// each frame and raises: on press onTouchDownE and onMouse1DownE; while held (press frame included)
-// onMouse1E every frame, as for a held mouse button (callers guard repeats, e.g. ClassicGameOver's
-// allowTouch); while moving onDraggingE; on release onTouchUpE, onMouse1UpE, then onDraggingEndE if it
-// dragged (s_FBInviteFriend's release handler must still see its drag flag). The finger is both the touch
-// and the mouse, so both families fire once each. Positions are screen pixels.
+// each frame and, as on the phone, raises the touch family alone, once each: on press onTouchDownE; while
+// moving onDraggingE; on release onTouchUpE, then onDraggingEndE if it dragged (s_FBInviteFriend's release
+// handler must still see its drag flag). The mouse family (onMouse1DownE, onMouse1UpE, onMouse1E) is the
+// editor's and is not raised. Positions are screen pixels.
 using UnityEngine;
 
 public class DragInfo
@@ -43,20 +42,15 @@ public class Gesture : MonoBehaviour
 			case TouchPhase.Began:
 				dragged = false;
 				onTouchDownE?.Invoke(p);
-				onMouse1DownE?.Invoke(p);
-				onMouse1E?.Invoke(p);
 				break;
 			case TouchPhase.Moved:
 				dragged = true;
 				onDraggingE?.Invoke(new DragInfo(p));
-				onMouse1E?.Invoke(p);
 				break;
 			case TouchPhase.Stationary:
-				onMouse1E?.Invoke(p);
 				break;
 			default:
 				onTouchUpE?.Invoke(p);
-				onMouse1UpE?.Invoke(p);
 				if (dragged) onDraggingEndE?.Invoke(new DragInfo(p));
 				dragged = false;
 				break;

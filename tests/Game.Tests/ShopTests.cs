@@ -52,6 +52,18 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ASwipeFromOneCharacterToAnotherBuysNothingAndATapStillBuys()
+	{
+		GameSession game = ShopWith(10000);
+		game.Run("down ch_2", "wait 0.2", "drag ch_4", "wait 0.2", "up", "wait 1.5");
+		Assert.Equal(10000, Constants.coins);
+		Assert.Equal(1, Gamedata_Manager.getField_status("game_data", "current_character", 1));
+
+		Assert.Contains("Successfully Unlocked New Character", game.Run("tap ch_2", "wait 1.5"));
+		Assert.Equal(5000, Constants.coins);
+	}
+
+	[Fact]
 	public void ACoinPackFailsUnpaidAndIsCreditedOnlyWhenTheStoreSaysPaid()
 	{
 		GameSession game = ShopWith(0);
