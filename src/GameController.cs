@@ -62,7 +62,13 @@ public class GameController : MonoBehaviour
 	void Update()
 	{
 		if (Input.GetKeyDown(KeyCode.Escape) && isbackButtonAvailable && windowStack.Count > 1)
+		{
+			// The back key on the game over goes back as its Menu button does: the mode closes too.
+			bool gameOver = getItemOnStack() == "ClassicGameOver";
 			OnBackButtonPressed();
+			if (gameOver)
+				OnCloseButtonPressed();
+		}
 	}
 
 	#region Spawning

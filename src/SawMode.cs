@@ -508,9 +508,9 @@ public class SawMode : MonoBehaviour
 	{
 		countDown.transform.renderer.material.color = new Color(1f, 1f, 1f, 1f);
 		countDown.SetActive(true);
-		// Only the first step blocks popup clicks and the back button. startTouch re-enables the
-		// back button.
-		if (countCountDown == 0)
+		// Only the first step of a running count blocks popup clicks and the back button (a step
+		// left over from a game over does not). startTouch re-enables the back button.
+		if (countCountDown == 0 && touchStarted)
 		{
 			GameController.instance.DisableTouchForDelay(1f, true);
 			GameController.isbackButtonAvailable = false;

@@ -59,6 +59,17 @@ public class ClassicTests
 	}
 
 	[Fact]
+	public void BackOnSawsGameOverAfterALiftDuringTheCountBringsTheMainScreenBack()
+	{
+		GameSession game = new GameSession();
+		Data.unlock_sawMode("Score");
+		// Lifted between "3" and "2": the count's next step comes after the game over and must not lock the back key.
+		game.Run("tap 01_btnClassic", "wait 1", "tap btn_saw", "wait 1", "down 06_FingerPlaceCollision", "wait 0.5", "up", "wait 2");
+		Assert.Contains("\nClassicGameOver\n", game.Show());
+		Assert.Contains("MainScreen", game.Run("back", "wait 1", "show"));
+	}
+
+	[Fact]
 	public void AWatchedVideoUnlocksSawForGood()
 	{
 		GameSession game = new GameSession(online: true);

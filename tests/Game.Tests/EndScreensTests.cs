@@ -139,6 +139,24 @@ public class EndScreensTests
 	}
 
 	[Fact]
+	public void BackOnTheGameOverBringsTheMainScreenBackAndTheNextRoundPausesAndResumes()
+	{
+		GameSession game = Guillotine(new GameSession());
+		Assert.Contains("ClassicGameOver", Lose(game));
+		string screen = game.Run("wait 1", "back", "wait 1", "show");
+		Assert.Contains("MainScreen", screen);
+		Assert.DoesNotContain("Guillitone", screen);
+
+		Guillotine(game);
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.Contains("PauseScreen", game.Run("tap 00_pauseButton", "wait 1", "show"));
+			Assert.DoesNotContain("PauseScreen", game.Run("tap 02_Resume", "wait 1", "show"));
+		}
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void QuitFromPauseLeavesTheRoundForTheMainScreen()
 	{
 		GameSession game = Guillotine(new GameSession());
