@@ -15,6 +15,12 @@ public class s_selectOtherMode : MonoBehaviour
 		Gesture.onTouchDownE += onTouchDownE;
 		Gesture.onMouse1DownE += onTouchDownE;
 		Wreckless_ModeUnlock();
+		// As the other pickers check theirs: a 24-hour wait for Wreckless (slot 2) that has run out unlocks it here.
+		if (Constants.checkTimerStart(2))
+		{
+			GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
+			Wreckless_ModeUnlock();
+		}
 	}
 
 	void OnDisable()

@@ -89,6 +89,21 @@ public class OtherModesTests
 	}
 
 	[Fact]
+	public void ARunOutWaitUnlocksWrecklessWhenThePickerOpensWithoutThePopup()
+	{
+		GameSession game = OpenUnlockPopup(online: false);
+		game.Run("tap btn_pay", "wait 2", "tap 02_btnClose", "wait 1", "tap btn_close", "wait 2");
+		PlayerPrefs.SetString("TimeStamp", (Constants.GetCurrentTimeStamp() - 60).ToString());
+		string screen = game.Run("tap 02_btnOther", "wait 1.5", "show");
+		Assert.DoesNotContain("00_btnLock", screen);
+		Assert.Contains("06_btnShop", screen);
+		Assert.Contains("\nWrecklessMode\n", game.Run("tap 03_btn_wreckless", "wait 1.5", "show"));
+		game.Run("quit");
+		game.Restart();
+		Assert.Equal(1, Gamedata_Manager.mlist_modeDetails[2].status);
+	}
+
+	[Fact]
 	public void FacebookUnlocksWrecklessOnlyWithAShareALikeAndAnInvite()
 	{
 		GameSession game = OpenUnlockPopup(online: true);
