@@ -21,6 +21,7 @@ public class Host
 		Engine.SendToAll("OnApplicationQuit", null);
 		Engine.Reset();
 		FreshStatics();
+		AudioSource.Sounded.Clear();
 		Host host = new Host(output);
 		Console.SetOut(output);
 
