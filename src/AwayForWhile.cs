@@ -49,6 +49,7 @@ public class AwayForWhile : MonoBehaviour
         // closes is not seen here.
         IronSourceAds.OnAdVideoCompleted += IronSourceAds_OnAdVideoCompleted;
         IronSourceAds.OnAdVideoFailed += IronSourceAds_OnAdVideoFailed;
+        isCoinCollected = false;
         btnClose.SetActive(false);
         coinContainer.SetActive(false);
         coinAnimTrans.gameObject.SetActive(false);
@@ -79,6 +80,10 @@ public class AwayForWhile : MonoBehaviour
             // Set before the animation so that closing mid-animation does not also grant the base
             // amount in OnDisable.
             isCoinCollected = true;
+            // The ad reward is twice the base gift: 50 becomes 100. Credited here, since closing
+            // the popup stops the animation below.
+            GameController.Coins += coinstogive*2;
+            GameController.instance.UpdateGameCurrencyFromConstans();
             StartCoroutine("coinCollectAnim", coinstogive);
         }
     }
@@ -114,12 +119,13 @@ public class AwayForWhile : MonoBehaviour
     }
 
     /// <summary>
-    /// Flies 7 coins to the score icon 0.1 s apart, then credits double the gift.
+    /// Flies 7 coins to the score icon 0.1 s apart while the label counts up to the start plus
+    /// double the gift, which the completion handler has already credited.
     /// </summary>
     IEnumerator coinCollectAnim(int coins)
     {
         yield return new WaitForSeconds(0.5f);
-        // Read before the text animation starts, so the final label below is the pre-reward value.
+        // Read before the text animation starts; the final label below is this plus the reward.
         int coinTxt = int.Parse(txtCoins.text);
 
         for (int i = 0; i < 7; i++)
@@ -143,13 +149,10 @@ public class AwayForWhile : MonoBehaviour
             // Text count-up starts after the second coin, so it overlaps the remaining flights.
             if (i == 1)
             {
-                StartCoroutine("StartTextAnim", coins);
+                StartCoroutine("StartTextAnim", coins*2);
             }
         }
-        // The ad reward is twice the base gift: 50 becomes 100.
-        GameController.Coins += coinstogive*2;
-        txtCoins.text = coinTxt.ToString();
-        GameController.instance.UpdateGameCurrencyFromConstans();
+        txtCoins.text = (coinTxt + coins*2).ToString();
     }
 
     public void OnOkButtonPressed()
