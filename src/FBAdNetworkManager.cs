@@ -13,6 +13,13 @@ public class FBAdNetworkManager : MonoBehaviour
     public bool isGameStart = false;
     private void OnEnable()
     {
+        // Puts back the handlers OnDisable took off a view that is kept for reuse.
+        if (adView)
+        {
+            adView.adViewDidLoad += AdViewLoadedSuccess;
+            adView.AdViewDidFailWithError += AdViewLoadedFailed;
+            adView.AdViewDidClick += AdViewClicked;
+        }
     }
     private void OnDisable()
     {

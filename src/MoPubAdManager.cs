@@ -22,10 +22,13 @@ public class MoPubAdManager : MonoBehaviour
         {
             if (_instance == null)
             {
-                // Creates the manager with new instead of finding a scene component, so the
-                // returned object is not one Unity started or enabled; it never assigns _instance
-                // from Awake.
-                _instance = new MoPubAdManager();
+                // The scene's manager, or else one added to a new object, so Unity starts and
+                // enables it and its callbacks are registered.
+                _instance = FindObjectOfType<MoPubAdManager>();
+                if (_instance == null)
+                {
+                    _instance = new GameObject("MoPubAdManager").AddComponent<MoPubAdManager>();
+                }
             }
             return _instance;
         }
