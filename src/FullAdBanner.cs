@@ -40,16 +40,15 @@ public class FullAdBanner : MonoBehaviour
 
 		JSONArray dataArr = jsonObj.GetArray ("data");
 		
-		// Each entry overwrites mImageUrl and sLINKURL and starts a download that reads mImageUrl
-		// after its first yield, so with several entries only the last URL is used.
+		// Each entry starts a download of its own image, which takes its link with it, so the image
+		// shown and the link opened come from the same entry.
 		foreach (JSONValue val in dataArr) {
 			mImageUrl = WWW.UnEscapeURL (val.Obj.GetString ("imageurl"), Encoding.UTF8);
-			sLINKURL = val.Obj.GetString ("linkurl");
-			StartCoroutine("downloadImage");
+			StartCoroutine("downloadImage", val.Obj.GetString ("linkurl"));
 		}
 	}
 
-	IEnumerator downloadImage ()
+	IEnumerator downloadImage (string linkUrl)
 	{
 		WWW www = new WWW(mImageUrl);
 		yield return www;
@@ -57,6 +56,7 @@ public class FullAdBanner : MonoBehaviour
 		if(www.error == null)
 		{
 			sFULLADD = www.texture;
+			sLINKURL = linkUrl;
 		}
 	}
 }
