@@ -9,12 +9,12 @@ using UnityEngine.UI;
 public class Pause : MonoBehaviour {
 
     /// <summary>
-    /// Audio is paused only when sound is enabled, but OnDisable resumes it under the music
-    /// setting, so the two flags decide separately.
+    /// The mode's music is paused under the music setting, the same one OnDisable resumes it
+    /// under.
     /// </summary>
     void OnEnable() {
 
-        if (GameController.instance.isSoundEnabled) {
+        if (GameController.instance.isMusicEnabled) {
             if (GamePlayController.CurrentGameMode == GamePlayController.GameMode.GUILLITION_MODE) {
                 // Each mode's audio lives on that mode's singleton, so only the branch matching
                 // CurrentGameMode is touched.
@@ -53,33 +53,32 @@ public class Pause : MonoBehaviour {
                 // The mode singleton may already be despawned here when returning to the menu, so
                 // it is checked before playing.
                 if (GamePlay_Guillition.instance) {
-                    // Play restarts the clip from its start rather than resuming from where Pause
-                    // left it.
-                    GamePlay_Guillition.instance.transform.GetComponent<AudioSource>().Play();
+                    // UnPause goes on from where Pause left the clip.
+                    GamePlay_Guillition.instance.transform.GetComponent<AudioSource>().UnPause();
                 }
             } else if (GamePlayController.CurrentGameMode == GamePlayController.GameMode.SAW_MODE) {
                 if (GamePlay_Saw.instance) {
-                    GamePlay_Saw.instance.transform.GetComponent<AudioSource>().Play();
+                    GamePlay_Saw.instance.transform.GetComponent<AudioSource>().UnPause();
                 }
             } else if (GamePlayController.CurrentGameMode == GamePlayController.GameMode.WRECKLESS_MODE) {
                 if (GamePlay_WrecklessMode.instance) {
-                    GamePlay_WrecklessMode.instance.transform.GetComponent<AudioSource>().Play();
+                    GamePlay_WrecklessMode.instance.transform.GetComponent<AudioSource>().UnPause();
                 }
             } else if (GamePlayController.CurrentGameMode == GamePlayController.GameMode.SURVIVAL_MODE) {
                 if (GamePlay_Survival.instance) {
-                    GamePlay_Survival.instance.transform.GetComponent<AudioSource>().Play();
+                    GamePlay_Survival.instance.transform.GetComponent<AudioSource>().UnPause();
                 }
             } else if (GamePlayController.CurrentGameMode == GamePlayController.GameMode.RAPIDFORECE_MODE) {
                 if (GamePlay_RapidForce.instance) {
-                    GamePlay_RapidForce.instance.transform.GetComponent<AudioSource>().Play();
+                    GamePlay_RapidForce.instance.transform.GetComponent<AudioSource>().UnPause();
                 }
             } else if (GamePlayController.CurrentGameMode == GamePlayController.GameMode.TRANSFORMER_MODE) {
                 if (GamePlay_Transformer.instance) {
-                    GamePlay_Transformer.instance.transform.GetComponent<AudioSource>().Play();
+                    GamePlay_Transformer.instance.transform.GetComponent<AudioSource>().UnPause();
                 }
             } else if (GamePlayController.CurrentGameMode == GamePlayController.GameMode.BE_A_KILLER_MODE) {
                 if (GamePlay_BeaKiller.instance) {
-                    GamePlay_BeaKiller.instance.transform.GetComponent<AudioSource>().Play();
+                    GamePlay_BeaKiller.instance.transform.GetComponent<AudioSource>().UnPause();
                 }
             }
         }
