@@ -8,7 +8,10 @@ public class QuitGame : MonoBehaviour {
     /// </summary>
     public void OnYesButtonPressed()
     {
-        GameController.instance.DisableTouchForDelay(0.5f, true); StartCoroutine(onYes());
+        if (GameController.instance.isTouchAvailable)
+        {
+            GameController.instance.DisableTouchForDelay(0.5f, true); StartCoroutine(onYes());
+        }
     }
 
     public void OnNoBtnPressed()
