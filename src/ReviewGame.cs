@@ -23,7 +23,12 @@ public class ReviewGame : MonoBehaviour {
     /// </summary>
     IEnumerator OnYesClick()
     {
-        yield return new WaitForSeconds(0.5f);
+        // Uses real time, as OnNoClick does, so the wait still runs out when the time scale is zero.
+        float pauseEndTime = Time.realtimeSinceStartup + 0.5f;
+        while (Time.realtimeSinceStartup < pauseEndTime)
+        {
+            yield return 0;
+        }
         GameController.instance.OnCloseButtonPressed();
         GameController.instance.DisableTouchForDelay(0.5f, true);
     }
