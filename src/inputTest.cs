@@ -41,6 +41,7 @@ public class inputTest : MonoBehaviour {
 
 					if (t.fingerId == fingerId) {
 						Debug.LogError("inside touch end of touch id = "+t.fingerId);
+						fingerId = -1;
 					}
 				}
 			}
