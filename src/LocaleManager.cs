@@ -56,7 +56,7 @@ public class LocaleManager : MonoBehaviour {
 		totalLanguage = Enum.GetNames(typeof(Locales)).Length;
 	}
 	public string currentLocaleName(int currentLocalIndex) {
-		PlayerPrefs.SetInt("LastSelectedLanguage : ",currentLocalIndex);
+		PlayerPrefs.SetInt("LastSelectedLanguage",currentLocalIndex);
         Locales local = (Locales)currentLocalIndex;
 		return local.ToString();
 	}
