@@ -37,7 +37,10 @@ public class GameDataManager : MonoBehaviour {
 		if (instance == null)
 			instance = this;
 		else
+		{
 			Destroy (gameObject);
+			return;
+		}
 		
 		Parse_DataFiles ();
 
@@ -162,6 +165,7 @@ public class GameDataManager : MonoBehaviour {
         getField_game_data("game_data");
         getField_mode_manager("mode_manager");
         getField_power_manager("power_manager");
+        DB_CON.Close();
 
         PlayerPrefs.SetInt("current_helmet", PlayerPrefs.GetInt("current_helmet", 0));
         PlayerPrefs.SetInt("current_health", PlayerPrefs.GetInt("current_health", 0));
@@ -175,9 +179,9 @@ public class GameDataManager : MonoBehaviour {
         PlayerPrefs.SetInt("classicBestScore",PlayerPrefs.GetInt("classicBestScore", 0));
         PlayerPrefs.SetInt("SawBestScore",PlayerPrefs.GetInt("SawBestScore", 0));
         PlayerPrefs.SetInt("SurvivalBestScore",PlayerPrefs.GetInt("SurvivalBestScore", 0));
-        PlayerPrefs.SetInt("RapidForceBestScore",PlayerPrefs.GetInt("SurvivalBestScore", 0));
-        PlayerPrefs.SetInt("TransformerBestScore",PlayerPrefs.GetInt("SurvivalBestScore", 0));
-        PlayerPrefs.SetInt("BeaKillerBestScore",PlayerPrefs.GetInt("SurvivalBestScore", 0));
+        PlayerPrefs.SetInt("RapidForceBestScore",PlayerPrefs.GetInt("RapidFireBestScore", 0));
+        PlayerPrefs.SetInt("TransformerBestScore",PlayerPrefs.GetInt("TransformerBestScore", 0));
+        PlayerPrefs.SetInt("BeaKillerBestScore",PlayerPrefs.GetInt("BeAKillerBestScore", 0));
         PlayerPrefs.SetInt("WrecklessBestScore",PlayerPrefs.GetInt("WrecklessBestScore", 0));
 
         Invoke("Init_GameData", 0.1f);
