@@ -83,7 +83,7 @@ public class AwayForWhile : MonoBehaviour
             // The ad reward is twice the base gift: 50 becomes 100. Credited here, since closing
             // the popup stops the animation below.
             GameController.Coins += coinstogive*2;
-            GameController.instance.UpdateGameCurrencyFromConstans();
+            GameController.instance.UpdateGameCurrencyFromConstans(0);
             StartCoroutine("coinCollectAnim", coinstogive);
         }
     }
@@ -96,7 +96,7 @@ public class AwayForWhile : MonoBehaviour
         if (!isCoinCollected)
         {
             GameController.Coins += coinstogive;
-            GameController.instance.UpdateGameCurrencyFromConstans();
+            GameController.instance.UpdateGameCurrencyFromConstans(0);
         }
     }
     /// <summary>
@@ -185,7 +185,7 @@ public class AwayForWhile : MonoBehaviour
             // second time.
             isCoinCollected = true;
             GameController.Coins += coinstogive;
-            GameController.instance.UpdateGameCurrencyFromConstans();
+            GameController.instance.UpdateGameCurrencyFromConstans(0);
             GameController.instance.OnCloseButtonPressed(true);
             GameController.instance.DisableTouchForDelay(0.5f, true);
         }
