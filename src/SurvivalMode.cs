@@ -33,7 +33,7 @@ public class SurvivalMode : MonoBehaviour {
 	private GameObject mCharacter, instructions, bloodBg, textRewardAnimation, mCharacterBlood;
 	private tk2dSlicedSprite reduceHealth, reduceHelmetHelath;
 	private tk2dSprite mHelmet;
-	private Vector2 originalHealthBar;
+	private Vector2 originalHealthBar, originalHelmetHealthBar;
 	private TextMesh txtScore, txtCoins;
 	private tk2dTextMesh txtRewardAnimation;
 	private Ray ray;
@@ -281,7 +281,7 @@ public class SurvivalMode : MonoBehaviour {
 				// Integer percentage of the maximum helmet durability. For example, with 2 of 5
 				// left, it is 40.
 				reducePercent = ((helmetHealth*100)/Constants.helmetHealth);
-				reduceHelmetHelath.dimensions = new Vector2(reduceHelmetHelath.dimensions.x, (reduceHelmetHelath.dimensions.y*(reducePercent/100f)));
+				reduceHelmetHelath.dimensions = new Vector2(reduceHelmetHelath.dimensions.x, (originalHelmetHealthBar.y*(reducePercent/100f)));
 			}
 			else
 			{
@@ -756,6 +756,8 @@ public class SurvivalMode : MonoBehaviour {
 		blade3 = transform.GetChild(5).gameObject;
 		reduceHealth = transform.GetChild(7).GetChild(0).gameObject.GetComponent<tk2dSlicedSprite>();
 		originalHealthBar = reduceHealth.dimensions;
+		if(reduceHelmetHelath != null)
+			originalHelmetHealthBar = reduceHelmetHelath.dimensions;
 		reward = transform.GetChild(10).gameObject;
 		rewardStars = transform.GetChild(11).gameObject;
 		spriteRendererReward = reward.GetComponent<SpriteRenderer>();

@@ -48,6 +48,27 @@ public class FingooTests
 	}
 
 	[Fact]
+	public void TheSurvivalHelmetBarShowsWhatIsLeftOfTheHelmetAfterEachHit()
+	{
+		GameSession game = new GameSession();
+		GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("Score");
+		PlayerPrefs.SetInt("current_helmet", 3);   // a gold helmet: five hits
+		PlayerPrefs.Save();
+		game.Run("quit");
+		game = game.Restart();
+		game.Run("tap 02_btnOther", "wait 1.5", "tap 04_btn_fingoo", "wait 1.5", "tap 01_survival", "wait 1.5");
+		tk2dSlicedSprite bar = GameObject.Find("HelmetProgressBar").transform.GetChild(0).GetComponent<tk2dSlicedSprite>();
+		tk2dSprite helmet = GameObject.Find("GoldHelmet").GetComponent<tk2dSprite>();
+		UnityEngine.Random.InitState(7);
+		game.Run("tap 00_character");
+		// Two hits leave three of five: the sprite shows 3 and the bar 60% of its full 100.
+		for (int i = 0; i < 240 && helmet.spriteName != "Gold_3"; i++)
+			game.Run("wait 0.1");
+		Assert.Equal("Gold_3", helmet.spriteName);
+		Assert.Equal(60f, bar.dimensions.y, 3);
+	}
+
+	[Fact]
 	public void AnInviteFromTheSurvivalPopupUnlocksItOnlyAfterTheFacebookAndTwitterSteps()
 	{
 		GameSession game = OpenPicker(online: true);
