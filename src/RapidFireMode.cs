@@ -26,7 +26,7 @@ public class RapidFireMode : MonoBehaviour {
 	 textRewardAnimation, mCharacterBlood;
 	private tk2dSlicedSprite reduceHealth, reduceHelmetHelath;
 	private tk2dSprite mHelmet;
-	private Vector2 originalHealthBar;
+	private Vector2 originalHealthBar, originalHelmetHealthBar;
 	private TextMesh txtScore, txtCoins;
 	private tk2dTextMesh txtRewardAnimation;
 	private Ray ray;
@@ -239,7 +239,7 @@ public class RapidFireMode : MonoBehaviour {
 					mHelmet.spriteId = mHelmet.GetSpriteIdByName(helmetName+"_" + helmetHealth);
 					}
 					reducePercent = (helmetHealth * 100) / Constants.helmetHealth;
-					reduceHelmetHelath.dimensions = new Vector2 (reduceHelmetHelath.dimensions.x, reduceHelmetHelath.dimensions.y * (reducePercent/100f));
+					reduceHelmetHelath.dimensions = new Vector2 (reduceHelmetHelath.dimensions.x, originalHelmetHealthBar.y * (reducePercent/100f));
 				}else{// helmet broke
 					baseObject = (GameObject)Instantiate(Resources.Load("Prefabs/Helmets/Base"));
 					game1 = transform.FindChild("06_character").GetChild(1).GetChild(0).gameObject;
@@ -651,6 +651,8 @@ public class RapidFireMode : MonoBehaviour {
 			break;
 			
 		}
+		if(reduceHelmetHelath != null)
+			originalHelmetHealthBar = reduceHelmetHelath.dimensions;
 		
 		
 		blade1 = transform.GetChild (3).gameObject;
