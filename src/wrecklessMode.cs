@@ -37,7 +37,7 @@ public class wrecklessMode : MonoBehaviour {
 	bool allowTouch = true, checkAnimationStarted = true, fingeNotCut = true, fingerCutOnce=true,allowMoveFingoo,showHighScoreAnimation;
 	[HideInInspector]
 	public bool allowPauseScreen = true;
-	Vector2 originalHealthBar;
+	Vector2 originalHealthBar, originalHelmetHealthBar;
 	Ray ray;
 	RaycastHit hit;
 	
@@ -176,6 +176,8 @@ public class wrecklessMode : MonoBehaviour {
 			helmetName = "Iron";
 			break;
 		}
+		if(reduceHelmetHelath != null)
+			originalHelmetHealthBar = reduceHelmetHelath.dimensions;
 		helmetHealth = Constants.helmetHealth;
 		characterHealth = Constants.characterHealth;
 		// Health power levels 1..4 add 2, 3, 6 or 8 health above the base.
@@ -716,11 +718,10 @@ public class wrecklessMode : MonoBehaviour {
 					// 5 or 6 keep their sprite for the first hits.
 					if (helmetHealth < 4)
 						mHelmet.spriteId = mHelmet.GetSpriteIdByName(helmetName+"_"+helmetHealth);
-					// Integer percent against the starting helmet value: 2 of 5 gives 40. The new
-					// height multiplies the current height rather than the original, so each hit
-					// shrinks it by a compounding factor.
+					// Integer percent against the starting helmet value: 2 of 5 gives 40, of the
+					// bar's original height.
 					reducePercent = (helmetHealth * 100) / Constants.helmetHealth;
-					reduceHelmetHelath.dimensions = new Vector2(reduceHelmetHelath.dimensions.x, reduceHelmetHelath.dimensions.y * (reducePercent / 100f));
+					reduceHelmetHelath.dimensions = new Vector2(reduceHelmetHelath.dimensions.x, originalHelmetHealthBar.y * (reducePercent / 100f));
 				} else {
 					baseObject = (GameObject) Instantiate(Resources.Load("Prefabs/Helmets/Base"));
 					game1 = transform.FindChild("03_character").GetChild (1).GetChild (0).gameObject;
