@@ -244,6 +244,7 @@ public class BeaKillerMode : MonoBehaviour {
 		allowTouch = true;
 		score = 0;
 		successCount = 0;
+		characterHealth = 0;
 		reward.SetActive (false);
 		txtScore.text = score.ToString ();
 		iTween.Stop (reward);
