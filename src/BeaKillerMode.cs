@@ -712,7 +712,7 @@ public class BeaKillerMode : MonoBehaviour {
     {
         // A reverse on the next fall would land on a multiple of three and show Get Ready again
         // right after the resume, so it is switched off for that one fall.
-        if (successCount % 3 == 0)
+        if ((successCount + 1) % 3 == 0)
         {
             allowGetReady = false;
         }
