@@ -704,9 +704,7 @@ public class SawMode : MonoBehaviour
 
 	private IEnumerator showBlood()
 	{
-		// This uses GuillitoneVideoScore, not SawVideoScore, for the cut path's second-chance
-		// offer.
-		if (score > Constants.GuillitoneVideoScore && onceShown == 0 && Vungle.isAdvertAvailable() && Constants.isVungleAdCached)
+		if (score > Constants.SawVideoScore && onceShown == 0 && Vungle.isAdvertAvailable() && Constants.isVungleAdCached)
 		{
 			onceShown = 1;
 			gameOverFingerCut = 1;
