@@ -141,11 +141,12 @@ public class SurvivalMode : MonoBehaviour {
 				// gives 100/3 = 33, so the bar shows 33% of its original height.
 				reducePercent = ((characterHealth*100)/Constants.characterHealth);
 				reduceHealth.dimensions = new Vector2(reduceHealth.dimensions.x, (originalHealthBar.y*(reducePercent/100f)));
+				changeDamageCharacter(characterHealth);
 			}
 			else
 			{
 				reduceHealth.dimensions = originalHealthBar;
-				changeDamageCharacter(characterHealth);
+				changeDamageCharacter(Constants.characterHealth);
 			}		
 		}
 		reward.SetActive(false);
