@@ -216,12 +216,13 @@ using System;
                 reducePercent = characterHealth * 100 / Constants.characterHealth;
                 reduceHealth.dimensions = new Vector2(reduceHealth.dimensions.x,
                     originalHealthBar.y * (reducePercent / 100f));
+                changeDamageCharacter(characterHealth);
             }
 
             else
             {
                 reduceHealth.dimensions = originalHealthBar;
-                changeDamageCharacter(characterHealth);
+                changeDamageCharacter(Constants.characterHealth);
             }
 
         }
