@@ -884,17 +884,18 @@ public class wrecklessMode : MonoBehaviour {
 			Constants.coins += 5000;
 		else if (coinsType == 4)
 		{
-			// A health pickup adds 2; above the base the bar is shown full and the damage sprite
-			// is reloaded.
+			// A health pickup adds 2 and the damage sprite is reloaded; above the base the bar is
+			// shown full and the sprite is the undamaged one.
 			characterHealth +=2;
 			if(characterHealth <= Constants.characterHealth)
 			{
 				reducePercent = (characterHealth * 100) / Constants.characterHealth;
 				reduceHealth.dimensions = new Vector2(reduceHealth.dimensions.x, originalHealthBar.y * (reducePercent / 100f));
+				changeDamageCharacter(characterHealth);
 			}
 			else{
 				reduceHealth.dimensions = originalHealthBar;
-				changeDamageCharacter(characterHealth);
+				changeDamageCharacter(Constants.characterHealth);
 			}
 		}
 		reward.SetActive(false);
