@@ -117,9 +117,10 @@ public class RapidFireMode : MonoBehaviour {
 			if(characterHealth <= Constants.characterHealth){
 				reducePercent = (characterHealth * 100) / Constants.characterHealth;
 				reduceHealth.dimensions = new Vector2 (reduceHealth.dimensions.x, originalHealthBar.y * (reducePercent/100f));
+				changeDamageCharacter(characterHealth);
 			}else{
 				reduceHealth.dimensions = originalHealthBar;
-				changeDamageCharacter(characterHealth);
+				changeDamageCharacter(Constants.characterHealth);
 			}
 		}
 	
