@@ -244,6 +244,7 @@ public class BeaKillerMode : MonoBehaviour {
 		allowTouch = true;
 		score = 0;
 		successCount = 0;
+		characterHealth = 0;
 		reward.SetActive (false);
 		txtScore.text = score.ToString ();
 		iTween.Stop (reward);
@@ -711,7 +712,7 @@ public class BeaKillerMode : MonoBehaviour {
     {
         // A reverse on the next fall would land on a multiple of three and show Get Ready again
         // right after the resume, so it is switched off for that one fall.
-        if (successCount % 3 == 0)
+        if ((successCount + 1) % 3 == 0)
         {
             allowGetReady = false;
         }

@@ -33,7 +33,7 @@ public class SurvivalMode : MonoBehaviour {
 	private GameObject mCharacter, instructions, bloodBg, textRewardAnimation, mCharacterBlood;
 	private tk2dSlicedSprite reduceHealth, reduceHelmetHelath;
 	private tk2dSprite mHelmet;
-	private Vector2 originalHealthBar;
+	private Vector2 originalHealthBar, originalHelmetHealthBar;
 	private TextMesh txtScore, txtCoins;
 	private tk2dTextMesh txtRewardAnimation;
 	private Ray ray;
@@ -141,11 +141,12 @@ public class SurvivalMode : MonoBehaviour {
 				// gives 100/3 = 33, so the bar shows 33% of its original height.
 				reducePercent = ((characterHealth*100)/Constants.characterHealth);
 				reduceHealth.dimensions = new Vector2(reduceHealth.dimensions.x, (originalHealthBar.y*(reducePercent/100f)));
+				changeDamageCharacter(characterHealth);
 			}
 			else
 			{
 				reduceHealth.dimensions = originalHealthBar;
-				changeDamageCharacter(characterHealth);
+				changeDamageCharacter(Constants.characterHealth);
 			}		
 		}
 		reward.SetActive(false);
@@ -281,7 +282,7 @@ public class SurvivalMode : MonoBehaviour {
 				// Integer percentage of the maximum helmet durability. For example, with 2 of 5
 				// left, it is 40.
 				reducePercent = ((helmetHealth*100)/Constants.helmetHealth);
-				reduceHelmetHelath.dimensions = new Vector2(reduceHelmetHelath.dimensions.x, (reduceHelmetHelath.dimensions.y*(reducePercent/100f)));
+				reduceHelmetHelath.dimensions = new Vector2(reduceHelmetHelath.dimensions.x, (originalHelmetHealthBar.y*(reducePercent/100f)));
 			}
 			else
 			{
@@ -756,6 +757,8 @@ public class SurvivalMode : MonoBehaviour {
 		blade3 = transform.GetChild(5).gameObject;
 		reduceHealth = transform.GetChild(7).GetChild(0).gameObject.GetComponent<tk2dSlicedSprite>();
 		originalHealthBar = reduceHealth.dimensions;
+		if(reduceHelmetHelath != null)
+			originalHelmetHealthBar = reduceHelmetHelath.dimensions;
 		reward = transform.GetChild(10).gameObject;
 		rewardStars = transform.GetChild(11).gameObject;
 		spriteRendererReward = reward.GetComponent<SpriteRenderer>();
