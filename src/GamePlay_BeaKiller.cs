@@ -913,7 +913,7 @@ public class GamePlay_BeaKiller : MonoBehaviour
     IEnumerator scoreUpdate()
     {
         int totalScore = score + GamePlayController.instance.calculateScore(bladeSpeed);
-        int incrementalValue = (totalScore / 30);
+        int incrementalValue = System.Math.Max(totalScore / 30, 1);
 
         // A new best is saved to both PlayerPrefs and level-data field 7, so the two sources read
         // in DisplayStart and here stay equal.

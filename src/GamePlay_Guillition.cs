@@ -1286,7 +1286,7 @@ public class GamePlay_Guillition : MonoBehaviour
     IEnumerator scoreUpdate()
     {
         int totalScore = score + GamePlayController.instance.calculateScore(bladeFallSpeed);
-        int incrementalValue = totalScore / 30;
+        int incrementalValue = System.Math.Max(totalScore / 30, 1);
 
         if (bestScore < totalScore)
         {

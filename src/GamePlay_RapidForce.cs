@@ -949,7 +949,7 @@ void startBladeFall(){
 			// The displayed score counts up in steps that grow by totalScore/30. For example, from
 			// 0 to 300 the steps are 0, 10, 20 and so on, with a 0.1 s wait between them, and the
 			// end value is then set exactly.
-			int incrementalValue = totalScore / 30;
+			int incrementalValue = System.Math.Max(totalScore / 30, 1);
 			// The stored best is compared against the new total before the count-up starts.
 			if (PlayerPrefs.GetInt ("RapidForceBestScore", 0) < totalScore) {
 				// The record ribbon shows at most once per round, and never when there was no

@@ -725,7 +725,7 @@ public class GamePlay_Saw : MonoBehaviour
 	/// </summary>
 	private IEnumerator scoreUpdate(){
 		int TotalScore = score+GamePlayController.instance.calculateScore(bladeFallSpeed);
-		int incrementValue = TotalScore/30;
+		int incrementValue = Math.Max(TotalScore/30, 1);
 		
 		if(bestScore < TotalScore){
 			// The ribbons and sound play once per run and never when the old best was 0, so a

@@ -987,7 +987,7 @@ public class GamePlay_Survival : MonoBehaviour {
 			// blades are worth more. It only runs while the character is still alive after the 0.2
 			// s wait.
 			totalScore=score+GamePlayController.instance.calculateScore(bladeSpeed);
-			int incrementalValue=totalScore/30;
+			int incrementalValue=Math.Max(totalScore/30, 1);
 			// The saved PlayerPrefs value is compared, not bestScore, so the ribbon test and the
 			// save both use the stored record.
 			if(PlayerPrefs.GetInt("SurvivalBestScore",0)<totalScore){
@@ -1010,8 +1010,7 @@ public class GamePlay_Survival : MonoBehaviour {
 				GameDataManager.instance.setlevelDataField("bestScore",4,bestScore);
 			}
 			// Counts the shown score up in growing steps: i starts at 0 and grows by totalScore/30
-			// each pass, so the first pass adds nothing. If totalScore is below 30 the step is 0
-			// and score only rises when it is finally set below. Example: totalScore 300 gives
+			// (at least 1) each pass, so the first pass adds nothing. Example: totalScore 300 gives
 			// steps 0, 10, 20, 30...
 			for(int i=0;score<totalScore;i+=incrementalValue){
 				score+=i;

@@ -997,7 +997,7 @@ public class GamePlay_Transformer : MonoBehaviour {
 		yield return new WaitForSeconds (0.35f);
 		if (characterHealth > 0) {
 			int totalScore = score + GamePlayController.instance.calculateScore (bladeSpeed);
-			int incrementalValue = totalScore / 30;
+			int incrementalValue = Math.Max(totalScore / 30, 1);
 			// The new best is checked against the PlayerPrefs copy, and then written both to
 			// PlayerPrefs and to GameDataManager field 6.
 			if (PlayerPrefs.GetInt ("TransformerBestScore", 0) < totalScore) {

@@ -1041,8 +1041,8 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 			// The award depends on the bladeSpeed picked for the drop just completed, so a faster
 			// drop (smaller time) feeds the score calculation.
 			int totalScore = score+GamePlayController.instance.calculateWrecklessScore(bladeSpeed);
-			// Integer division: totals below 30 give a step of 0.
-			int incrementalValue = totalScore/30;
+			// Integer division: totals below 30 would give a step of 0, so the step is at least 1.
+			int incrementalValue = System.Math.Max(totalScore/30, 1);
 			// The check is against the PlayerPrefs copy, not bestScore, so a new best is detected
 			// even if the level data value differs.
 			if(PlayerPrefs.GetInt("WrecklessBestScore",0) < totalScore)
@@ -1070,9 +1070,8 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 				GameDataManager.instance.setlevelDataField("bestScore",3,bestScore);
 			}
 			// The step grows each pass, so the count-up accelerates. Example: totalScore 300 gives
-			// incrementalValue 10, so score goes +0, +10, +20, ... With totalScore under 30,
-			// incrementalValue is 0 and score never rises, so the loop runs until the coroutine
-			// stops; line 991 sets the final value only after the loop ends.
+			// incrementalValue 10, so score goes +0, +10, +20, ... The final value is set only
+			// after the loop ends.
 			for(int i=0;score < totalScore;i += incrementalValue)
 			{
 				score += i;
