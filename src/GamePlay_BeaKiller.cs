@@ -86,10 +86,10 @@ public class GamePlay_BeaKiller : MonoBehaviour
     /// Int Random.Range excludes its upper bound, so the tier limits are 2-3, 6-8, 10-12 and 12-15.
     /// R_No3 and R_No4 can both be 12, which skips the fourth speed tier.
     /// </summary>
-    private int R_No1                    = Random.Range(2, 4);
-    private int R_No2                    = Random.Range(6, 9);
-    private int R_No3                    = Random.Range(10, 13);
-    private int R_No4                    = Random.Range(12, 16);
+    private int R_No1;
+    private int R_No2;
+    private int R_No3;
+    private int R_No4;
 
     public bool isSuperStarMode;
 
@@ -140,6 +140,10 @@ public class GamePlay_BeaKiller : MonoBehaviour
     private void Awake()
     {
         GamePlayController.CurrentGameMode = GamePlayController.GameMode.BE_A_KILLER_MODE;
+        R_No1 = Random.Range(2, 4);
+        R_No2 = Random.Range(6, 9);
+        R_No3 = Random.Range(10, 13);
+        R_No4 = Random.Range(12, 16);
 
         if (instance == null)
         {

@@ -28,10 +28,10 @@ public class GamePlay_RapidForce : MonoBehaviour {
 	bool checkAnimationStarted=true,onTriggerFlag=true,allowTouch=true,fingerNotCut=true,allowGetReady=true,fingerCutDone=true,allowBladeFall=false;
 	bool highScoreRibbonFallFlag=true;
 	int countCountDown;
-	int R_No1 = Random.Range (2, 4);
-	int R_No2 = Random.Range (6, 8);
-	int R_No3 = Random.Range (10, 13);
-	int R_No4 = Random.Range (15, 17);
+	int R_No1;
+	int R_No2;
+	int R_No3;
+	int R_No4;
 
 	public bool isSuperStarMode ;
 	public GameObject mCharacter,mCharacterBlood,blade1,blade2,blade3,reward,rewardStars,countDown,bloodBg,textRewardAnimation;
@@ -63,6 +63,10 @@ public class GamePlay_RapidForce : MonoBehaviour {
 
 	void Awake(){
 		GamePlayController.CurrentGameMode = GamePlayController.GameMode.RAPIDFORECE_MODE;
+		R_No1 = Random.Range (2, 4);
+		R_No2 = Random.Range (6, 8);
+		R_No3 = Random.Range (10, 13);
+		R_No4 = Random.Range (15, 17);
 		// Only one instance is kept per scene. A second one destroys its own object.
 		if (instance == null) {
 			instance = this;

@@ -48,7 +48,7 @@ public class GamePlay_Survival : MonoBehaviour {
 	/// Tier limits for bladeSpeedFun. Random.Range with ints excludes the upper bound, so R_No1 is
 	/// always 2 and R_No4 is 12 or 13. retryGame rolls these again with the same ranges.
 	/// </summary>
-	int R_No1=UnityEngine.Random.Range(2, 3),R_No2=UnityEngine.Random.Range(5, 7),R_No3=UnityEngine.Random.Range(9, 11),R_No4=UnityEngine.Random.Range(12, 14),R_No5=UnityEngine.Random.Range(15, 18),totalScore;
+	int R_No1,R_No2,R_No3,R_No4,R_No5,totalScore;
 	string helmetName;
 	AudioClip audioFingooCut,audioFingooHappy,audioGameOver_1,audioGameOver_2,audioHelmetCollide;
 	[HideInInspector]
@@ -60,6 +60,11 @@ public class GamePlay_Survival : MonoBehaviour {
 	/// </summary>
 	void Awake () {
 		GamePlayController.CurrentGameMode = GamePlayController.GameMode.SURVIVAL_MODE;
+		R_No1 = UnityEngine.Random.Range(2, 3);
+		R_No2 = UnityEngine.Random.Range(5, 7);
+		R_No3 = UnityEngine.Random.Range(9, 11);
+		R_No4=UnityEngine.Random.Range(12, 14);
+		R_No5=UnityEngine.Random.Range(15, 18);
 		if(instance==null){
 			instance=this;
 		}else{

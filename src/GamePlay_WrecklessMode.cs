@@ -79,10 +79,10 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	/// R_No3 11 or 12. R_No4 is never read in the shown code. retryGame rolls these again for each
 	/// run.
 	/// </summary>
-	private int R_No1 = Random.Range(3,5);
-	private int R_No2 = Random.Range(7,9);
-	private int R_No3 = Random.Range(11,13);
-	private int R_No4 = Random.Range(12,14);
+	private int R_No1;
+	private int R_No2;
+	private int R_No3;
+	private int R_No4;
 
 	[HideInInspector]
 	public int score=0, bestScore, successCount=0,onceShown=0, coinCollectCount=0;
@@ -119,6 +119,10 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	void Awake()
 	{
 		GamePlayController.CurrentGameMode = GamePlayController.GameMode.WRECKLESS_MODE;
+		R_No1 = UnityEngine.Random.Range(3,5);
+		R_No2 = UnityEngine.Random.Range(7,9);
+		R_No3 = UnityEngine.Random.Range(11,13);
+		R_No4 = UnityEngine.Random.Range(12,14);
 
 		// Only the first instance survives; later copies destroy themselves.
 		if(instance == null)
