@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -855,7 +856,7 @@ public class GamePlay_BeaKiller : MonoBehaviour
         }
 
         // This final line sets bladeSpeed from the Constants range, whichever branch ran above.
-        bladeSpeed = Random.Range(float.Parse(Constants.BAKBSpeedMin), (float.Parse(Constants.BAKBSpeedMax)));
+        bladeSpeed = Random.Range(float.Parse(Constants.BAKBSpeedMin, CultureInfo.InvariantCulture), (float.Parse(Constants.BAKBSpeedMax, CultureInfo.InvariantCulture)));
 
     }
 

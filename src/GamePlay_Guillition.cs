@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
@@ -1019,7 +1020,7 @@ public class GamePlay_Guillition : MonoBehaviour
     /// <summary>
     /// Picks this round's drop time (bladeFallSpeed, in seconds, so smaller is faster) and the
     /// delay after Go (delayspeed). The limits are kept as strings and reparsed on each call, so
-    /// they must parse with float.Parse in the current culture.
+    /// they are parsed and written in the invariant culture (a dot decimal).
     /// </summary>
     void getBladeSpeed()
     {
@@ -1029,8 +1030,8 @@ public class GamePlay_Guillition : MonoBehaviour
         {
             BSpeedMin = "0.18";
             GoMin = "0.16";
-            bladeFallSpeed = UnityEngine.Random.Range(float.Parse(BSpeedMin), float.Parse(BSpeedMax));
-            delayspeed = UnityEngine.Random.Range(float.Parse(GoMin), float.Parse(GoMax));
+            bladeFallSpeed = UnityEngine.Random.Range(float.Parse(BSpeedMin, CultureInfo.InvariantCulture), float.Parse(BSpeedMax, CultureInfo.InvariantCulture));
+            delayspeed = UnityEngine.Random.Range(float.Parse(GoMin, CultureInfo.InvariantCulture), float.Parse(GoMax, CultureInfo.InvariantCulture));
         }
         else
         {
@@ -1039,8 +1040,8 @@ public class GamePlay_Guillition : MonoBehaviour
                 BSpeedMin = Constants.BSpeedMin;
                 GoMin = Constants.GoMin;
             }
-            bladeFallSpeed = UnityEngine.Random.Range(float.Parse(BSpeedMin), float.Parse(BSpeedMax));
-            delayspeed = UnityEngine.Random.Range(float.Parse(GoMin), float.Parse(GoMax));
+            bladeFallSpeed = UnityEngine.Random.Range(float.Parse(BSpeedMin, CultureInfo.InvariantCulture), float.Parse(BSpeedMax, CultureInfo.InvariantCulture));
+            delayspeed = UnityEngine.Random.Range(float.Parse(GoMin, CultureInfo.InvariantCulture), float.Parse(GoMax, CultureInfo.InvariantCulture));
         }
 
         // One-shot rule: the flag moves from 1 to 2, so only one round uses 0.14 s for both
@@ -1080,37 +1081,37 @@ public class GamePlay_Guillition : MonoBehaviour
             {
                 case 0:
                     {
-                        if (float.Parse(BSpeedMax) > float.Parse(Constants.BSpeedMaxToMin))
+                        if (float.Parse(BSpeedMax, CultureInfo.InvariantCulture) > float.Parse(Constants.BSpeedMaxToMin, CultureInfo.InvariantCulture))
                         {
-                            BSpeedMax = (float.Parse(BSpeedMax) - Constants.BSpeedMinus).ToString();
+                            BSpeedMax = (float.Parse(BSpeedMax, CultureInfo.InvariantCulture) - Constants.BSpeedMinus).ToString(CultureInfo.InvariantCulture);
                         }
-                        else if (float.Parse(GoMax) > float.Parse(Constants.GoMaxToMin))
+                        else if (float.Parse(GoMax, CultureInfo.InvariantCulture) > float.Parse(Constants.GoMaxToMin, CultureInfo.InvariantCulture))
                         {
-                            GoMax = (float.Parse(GoMax) - Constants.GoMinus).ToString();
+                            GoMax = (float.Parse(GoMax, CultureInfo.InvariantCulture) - Constants.GoMinus).ToString(CultureInfo.InvariantCulture);
                         }
                     }
                     break;
                 case 1:
                     {
-                        if (float.Parse(GoMax) > float.Parse(Constants.GoMaxToMin))
+                        if (float.Parse(GoMax, CultureInfo.InvariantCulture) > float.Parse(Constants.GoMaxToMin, CultureInfo.InvariantCulture))
                         {
-                            GoMax = (float.Parse(GoMax) - Constants.GoMinus).ToString();
+                            GoMax = (float.Parse(GoMax, CultureInfo.InvariantCulture) - Constants.GoMinus).ToString(CultureInfo.InvariantCulture);
                         }
-                        else if (float.Parse(BSpeedMax) > float.Parse(Constants.BSpeedMaxToMin))
+                        else if (float.Parse(BSpeedMax, CultureInfo.InvariantCulture) > float.Parse(Constants.BSpeedMaxToMin, CultureInfo.InvariantCulture))
                         {
-                            BSpeedMax = (float.Parse(BSpeedMax) - Constants.BSpeedMinus).ToString();
+                            BSpeedMax = (float.Parse(BSpeedMax, CultureInfo.InvariantCulture) - Constants.BSpeedMinus).ToString(CultureInfo.InvariantCulture);
                         }
                     }
                     break;
                 case 2:
                     {
-                        if (float.Parse(BSpeedMax) > float.Parse(Constants.BSpeedMaxToMin))
+                        if (float.Parse(BSpeedMax, CultureInfo.InvariantCulture) > float.Parse(Constants.BSpeedMaxToMin, CultureInfo.InvariantCulture))
                         {
-                            BSpeedMax = (float.Parse(BSpeedMax) - Constants.BSpeedMinus).ToString();
+                            BSpeedMax = (float.Parse(BSpeedMax, CultureInfo.InvariantCulture) - Constants.BSpeedMinus).ToString(CultureInfo.InvariantCulture);
                         }
-                        if (float.Parse(GoMax) > float.Parse(Constants.GoMaxToMin))
+                        if (float.Parse(GoMax, CultureInfo.InvariantCulture) > float.Parse(Constants.GoMaxToMin, CultureInfo.InvariantCulture))
                         {
-                            GoMax = (float.Parse(GoMax) - Constants.GoMinus).ToString();
+                            GoMax = (float.Parse(GoMax, CultureInfo.InvariantCulture) - Constants.GoMinus).ToString(CultureInfo.InvariantCulture);
                         }
                     }
                     break;
@@ -1120,8 +1121,8 @@ public class GamePlay_Guillition : MonoBehaviour
         // current range.
         if (successCount > 0 && (successCount % LoweR_No) == 0 && canExecuteL)
         {
-            bladeFallSpeed = float.Parse(BSpeedMin);
-            delayspeed = float.Parse(GoMin);
+            bladeFallSpeed = float.Parse(BSpeedMin, CultureInfo.InvariantCulture);
+            delayspeed = float.Parse(GoMin, CultureInfo.InvariantCulture);
         }
     }
 

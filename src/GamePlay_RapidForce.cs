@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class GamePlay_RapidForce : MonoBehaviour {	
 
@@ -898,7 +899,7 @@ void startBladeFall(){
 		// left by the tier above. bladeSpeed is a tween duration in seconds, so a smaller value
 		// means a faster fall. For example, successCount 5 with R_No2 = 7 lands in the second
 		// tier, giving a time between 0.55 and 0.75.
-		bladeSpeed = Random.Range (float.Parse(Constants.RapidBSpeedMin), float.Parse(Constants.RapidBSpeedMax));
+		bladeSpeed = Random.Range (float.Parse(Constants.RapidBSpeedMin, CultureInfo.InvariantCulture), float.Parse(Constants.RapidBSpeedMax, CultureInfo.InvariantCulture));
 	}
 
 	void generateReward(){		

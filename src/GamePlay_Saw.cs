@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using System.Xml.Serialization;
 using Mono.Data.Sqlite;
 using System;
@@ -603,15 +604,15 @@ public class GamePlay_Saw : MonoBehaviour
 		if(successCount < 2){
 			BSpeedMin = "0.18";
 			GoMin = "0.16";
-			bladeFallSpeed = UnityEngine.Random.Range(float.Parse(BSpeedMin),float.Parse(SawBSpeedMax));
-			delayspeed = UnityEngine.Random.Range(float.Parse(GoMin),float.Parse(SawGoMax));
+			bladeFallSpeed = UnityEngine.Random.Range(float.Parse(BSpeedMin, CultureInfo.InvariantCulture),float.Parse(SawBSpeedMax, CultureInfo.InvariantCulture));
+			delayspeed = UnityEngine.Random.Range(float.Parse(GoMin, CultureInfo.InvariantCulture),float.Parse(SawGoMax, CultureInfo.InvariantCulture));
 		}else{
 			 if(successCount == 2){
 				BSpeedMin = Constants.BSpeedMin;
 				GoMin = Constants.GoMin;
 			}
-			bladeFallSpeed = UnityEngine.Random.Range(float.Parse(BSpeedMin),float.Parse(SawBSpeedMax));
-			delayspeed = UnityEngine.Random.Range(float.Parse(GoMin),float.Parse(SawGoMax));
+			bladeFallSpeed = UnityEngine.Random.Range(float.Parse(BSpeedMin, CultureInfo.InvariantCulture),float.Parse(SawBSpeedMax, CultureInfo.InvariantCulture));
+			delayspeed = UnityEngine.Random.Range(float.Parse(GoMin, CultureInfo.InvariantCulture),float.Parse(SawGoMax, CultureInfo.InvariantCulture));
 		}
 		
 		int randomValue = UnityEngine.Random.Range(0,3);
@@ -634,35 +635,35 @@ public class GamePlay_Saw : MonoBehaviour
 		if(successCount > 0 && successCount % BR_No == 0 && checkNumerOne == true){
 			switch(randomValue){
 			case 0:
-				if(float.Parse(SawBSpeedMax) > float.Parse(Constants.SawBSpeedMaxToMin)){
-					SawBSpeedMax = (float.Parse(SawBSpeedMax) - Constants.BSpeedMinus).ToString();
-				}else if(float.Parse(SawGoMax) > float.Parse(Constants.SawGoMaxToMin)){
-					SawGoMax  = (float.Parse(SawGoMax) - Constants.GoMinus).ToString();
+				if(float.Parse(SawBSpeedMax, CultureInfo.InvariantCulture) > float.Parse(Constants.SawBSpeedMaxToMin, CultureInfo.InvariantCulture)){
+					SawBSpeedMax = (float.Parse(SawBSpeedMax, CultureInfo.InvariantCulture) - Constants.BSpeedMinus).ToString(CultureInfo.InvariantCulture);
+				}else if(float.Parse(SawGoMax, CultureInfo.InvariantCulture) > float.Parse(Constants.SawGoMaxToMin, CultureInfo.InvariantCulture)){
+					SawGoMax  = (float.Parse(SawGoMax, CultureInfo.InvariantCulture) - Constants.GoMinus).ToString(CultureInfo.InvariantCulture);
 				}
 				break;
 			case 1:
-				if(float.Parse(SawGoMax) > float.Parse(Constants.SawGoMaxToMin)){
-					SawGoMax  = (float.Parse(SawGoMax) - Constants.GoMinus).ToString();
-				}else if(float.Parse(SawBSpeedMax) > float.Parse(Constants.SawBSpeedMaxToMin)){
-					SawBSpeedMax = (float.Parse(SawBSpeedMax) - Constants.BSpeedMinus).ToString();
+				if(float.Parse(SawGoMax, CultureInfo.InvariantCulture) > float.Parse(Constants.SawGoMaxToMin, CultureInfo.InvariantCulture)){
+					SawGoMax  = (float.Parse(SawGoMax, CultureInfo.InvariantCulture) - Constants.GoMinus).ToString(CultureInfo.InvariantCulture);
+				}else if(float.Parse(SawBSpeedMax, CultureInfo.InvariantCulture) > float.Parse(Constants.SawBSpeedMaxToMin, CultureInfo.InvariantCulture)){
+					SawBSpeedMax = (float.Parse(SawBSpeedMax, CultureInfo.InvariantCulture) - Constants.BSpeedMinus).ToString(CultureInfo.InvariantCulture);
 					
 				}
 				
 				break;
 			case 2:
-				if(float.Parse(SawBSpeedMax) > float.Parse(Constants.SawBSpeedMaxToMin)){
-					SawBSpeedMax = (float.Parse(SawBSpeedMax) - Constants.BSpeedMinus).ToString();
+				if(float.Parse(SawBSpeedMax, CultureInfo.InvariantCulture) > float.Parse(Constants.SawBSpeedMaxToMin, CultureInfo.InvariantCulture)){
+					SawBSpeedMax = (float.Parse(SawBSpeedMax, CultureInfo.InvariantCulture) - Constants.BSpeedMinus).ToString(CultureInfo.InvariantCulture);
 				}	
-				if(float.Parse(SawGoMax) > float.Parse(Constants.SawGoMaxToMin)){
-					SawGoMax  = (float.Parse(SawGoMax) - Constants.GoMinus).ToString();
+				if(float.Parse(SawGoMax, CultureInfo.InvariantCulture) > float.Parse(Constants.SawGoMaxToMin, CultureInfo.InvariantCulture)){
+					SawGoMax  = (float.Parse(SawGoMax, CultureInfo.InvariantCulture) - Constants.GoMinus).ToString(CultureInfo.InvariantCulture);
 				}
 				break;
 			}
 		}
 		// Every LoweR_No-th success forces this round to the minimum fall time and delay.
 		if(successCount > 0 && successCount % LoweR_No == 0 && checkNumerTwo == true){
-			bladeFallSpeed = float.Parse(BSpeedMin);
-			delayspeed = float.Parse(GoMin);
+			bladeFallSpeed = float.Parse(BSpeedMin, CultureInfo.InvariantCulture);
+			delayspeed = float.Parse(GoMin, CultureInfo.InvariantCulture);
 		}
 	}
 	

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using System.Collections.Generic;
 using System;
 
@@ -930,7 +931,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		// Whichever tier branch ran, the speed is drawn here from the shared min/max strings, so
 		// the Random.Range values set above for super star mode are always overwritten. Example:
 		// at tier two the range is 0.50 to 0.65, so the blade takes about half a second to fall.
-		bladeSpeed=UnityEngine.Random.Range(float.Parse(Constants.SurvivalBSpeedMin),float.Parse(Constants.SurvivalBSpeedMax));
+		bladeSpeed=UnityEngine.Random.Range(float.Parse(Constants.SurvivalBSpeedMin, CultureInfo.InvariantCulture),float.Parse(Constants.SurvivalBSpeedMax, CultureInfo.InvariantCulture));
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 
@@ -935,7 +936,7 @@ public class GamePlay_Transformer : MonoBehaviour {
 				Constants.TranBSpeedMax = "0.30";
 			}
 		}
-		bladeSpeed = UnityEngine.Random.Range (float.Parse (Constants.TranBSpeedMin), float.Parse (Constants.TranBSpeedMax));
+		bladeSpeed = UnityEngine.Random.Range (float.Parse (Constants.TranBSpeedMin, CultureInfo.InvariantCulture), float.Parse (Constants.TranBSpeedMax, CultureInfo.InvariantCulture));
 	}
 
 	void generateReward () {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class GamePlay_WrecklessMode : MonoBehaviour {
 
@@ -860,7 +861,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 		}
 		// This line always overrides bladeSpeed, so the superstar values set above are discarded;
 		// the final duration always comes from the WBSpeed strings, parsed as floats.
-		bladeSpeed = UnityEngine.Random.Range(float.Parse(Constants.WBSpeedMin),float.Parse(Constants.WBSpeedMax));
+		bladeSpeed = UnityEngine.Random.Range(float.Parse(Constants.WBSpeedMin, CultureInfo.InvariantCulture),float.Parse(Constants.WBSpeedMax, CultureInfo.InvariantCulture));
 	}
 	
 	void bladeReverseAnimation()
