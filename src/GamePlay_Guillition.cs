@@ -712,7 +712,7 @@ public class GamePlay_Guillition : MonoBehaviour
         else
         {
             allowTouch = false;
-            StartCoroutine("getReadyAnimation", 0.3f);
+            StartCoroutine("getReadyAnimation");
         }
         Bar_enable.fillAmount = 0.0f;
     }

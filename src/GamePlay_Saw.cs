@@ -329,7 +329,7 @@ public class GamePlay_Saw : MonoBehaviour
 		imgBlade.transform.localPosition = new Vector3(imgBlade.transform.localPosition.x,bladeYPosition, imgBlade.transform.localPosition.z);
 		blood.SetActive(false);
 		allowTouch = false;
-		StartCoroutine("getReadyAnimation", 0.3f);
+		StartCoroutine("getReadyAnimation");
 	}
 	
      //Stop all animation And Showgame Over Screen.
