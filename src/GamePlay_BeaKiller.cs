@@ -855,8 +855,9 @@ public class GamePlay_BeaKiller : MonoBehaviour
             
         }
 
-        // This final line sets bladeSpeed from the Constants range, whichever branch ran above.
-        bladeSpeed = Random.Range(float.Parse(Constants.BAKBSpeedMin, CultureInfo.InvariantCulture), (float.Parse(Constants.BAKBSpeedMax, CultureInfo.InvariantCulture)));
+        // Outside super star mode, bladeSpeed is drawn from the Constants range the branch above set.
+        if (!isSuperStarMode)
+            bladeSpeed = Random.Range(float.Parse(Constants.BAKBSpeedMin, CultureInfo.InvariantCulture), (float.Parse(Constants.BAKBSpeedMax, CultureInfo.InvariantCulture)));
 
     }
 

@@ -895,11 +895,12 @@ void startBladeFall(){
 				Constants.RapidBSpeedMax = "0.50";
 			}
 		}
-		// This line always runs last, so the blade fall time is drawn from the Constants range
-		// left by the tier above. bladeSpeed is a tween duration in seconds, so a smaller value
+		// Outside super star mode, the blade fall time is drawn from the Constants range left by
+		// the tier above. bladeSpeed is a tween duration in seconds, so a smaller value
 		// means a faster fall. For example, successCount 5 with R_No2 = 7 lands in the second
 		// tier, giving a time between 0.55 and 0.75.
-		bladeSpeed = Random.Range (float.Parse(Constants.RapidBSpeedMin, CultureInfo.InvariantCulture), float.Parse(Constants.RapidBSpeedMax, CultureInfo.InvariantCulture));
+		if(!isSuperStarMode)
+			bladeSpeed = Random.Range (float.Parse(Constants.RapidBSpeedMin, CultureInfo.InvariantCulture), float.Parse(Constants.RapidBSpeedMax, CultureInfo.InvariantCulture));
 	}
 
 	void generateReward(){		

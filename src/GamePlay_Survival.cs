@@ -928,10 +928,11 @@ public class GamePlay_Survival : MonoBehaviour {
 				Constants.SurvivalBSpeedMax = "0.30";
 			}
 		}
-		// Whichever tier branch ran, the speed is drawn here from the shared min/max strings, so
-		// the Random.Range values set above for super star mode are always overwritten. Example:
-		// at tier two the range is 0.50 to 0.65, so the blade takes about half a second to fall.
-		bladeSpeed=UnityEngine.Random.Range(float.Parse(Constants.SurvivalBSpeedMin, CultureInfo.InvariantCulture),float.Parse(Constants.SurvivalBSpeedMax, CultureInfo.InvariantCulture));
+		// Outside super star mode, the speed is drawn here from the shared min/max strings the tier
+		// branch set; super star mode keeps the value drawn above. Example: at tier two the range
+		// is 0.50 to 0.65, so the blade takes about half a second to fall.
+		if(!isSuperStarMode)
+			bladeSpeed=UnityEngine.Random.Range(float.Parse(Constants.SurvivalBSpeedMin, CultureInfo.InvariantCulture),float.Parse(Constants.SurvivalBSpeedMax, CultureInfo.InvariantCulture));
 	}
 
 	/// <summary>

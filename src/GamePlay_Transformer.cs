@@ -896,8 +896,8 @@ public class GamePlay_Transformer : MonoBehaviour {
 
 	/// <summary>
 	/// Picks the fall time (in seconds) for the next drop from the success count: below 3, below 7,
-	/// below 12, below 15, then 15 and up. The value actually used always comes from the Constants
-	/// min/max strings parsed on the last line. For example, at a count of 8 it is a random time
+	/// below 12, below 15, then 15 and up. Outside super star mode the value used comes from the
+	/// Constants min/max strings parsed on the last line. For example, at a count of 8 it is a random time
 	/// between 0.40 and 0.55 s.
 	/// </summary>
 	void bladeSpeedFun () {
@@ -936,7 +936,8 @@ public class GamePlay_Transformer : MonoBehaviour {
 				Constants.TranBSpeedMax = "0.30";
 			}
 		}
-		bladeSpeed = UnityEngine.Random.Range (float.Parse (Constants.TranBSpeedMin, CultureInfo.InvariantCulture), float.Parse (Constants.TranBSpeedMax, CultureInfo.InvariantCulture));
+		if (!isSuperStarMode)
+			bladeSpeed = UnityEngine.Random.Range (float.Parse (Constants.TranBSpeedMin, CultureInfo.InvariantCulture), float.Parse (Constants.TranBSpeedMax, CultureInfo.InvariantCulture));
 	}
 
 	void generateReward () {

@@ -859,9 +859,10 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 				Constants.WBSpeedMax = "0.40";
 			}
 		}
-		// This line always overrides bladeSpeed, so the superstar values set above are discarded;
-		// the final duration always comes from the WBSpeed strings, parsed as floats.
-		bladeSpeed = UnityEngine.Random.Range(float.Parse(Constants.WBSpeedMin, CultureInfo.InvariantCulture),float.Parse(Constants.WBSpeedMax, CultureInfo.InvariantCulture));
+		// Outside superstar mode the duration comes from the WBSpeed strings, parsed as floats;
+		// superstar mode keeps the value set above.
+		if(!isSuperStarMode)
+			bladeSpeed = UnityEngine.Random.Range(float.Parse(Constants.WBSpeedMin, CultureInfo.InvariantCulture),float.Parse(Constants.WBSpeedMax, CultureInfo.InvariantCulture));
 	}
 	
 	void bladeReverseAnimation()
