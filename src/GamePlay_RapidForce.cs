@@ -439,7 +439,7 @@ public class GamePlay_RapidForce : MonoBehaviour {
 		ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit2D rayHitObject = Physics2D.Raycast(ray.origin, ray.direction, 10);
 		if (rayHitObject.collider != null) {
-			if(rayHitObject.transform.name.Contains("00-Character")){
+			if(rayHitObject.transform.name.Contains("00_character")){
 				allowMoveFingoo=false;
 			}
 		}

@@ -445,9 +445,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit2D hit = Physics2D.Raycast( ray.origin, ray.direction,10);
 		if(hit.collider != null){
-			// This looks for "00-Character", while the object is named "00_character", so this
-			// branch may never match.
-			if(hit.transform.name.Contains("00-Character")){
+			if(hit.transform.name.Contains("00_character")){
 				allowMoveFingoo=false;
 			}
 		}
