@@ -732,7 +732,7 @@ void startBladeFall(){
 		yield return new WaitForSeconds (0.5f);
 		game1.SetActive (false);
 		game2.SetActive (false);
-		Destroy (GameObject.Find ("Base"));
+		Destroy (baseObject);
 		mCharacter.transform.GetChild (1).gameObject.SetActive (false);
 		GameObject.Find ("HelmetProgressBar").transform.gameObject.SetActive (false);
 	}

@@ -763,7 +763,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		game1.SetActive(false);
 		game2.SetActive(false);
-		Destroy(GameObject.Find("Base"));
+		Destroy(baseObject);
 		mCharacter.transform.GetChild(1).gameObject.SetActive(false);
 		GameObject.Find("HelmetProgressBar").transform.gameObject.SetActive(false);
 	}
