@@ -726,12 +726,12 @@ public class GamePlay_BeaKiller : MonoBehaviour
     }
 
     /// <summary>
-    /// The game-over window is spawned only if no object named "ClassicGameOver" exists. Its
+    /// The game-over window is spawned only if no object named "gameOver_Ios" exists. Its
     /// sibling index 0 puts it first among its siblings.
     /// </summary>
     public void gameOverAnimation()
     {
-        if (GameObject.Find("ClassicGameOver") == null)
+        if (GameObject.Find("gameOver_Ios") == null)
         {
             GameObject goTo = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
             GameController.instance.PushWindow(goTo);

@@ -731,7 +731,7 @@ public class GamePlay_Guillition : MonoBehaviour
         StopCoroutine("bladeLightAnim");
         BladeShine.SetActive(false);
         // Keeps a second call from stacking another game-over window.
-        if (GameObject.Find("ClassicGameOver") == null)
+        if (GameObject.Find("gameOver_Ios") == null)
         {
             showgameOverScreen();
         }
@@ -1273,7 +1273,7 @@ public class GamePlay_Guillition : MonoBehaviour
     {
         blood.SetActive(true);
         yield return new WaitForSeconds(0.000001f);
-        if (GameObject.Find("ClassicGameOver") == null)
+        if (GameObject.Find("gameOver_Ios") == null)
         {
             this.gameOver();
         }

@@ -760,8 +760,8 @@ void startBladeFall(){
 	}
 
 	public void gameOverAnimation(){
-		// No second game-over window is spawned if one named ClassicGameOver already exists.
-		if (GameObject.Find ("ClassicGameOver") == null) {
+		// No second game-over window is spawned if one named gameOver_Ios already exists.
+		if (GameObject.Find ("gameOver_Ios") == null) {
 			GameObject soloGamePage = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
 			GameController.instance.PushWindow(soloGamePage);
 			soloGamePage.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();

@@ -335,7 +335,7 @@ public class GamePlay_Saw : MonoBehaviour
      //Stop all animation And Showgame Over Screen.
 	void gameOver(){
 		// Spawns at most one game-over window, checked by object name.
-		if(GameObject.Find("ClassicGameOver") == null){
+		if(GameObject.Find("gameOver_Ios") == null){
 			showgameOverScreen();
 		}
 		iTween.Stop(saw);
@@ -713,7 +713,7 @@ public class GamePlay_Saw : MonoBehaviour
 		
 		blood.SetActive(true);
 		yield return new WaitForSeconds(1f);
-		if(GameObject.Find("ClassicGameOver") == null){
+		if(GameObject.Find("gameOver_Ios") == null){
 			gameOver();
 		}
 	}

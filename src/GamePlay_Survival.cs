@@ -784,7 +784,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		gameOverAnimation();
 	}
 	public void gameOverAnimation(){
-		if(GameObject.Find("ClassicGameOver") == null){
+		if(GameObject.Find("gameOver_Ios") == null){
 			GameObject GameOverCanvas = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
 			GameController.instance.PushWindow (GameOverCanvas);
 			GameOverCanvas.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();

@@ -779,7 +779,7 @@ public class GamePlay_Transformer : MonoBehaviour {
 	}
     public void gameOverAnimation() {
 		// Guards against opening a second game-over window.
-		if (GameObject.Find ("ClassicGameOver") == null) {
+		if (GameObject.Find ("gameOver_Ios") == null) {
 			GameObject win = GameController.instance.SpawnUIWindowFromResources ("Prefabs/UI/gameOver_Ios");
 			GameController.instance.PushWindow(win);
             win.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();

@@ -1280,7 +1280,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	public void gameOverAnimation()
 	{						
 		// This guard stops a second game-over window from opening.
-		if(GameObject.Find("ClassicGameOver") == null)
+		if(GameObject.Find("gameOver_Ios") == null)
 		{
 			GameObject gameOverLayout =  GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
 			GameController.instance.PushWindow(gameOverLayout);
