@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -86,10 +87,10 @@ public class GamePlay_BeaKiller : MonoBehaviour
     /// Int Random.Range excludes its upper bound, so the tier limits are 2-3, 6-8, 10-12 and 12-15.
     /// R_No3 and R_No4 can both be 12, which skips the fourth speed tier.
     /// </summary>
-    private int R_No1                    = Random.Range(2, 4);
-    private int R_No2                    = Random.Range(6, 9);
-    private int R_No3                    = Random.Range(10, 13);
-    private int R_No4                    = Random.Range(12, 16);
+    private int R_No1;
+    private int R_No2;
+    private int R_No3;
+    private int R_No4;
 
     public bool isSuperStarMode;
 
@@ -140,6 +141,10 @@ public class GamePlay_BeaKiller : MonoBehaviour
     private void Awake()
     {
         GamePlayController.CurrentGameMode = GamePlayController.GameMode.BE_A_KILLER_MODE;
+        R_No1 = Random.Range(2, 4);
+        R_No2 = Random.Range(6, 9);
+        R_No3 = Random.Range(10, 13);
+        R_No4 = Random.Range(12, 16);
 
         if (instance == null)
         {
@@ -721,12 +726,12 @@ public class GamePlay_BeaKiller : MonoBehaviour
     }
 
     /// <summary>
-    /// The game-over window is spawned only if no object named "ClassicGameOver" exists. Its
+    /// The game-over window is spawned only if no object named "gameOver_Ios" exists. Its
     /// sibling index 0 puts it first among its siblings.
     /// </summary>
     public void gameOverAnimation()
     {
-        if (GameObject.Find("ClassicGameOver") == null)
+        if (GameObject.Find("gameOver_Ios") == null)
         {
             GameObject goTo = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
             GameController.instance.PushWindow(goTo);
@@ -850,8 +855,9 @@ public class GamePlay_BeaKiller : MonoBehaviour
             
         }
 
-        // This final line sets bladeSpeed from the Constants range, whichever branch ran above.
-        bladeSpeed = Random.Range(float.Parse(Constants.BAKBSpeedMin), (float.Parse(Constants.BAKBSpeedMax)));
+        // Outside super star mode, bladeSpeed is drawn from the Constants range the branch above set.
+        if (!isSuperStarMode)
+            bladeSpeed = Random.Range(float.Parse(Constants.BAKBSpeedMin, CultureInfo.InvariantCulture), (float.Parse(Constants.BAKBSpeedMax, CultureInfo.InvariantCulture)));
 
     }
 
@@ -913,7 +919,7 @@ public class GamePlay_BeaKiller : MonoBehaviour
     IEnumerator scoreUpdate()
     {
         int totalScore = score + GamePlayController.instance.calculateScore(bladeSpeed);
-        int incrementalValue = (totalScore / 30);
+        int incrementalValue = System.Math.Max(totalScore / 30, 1);
 
         // A new best is saved to both PlayerPrefs and level-data field 7, so the two sources read
         // in DisplayStart and here stay equal.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class GamePlay_RapidForce : MonoBehaviour {	
 
@@ -28,10 +29,10 @@ public class GamePlay_RapidForce : MonoBehaviour {
 	bool checkAnimationStarted=true,onTriggerFlag=true,allowTouch=true,fingerNotCut=true,allowGetReady=true,fingerCutDone=true,allowBladeFall=false;
 	bool highScoreRibbonFallFlag=true;
 	int countCountDown;
-	int R_No1 = Random.Range (2, 4);
-	int R_No2 = Random.Range (6, 8);
-	int R_No3 = Random.Range (10, 13);
-	int R_No4 = Random.Range (15, 17);
+	int R_No1;
+	int R_No2;
+	int R_No3;
+	int R_No4;
 
 	public bool isSuperStarMode ;
 	public GameObject mCharacter,mCharacterBlood,blade1,blade2,blade3,reward,rewardStars,countDown,bloodBg,textRewardAnimation;
@@ -63,6 +64,10 @@ public class GamePlay_RapidForce : MonoBehaviour {
 
 	void Awake(){
 		GamePlayController.CurrentGameMode = GamePlayController.GameMode.RAPIDFORECE_MODE;
+		R_No1 = Random.Range (2, 4);
+		R_No2 = Random.Range (6, 8);
+		R_No3 = Random.Range (10, 13);
+		R_No4 = Random.Range (15, 17);
 		// Only one instance is kept per scene. A second one destroys its own object.
 		if (instance == null) {
 			instance = this;
@@ -434,7 +439,7 @@ public class GamePlay_RapidForce : MonoBehaviour {
 		ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit2D rayHitObject = Physics2D.Raycast(ray.origin, ray.direction, 10);
 		if (rayHitObject.collider != null) {
-			if(rayHitObject.transform.name.Contains("00-Character")){
+			if(rayHitObject.transform.name.Contains("00_character")){
 				allowMoveFingoo=false;
 			}
 		}
@@ -727,7 +732,7 @@ void startBladeFall(){
 		yield return new WaitForSeconds (0.5f);
 		game1.SetActive (false);
 		game2.SetActive (false);
-		Destroy (GameObject.Find ("Base"));
+		Destroy (baseObject);
 		mCharacter.transform.GetChild (1).gameObject.SetActive (false);
 		GameObject.Find ("HelmetProgressBar").transform.gameObject.SetActive (false);
 	}
@@ -755,8 +760,8 @@ void startBladeFall(){
 	}
 
 	public void gameOverAnimation(){
-		// No second game-over window is spawned if one named ClassicGameOver already exists.
-		if (GameObject.Find ("ClassicGameOver") == null) {
+		// No second game-over window is spawned if one named gameOver_Ios already exists.
+		if (GameObject.Find ("gameOver_Ios") == null) {
 			GameObject soloGamePage = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
 			GameController.instance.PushWindow(soloGamePage);
 			soloGamePage.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();
@@ -890,11 +895,12 @@ void startBladeFall(){
 				Constants.RapidBSpeedMax = "0.50";
 			}
 		}
-		// This line always runs last, so the blade fall time is drawn from the Constants range
-		// left by the tier above. bladeSpeed is a tween duration in seconds, so a smaller value
+		// Outside super star mode, the blade fall time is drawn from the Constants range left by
+		// the tier above. bladeSpeed is a tween duration in seconds, so a smaller value
 		// means a faster fall. For example, successCount 5 with R_No2 = 7 lands in the second
 		// tier, giving a time between 0.55 and 0.75.
-		bladeSpeed = Random.Range (float.Parse(Constants.RapidBSpeedMin), float.Parse(Constants.RapidBSpeedMax));
+		if(!isSuperStarMode)
+			bladeSpeed = Random.Range (float.Parse(Constants.RapidBSpeedMin, CultureInfo.InvariantCulture), float.Parse(Constants.RapidBSpeedMax, CultureInfo.InvariantCulture));
 	}
 
 	void generateReward(){		
@@ -949,7 +955,7 @@ void startBladeFall(){
 			// The displayed score counts up in steps that grow by totalScore/30. For example, from
 			// 0 to 300 the steps are 0, 10, 20 and so on, with a 0.1 s wait between them, and the
 			// end value is then set exactly.
-			int incrementalValue = totalScore / 30;
+			int incrementalValue = System.Math.Max(totalScore / 30, 1);
 			// The stored best is compared against the new total before the count-up starts.
 			if (PlayerPrefs.GetInt ("RapidForceBestScore", 0) < totalScore) {
 				// The record ribbon shows at most once per round, and never when there was no

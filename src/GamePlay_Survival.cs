@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using System.Collections.Generic;
 using System;
 
@@ -48,7 +49,7 @@ public class GamePlay_Survival : MonoBehaviour {
 	/// Tier limits for bladeSpeedFun. Random.Range with ints excludes the upper bound, so R_No1 is
 	/// always 2 and R_No4 is 12 or 13. retryGame rolls these again with the same ranges.
 	/// </summary>
-	int R_No1=UnityEngine.Random.Range(2, 3),R_No2=UnityEngine.Random.Range(5, 7),R_No3=UnityEngine.Random.Range(9, 11),R_No4=UnityEngine.Random.Range(12, 14),R_No5=UnityEngine.Random.Range(15, 18),totalScore;
+	int R_No1,R_No2,R_No3,R_No4,R_No5,totalScore;
 	string helmetName;
 	AudioClip audioFingooCut,audioFingooHappy,audioGameOver_1,audioGameOver_2,audioHelmetCollide;
 	[HideInInspector]
@@ -60,6 +61,11 @@ public class GamePlay_Survival : MonoBehaviour {
 	/// </summary>
 	void Awake () {
 		GamePlayController.CurrentGameMode = GamePlayController.GameMode.SURVIVAL_MODE;
+		R_No1 = UnityEngine.Random.Range(2, 3);
+		R_No2 = UnityEngine.Random.Range(5, 7);
+		R_No3 = UnityEngine.Random.Range(9, 11);
+		R_No4=UnityEngine.Random.Range(12, 14);
+		R_No5=UnityEngine.Random.Range(15, 18);
 		if(instance==null){
 			instance=this;
 		}else{
@@ -439,9 +445,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit2D hit = Physics2D.Raycast( ray.origin, ray.direction,10);
 		if(hit.collider != null){
-			// This looks for "00-Character", while the object is named "00_character", so this
-			// branch may never match.
-			if(hit.transform.name.Contains("00-Character")){
+			if(hit.transform.name.Contains("00_character")){
 				allowMoveFingoo=false;
 			}
 		}
@@ -759,7 +763,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		game1.SetActive(false);
 		game2.SetActive(false);
-		Destroy(GameObject.Find("Base"));
+		Destroy(baseObject);
 		mCharacter.transform.GetChild(1).gameObject.SetActive(false);
 		GameObject.Find("HelmetProgressBar").transform.gameObject.SetActive(false);
 	}
@@ -780,7 +784,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		gameOverAnimation();
 	}
 	public void gameOverAnimation(){
-		if(GameObject.Find("ClassicGameOver") == null){
+		if(GameObject.Find("gameOver_Ios") == null){
 			GameObject GameOverCanvas = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
 			GameController.instance.PushWindow (GameOverCanvas);
 			GameOverCanvas.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();
@@ -922,10 +926,11 @@ public class GamePlay_Survival : MonoBehaviour {
 				Constants.SurvivalBSpeedMax = "0.30";
 			}
 		}
-		// Whichever tier branch ran, the speed is drawn here from the shared min/max strings, so
-		// the Random.Range values set above for super star mode are always overwritten. Example:
-		// at tier two the range is 0.50 to 0.65, so the blade takes about half a second to fall.
-		bladeSpeed=UnityEngine.Random.Range(float.Parse(Constants.SurvivalBSpeedMin),float.Parse(Constants.SurvivalBSpeedMax));
+		// Outside super star mode, the speed is drawn here from the shared min/max strings the tier
+		// branch set; super star mode keeps the value drawn above. Example: at tier two the range
+		// is 0.50 to 0.65, so the blade takes about half a second to fall.
+		if(!isSuperStarMode)
+			bladeSpeed=UnityEngine.Random.Range(float.Parse(Constants.SurvivalBSpeedMin, CultureInfo.InvariantCulture),float.Parse(Constants.SurvivalBSpeedMax, CultureInfo.InvariantCulture));
 	}
 
 	/// <summary>
@@ -987,7 +992,7 @@ public class GamePlay_Survival : MonoBehaviour {
 			// blades are worth more. It only runs while the character is still alive after the 0.2
 			// s wait.
 			totalScore=score+GamePlayController.instance.calculateScore(bladeSpeed);
-			int incrementalValue=totalScore/30;
+			int incrementalValue=Math.Max(totalScore/30, 1);
 			// The saved PlayerPrefs value is compared, not bestScore, so the ribbon test and the
 			// save both use the stored record.
 			if(PlayerPrefs.GetInt("SurvivalBestScore",0)<totalScore){
@@ -1010,8 +1015,7 @@ public class GamePlay_Survival : MonoBehaviour {
 				GameDataManager.instance.setlevelDataField("bestScore",4,bestScore);
 			}
 			// Counts the shown score up in growing steps: i starts at 0 and grows by totalScore/30
-			// each pass, so the first pass adds nothing. If totalScore is below 30 the step is 0
-			// and score only rises when it is finally set below. Example: totalScore 300 gives
+			// (at least 1) each pass, so the first pass adds nothing. Example: totalScore 300 gives
 			// steps 0, 10, 20, 30...
 			for(int i=0;score<totalScore;i+=incrementalValue){
 				score+=i;

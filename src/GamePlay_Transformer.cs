@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 
@@ -753,7 +754,7 @@ public class GamePlay_Transformer : MonoBehaviour {
 		yield return new WaitForSeconds (0.5f);
 		game1.SetActive (false);
 		game2.SetActive (false);
-		Destroy (GameObject.Find ("Base"));
+		Destroy (baseObject);
 		mCharacter.transform.GetChild(1).gameObject.SetActive (false);
 		GameObject.Find ("HelmetProgressBar").transform.gameObject.SetActive (false);
 	}
@@ -778,7 +779,7 @@ public class GamePlay_Transformer : MonoBehaviour {
 	}
     public void gameOverAnimation() {
 		// Guards against opening a second game-over window.
-		if (GameObject.Find ("ClassicGameOver") == null) {
+		if (GameObject.Find ("gameOver_Ios") == null) {
 			GameObject win = GameController.instance.SpawnUIWindowFromResources ("Prefabs/UI/gameOver_Ios");
 			GameController.instance.PushWindow(win);
             win.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();
@@ -895,8 +896,8 @@ public class GamePlay_Transformer : MonoBehaviour {
 
 	/// <summary>
 	/// Picks the fall time (in seconds) for the next drop from the success count: below 3, below 7,
-	/// below 12, below 15, then 15 and up. The value actually used always comes from the Constants
-	/// min/max strings parsed on the last line. For example, at a count of 8 it is a random time
+	/// below 12, below 15, then 15 and up. Outside super star mode the value used comes from the
+	/// Constants min/max strings parsed on the last line. For example, at a count of 8 it is a random time
 	/// between 0.40 and 0.55 s.
 	/// </summary>
 	void bladeSpeedFun () {
@@ -935,7 +936,8 @@ public class GamePlay_Transformer : MonoBehaviour {
 				Constants.TranBSpeedMax = "0.30";
 			}
 		}
-		bladeSpeed = UnityEngine.Random.Range (float.Parse (Constants.TranBSpeedMin), float.Parse (Constants.TranBSpeedMax));
+		if (!isSuperStarMode)
+			bladeSpeed = UnityEngine.Random.Range (float.Parse (Constants.TranBSpeedMin, CultureInfo.InvariantCulture), float.Parse (Constants.TranBSpeedMax, CultureInfo.InvariantCulture));
 	}
 
 	void generateReward () {
@@ -997,7 +999,7 @@ public class GamePlay_Transformer : MonoBehaviour {
 		yield return new WaitForSeconds (0.35f);
 		if (characterHealth > 0) {
 			int totalScore = score + GamePlayController.instance.calculateScore (bladeSpeed);
-			int incrementalValue = totalScore / 30;
+			int incrementalValue = Math.Max(totalScore / 30, 1);
 			// The new best is checked against the PlayerPrefs copy, and then written both to
 			// PlayerPrefs and to GameDataManager field 6.
 			if (PlayerPrefs.GetInt ("TransformerBestScore", 0) < totalScore) {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class GamePlay_WrecklessMode : MonoBehaviour {
 
@@ -79,10 +80,10 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	/// R_No3 11 or 12. R_No4 is never read in the shown code. retryGame rolls these again for each
 	/// run.
 	/// </summary>
-	private int R_No1 = Random.Range(3,5);
-	private int R_No2 = Random.Range(7,9);
-	private int R_No3 = Random.Range(11,13);
-	private int R_No4 = Random.Range(12,14);
+	private int R_No1;
+	private int R_No2;
+	private int R_No3;
+	private int R_No4;
 
 	[HideInInspector]
 	public int score=0, bestScore, successCount=0,onceShown=0, coinCollectCount=0;
@@ -119,6 +120,10 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	void Awake()
 	{
 		GamePlayController.CurrentGameMode = GamePlayController.GameMode.WRECKLESS_MODE;
+		R_No1 = UnityEngine.Random.Range(3,5);
+		R_No2 = UnityEngine.Random.Range(7,9);
+		R_No3 = UnityEngine.Random.Range(11,13);
+		R_No4 = UnityEngine.Random.Range(12,14);
 
 		// Only the first instance survives; later copies destroy themselves.
 		if(instance == null)
@@ -854,9 +859,10 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 				Constants.WBSpeedMax = "0.40";
 			}
 		}
-		// This line always overrides bladeSpeed, so the superstar values set above are discarded;
-		// the final duration always comes from the WBSpeed strings, parsed as floats.
-		bladeSpeed = UnityEngine.Random.Range(float.Parse(Constants.WBSpeedMin),float.Parse(Constants.WBSpeedMax));
+		// Outside superstar mode the duration comes from the WBSpeed strings, parsed as floats;
+		// superstar mode keeps the value set above.
+		if(!isSuperStarMode)
+			bladeSpeed = UnityEngine.Random.Range(float.Parse(Constants.WBSpeedMin, CultureInfo.InvariantCulture),float.Parse(Constants.WBSpeedMax, CultureInfo.InvariantCulture));
 	}
 	
 	void bladeReverseAnimation()
@@ -1041,8 +1047,8 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 			// The award depends on the bladeSpeed picked for the drop just completed, so a faster
 			// drop (smaller time) feeds the score calculation.
 			int totalScore = score+GamePlayController.instance.calculateWrecklessScore(bladeSpeed);
-			// Integer division: totals below 30 give a step of 0.
-			int incrementalValue = totalScore/30;
+			// Integer division: totals below 30 would give a step of 0, so the step is at least 1.
+			int incrementalValue = System.Math.Max(totalScore/30, 1);
 			// The check is against the PlayerPrefs copy, not bestScore, so a new best is detected
 			// even if the level data value differs.
 			if(PlayerPrefs.GetInt("WrecklessBestScore",0) < totalScore)
@@ -1070,9 +1076,8 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 				GameDataManager.instance.setlevelDataField("bestScore",3,bestScore);
 			}
 			// The step grows each pass, so the count-up accelerates. Example: totalScore 300 gives
-			// incrementalValue 10, so score goes +0, +10, +20, ... With totalScore under 30,
-			// incrementalValue is 0 and score never rises, so the loop runs until the coroutine
-			// stops; line 991 sets the final value only after the loop ends.
+			// incrementalValue 10, so score goes +0, +10, +20, ... The final value is set only
+			// after the loop ends.
 			for(int i=0;score < totalScore;i += incrementalValue)
 			{
 				score += i;
@@ -1275,7 +1280,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	public void gameOverAnimation()
 	{						
 		// This guard stops a second game-over window from opening.
-		if(GameObject.Find("ClassicGameOver") == null)
+		if(GameObject.Find("gameOver_Ios") == null)
 		{
 			GameObject gameOverLayout =  GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
 			GameController.instance.PushWindow(gameOverLayout);
