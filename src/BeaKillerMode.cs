@@ -566,7 +566,7 @@ public class BeaKillerMode : MonoBehaviour {
 		// calculateScore returning 300 gives totalScore 300 and step 10; the shown value goes 0,
 		// 10, 30, 60, 100 and so on, and is then clamped to exactly 300.
 		int totalScore = score + Constants.calculateScore(bladeSpeed);
-		int incrementalValue = totalScore / 30;
+		int incrementalValue = System.Math.Max(totalScore / 30, 1);
 		int returnValue = 0;
 		// returnValue grows by incrementalValue on each pass, so each jump is larger than the last
 		// and the count-up speeds up.

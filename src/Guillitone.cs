@@ -725,9 +725,9 @@ public class Guillitone : MonoBehaviour
 		/// </summary>
 		private IEnumerator scoreUpdate (){
 			int totalScore = score+Constants.calculateScore(bladeSpeed);
-	// Integer division: a totalScore under 30 gives 0, and then the loop would never advance
-	// score.
-	int incrementalValue = totalScore/30;
+	// Integer division, at least 1: a totalScore under 30 would give 0, and then the loop would
+	// never advance score.
+	int incrementalValue = System.Math.Max(totalScore/30, 1);
 	int i  =0;
 	
 								while(score <totalScore)	

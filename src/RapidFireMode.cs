@@ -824,7 +824,7 @@ public class RapidFireMode : MonoBehaviour {
 	
 	private IEnumerator scoreUpdate () {
 		int totalScore = score + Constants.calculateScore(bladeSpeed);
-		int incrementalValue = totalScore / 30;
+		int incrementalValue = System.Math.Max(totalScore / 30, 1);
 		
 		for (int i = 0; score<totalScore; ) {
 			score += i;

@@ -733,7 +733,7 @@ public class SawMode : MonoBehaviour
 	private IEnumerator scoreUpdate()
 	{
 		int totalScore = score + Constants.calculateScore(bladeSpeed);
-		int incrementalValue = totalScore / 30;
+		int incrementalValue = System.Math.Max(totalScore / 30, 1);
 		// The step i grows by incrementalValue each pass, so the added amounts run 0, n, 2n and so
 		// on. With a gain of 300 on a score of 0, n is 10 and the shown score goes 0, 10, 30, 60
 		// and so on until it passes 300, and then it is clamped below. If totalScore is under 30,

@@ -918,7 +918,7 @@ public class SurvivalMode : MonoBehaviour {
 		// step grows by 10, giving 0, 10, 30, 60 and so on until it passes 300. It is then clamped
 		// to exactly 300.
 		int totalScore = score + Constants.calculateScore(bladeSpeed);
-		int incrementalValue = totalScore/30;
+		int incrementalValue = System.Math.Max(totalScore/30, 1);
 		int j = 0;
 		while(score < totalScore)
 		{

@@ -1218,8 +1218,8 @@ using System;
     IEnumerator scoreUpdate()
     {
         int totalScore = score + Constants.calculateScore(bladeSpeed);
-        // Integer division, so the step is zero whenever totalScore is below 30.
-        int incrementalValue = totalScore / 30;
+        // Integer division, at least 1 so that a totalScore below 30 still ends the loop.
+        int incrementalValue = System.Math.Max(totalScore / 30, 1);
         int i = 0;
 
         while (score < totalScore)

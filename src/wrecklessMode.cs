@@ -572,10 +572,9 @@ public class wrecklessMode : MonoBehaviour {
 	
 	IEnumerator scoreUpdate() {
 		int totalScore = score + Constants.calculateWrecklessScore(bladeSpeed);
-		// Integer division: a total under 30 gives an increment of 0, so i stays 0 and score never
-		// rises; the loop then never ends. A total of 90 gives steps of 3, so the display climbs
-		// 0, 3, 9, 18 and so on.
-		int incrementalValue = totalScore / 30;
+		// Integer division, at least 1 so that a total under 30 still ends the loop. A total of 90
+		// gives steps of 3, so the display climbs 0, 3, 9, 18 and so on.
+		int incrementalValue = System.Math.Max(totalScore / 30, 1);
 		
 		int i = 0;
 		
