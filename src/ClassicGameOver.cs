@@ -251,11 +251,14 @@ public class ClassicGameOver : MonoBehaviour
 
             }
             
-                if (show_ads == 8 && PlayerPrefs.GetInt("AdShown",0) == 0)
+                if (show_ads == 8)
                 {
+					if (PlayerPrefs.GetInt("AdShown",0) == 0)
+					{
+						Invoke("showGameOverAd",0.20f);
+					}
 					PlayerPrefs.SetInt("ShowAds",0);
 					PlayerPrefs.SetInt("AdShown",0);
-                    Invoke("showGameOverAd",0.20f);
                 }         
         }
 

@@ -112,6 +112,18 @@ public class EndScreensTests
 		finally { PlayGameServices.signOut(); }
 	}
 
+	[Fact]
+	public void TheEighthGameOverStartsTheAdCycleAgainAfterAnEarlierAd()
+	{
+		GameSession game = Guillotine(new GameSession());
+		// Seven game overs so far, and this cycle's ad was shown at one of the 4th to 6th.
+		PlayerPrefs.SetInt("ShowAds", 7);
+		PlayerPrefs.SetInt("AdShown", 1);
+		Assert.Contains("ClassicGameOver", Lose(game));
+		Assert.Equal(0, PlayerPrefs.GetInt("ShowAds", 0));
+		Assert.Equal(0, PlayerPrefs.GetInt("AdShown", 0));
+	}
+
 	[Theory]
 	[InlineData(-1, 0)]
 	[InlineData(0, 1)]
