@@ -21,7 +21,8 @@ public class googleplaygameservices : MonoBehaviour {
 
 	public  void Logout () {
 		// Counters, flags and cached rows are reset so the next sign-in begins a fresh sweep.
-		leaderBoard_Count=0;
+		leaderBoard_Count=1;
+		isdefaultCalled=true;
 		fatchTimeScope=0;
 		isLeaderboardFatchData=false;
 		isDataLoadOver=false;

@@ -113,6 +113,28 @@ public class EndScreensTests
 	}
 
 	[Fact]
+	public void SigningOutAndInAgainFromTheGameOverListsTheScoresAgain()
+	{
+		PlayGameServices.signOut();
+		GameSession game = new GameSession(online: true);
+		try
+		{
+			string[] settingsGoogle = { "tap 07_btnSettings", "wait 1", "tap btn_google", "wait 3", "tap btn_close", "wait 1" };
+			game.Run(settingsGoogle);
+			Lose(Guillotine(game, 500));
+			game.Run("wait 4", "tap 00_Menu", "wait 2");
+			game.Run(settingsGoogle);
+			Assert.False(PlayGameServices.isSignedIn());
+
+			// Signed out, the game over offers the sign-in; the second game over also asks to rate.
+			Assert.Contains("00_fbLogin", Lose(Guillotine(game, 500)));
+			string screen = game.Run("tap btn_no", "wait 1", "tap 00_fbLogin", "wait 6", "show");
+			Assert.Contains("GoogleContainer_0\n            fr_name \"Player\"", screen);
+		}
+		finally { PlayGameServices.signOut(); }
+	}
+
+	[Fact]
 	public void TheEighthGameOverStartsTheAdCycleAgainAfterAnEarlierAd()
 	{
 		GameSession game = Guillotine(new GameSession());
