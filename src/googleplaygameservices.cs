@@ -15,6 +15,7 @@ public class googleplaygameservices : MonoBehaviour {
 	private int leaderBoard_called=0;
 	private static int leaderBoard_Count=1; // beginning of leaderboard 1 to 7
 	private int imagesCouter=0;
+	private int lateImages=0; // images still due from requests the timeout gave up on
 	public static bool isDataLoadOver=false;
 	public static bool isFatchDataCalled=false;
 	public static bool isSingleDataFetch=false;
@@ -455,13 +456,18 @@ public class googleplaygameservices : MonoBehaviour {
 	void HandleprofileImageLoadedAtPathEvent (string obj) {
 		// make texture and update in google leaderboard_data for for counter.. 
 		if (PlayGameServices.isSignedIn()) {
+			if (lateImages > 0) {
+				// This image answers a request the timeout already dropped, not the queue head.
+				lateImages--;
+				File.Delete(obj);
+				return;
+			}
 			// The plugin hands back a file path; the file is read, turned into a texture, then
 			// deleted.
 			byte[] fileData=File.ReadAllBytes(obj);
 			Texture2D texture=new Texture2D(96,96,TextureFormat.RGBA32,false);
 			texture.LoadImage(fileData);
-			// The loaded image is assumed to belong to the current queue head, because only one
-			// request is outstanding at a time.
+			// With the late images skipped above, the loaded image belongs to the current queue head.
 			if (FriendImages_data.Count > 0) {
 				int index=GoogleLeaderboard_data.FindIndex(f=>f.id==FriendImages_data[0].id && f.ModeId==FriendImages_data[0].modeid && f.timeScope == FriendImages_data[0].timeScope);
 				if (index > -1) {
@@ -484,6 +490,7 @@ public class googleplaygameservices : MonoBehaviour {
 		yield return new WaitForSeconds (7);
 		StopCoroutine("GoogleDownloadImagesCounter");
 		if (FriendImages_data.Count >0) {
+			lateImages++;
 			FriendImages_data.RemoveAt(0);
 			StartCoroutine("GoogleDownloadImages");
 		}
