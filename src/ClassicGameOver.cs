@@ -105,6 +105,9 @@ public class ClassicGameOver : MonoBehaviour
 		Gesture.onTouchDownE -= touchDown;
 		Gesture.onMouse1E -= touchDown;
 
+		GPGManager.submitScoreSucceededEvent -= HandlesubmitScoreSucceededEvent;
+		GPGManager.submitScoreFailedEvent -= HandlesubmitScoreFailedEvent;
+
 
         GameObject BannerAdObject = GameObject.Find("BannerAd");
         if (BannerAdObject != null)
