@@ -578,6 +578,7 @@ public class ClassicGameOver : MonoBehaviour
 		while (read.Read()) {
 			total_score = read.GetInt32 (0);
 		}
+		read.Close();
 
 
 		string slabbbb = string.Empty;
