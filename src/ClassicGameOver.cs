@@ -384,7 +384,7 @@ public class ClassicGameOver : MonoBehaviour
                 {
                     PlayerPrefs.SetInt("Transformer", (PlayerPrefs.GetInt("Transformer", 0) + 1));
                 }
-                if (PlayerPrefs.GetInt("Transformer", 0) == 0)
+                if (PlayerPrefs.GetInt("Transformer", 0) == 2)
                 {
                     PlayerPrefs.SetInt("Transformer", (PlayerPrefs.GetInt("Transformer", 0) + 1));
 
