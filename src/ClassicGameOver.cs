@@ -1233,6 +1233,9 @@ public class ClassicGameOver : MonoBehaviour
 						FBData = null;
 					}
 				}
+		if (FBMoveContainer != null) {
+			Display_Leaderboard_Click(PlayerPrefs.GetInt("Display_Leaderboard_Type", 1),true);
+		}
 		if (!isTodaydata || !isWeeklydata || !isOverAllData) {
 			StopCoroutine("Update_FBContainer");
 			StartCoroutine("Update_FBContainer");
