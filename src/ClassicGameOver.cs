@@ -105,6 +105,9 @@ public class ClassicGameOver : MonoBehaviour
 		Gesture.onTouchDownE -= touchDown;
 		Gesture.onMouse1E -= touchDown;
 
+		GPGManager.submitScoreSucceededEvent -= HandlesubmitScoreSucceededEvent;
+		GPGManager.submitScoreFailedEvent -= HandlesubmitScoreFailedEvent;
+
 
         GameObject BannerAdObject = GameObject.Find("BannerAd");
         if (BannerAdObject != null)
@@ -251,11 +254,14 @@ public class ClassicGameOver : MonoBehaviour
 
             }
             
-                if (show_ads == 8 && PlayerPrefs.GetInt("AdShown",0) == 0)
+                if (show_ads == 8)
                 {
+					if (PlayerPrefs.GetInt("AdShown",0) == 0)
+					{
+						Invoke("showGameOverAd",0.20f);
+					}
 					PlayerPrefs.SetInt("ShowAds",0);
 					PlayerPrefs.SetInt("AdShown",0);
-                    Invoke("showGameOverAd",0.20f);
                 }         
         }
 
@@ -378,7 +384,7 @@ public class ClassicGameOver : MonoBehaviour
                 {
                     PlayerPrefs.SetInt("Transformer", (PlayerPrefs.GetInt("Transformer", 0) + 1));
                 }
-                if (PlayerPrefs.GetInt("Transformer", 0) == 0)
+                if (PlayerPrefs.GetInt("Transformer", 0) == 2)
                 {
                     PlayerPrefs.SetInt("Transformer", (PlayerPrefs.GetInt("Transformer", 0) + 1));
 
@@ -572,6 +578,7 @@ public class ClassicGameOver : MonoBehaviour
 		while (read.Read()) {
 			total_score = read.GetInt32 (0);
 		}
+		read.Close();
 
 
 		string slabbbb = string.Empty;
@@ -1226,6 +1233,9 @@ public class ClassicGameOver : MonoBehaviour
 						FBData = null;
 					}
 				}
+		if (FBMoveContainer != null) {
+			Display_Leaderboard_Click(PlayerPrefs.GetInt("Display_Leaderboard_Type", 1),true);
+		}
 		if (!isTodaydata || !isWeeklydata || !isOverAllData) {
 			StopCoroutine("Update_FBContainer");
 			StartCoroutine("Update_FBContainer");
