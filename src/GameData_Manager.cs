@@ -224,11 +224,11 @@ public class Gamedata_Manager : MonoBehaviour {
 	public static int ExecuteNonDataQuery(string DataQuery){
 		// Statements are built by string concatenation, so callers must pass only numbers or fixed
 		// names as table, field and value text.
-		SqliteCommand cmd = new SqliteCommand(DataQuery,DB_CON);
+		using SqliteCommand cmd = new SqliteCommand(DataQuery,DB_CON);
 		return cmd.ExecuteNonQuery();
 	}
 	private static int ExecuteNonDataQuery(string DataQuery, params SqliteParameter[] parameters){
-		SqliteCommand cmd = new SqliteCommand(DataQuery,DB_CON);
+		using SqliteCommand cmd = new SqliteCommand(DataQuery,DB_CON);
 		foreach(SqliteParameter parameter in parameters){
 			cmd.Parameters.Add(parameter);
 		}

@@ -1,7 +1,7 @@
 // Stand-in for the Mono.Data.Sqlite plug-in: hands on to Microsoft.Data.Sqlite.
 namespace Mono.Data.Sqlite
 {
-	public class SqliteCommand
+	public class SqliteCommand : System.IDisposable
 	{
 		readonly Microsoft.Data.Sqlite.SqliteCommand inner;
 
@@ -14,5 +14,6 @@ namespace Mono.Data.Sqlite
 		public SqliteParameterCollection Parameters { get; private set; }
 		public int ExecuteNonQuery() { return inner.ExecuteNonQuery(); }
 		public SqliteDataReader ExecuteReader() { return new SqliteDataReader(inner.ExecuteReader()); }
+		public void Dispose() { inner.Dispose(); }
 	}
 }
