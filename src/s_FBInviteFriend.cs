@@ -263,10 +263,10 @@ public class s_FBInviteFriend : MonoBehaviour {
             FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
             FBLoadingbar.transform.parent = transform;
             FBLoadingbar.transform.localPosition = new Vector3(0, 0, -2);
+            // Only this send's selection goes out; ids from earlier sends are dropped.
+            friends_id.Clear();
             foreach (FriendsData s in tmpSelectedFriends)
             {
-                // friends_id is never cleared, so ids from earlier sends stay in it and go out
-                // again with later ones.
                 friends_id.Add(s.friendUid);
             }
             List<string> tmpFriends_id = new List<string>();

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -104,9 +106,11 @@ public class ShopTests
 		Assert.Contains("You've Earned FREE 20000 Coins.", said);
 		Assert.Equal(20000, Constants.coins);
 		Assert.Equal(3, PlayerPrefs.GetInt("Facebook_Invite_mode", 0));
-		// The list comes back for the next friends; a second invite pays nothing.
-		game.Run("wait 4", "tap btn-invitefriend", "wait 1.5");
+		// The list comes back for the next friends; a second invite, to one friend, pays nothing and goes to that friend alone.
+		game.Run("wait 4", "tap btn-unselectall", "wait 1.5", "tap FB_InviteContainer_1", "wait 1.5", "tap btn-invitefriend", "wait 1.5");
 		Assert.Equal(20000, Constants.coins);
+		s_FBInviteFriend popup = GameObject.Find("supportYourFriends").GetComponent<s_FBInviteFriend>();
+		Assert.Equal(new[] { "friend2" }, (List<string>)typeof(s_FBInviteFriend).GetField("friends_id", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popup));
 	}
 
 	[Fact]
