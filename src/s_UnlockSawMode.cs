@@ -150,7 +150,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 				GameController.instance.AddButtonTouchEffect(hitInfo.transform.gameObject,0.5f);
 				GameController.instance.DisableTouchForDelay(1.5f, true);
 				// Tapping the pay button after the mode is unlocked only closes the popup.
-				if (hitInfo.transform.FindChild("btn_pay_text").gameObject.GetComponent<TextMesh>().text.Equals("Saw Mode Unlocked")) {
+				if (hitInfo.transform.FindChild("btn_pay_text").gameObject.GetComponent<TextMesh>().text.Equals("Mode Unlocked")) {
 					Destroy(GameController.instance.PopWindow());
 				}
 				else {

@@ -120,6 +120,20 @@ public class ClassicTests
 	}
 
 	[Fact]
+	public void AWaitThatRunsOutWhileThePickerIsOpenShowsModeUnlockedAndItsButtonOnlyCloses()
+	{
+		GameSession game = new GameSession();
+		game.Run("tap 01_btnClassic", "wait 1", "tap btn_saw", "wait 1", "tap btn_pay", "wait 1", "tap 02_btnClose", "wait 2");
+		PlayerPrefs.SetString("TimeStamp", (Constants.GetCurrentTimeStamp() - 1).ToString());
+		Assert.Contains("btn_pay_text \"Mode Unlocked\"", game.Run("tap btn_saw", "wait 1", "show"));
+		string screen = game.Run("tap btn_pay", "wait 1", "show");
+		Assert.DoesNotContain("Unlock24Hours", screen);
+		Assert.DoesNotContain("mode_unlock_saw", screen);
+		Assert.Contains("mode_selection_classic", screen);
+		Assert.Equal(0, PlayerPrefs.GetInt("24HoursMode", 0));
+	}
+
+	[Fact]
 	public void SigningInToPlayGamesUnlocksSawAndOfflineTheSignInAsksForAConnection()
 	{
 		GameSession game = new GameSession();
