@@ -37,14 +37,14 @@ public class s_FBInviteFriend : MonoBehaviour {
             UserPhoto = userphoto;
 		}	
     }
-	private List<FriendsData> lstFriendData;
+	private List<FriendsData> lstFriendData = new List<FriendsData>();
 	private List<FriendsData> lstFriendSort;
 	private bool isSendInviteFriend;
 	bool isDragging = false;
 	private void Awake()
 	{
-		// Loading starts in Awake, so lstFriendData stays null until the coroutine fills it; a row
-		// tap before then has no list to read.
+		// Loading starts in Awake, so lstFriendData stays empty until the coroutine fills it; the
+		// buttons find no rows before then.
 		StartCoroutine("Display_FBContainer");
 	}
 	private bool allowClick = true;

@@ -114,6 +114,18 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void WithNoFriendsToInviteThePopupSaysSoAndItsButtonsStillWork()
+	{
+		GameSession game = ShopWith(0);
+		FacebookHelper.fb_InviteData.Clear();
+		game.Run("tap getFreeCoins", "wait 1.5", "tap btn_FB_invite", "wait 1.5");
+		// The friends list comes back empty while the popup waits for it.
+		FacebookHelper.fb_InviteData.Clear();
+		Assert.Contains("txtDisplayMsg", game.Run("wait 4", "show"));
+		Assert.DoesNotContain("supportYourFriends", game.Run("tap btn-unselectall", "wait 1.5", "tap btn-fbinviteclose", "wait 1.5", "show"));
+	}
+
+	[Fact]
 	public void FreeCoinsUnlockMode3ForLikePostAndInviteAndMode4ForFollowAndTweet()
 	{
 		GameSession game = new GameSession(online: true);
