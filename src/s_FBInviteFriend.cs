@@ -461,8 +461,8 @@ public class s_FBInviteFriend : MonoBehaviour {
             int RangeValue = 0;
             if (FacebookHelper.fb_InviteData.Count > InviteFriendCount)
             {
-                int StartRange = PlayerPrefs.GetInt("InviteDispalyList", 0);
-                // A saved start past the end of a smaller list makes GetRange throw.
+                // A saved start past the end of a list that has since shrunk wraps around.
+                int StartRange = PlayerPrefs.GetInt("InviteDispalyList", 0) % FacebookHelper.fb_InviteData.Count;
                 if (FacebookHelper.fb_InviteData.Count - StartRange >= InviteFriendCount)
                 {
                     tmpInviteFD = FacebookHelper.fb_InviteData.GetRange(StartRange, InviteFriendCount);

@@ -126,6 +126,32 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ThePageOfFriendsStartsOverWhenTheListHasShrunkBelowTheSavedStart()
+	{
+		GameSession game = ShopWith(0);
+		// 60 friends left of a longer list whose next page started at 100.
+		PlayerPrefs.SetInt("InviteDispalyList", 100);
+		FacebookHelper.fb_InviteData.Clear();
+		for (int i = 0; i < 60; i++)
+		{
+			FacebookHelper.FacebookFriendsData friend = new FacebookHelper.FacebookFriendsData();
+			friend.OfflineSet("0", "pal" + i, "Pal " + i, false);
+			FacebookHelper.fb_InviteData.Add(friend);
+		}
+		try
+		{
+			string screen = game.Run("tap getFreeCoins", "wait 1.5", "tap btn_FB_invite", "wait 5", "show");
+			Assert.Contains("FB_InviteContainer_0\n        check_image\n          tick\n        FBLevelFRImg\n        fr_name \"Pal 40\"", screen);
+			Assert.Contains("FB_InviteContainer_49", screen);
+			Assert.Equal(30, PlayerPrefs.GetInt("InviteDispalyList", 0));
+		}
+		finally
+		{
+			FacebookHelper.fb_InviteData.Clear();
+		}
+	}
+
+	[Fact]
 	public void FreeCoinsUnlockMode3ForLikePostAndInviteAndMode4ForFollowAndTweet()
 	{
 		GameSession game = new GameSession(online: true);
