@@ -361,7 +361,7 @@ public class s_FBInviteFriend : MonoBehaviour {
 				{
 					if (PlayerPrefs.GetInt("FacebookPost_mode", 0) == 1 && PlayerPrefs.GetInt("FacebookLike_mode", 0) == 1
 					    && PlayerPrefs.GetInt("Twitter_Tweet_mode", 0) == 1 && PlayerPrefs.GetInt("Twitter_Twitter_Follow_mode", 0) == 1
-					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) == 2)
+					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) >= 2)
 					{
 						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FB_Invite");
 					}
@@ -393,13 +393,13 @@ public class s_FBInviteFriend : MonoBehaviour {
                     }
                     GameController.instance.ShowMessage("You've Earned FREE " + ecoins + " Coins.", "Congratulations");
                 }
-				// This check runs after the value may have become 3, so it only matches when the
-				// value was already 2 and the coins had not been paid.
+				// This check runs after the value may have become 3, so 2 and 3 both count as an
+				// invite from here.
 				if (Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails[3].status <=0)
 				{
 					if (PlayerPrefs.GetInt("FacebookPost_mode", 0) == 1 && PlayerPrefs.GetInt("FacebookLike_mode", 0) == 1
 					    && PlayerPrefs.GetInt("Twitter_Tweet_mode", 0) == 1 && PlayerPrefs.GetInt("Twitter_Twitter_Follow_mode", 0) == 1
-					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) == 2)
+					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) >= 2)
 					{
 						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FB_Invite");
 					}

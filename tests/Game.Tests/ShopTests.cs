@@ -114,6 +114,18 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void AnInviteFromFreeCoinsAfterTheOtherSocialStepsUnlocksSurvival()
+	{
+		GameSession game = ShopWith(0);
+		game.Run("tap getFreeCoins", "wait 1.5", "tap btn_FB_invite", "wait 5");
+		// The post, the like, the tweet and the follow done, as the game stores them.
+		foreach (string done in new[] { "FacebookPost_mode", "FacebookLike_mode", "Twitter_Tweet_mode", "Twitter_Twitter_Follow_mode" })
+			PlayerPrefs.SetInt(done, 1);
+		Assert.Contains("You've Earned FREE 20000 Coins.", game.Run("tap btn-invitefriend", "wait 1.5"));
+		Assert.Equal(1, Gamedata_Manager.mlist_modeDetails[3].status);
+	}
+
+	[Fact]
 	public void WithNoFriendsToInviteThePopupSaysSoAndItsButtonsStillWork()
 	{
 		GameSession game = ShopWith(0);
