@@ -619,10 +619,9 @@ public class s_FBInviteFriend : MonoBehaviour {
             {
                 GameObject tmpChild = tmpContainer.transform.GetChild(tmpData.Index).gameObject;
                 tmpData.Id = 0;
-                // Unselect changes the sprite at child 0 and a colour, while the tap handler uses
-                // "check_image" and arrow sprites.
-                tk2dSprite tmpSprite = tmpChild.transform.GetChild(0).GetComponent<tk2dSprite>();
-                tmpSprite.spriteId = tmpSprite.GetSpriteIdByName("box-disable");
+                // Shows the row unselected as the tap handler does, on "check_image".
+                tk2dSprite tmpSprite = tmpChild.transform.FindChild("check_image").GetComponent<tk2dSprite>();
+                tmpSprite.spriteId = tmpSprite.GetSpriteIdByName("arrow-disable");
                 tmpSprite = tmpChild.transform.GetChild(0).GetChild(0).GetComponent<tk2dSprite>();
                 tmpSprite.color = new Color(0.13f, 0.11f, 0.10f);
             }

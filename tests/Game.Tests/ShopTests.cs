@@ -96,6 +96,8 @@ public class ShopTests
 		Assert.Equal(before, Constants.coins);
 	}
 
+	static string CheckImage(int row) { return GameObject.Find("FB_InviteContainer_" + row).transform.FindChild("check_image").GetComponent<tk2dSprite>().spriteName; }
+
 	[Fact]
 	public void AnInviteFromFreeCoinsPaysOnce()
 	{
@@ -107,7 +109,12 @@ public class ShopTests
 		Assert.Equal(20000, Constants.coins);
 		Assert.Equal(3, PlayerPrefs.GetInt("Facebook_Invite_mode", 0));
 		// The list comes back for the next friends; a second invite, to one friend, pays nothing and goes to that friend alone.
-		game.Run("wait 4", "tap btn-unselectall", "wait 1.5", "tap FB_InviteContainer_1", "wait 1.5", "tap btn-invitefriend", "wait 1.5");
+		game.Run("wait 4", "tap btn-unselectall", "wait 1.5");
+		Assert.Equal("arrow-disable", CheckImage(0));
+		game.Run("tap FB_InviteContainer_1", "wait 1.5");
+		Assert.Equal("arrow-active", CheckImage(1));
+		Assert.Equal("arrow-disable", CheckImage(0));
+		game.Run("tap btn-invitefriend", "wait 1.5");
 		Assert.Equal(20000, Constants.coins);
 		s_FBInviteFriend popup = GameObject.Find("supportYourFriends").GetComponent<s_FBInviteFriend>();
 		Assert.Equal(new[] { "friend2" }, (List<string>)typeof(s_FBInviteFriend).GetField("friends_id", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popup));
