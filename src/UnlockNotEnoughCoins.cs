@@ -214,7 +214,8 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 
 		void destroyPopupOnResume ()
 		{
-				if (!isAdEndedEventCalled) {
+				// Only a resume from a video started here closes the popup.
+				if (isVideoClick && !isAdEndedEventCalled) {
 						Destroy (GameController.instance.PopWindow ());
 				}
 		}
