@@ -158,7 +158,8 @@ public class UnlockNotEnoughCoins : MonoBehaviour
             {
                 GameController.increase_count = 0;
                 // Cursor is disabled with no duration while the ad plays; startTimer or the ad
-                // callback closes the popup.
+                // callback closes the popup. Only a pause from here on counts for startTimer.
+                isApplicationPaused = false;
                 Vungle.displayAdvert(false);
                 isVideoClick = true;
                 Constants.setVideoTimeStamp();

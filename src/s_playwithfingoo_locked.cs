@@ -245,6 +245,8 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		{
 			// The count is reset to 0 before an ad is shown.
 			GameController.increase_count = 0; //setting variable to load ads
+			// Only a pause from here on counts for startTimer below.
+			isApplicationPaused = false;
 			Vungle.displayAdvert(false);
 			isTwitterFollowUsCalled = true;
 			Constants.setVideoTimeStamp();
