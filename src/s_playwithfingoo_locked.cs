@@ -462,7 +462,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 			{
 				// The loading bar is looked up again by child name because another spawn may have
 				// replaced the field.
-				FBLoadingbar = this.transform.FindChild("Loading").gameObject;
+				FBLoadingbar = this.transform.FindChild("Loading") != null ? this.transform.FindChild("Loading").gameObject : null;
 				if(FBLoadingbar != null){
 					Destroy(FBLoadingbar);
 					FBLoadingbar = null;

@@ -381,7 +381,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 			// The lambda looks the loading bar up by name, since FBLoadingbar may have been
 			// replaced while the login was pending.
 			GameController.instance.UICamera.GetComponent<FacebookHelper> ().Login ((bool IsUserLogedIn) => {
-				FBLoadingbar = localTransfrom.FindChild ("Loading").gameObject;
+				FBLoadingbar = localTransfrom.FindChild ("Loading") != null ? localTransfrom.FindChild ("Loading").gameObject : null;
 				if (FBLoadingbar != null) {
 					Destroy (FBLoadingbar);
 					FBLoadingbar = null;
