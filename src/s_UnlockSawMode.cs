@@ -9,6 +9,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 	Transform localtransform;
 	private bool isApplicationPaused=false;
 	private bool isAdEndedEventCalled=false;
+	private bool isVideoClick=false;
 
 	private void OnEnable () {
 		localtransform=transform;
@@ -163,7 +164,10 @@ public class s_UnlockSawMode : MonoBehaviour {
 	IEnumerator OnPayClick () {
 		if (isVideoAvailable) {
 			GameController.increase_count=0;
+			// Only a pause from here on counts for startTimer.
+			isApplicationPaused=false;
 			Vungle.displayAdvert (false);
+			isVideoClick=true;
 			Constants.setVideoTimeStamp();
 			StartCoroutine ("startTimer");
 		} 
@@ -203,9 +207,9 @@ public class s_UnlockSawMode : MonoBehaviour {
 	}
 
 	void destroyPopupOnResume () {
-		// Closes the popup on return unless videoViewed already closed it, so it is not popped
-		// twice.
-		if (!isAdEndedEventCalled) {
+		// Closes the popup on return from a video started here, unless videoViewed already closed
+		// it, so it is not popped twice.
+		if (isVideoClick && !isAdEndedEventCalled) {
 			Destroy(GameController.instance.PopWindow());
 		}
 	}
