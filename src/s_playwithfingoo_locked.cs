@@ -623,7 +623,15 @@ public class s_playwithfingoo_locked : MonoBehaviour
 			if(Clicked_object.FindChild("result_icon"))
 			{
 				tk2dSprite result_object = Clicked_object.FindChild("result_icon").GetComponent<tk2dSprite>();
-				result_object.spriteId = result_object.GetSpriteIdByName(result_object.CurrentSprite.name.Replace("disable", "active"));
+				// As in OnCompleted, the arrow icon switches to the checkmark.
+				if(!result_object.CurrentSprite.name.Contains("arrow 1"))
+				{
+					result_object.spriteId = result_object.GetSpriteIdByName(result_object.CurrentSprite.name.Replace("disable", "active"));
+				}
+				else
+				{
+					result_object.spriteId = result_object.GetSpriteIdByName("checkMark-active");
+				}
 			}
 		}
 	}

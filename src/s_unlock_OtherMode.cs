@@ -434,7 +434,11 @@ public class s_unlock_OtherMode : MonoBehaviour
 				tk2dSprite sprt = Clicked_object.FindChild ("result_icon").GetComponent<tk2dSprite> ();
 				if (Clicked_object.GetComponent<BoxCollider> () != null)
 					Destroy (Clicked_object.GetComponent<BoxCollider> ());
-				sprt.spriteId = sprt.GetSpriteIdByName (sprt.CurrentSprite.name.Replace ("disable", "active"));
+				// As in Completed, "arrow 1" sprites switch to the check mark.
+				if (!sprt.CurrentSprite.name.Contains ("arrow 1"))
+					sprt.spriteId = sprt.GetSpriteIdByName (sprt.CurrentSprite.name.Replace ("disable", "active"));
+				else
+					sprt.spriteId = sprt.GetSpriteIdByName ("checkMark-active");
 			}
 		}
 	}
