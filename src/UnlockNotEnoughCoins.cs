@@ -146,7 +146,12 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 												GameController.instance.OnBtnClickSound ();
 										}
 										GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, 0.5f);
-										StartCoroutine (OnPayClick ());
+										// Once the wait has run out and the button reads Mode Unlocked, it only closes the popup.
+										if (hit.transform.FindChild ("txt_pay").GetComponent<TextMesh> ().text.Equals ("Mode Unlocked")) {
+												Destroy (GameController.instance.PopWindow ());
+										} else {
+												StartCoroutine (OnPayClick ());
+										}
 								}
 						}
 				}

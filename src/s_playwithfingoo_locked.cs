@@ -204,7 +204,15 @@ public class s_playwithfingoo_locked : MonoBehaviour
 				{
 					GameController.instance.DisableTouchForDelay (delay, true);
 				}
-				StartCoroutine(OnPayClick());
+				// Once the wait has run out and the button reads Mode Unlocked, it only closes the popup.
+				if(hit.transform.FindChild("txt_pay").GetComponent<TextMesh>().text.Equals("Mode Unlocked"))
+				{
+					Destroy(GameController.instance.PopWindow());
+				}
+				else
+				{
+					StartCoroutine(OnPayClick());
+				}
 
 			}
 			else if(hit.transform.name == "btn_common_share" && allowClick) //Share Button

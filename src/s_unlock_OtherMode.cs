@@ -146,7 +146,11 @@ public class s_unlock_OtherMode : MonoBehaviour
 		if (Physics.Raycast (ray, out hit, 20)) {
 			if (hit.transform.name == "btn_pay" && allowClick) {
 				OnBtnClick (hit.transform);
-				StartCoroutine (OnPayClick ());
+				// Once the wait has run out and the button reads Mode Unlocked, it only closes the popup.
+				if (hit.transform.FindChild ("txt_pay").GetComponent<TextMesh> ().text.Equals ("Mode Unlocked"))
+					Destroy (GameController.instance.PopWindow ());
+				else
+					StartCoroutine (OnPayClick ());
 			} else if (hit.transform.name == "btn_fb_open" && allowClick) {
 				OnBtnClick (hit.transform);
 				StartCoroutine (OnFB_Open_Click ());

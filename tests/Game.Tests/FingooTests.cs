@@ -118,6 +118,17 @@ public class FingooTests
 		ExpireTheWait();
 		Assert.Contains("txt_pay \"Mode Unlocked\"", game.Run("tap 02_rapid_force", "wait 1.5", "show"));
 		Assert.Equal(0, PlayerPrefs.GetInt("24HoursMode"));
+		// Its button then only closes the popup: no new wait starts.
+		Assert.DoesNotContain("Unlock", game.Run("tap btn_pay", "wait 1.5", "show"));
+		Assert.Equal(0, PlayerPrefs.GetInt("24HoursMode"));
+		// The same for Survival's popup.
+		PlayerPrefs.SetInt("24HoursMode", 4);
+		ExpireTheWait();
+		Assert.Contains("txt_pay \"Mode Unlocked\"", game.Run("tap 01_survival", "wait 1.5", "show"));
+		string screen = game.Run("tap btn_pay", "wait 1.5", "show");
+		Assert.DoesNotContain("Unlock", screen);
+		Assert.DoesNotContain("mode_unlock_fingoo_twitter", screen);
+		Assert.Equal(0, PlayerPrefs.GetInt("24HoursMode"));
 		game.Run("quit");
 
 		game.Restart();

@@ -124,6 +124,22 @@ public class OtherModesTests
 	}
 
 	[Fact]
+	public void AWaitThatRunsOutWhileThePickerIsOpenShowsModeUnlockedAndItsButtonOnlyCloses()
+	{
+		GameSession game = new GameSession();
+		PlayerPrefs.SetInt("24HoursMode", 2);
+		PlayerPrefs.SetString("TimeStamp", (Constants.GetCurrentTimeStamp() + 3600).ToString());
+		game.Run("tap 02_btnOther", "wait 1.5");
+		PlayerPrefs.SetString("TimeStamp", (Constants.GetCurrentTimeStamp() - 1).ToString());
+		Assert.Contains("txt_pay \"Mode Unlocked\"", game.Run("tap 03_btn_wreckless", "wait 1", "show"));
+		string screen = game.Run("tap btn_pay", "wait 1.5", "show");
+		Assert.DoesNotContain("Unlock", screen);
+		Assert.DoesNotContain("mode_unlock_other", screen);
+		Assert.Contains("mode_selection_other", screen);
+		Assert.Equal(0, PlayerPrefs.GetInt("24HoursMode", 0));
+	}
+
+	[Fact]
 	public void OfflineTheFacebookButtonsOnlyShowTheConnectionMessage()
 	{
 		GameSession game = OpenUnlockPopup(online: false);
