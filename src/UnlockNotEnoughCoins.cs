@@ -146,7 +146,12 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 												GameController.instance.OnBtnClickSound ();
 										}
 										GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, 0.5f);
-										StartCoroutine (OnPayClick ());
+										// Once the wait has run out and the button reads Mode Unlocked, it only closes the popup.
+										if (hit.transform.FindChild ("txt_pay").GetComponent<TextMesh> ().text.Equals ("Mode Unlocked")) {
+												Destroy (GameController.instance.PopWindow ());
+										} else {
+												StartCoroutine (OnPayClick ());
+										}
 								}
 						}
 				}
@@ -158,7 +163,8 @@ public class UnlockNotEnoughCoins : MonoBehaviour
             {
                 GameController.increase_count = 0;
                 // Cursor is disabled with no duration while the ad plays; startTimer or the ad
-                // callback closes the popup.
+                // callback closes the popup. Only a pause from here on counts for startTimer.
+                isApplicationPaused = false;
                 Vungle.displayAdvert(false);
                 isVideoClick = true;
                 Constants.setVideoTimeStamp();
@@ -214,7 +220,8 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 
 		void destroyPopupOnResume ()
 		{
-				if (!isAdEndedEventCalled) {
+				// Only a resume from a video started here closes the popup.
+				if (isVideoClick && !isAdEndedEventCalled) {
 						Destroy (GameController.instance.PopWindow ());
 				}
 		}

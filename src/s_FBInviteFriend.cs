@@ -37,14 +37,14 @@ public class s_FBInviteFriend : MonoBehaviour {
             UserPhoto = userphoto;
 		}	
     }
-	private List<FriendsData> lstFriendData;
+	private List<FriendsData> lstFriendData = new List<FriendsData>();
 	private List<FriendsData> lstFriendSort;
 	private bool isSendInviteFriend;
 	bool isDragging = false;
 	private void Awake()
 	{
-		// Loading starts in Awake, so lstFriendData stays null until the coroutine fills it; a row
-		// tap before then has no list to read.
+		// Loading starts in Awake, so lstFriendData stays empty until the coroutine fills it; the
+		// buttons find no rows before then.
 		StartCoroutine("Display_FBContainer");
 	}
 	private bool allowClick = true;
@@ -263,10 +263,10 @@ public class s_FBInviteFriend : MonoBehaviour {
             FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
             FBLoadingbar.transform.parent = transform;
             FBLoadingbar.transform.localPosition = new Vector3(0, 0, -2);
+            // Only this send's selection goes out; ids from earlier sends are dropped.
+            friends_id.Clear();
             foreach (FriendsData s in tmpSelectedFriends)
             {
-                // friends_id is never cleared, so ids from earlier sends stay in it and go out
-                // again with later ones.
                 friends_id.Add(s.friendUid);
             }
             List<string> tmpFriends_id = new List<string>();
@@ -361,7 +361,7 @@ public class s_FBInviteFriend : MonoBehaviour {
 				{
 					if (PlayerPrefs.GetInt("FacebookPost_mode", 0) == 1 && PlayerPrefs.GetInt("FacebookLike_mode", 0) == 1
 					    && PlayerPrefs.GetInt("Twitter_Tweet_mode", 0) == 1 && PlayerPrefs.GetInt("Twitter_Twitter_Follow_mode", 0) == 1
-					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) == 2)
+					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) >= 2)
 					{
 						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FB_Invite");
 					}
@@ -393,13 +393,13 @@ public class s_FBInviteFriend : MonoBehaviour {
                     }
                     GameController.instance.ShowMessage("You've Earned FREE " + ecoins + " Coins.", "Congratulations");
                 }
-				// This check runs after the value may have become 3, so it only matches when the
-				// value was already 2 and the coins had not been paid.
+				// This check runs after the value may have become 3, so 2 and 3 both count as an
+				// invite from here.
 				if (Gamedata_Manager.mlist_modeDetails != null && Gamedata_Manager.mlist_modeDetails[3].status <=0)
 				{
 					if (PlayerPrefs.GetInt("FacebookPost_mode", 0) == 1 && PlayerPrefs.GetInt("FacebookLike_mode", 0) == 1
 					    && PlayerPrefs.GetInt("Twitter_Tweet_mode", 0) == 1 && PlayerPrefs.GetInt("Twitter_Twitter_Follow_mode", 0) == 1
-					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) == 2)
+					    && PlayerPrefs.GetInt("Facebook_Invite_mode", 0) >= 2)
 					{
 						GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_fingoo_mode("FB_Invite");
 					}
@@ -461,8 +461,8 @@ public class s_FBInviteFriend : MonoBehaviour {
             int RangeValue = 0;
             if (FacebookHelper.fb_InviteData.Count > InviteFriendCount)
             {
-                int StartRange = PlayerPrefs.GetInt("InviteDispalyList", 0);
-                // A saved start past the end of a smaller list makes GetRange throw.
+                // A saved start past the end of a list that has since shrunk wraps around.
+                int StartRange = PlayerPrefs.GetInt("InviteDispalyList", 0) % FacebookHelper.fb_InviteData.Count;
                 if (FacebookHelper.fb_InviteData.Count - StartRange >= InviteFriendCount)
                 {
                     tmpInviteFD = FacebookHelper.fb_InviteData.GetRange(StartRange, InviteFriendCount);
@@ -619,10 +619,9 @@ public class s_FBInviteFriend : MonoBehaviour {
             {
                 GameObject tmpChild = tmpContainer.transform.GetChild(tmpData.Index).gameObject;
                 tmpData.Id = 0;
-                // Unselect changes the sprite at child 0 and a colour, while the tap handler uses
-                // "check_image" and arrow sprites.
-                tk2dSprite tmpSprite = tmpChild.transform.GetChild(0).GetComponent<tk2dSprite>();
-                tmpSprite.spriteId = tmpSprite.GetSpriteIdByName("box-disable");
+                // Shows the row unselected as the tap handler does, on "check_image".
+                tk2dSprite tmpSprite = tmpChild.transform.FindChild("check_image").GetComponent<tk2dSprite>();
+                tmpSprite.spriteId = tmpSprite.GetSpriteIdByName("arrow-disable");
                 tmpSprite = tmpChild.transform.GetChild(0).GetChild(0).GetComponent<tk2dSprite>();
                 tmpSprite.color = new Color(0.13f, 0.11f, 0.10f);
             }

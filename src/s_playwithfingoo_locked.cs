@@ -204,7 +204,15 @@ public class s_playwithfingoo_locked : MonoBehaviour
 				{
 					GameController.instance.DisableTouchForDelay (delay, true);
 				}
-				StartCoroutine(OnPayClick());
+				// Once the wait has run out and the button reads Mode Unlocked, it only closes the popup.
+				if(hit.transform.FindChild("txt_pay").GetComponent<TextMesh>().text.Equals("Mode Unlocked"))
+				{
+					Destroy(GameController.instance.PopWindow());
+				}
+				else
+				{
+					StartCoroutine(OnPayClick());
+				}
 
 			}
 			else if(hit.transform.name == "btn_common_share" && allowClick) //Share Button
@@ -245,6 +253,8 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		{
 			// The count is reset to 0 before an ad is shown.
 			GameController.increase_count = 0; //setting variable to load ads
+			// Only a pause from here on counts for startTimer below.
+			isApplicationPaused = false;
 			Vungle.displayAdvert(false);
 			isTwitterFollowUsCalled = true;
 			Constants.setVideoTimeStamp();
@@ -460,7 +470,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 			{
 				// The loading bar is looked up again by child name because another spawn may have
 				// replaced the field.
-				FBLoadingbar = this.transform.FindChild("Loading").gameObject;
+				FBLoadingbar = this.transform.FindChild("Loading") != null ? this.transform.FindChild("Loading").gameObject : null;
 				if(FBLoadingbar != null){
 					Destroy(FBLoadingbar);
 					FBLoadingbar = null;
@@ -621,7 +631,15 @@ public class s_playwithfingoo_locked : MonoBehaviour
 			if(Clicked_object.FindChild("result_icon"))
 			{
 				tk2dSprite result_object = Clicked_object.FindChild("result_icon").GetComponent<tk2dSprite>();
-				result_object.spriteId = result_object.GetSpriteIdByName(result_object.CurrentSprite.name.Replace("disable", "active"));
+				// As in OnCompleted, the arrow icon switches to the checkmark.
+				if(!result_object.CurrentSprite.name.Contains("arrow 1"))
+				{
+					result_object.spriteId = result_object.GetSpriteIdByName(result_object.CurrentSprite.name.Replace("disable", "active"));
+				}
+				else
+				{
+					result_object.spriteId = result_object.GetSpriteIdByName("checkMark-active");
+				}
 			}
 		}
 	}

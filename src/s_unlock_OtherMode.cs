@@ -146,7 +146,11 @@ public class s_unlock_OtherMode : MonoBehaviour
 		if (Physics.Raycast (ray, out hit, 20)) {
 			if (hit.transform.name == "btn_pay" && allowClick) {
 				OnBtnClick (hit.transform);
-				StartCoroutine (OnPayClick ());
+				// Once the wait has run out and the button reads Mode Unlocked, it only closes the popup.
+				if (hit.transform.FindChild ("txt_pay").GetComponent<TextMesh> ().text.Equals ("Mode Unlocked"))
+					Destroy (GameController.instance.PopWindow ());
+				else
+					StartCoroutine (OnPayClick ());
 			} else if (hit.transform.name == "btn_fb_open" && allowClick) {
 				OnBtnClick (hit.transform);
 				StartCoroutine (OnFB_Open_Click ());
@@ -381,7 +385,7 @@ public class s_unlock_OtherMode : MonoBehaviour
 			// The lambda looks the loading bar up by name, since FBLoadingbar may have been
 			// replaced while the login was pending.
 			GameController.instance.UICamera.GetComponent<FacebookHelper> ().Login ((bool IsUserLogedIn) => {
-				FBLoadingbar = localTransfrom.FindChild ("Loading").gameObject;
+				FBLoadingbar = localTransfrom.FindChild ("Loading") != null ? localTransfrom.FindChild ("Loading").gameObject : null;
 				if (FBLoadingbar != null) {
 					Destroy (FBLoadingbar);
 					FBLoadingbar = null;
@@ -434,7 +438,11 @@ public class s_unlock_OtherMode : MonoBehaviour
 				tk2dSprite sprt = Clicked_object.FindChild ("result_icon").GetComponent<tk2dSprite> ();
 				if (Clicked_object.GetComponent<BoxCollider> () != null)
 					Destroy (Clicked_object.GetComponent<BoxCollider> ());
-				sprt.spriteId = sprt.GetSpriteIdByName (sprt.CurrentSprite.name.Replace ("disable", "active"));
+				// As in Completed, "arrow 1" sprites switch to the check mark.
+				if (!sprt.CurrentSprite.name.Contains ("arrow 1"))
+					sprt.spriteId = sprt.GetSpriteIdByName (sprt.CurrentSprite.name.Replace ("disable", "active"));
+				else
+					sprt.spriteId = sprt.GetSpriteIdByName ("checkMark-active");
 			}
 		}
 	}

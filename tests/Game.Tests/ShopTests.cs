@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -94,6 +96,8 @@ public class ShopTests
 		Assert.Equal(before, Constants.coins);
 	}
 
+	static string CheckImage(int row) { return GameObject.Find("FB_InviteContainer_" + row).transform.FindChild("check_image").GetComponent<tk2dSprite>().spriteName; }
+
 	[Fact]
 	public void AnInviteFromFreeCoinsPaysOnce()
 	{
@@ -104,9 +108,66 @@ public class ShopTests
 		Assert.Contains("You've Earned FREE 20000 Coins.", said);
 		Assert.Equal(20000, Constants.coins);
 		Assert.Equal(3, PlayerPrefs.GetInt("Facebook_Invite_mode", 0));
-		// The list comes back for the next friends; a second invite pays nothing.
-		game.Run("wait 4", "tap btn-invitefriend", "wait 1.5");
+		// The list comes back for the next friends; a second invite, to one friend, pays nothing and goes to that friend alone.
+		game.Run("wait 4", "tap btn-unselectall", "wait 1.5");
+		Assert.Equal("arrow-disable", CheckImage(0));
+		game.Run("tap FB_InviteContainer_1", "wait 1.5");
+		Assert.Equal("arrow-active", CheckImage(1));
+		Assert.Equal("arrow-disable", CheckImage(0));
+		game.Run("tap btn-invitefriend", "wait 1.5");
 		Assert.Equal(20000, Constants.coins);
+		s_FBInviteFriend popup = GameObject.Find("supportYourFriends").GetComponent<s_FBInviteFriend>();
+		Assert.Equal(new[] { "friend2" }, (List<string>)typeof(s_FBInviteFriend).GetField("friends_id", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popup));
+	}
+
+	[Fact]
+	public void AnInviteFromFreeCoinsAfterTheOtherSocialStepsUnlocksSurvival()
+	{
+		GameSession game = ShopWith(0);
+		game.Run("tap getFreeCoins", "wait 1.5", "tap btn_FB_invite", "wait 5");
+		// The post, the like, the tweet and the follow done, as the game stores them.
+		foreach (string done in new[] { "FacebookPost_mode", "FacebookLike_mode", "Twitter_Tweet_mode", "Twitter_Twitter_Follow_mode" })
+			PlayerPrefs.SetInt(done, 1);
+		Assert.Contains("You've Earned FREE 20000 Coins.", game.Run("tap btn-invitefriend", "wait 1.5"));
+		Assert.Equal(1, Gamedata_Manager.mlist_modeDetails[3].status);
+	}
+
+	[Fact]
+	public void WithNoFriendsToInviteThePopupSaysSoAndItsButtonsStillWork()
+	{
+		GameSession game = ShopWith(0);
+		FacebookHelper.fb_InviteData.Clear();
+		game.Run("tap getFreeCoins", "wait 1.5", "tap btn_FB_invite", "wait 1.5");
+		// The friends list comes back empty while the popup waits for it.
+		FacebookHelper.fb_InviteData.Clear();
+		Assert.Contains("txtDisplayMsg", game.Run("wait 4", "show"));
+		Assert.DoesNotContain("supportYourFriends", game.Run("tap btn-unselectall", "wait 1.5", "tap btn-fbinviteclose", "wait 1.5", "show"));
+	}
+
+	[Fact]
+	public void ThePageOfFriendsStartsOverWhenTheListHasShrunkBelowTheSavedStart()
+	{
+		GameSession game = ShopWith(0);
+		// 60 friends left of a longer list whose next page started at 100.
+		PlayerPrefs.SetInt("InviteDispalyList", 100);
+		FacebookHelper.fb_InviteData.Clear();
+		for (int i = 0; i < 60; i++)
+		{
+			FacebookHelper.FacebookFriendsData friend = new FacebookHelper.FacebookFriendsData();
+			friend.OfflineSet("0", "pal" + i, "Pal " + i, false);
+			FacebookHelper.fb_InviteData.Add(friend);
+		}
+		try
+		{
+			string screen = game.Run("tap getFreeCoins", "wait 1.5", "tap btn_FB_invite", "wait 5", "show");
+			Assert.Contains("FB_InviteContainer_0\n        check_image\n          tick\n        FBLevelFRImg\n        fr_name \"Pal 40\"", screen);
+			Assert.Contains("FB_InviteContainer_49", screen);
+			Assert.Equal(30, PlayerPrefs.GetInt("InviteDispalyList", 0));
+		}
+		finally
+		{
+			FacebookHelper.fb_InviteData.Clear();
+		}
 	}
 
 	[Fact]
