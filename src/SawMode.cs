@@ -736,9 +736,8 @@ public class SawMode : MonoBehaviour
 		int incrementalValue = System.Math.Max(totalScore / 30, 1);
 		// The step i grows by incrementalValue each pass, so the added amounts run 0, n, 2n and so
 		// on. With a gain of 300 on a score of 0, n is 10 and the shown score goes 0, 10, 30, 60
-		// and so on until it passes 300, and then it is clamped below. If totalScore is under 30,
-		// n is 0 and score never grows, so this loop does not end. The round's own end
-		// (StopCoroutine in gameOver) is what stops it then.
+		// and so on until it passes 300, and then it is clamped below. n is at least 1, so a
+		// totalScore under 30 still ends the loop.
 		for (int i = 0; score < totalScore; i += incrementalValue)
 		{
 			score += i;
