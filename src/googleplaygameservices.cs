@@ -15,7 +15,8 @@ public class googleplaygameservices : MonoBehaviour {
 	private int leaderBoard_called=0;
 	private static int leaderBoard_Count=1; // beginning of leaderboard 1 to 7
 	private int imagesCouter=0;
-	private int lateImages=0; // images still due from requests the timeout gave up on
+	private bool lateImageDue=false; // the request the timeout last gave up on may still answer
+	private bool lateImageTaken=false; // an image was dropped as that late answer while the head waited
 	public static bool isDataLoadOver=false;
 	public static bool isFatchDataCalled=false;
 	public static bool isSingleDataFetch=false;
@@ -28,6 +29,7 @@ public class googleplaygameservices : MonoBehaviour {
 		isLeaderboardFatchData=false;
 		isDataLoadOver=false;
 		isFatchDataCalled=false;
+		lateImageDue=false;
 		// Stopped by name, because it was started by name.
 		StopCoroutine("GoogleDownloadImages");
 		GoogleLeaderboard_data.Clear();
@@ -433,6 +435,7 @@ public class googleplaygameservices : MonoBehaviour {
 						// Timeout guard: if no image-loaded event arrives within 7 seconds,
 						// GoogleDownloadImagesCounter drops the head entry and moves on, so one
 						// bad URL cannot stall the queue.
+						lateImageTaken=false;
 						StartCoroutine("GoogleDownloadImagesCounter");
 					}
 					else {
@@ -455,19 +458,21 @@ public class googleplaygameservices : MonoBehaviour {
 
 	void HandleprofileImageLoadedAtPathEvent (string obj) {
 		// make texture and update in google leaderboard_data for for counter.. 
+		if (lateImageDue) {
+			// The first image after a timeout is taken as the late answer of the request given up
+			// on, not the queue head's, even when it comes while signed out.
+			lateImageDue=false;
+			lateImageTaken=true;
+			File.Delete(obj);
+			return;
+		}
 		if (PlayGameServices.isSignedIn()) {
-			if (lateImages > 0) {
-				// This image answers a request the timeout already dropped, not the queue head.
-				lateImages--;
-				File.Delete(obj);
-				return;
-			}
 			// The plugin hands back a file path; the file is read, turned into a texture, then
 			// deleted.
 			byte[] fileData=File.ReadAllBytes(obj);
 			Texture2D texture=new Texture2D(96,96,TextureFormat.RGBA32,false);
 			texture.LoadImage(fileData);
-			// With the late images skipped above, the loaded image belongs to the current queue head.
+			// With a late answer skipped above, the loaded image belongs to the current queue head.
 			if (FriendImages_data.Count > 0) {
 				int index=GoogleLeaderboard_data.FindIndex(f=>f.id==FriendImages_data[0].id && f.ModeId==FriendImages_data[0].modeid && f.timeScope == FriendImages_data[0].timeScope);
 				if (index > -1) {
@@ -490,7 +495,10 @@ public class googleplaygameservices : MonoBehaviour {
 		yield return new WaitForSeconds (7);
 		StopCoroutine("GoogleDownloadImagesCounter");
 		if (FriendImages_data.Count >0) {
-			lateImages++;
+			// The head's request may still answer late. If an image was already dropped as a late
+			// answer during this wait, it may have been the head's own (the request before never
+			// answered), so nothing is taken as due and one lost request does not drop every image.
+			lateImageDue=!lateImageTaken;
 			FriendImages_data.RemoveAt(0);
 			StartCoroutine("GoogleDownloadImages");
 		}
