@@ -309,7 +309,10 @@ public class freeCoins : MonoBehaviour
 			FBLoadingbar.transform.localPosition= new Vector3(0,0,-1);
 			
 			GameController.instance.UICamera.GetComponent<FacebookHelper>().Login(delegate(bool IsUserLogedIn) {	
-				FBLoadingbar = transform.FindChild("Loading").gameObject;
+				// A popup closed during the login is gone, with its loading bar.
+				if(this == null)
+					return;
+				FBLoadingbar = transform.FindChild("Loading") != null ? transform.FindChild("Loading").gameObject : null;
 				if(FBLoadingbar!=null) {
 					Destroy(FBLoadingbar);
 					FBLoadingbar = null;					
@@ -414,6 +417,8 @@ public class freeCoins : MonoBehaviour
 				FBLoadingbar.transform.parent 		= transform;
 				FBLoadingbar.transform.localPosition= new Vector3(0,0,-1);
 				FacebookHelper.twitterInstance.Login(delegate(bool IsUserLogedIn) {	
+					if(this == null)
+						return;
 					if(FBLoadingbar!=null){
 						Destroy(FBLoadingbar);
 						FBLoadingbar = null;

@@ -469,7 +469,9 @@ public class s_playwithfingoo_locked : MonoBehaviour
 			GameController.instance.UICamera.GetComponent<FacebookHelper>().Login((bool IsUserLogedIn) =>
 			{
 				// The loading bar is looked up again by child name because another spawn may have
-				// replaced the field.
+				// replaced the field. A popup closed during the login is gone, with its loading bar.
+				if(this == null)
+					return;
 				FBLoadingbar = this.transform.FindChild("Loading") != null ? this.transform.FindChild("Loading").gameObject : null;
 				if(FBLoadingbar != null){
 					Destroy(FBLoadingbar);
@@ -514,6 +516,8 @@ public class s_playwithfingoo_locked : MonoBehaviour
 				FBLoadingbar.transform.localPosition = new Vector3(0.0f,0.0f,-1.0f); // To Remove z Fighting.
 				FacebookHelper.twitterInstance.Login((bool IsUserLogedIn) =>
 				{
+					if(this == null)
+						return;
 					if(FBLoadingbar != null){
 						Destroy(FBLoadingbar);
 						FBLoadingbar = null;

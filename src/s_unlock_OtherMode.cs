@@ -383,8 +383,11 @@ public class s_unlock_OtherMode : MonoBehaviour
 			FBLoadingbar.transform.localPosition = new Vector3 (0.0f, 0.0f, -1.0f);
 			
 			// The lambda looks the loading bar up by name, since FBLoadingbar may have been
-			// replaced while the login was pending.
+			// replaced while the login was pending. A popup closed during the login is gone, and
+			// so is its loading bar: nothing is left to update.
 			GameController.instance.UICamera.GetComponent<FacebookHelper> ().Login ((bool IsUserLogedIn) => {
+				if (this == null)
+					return;
 				FBLoadingbar = localTransfrom.FindChild ("Loading") != null ? localTransfrom.FindChild ("Loading").gameObject : null;
 				if (FBLoadingbar != null) {
 					Destroy (FBLoadingbar);
