@@ -127,6 +127,7 @@ public class AwayForWhile : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         // Read before the text animation starts; the final label below is this plus the reward.
         int coinTxt = int.Parse(txtCoins.text);
+        Coroutine textAnim = null;
 
         for (int i = 0; i < 7; i++)
         {
@@ -149,9 +150,11 @@ public class AwayForWhile : MonoBehaviour
             // Text count-up starts after the second coin, so it overlaps the remaining flights.
             if (i == 1)
             {
-                StartCoroutine("StartTextAnim", coins*2);
+                textAnim = StartCoroutine("StartTextAnim", coins*2);
             }
         }
+        // Written once the count-up is over, so the label does not jump ahead and drop back.
+        yield return textAnim;
         txtCoins.text = (coinTxt + coins*2).ToString();
     }
 
