@@ -492,79 +492,79 @@ public class ClassicGameOver : MonoBehaviour
 			mode_name = "8_Be A Kill Mode";
 		}
 		
-		string slabbbb = string.Empty;
+		string slab = string.Empty;
 		
 		if (bestScore > 100000)
 		{
-			slabbbb = "1,00,001 & Above";
+			slab = "1,00,001 & Above";
 		}
         else if (bestScore > 50000)
         {
-			slabbbb = "50,001-1,00,000";
+			slab = "50,001-1,00,000";
 		}
 		else if (bestScore > 40000)
 		{
-			slabbbb = "40,001-50,000";
+			slab = "40,001-50,000";
 		}
 		else if (bestScore > 35000)
 		{
-			slabbbb = "35,001-40,000";
+			slab = "35,001-40,000";
 		}
 		else if (bestScore > 30000)
 		{
-			slabbbb = "30,001-35,000";
+			slab = "30,001-35,000";
 		}
 		else if (bestScore > 25000)
 		{
-			slabbbb = "25,001-30,000";
+			slab = "25,001-30,000";
 		}
 		else if (bestScore > 20000)
 		{
-			slabbbb = "20,001-25,000";
+			slab = "20,001-25,000";
 		}
 		else if (bestScore > 15000)
 		{
-			slabbbb = "15,001-20,000";
+			slab = "15,001-20,000";
 		}
 		else if (bestScore > 10000)
 		{
-			slabbbb = "10,001-15,000";
+			slab = "10,001-15,000";
 		}
 		else if (bestScore > 5000)
 		{
-			slabbbb = "5,001-10,000";
+			slab = "5,001-10,000";
 		}
 		else if (bestScore > 3000)
 		{
-			slabbbb = "3,001-5,000";
+			slab = "3,001-5,000";
 		}
 		else if (bestScore > 2000)
 		{
-			slabbbb = "2,001-3,000";
+			slab = "2,001-3,000";
 		}
 		else if (bestScore > 1500)
 		{
-			slabbbb = "1,501-2,000";
+			slab = "1,501-2,000";
 		}
 		else if (bestScore > 1000)
 		{
-			slabbbb = "1,001-1,500";
+			slab = "1,001-1,500";
 		}
 		else if (bestScore > 500)
 		{
-			slabbbb = "501-1,000";
+			slab = "501-1,000";
 		}
 		else if (bestScore > 250)
 		{
-			slabbbb = "251-500";
+			slab = "251-500";
 		}
 		else
 		{
-			slabbbb = "0-250";
+			slab = "0-250";
 		}
 
-		if (bestScore != 0 && slabbbb != string.Empty && mode_name != string.Empty) {
-			GameController.logFlurryEvent ("Score", "" + mode_name + "", "" + slabbbb + "");
+		if (bestScore != 0 && slab != string.Empty && mode_name != string.Empty) {
+			GameController.logFlurryEvent ("Score", "" + mode_name + "", "" + slab + "");
 		}
 
 	}
@@ -581,47 +581,47 @@ public class ClassicGameOver : MonoBehaviour
 		read.Close();
 
 
-		string slabbbb = string.Empty;
+		string slab = string.Empty;
 		
 		if (total_score > 500000)
 		{
-			slabbbb = "5,00,000 & Above";
+			slab = "5,00,000 & Above";
 		}
 		else if (total_score > 300000)
 		{
-			slabbbb = "3,00,000-5,00,000";
+			slab = "3,00,000-5,00,000";
 		}
 		else if (total_score > 200000)
 		{
-			slabbbb = "2,00,000-3,00,000";
+			slab = "2,00,000-3,00,000";
 		}
 		else if (total_score > 100000)
 		{
-			slabbbb = "1,00,000-2,00,000";
+			slab = "1,00,000-2,00,000";
 		}
 		else if (total_score > 50000)
 		{
-			slabbbb = "50,000-1,00,000";
+			slab = "50,000-1,00,000";
 		}
 		else if (total_score > 40000)
 		{
-			slabbbb = "40,000-50,000";
+			slab = "40,000-50,000";
 		}
 		else if (total_score > 30000)
 		{
-			slabbbb = "30,000-40,000";
+			slab = "30,000-40,000";
 		}
 		else if (total_score > 25000)
 		{
-			slabbbb = "25,000-30,000";
+			slab = "25,000-30,000";
 		}
 		else
 		{
-			slabbbb = "Less Than 25,000";
+			slab = "Less Than 25,000";
 		}
 
-		if (total_score != 0 && slabbbb != string.Empty) {
-			GameController.logFlurryEvent ("Score", "1_Total_Score", "" + slabbbb + "");
+		if (total_score != 0 && slab != string.Empty) {
+			GameController.logFlurryEvent ("Score", "1_Total_Score", "" + slab + "");
 		}
 
 
