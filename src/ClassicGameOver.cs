@@ -428,31 +428,31 @@ public class ClassicGameOver : MonoBehaviour
             {
                 if (Constants.GAMEMODETYPE == 1)
                 {
-                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_1", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_1", bestScore);
                 }
                 else if (Constants.GAMEMODETYPE == 2)
                 {
-                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_2", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_2", bestScore);
                 }
                 else if (Constants.GAMEMODETYPE == 3)
                 {
-                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_3", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_3", bestScore);
                 }
                 else if (Constants.GAMEMODETYPE == 4)
                 {
-                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_4", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_4", bestScore);
                 }
                 else if (Constants.GAMEMODETYPE == 5)
                 {
-                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_5", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_5", bestScore);
                 }
                 else if (Constants.GAMEMODETYPE == 6)
                 {
-                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_6", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_6", bestScore);
                 }
                 else if (Constants.GAMEMODETYPE == 7)
                 {
-                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_7", long.Parse(bestScore.ToString()));
+                    PlayGameServices.submitScore("LEADERBOARD_ID_MODE_7", bestScore);
                 }
             }
         }
@@ -691,7 +691,7 @@ public class ClassicGameOver : MonoBehaviour
 		
 		
 		float get_best_time = Gamedata_Manager.mlist_modeDetails [Constants.GAMEMODETYPE - 1].bestTime;
-		get_best_time = get_best_time >= seconds ? get_best_time : (float)seconds;
+		get_best_time = get_best_time >= seconds ? get_best_time : seconds;
 		
 		string query = "UPDATE mode_manager SET best_score = " + get_best_score + "," +
 						"best_time = " + get_best_time + "," + 
