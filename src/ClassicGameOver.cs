@@ -1091,7 +1091,6 @@ public class ClassicGameOver : MonoBehaviour
 	                        }
 							txt_temp = null;
 
-							int SendInvite = 2;
 							FBData.transform.FindChild("FBLevelFRImg").gameObject.SetActive(false);
 
 	                        //Loading player images
@@ -1214,7 +1213,6 @@ public class ClassicGameOver : MonoBehaviour
 	                        }
 							txt_temp = null;
 							
-							int SendInvite = 2;
 							FBData.transform.FindChild("FBLevelFRImg").gameObject.SetActive(false);
 
 	                        //Loading player images
