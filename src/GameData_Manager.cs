@@ -24,7 +24,7 @@ public class Gamedata_Manager : MonoBehaviour {
 		if(File.Exists(Application.persistentDataPath+"/GameData.db") == false){
 			//No database exists so we'll make a copy from the read only resources
 
-			TextAsset srcDB = (TextAsset) Resources.Load("DataFiles/GameData") as TextAsset;
+			TextAsset srcDB = Resources.Load("DataFiles/GameData") as TextAsset;
 			// OpenOrCreate does not truncate, but this branch only runs when the file is absent,
 			// so the copy always starts from an empty file.
 			FileStream dstDB = new FileStream( Application.persistentDataPath+"/GameData.db",FileMode.OpenOrCreate);
