@@ -54,7 +54,7 @@ public class UnlockNotEnoughCoins : MonoBehaviour
 				}
 				// maxChars is sized to the built string so tk2d does not truncate the longer price
 				// text.
-				txt.maxChars = txt.text.ToString ().Length;
+				txt.maxChars = txt.text.Length;
 				
 				txt.Commit ();
 				settingVideoButtonText ();
