@@ -425,18 +425,18 @@ public class freeCoins : MonoBehaviour
 					}	
 					
 					if(IsUserLogedIn) {
-						TwittwePost();
+						TwitterPost();
 					}
 				});
 			} else {
-				TwittwePost();
+				TwitterPost();
 			}
 		} else {
 			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
-	void TwittwePost() {
+	void TwitterPost() {
 		FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 		FBLoadingbar.transform.parent 		= transform;
 		FBLoadingbar.transform.localPosition= new Vector3(0,0,-1);
@@ -471,13 +471,13 @@ public class freeCoins : MonoBehaviour
 	IEnumerator On_TW_Follow() {
 		yield return new WaitForSeconds(delay/2);
 		if(GameController.instance.isInternetAvailable()) {
-			TwittweFollowUs();
+			TwitterFollowUs();
 		} else {
 			GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 		}
 	}
 
-	void TwittweFollowUs(){
+	void TwitterFollowUs(){
 		isTwitterFollowUsCalled = true;
 		#if UNITY_EDITOR
 		#else

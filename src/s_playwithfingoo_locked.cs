@@ -524,13 +524,13 @@ public class s_playwithfingoo_locked : MonoBehaviour
 					}
 					if(IsUserLogedIn)
 					{
-						TwittwePost();
+						TwitterPost();
 					}
 				});
 			}
 			else
 			{
-				TwittwePost();
+				TwitterPost();
 			}
 		}
 		else
@@ -539,7 +539,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 	}
 
-	private void TwittwePost()
+	private void TwitterPost()
 	{
 		FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
 		FBLoadingbar.transform.parent = base.transform;
@@ -563,7 +563,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		yield return new WaitForSeconds(delay/2);
 		if(GameController.instance.isInternetAvailable ())
 		{
-			TwittweFollowUs();
+			TwitterFollowUs();
 		}
 		else
 		{
@@ -571,7 +571,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		}
 	}
 
-	private void TwittweFollowUs()
+	private void TwitterFollowUs()
 	{
 		GameController.logFlurryEvent("Store","4_Free_Coins","Follow_On_Twitter");
 		GameController.logFlurryEvent("Social","6_Follow_On_Twitter ","Free_Coins");
