@@ -51,7 +51,7 @@ public class s_shopScreen : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Swipe handling runs only on the character tab, once per release. OnTouchDown sets
+		// Swipe handling runs only on the character tab, once per release. OnTouchUp sets
 		// touch_up to 1 and this consumes it on the next frame.
 		if (character_tab.gameObject.activeSelf) {
 			if (touch_up == 1) {
@@ -201,11 +201,11 @@ public class s_shopScreen : MonoBehaviour
 
 	void OnEnable ()
 	{
-		// The up and right-mouse-up events both route to OnTouchDown, so buttons act on release
+		// The up and right-mouse-up events both route to OnTouchUp, so buttons act on release
 		// rather than on press. OnDisable must remove exactly these four handlers.
 		Gesture.onTouchDownE += this.OnTouch;
-		Gesture.onTouchUpE += this.OnTouchDown;
-		Gesture.onMouse1UpE += this.OnTouchDown;
+		Gesture.onTouchUpE += this.OnTouchUp;
+		Gesture.onMouse1UpE += this.OnTouchUp;
 		Gesture.onDraggingE += HandleonDraggingE;
 	}
 
@@ -303,7 +303,7 @@ public class s_shopScreen : MonoBehaviour
 		touch_up = 0;
 	}
 
-	void OnTouchDown (Vector2 pos)
+	void OnTouchUp (Vector2 pos)
 	{
 		Ray ray = GameController.instance.UICamera.ScreenPointToRay (pos);
 		RaycastHit hit;
@@ -728,8 +728,8 @@ public class s_shopScreen : MonoBehaviour
 	void OnDisable ()
 	{
 		Gesture.onTouchDownE -= this.OnTouch;
-		Gesture.onTouchUpE -= this.OnTouchDown;
-		Gesture.onMouse1UpE -= this.OnTouchDown;
+		Gesture.onTouchUpE -= this.OnTouchUp;
+		Gesture.onMouse1UpE -= this.OnTouchUp;
 		Gesture.onDraggingE -= HandleonDraggingE;
 	}
 }
