@@ -20,10 +20,9 @@ public class s_playwithfingoo_locked : MonoBehaviour
 	/// </summary>
 	private bool isAdEndedEventCalled;
 	/// <summary>
-	/// Despite the name, this also marks a pending video ad or tweet, so resuming from those does
-	/// not close the popup.
+	/// Marks a pending video ad or tweet, so resuming from those does not close the popup.
 	/// </summary>
-	private bool isTwitterFollowUsCalled;
+	private bool keepOpenOnResume;
 
 	//Variables
 	private bool allowClick = true;
@@ -256,7 +255,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 			// Only a pause from here on counts for startTimer below.
 			isApplicationPaused = false;
 			Vungle.displayAdvert(false);
-			isTwitterFollowUsCalled = true;
+			keepOpenOnResume = true;
 			Constants.setVideoTimeStamp();
 			// Two seconds after the ad starts, the popup is closed unless the app was paused in
 			// the meantime. A pause usually means the ad took over the screen.
@@ -350,7 +349,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 				isFacebookLikeCalled = false;
 				FacebookHelper.facebookInstance.pageLiked(this.PageLikeResult);
 			}
-			else if(!isTwitterFollowUsCalled)
+			else if(!keepOpenOnResume)
 			{
 				this.Invoke("destroyPopupOnResume",0.2f);
 			}
@@ -508,7 +507,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 		yield return new WaitForSeconds(delay/2);
 		if(GameController.instance.isInternetAvailable ())
 		{
-			isTwitterFollowUsCalled = true;
+			keepOpenOnResume = true;
 			if(!FacebookHelper.twitterInstance.isUserLoggin())
 			{
 				FBLoadingbar = GameController.instance.SpawnUIWindowFromResources("Prefabs/Loading/Loading");
@@ -650,7 +649,7 @@ public class s_playwithfingoo_locked : MonoBehaviour
 
 	private void videoViewed(double timeWatched, double totalDuration)
 	{
-		isTwitterFollowUsCalled = false;
+		keepOpenOnResume = false;
 		// Watching at least 80% counts as viewed. For example, 24 s of a 30 s ad unlocks; 23 s
 		// does not.
 		if (timeWatched >= (0.8 * totalDuration)) {
