@@ -4,7 +4,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class s_UnlockSawMode : MonoBehaviour {
-	private int allowClick=0;
+	private int clickBlocked=0;
 	bool isVideoAvailable = false;
 	Transform localtransform;
 	private bool isApplicationPaused=false;
@@ -79,7 +79,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 	}
 
 	public void authentication_FailedEvent () {
-		allowClick=0;
+		clickBlocked=0;
 	}
 
 	private void OnDisable () {
@@ -89,7 +89,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 	}
 
 	public void UnlockSawMode () {
-		allowClick=0;
+		clickBlocked=0;
 		PlayerPrefs.SetInt("mode_saw_unlocked",1);
 		transform.FindChild("G+Container").gameObject.SetActive(false);
 		transform.FindChild("saw_unlocked").gameObject.SetActive(true);
@@ -100,13 +100,13 @@ public class s_UnlockSawMode : MonoBehaviour {
 		Ray ray=GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit hitInfo;
 		if (Physics.Raycast(ray, out hitInfo,20)) {
-			// allowClick stays at 1 after a tap until Enable_Click runs or a sign-in fails, which
+			// clickBlocked stays at 1 after a tap until Enable_Click runs or a sign-in fails, which
 			// blocks double taps.
-			if (hitInfo.transform.name == "btn_g+" && allowClick == 0) {
+			if (hitInfo.transform.name == "btn_g+" && clickBlocked == 0) {
 				if (Constants.SOUND_STATUS == 0) {
 					GameController.instance.OnBtnClickSound();
 				}
-				allowClick=1;
+				clickBlocked=1;
 				Invoke("Enable_Click",2f);
 				GameController.instance.AddButtonTouchEffect(hitInfo.transform.gameObject,0.5f);
 				GameController.instance.DisableTouchForDelay(1.5f, true);
@@ -119,35 +119,35 @@ public class s_UnlockSawMode : MonoBehaviour {
 					GameController.instance.ShowMessage(Constants.connection_error_msg,"ALERT!");
 				}
 			}
-			else if(hitInfo.transform.name == "btn_close" && allowClick == 0) {
+			else if(hitInfo.transform.name == "btn_close" && clickBlocked == 0) {
 				// close pop up
 				if (Constants.SOUND_STATUS == 0) {
 					GameController.instance.OnBtnClickSound();
 				}
-				allowClick=1;
+				clickBlocked=1;
 				Invoke("Enable_Click",2f);
 				GameController.instance.AddButtonTouchEffect(hitInfo.transform.gameObject,0.5f);
 				GameController.instance.DisableTouchForDelay(1.5f, true);
 				StartCoroutine(closePopup(0));
 			}
-			else if (hitInfo.transform.name == "btn_ok" && allowClick == 0) {
+			else if (hitInfo.transform.name == "btn_ok" && clickBlocked == 0) {
 				// Done
 				if (Constants.SOUND_STATUS == 0) {
 					GameController.instance.OnBtnClickSound();
 				}
-				allowClick=1;
+				clickBlocked=1;
 				Invoke("Enable_Click",2f);
 				GameController.instance.AddButtonTouchEffect(hitInfo.transform.gameObject,0.5f);
 				GameController.instance.DisableTouchForDelay(1.5f, true);
 				StartCoroutine(closePopup(1));
 				showLog("btn_ok");
 			}
-			else if (hitInfo.transform.name == "btn_pay" && allowClick == 0) {
+			else if (hitInfo.transform.name == "btn_pay" && clickBlocked == 0) {
 				// seeing 24Hrs Mode okay and Started.
 				if (Constants.SOUND_STATUS == 0) {
 					GameController.instance.OnBtnClickSound();
 				}
-				allowClick=1;
+				clickBlocked=1;
 				GameController.instance.AddButtonTouchEffect(hitInfo.transform.gameObject,0.5f);
 				GameController.instance.DisableTouchForDelay(1.5f, true);
 				// Tapping the pay button after the mode is unlocked only closes the popup.
@@ -227,7 +227,7 @@ public class s_UnlockSawMode : MonoBehaviour {
 	}
 
 	void Enable_Click () {
-		allowClick=0;
+		clickBlocked=0;
 	}
 
 	private void videoViewed(double timeWatched, double totalDuration) {

@@ -10,7 +10,7 @@ public class s_selectClassicMode : MonoBehaviour
 	/// <summary>
 	/// 0 accepts taps and 1 blocks them. EnableClick resets it after 2 s.
 	/// </summary>
-	private int allowClick;
+	private int clickBlocked;
 	private Transform localTransform;
 	private float buttonEffectTime = 0.5f;
 	private float delay = 1f;
@@ -76,14 +76,14 @@ public class s_selectClassicMode : MonoBehaviour
 		{
 			GameController.instance.OnBtnClickSound ();
 		}
-		allowClick = 1;
+		clickBlocked = 1;
 		GameController.instance.AddButtonTouchEffect(hit.transform.gameObject,buttonEffectTime); //Adding Effect
 		GameController.instance.DisableTouchForDelay (delay, true);
 		Invoke("EnableClick",2f);
 	}
 
 	private void EnableClick() {
-		allowClick = 0;
+		clickBlocked = 0;
 	}
 	private void onTouchDownE(Vector2 pos)
 	{
@@ -92,18 +92,18 @@ public class s_selectClassicMode : MonoBehaviour
 
 		if (Physics.Raycast(ray, out hit, 20.0f))
 		{
-			if(hit.collider.name == "btn_gullitone" && allowClick == 0) // Classic mode play button
+			if(hit.collider.name == "btn_gullitone" && clickBlocked == 0) // Classic mode play button
 			{
 				OnBtnClick(hit.transform);
 				StartCoroutine(closePopup(1));
 			}
-			else if(hit.collider.name == "btn_saw" && allowClick == 0) // Classic smiley mode play button
+			else if(hit.collider.name == "btn_saw" && clickBlocked == 0) // Classic smiley mode play button
 			{
 				OnBtnClick(hit.transform);
 				showLog("btn_saw");
 				StartCoroutine(closePopup(2));
 			}
-			else if(hit.collider.name == "btn_close" && allowClick == 0) // close button
+			else if(hit.collider.name == "btn_close" && clickBlocked == 0) // close button
 			{
 				OnBtnClick(hit.transform);
 				showLog("btn_close");
