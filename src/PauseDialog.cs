@@ -97,11 +97,11 @@ public class PauseDialog : MonoBehaviour
 								GameController.instance.DisableTouchForDelay (1.0f, true);
 								button_clicked = 1;
 
-								Vector3 scaleX = hit.transform.gameObject.transform.localScale;
+								Vector3 scale = hit.transform.gameObject.transform.localScale;
 		
 								// The button shrinks by 0.2 in 0.05 s; ComScaleTo grows it back
 								// and then calls Quit or Resume according to button_clicked.
-								iTween.ScaleTo (hit.transform.gameObject, iTween.Hash ("x", scaleX.x - 0.2f, "y", scaleX.y - 0.2f, "time", 0.05f,
+								iTween.ScaleTo (hit.transform.gameObject, iTween.Hash ("x", scale.x - 0.2f, "y", scale.y - 0.2f, "time", 0.05f,
 							"easeType", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "ComScaleTo", "oncompletetarget", this.gameObject, "oncompleteparams", hit.transform.gameObject));
 						} else if (hit.transform.name.Contains ("_Resume") && allow_touch) {
 								if (hit.transform.GetComponent<BoxCollider> () != null)
@@ -113,9 +113,9 @@ public class PauseDialog : MonoBehaviour
 								GameController.instance.AddButtonTouchEffect (hit.transform.gameObject, buttonEffectTime);
 								GameController.instance.DisableTouchForDelay (1.0f, true);
 								button_clicked = 2;
-								Vector3 scaleX = hit.transform.gameObject.transform.localScale;
+								Vector3 scale = hit.transform.gameObject.transform.localScale;
 				
-								iTween.ScaleTo (hit.transform.gameObject, iTween.Hash ("x", scaleX.x - 0.2f, "y", scaleX.y - 0.2f, "time", 0.05f,
+								iTween.ScaleTo (hit.transform.gameObject, iTween.Hash ("x", scale.x - 0.2f, "y", scale.y - 0.2f, "time", 0.05f,
 						"easeType", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "ComScaleTo", "oncompletetarget", this.gameObject, "oncompleteparams", hit.transform.gameObject));
 						}
 				}
