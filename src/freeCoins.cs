@@ -249,10 +249,10 @@ public class freeCoins : MonoBehaviour
 			FBLoadingbar.transform.parent		= transform;
 			FBLoadingbar.transform.localPosition= new Vector3(0,0,-1);
 		}
-		FacebookHelper.facebookInstance.pageLiked(PageLikeResult1);
+		FacebookHelper.facebookInstance.pageLiked(PageLikeCheckResult);
 	}
 	
-	void PageLikeResult1(bool isresult)
+	void PageLikeCheckResult(bool isresult)
 	{
 		if(FBLoadingbar!=null) {
 			Destroy(FBLoadingbar);

@@ -410,10 +410,10 @@ public class s_playwithfingoo_locked : MonoBehaviour
 			FBLoadingbar.transform.parent = base.transform;
 			FBLoadingbar.transform.localPosition = new Vector3(0.0f,0.0f,-1.0f); // To Remove Z Fighting.
 		}
-		FacebookHelper.facebookInstance.pageLiked(this.PageLikeResult1);
+		FacebookHelper.facebookInstance.pageLiked(this.PageLikeCheckResult);
 	}
 
-	private void PageLikeResult1(bool isresult)
+	private void PageLikeCheckResult(bool isresult)
 	{
 		if(FBLoadingbar != null){
 			Destroy(FBLoadingbar);

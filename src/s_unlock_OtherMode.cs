@@ -337,10 +337,10 @@ public class s_unlock_OtherMode : MonoBehaviour
 			FBLoadingbar.transform.localPosition = new Vector3 (0.0f, 0.0f, -1.0f);
 		}
 		
-		FacebookHelper.facebookInstance.pageLiked (pageLikedHandler1);
+		FacebookHelper.facebookInstance.pageLiked (pageLikeCheckHandler);
 	}
 	
-	private void pageLikedHandler1 (bool isresult)
+	private void pageLikeCheckHandler (bool isresult)
 	{
 		if (FBLoadingbar != null) {
 			Destroy (FBLoadingbar);
