@@ -14,12 +14,12 @@ public class s_FBInviteFriend : MonoBehaviour {
 	private List<string> friends_id = new List<string>();
 	private float delay=1;
 	/// <summary>
-	/// Per-row state. Id is the selection flag: 0 unselected, 1 selected; taps only toggle rows
-	/// whose Id is 0 or 1.
+	/// Per-row state. SendInvite is the selection flag: 0 unselected, 1 selected; taps only toggle
+	/// rows whose SendInvite is 0 or 1.
 	/// </summary>
 	public class FriendsData
 	{
-		public int Id;
+		public int SendInvite;
 		public int Index;
 		public string friendUid;
 		public string friendName;
@@ -27,10 +27,10 @@ public class s_FBInviteFriend : MonoBehaviour {
 		public bool isImageDownload;
 		public Texture2D UserPhoto;
 		
-		public FriendsData(int index,int id,string uid, string fname,bool isimagedownload,Texture2D userphoto)
+		public FriendsData(int index,int sendInvite,string uid, string fname,bool isimagedownload,Texture2D userphoto)
 		{
 			Index = index;
-            Id = id;
+            SendInvite = sendInvite;
             friendUid = uid;
             friendName = fname;
             isImageDownload = isimagedownload;
@@ -94,8 +94,8 @@ public class s_FBInviteFriend : MonoBehaviour {
                 // Row names are "FB_InviteContainer_N"; splitting on '_' gives N at index 2, which
                 // must match lstFriendData's order.
                 int Index = int.Parse(hit.transform.name.Split('_')[2]);
-	            // Rows built with Id 2 are never toggled here.
-	            if (lstFriendData[Index].Id <= 1)
+	            // Rows built with SendInvite 2 are never toggled here.
+	            if (lstFriendData[Index].SendInvite <= 1)
                 {
                     if (Constants.SOUND_STATUS == 0)
 		            {
@@ -105,10 +105,10 @@ public class s_FBInviteFriend : MonoBehaviour {
 		            GameController.instance.AddButtonTouchEffect(hit.transform.gameObject, 0.5f);
                     GameController.instance.DisableTouchForDelay(delay, true);
                     tk2dSprite tmpSprite = hit.transform.FindChild("check_image").GetComponent<tk2dSprite>();
-                    // The sprite is chosen from the old Id before it flips: 1 becomes
+                    // The sprite is chosen from the old SendInvite before it flips: 1 becomes
                     // "arrow-disable", 0 becomes "arrow-active".
-                    tmpSprite.spriteId = tmpSprite.GetSpriteIdByName((lstFriendData[Index].Id == 1) ? "arrow-disable" : "arrow-active");
-                    lstFriendData[Index].Id = (lstFriendData[Index].Id == 0)?1:0 ;
+                    tmpSprite.spriteId = tmpSprite.GetSpriteIdByName((lstFriendData[Index].SendInvite == 1) ? "arrow-disable" : "arrow-active");
+                    lstFriendData[Index].SendInvite = (lstFriendData[Index].SendInvite == 0)?1:0 ;
                     CheckSelectAll();
                 }
 			}
@@ -202,7 +202,7 @@ public class s_FBInviteFriend : MonoBehaviour {
 	/// </summary>
 	private void CheckSelectAll()
 	{
-		List<FriendsData> tmpfriendList = lstFriendData.FindAll(f => f.Id == 1);
+		List<FriendsData> tmpfriendList = lstFriendData.FindAll(f => f.SendInvite == 1);
 		
 		int fCount = tmpfriendList.Count;
 		
@@ -249,7 +249,7 @@ public class s_FBInviteFriend : MonoBehaviour {
     /// </summary>
     private void InviteFriend()
     {
-        List<FriendsData> tmpSelectedFriends = lstFriendData.FindAll(f => f.Id == 1); 
+        List<FriendsData> tmpSelectedFriends = lstFriendData.FindAll(f => f.SendInvite == 1); 
 
         int fCount = tmpSelectedFriends.Count;
         if (fCount > 0 && !isSendInviteFriend)
@@ -547,9 +547,9 @@ public class s_FBInviteFriend : MonoBehaviour {
                     FBData.transform.FindChild("FBLevelFRImg").renderer.material.mainTexture = FD.UserPhoto;
                     FBData.transform.FindChild("FBLevelFRImg").gameObject.SetActive(true);
                 }
-                // All rows come in with Id 0, so every row starts unselected as 1? No: 0 maps to
-                // SendInvite 1, so every row starts selected.
-                if (FD.Id == 0)
+                // All rows come in with SendInvite 0, so every row starts unselected as 1? No: 0
+                // maps to SendInvite 1, so every row starts selected.
+                if (FD.SendInvite == 0)
                 {
                     SendInvite = 1;
                 }
@@ -586,7 +586,7 @@ public class s_FBInviteFriend : MonoBehaviour {
 	}
     private void SelectAll_InviteFriend()
     {
-        List<FriendsData> tmpFriend = lstFriendData.FindAll(data => data.Id == 0);
+        List<FriendsData> tmpFriend = lstFriendData.FindAll(data => data.SendInvite == 0);
         if(tmpFriend.Count > 0)
         {
             if(Constants.SOUND_STATUS == 0)
@@ -601,9 +601,9 @@ public class s_FBInviteFriend : MonoBehaviour {
             foreach(FriendsData tmpData in tmpFriend)
             {
                 GameObject tmpChild = tmpContainer.transform.GetChild(tmpData.Index).gameObject;
-                tmpData.Id =  1 ;
+                tmpData.SendInvite =  1 ;
                 tk2dSprite tmpSprite = tmpChild.transform.FindChild("check_image").GetComponent<tk2dSprite>();
-                tmpSprite.spriteId = tmpSprite.GetSpriteIdByName((tmpData.Id == 1)? "arrow-active" : "arrow-disable");
+                tmpSprite.spriteId = tmpSprite.GetSpriteIdByName((tmpData.SendInvite == 1)? "arrow-active" : "arrow-disable");
             }
             CheckSelectAll();
         }
@@ -611,14 +611,14 @@ public class s_FBInviteFriend : MonoBehaviour {
 
     private void UnSelectAll_InviteFriend()
     {
-        List<FriendsData> tmpFriend = lstFriendData.FindAll(data => data.Id == 1);
+        List<FriendsData> tmpFriend = lstFriendData.FindAll(data => data.SendInvite == 1);
         if (tmpFriend.Count > 0)
         {
             GameObject tmpContainer = FBDetails.transform.FindChild("FBMoveContainer").GetChild(0).gameObject;
             foreach (FriendsData tmpData in tmpFriend)
             {
                 GameObject tmpChild = tmpContainer.transform.GetChild(tmpData.Index).gameObject;
-                tmpData.Id = 0;
+                tmpData.SendInvite = 0;
                 // Shows the row unselected as the tap handler does, on "check_image".
                 tk2dSprite tmpSprite = tmpChild.transform.FindChild("check_image").GetComponent<tk2dSprite>();
                 tmpSprite.spriteId = tmpSprite.GetSpriteIdByName("arrow-disable");
