@@ -86,7 +86,7 @@ public class RapidFireMode : MonoBehaviour {
 		private float minPos = -2.35f, maxPos = 1.97f;
 		private void onDraggingE (DragInfo dragInfo) {
 		if(allowMoveFingoo && allowTouch && !Constants.isGamePaused){
-			Vector3 tempPos = Camera.main.ScreenToWorldPoint ((Vector3)dragInfo.pos);
+			Vector3 tempPos = Camera.main.ScreenToWorldPoint (dragInfo.pos);
 			if(tempPos.x > minPos && tempPos.x < maxPos){
 		mCharacter.transform.position = new Vector3(tempPos.x, mCharacter.transform.position.y, mCharacter.transform.position.z);
 			}
@@ -399,7 +399,7 @@ public class RapidFireMode : MonoBehaviour {
 	}
 	
 	private void onTouchDownE (Vector2 pos) {
-		ray = Camera.main.ScreenPointToRay ((Vector3)pos);
+		ray = Camera.main.ScreenPointToRay (pos);
 			if (Physics.Raycast (ray, out hit, 20f)) {
 
 			
@@ -542,7 +542,7 @@ public class RapidFireMode : MonoBehaviour {
 	}
 	
 	private void touchUp(Vector2 pos){
-		ray = Camera.main.ScreenPointToRay ((Vector3)pos);
+		ray = Camera.main.ScreenPointToRay (pos);
 		if (Physics.Raycast (ray, out hit, 20f)) {
 			if(hit.transform.name.Contains("00_character")){
 				allowMoveFingoo = false;

@@ -765,7 +765,7 @@ public class SawMode : MonoBehaviour
 	private void unlockMode()
 	{
 		unlockBanner = GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/UnlockBanner");
-		TextMesh textMesh = ((Component)unlockBanner.transform.FindChild("02_Text")).gameObject.GetComponent<TextMesh>();
+		TextMesh textMesh = unlockBanner.transform.FindChild("02_Text").gameObject.GetComponent<TextMesh>();
 		textMesh.text = "Unlocked Fun Mode";
 		iTween.MoveTo(unlockBanner, iTween.Hash("y", 4.41f * CameraAspectSetter.CurrentCameraAspectMultiplier, "time", 1f, "easeType", iTween.EaseType.linear, "onComplete", "completeUnlockAnimation", "onCompleteTarget", base.gameObject));
 		GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
@@ -775,7 +775,7 @@ public class SawMode : MonoBehaviour
 	private void completeUnlockAnimation()
 	{
 		// The banner holds for 0.5 s, then moves off-screen and is destroyed.
-		iTween.MoveTo(unlockBanner, iTween.Hash("y", 6.02 * (double)CameraAspectSetter.CurrentCameraAspectMultiplier, "time", 0.5f, "delay", 0.5f, "easeType", iTween.EaseType.linear, "onComplete", "destroyBanner", "onCompleteTarget", base.gameObject));
+		iTween.MoveTo(unlockBanner, iTween.Hash("y", 6.02 * CameraAspectSetter.CurrentCameraAspectMultiplier, "time", 0.5f, "delay", 0.5f, "easeType", iTween.EaseType.linear, "onComplete", "destroyBanner", "onCompleteTarget", base.gameObject));
 	}
 
 	private void destroyBanner()

@@ -161,7 +161,7 @@ using System;
     {
         if (allowMoveFingoo && allowTouch && !Constants.isGamePaused)
         {
-            Vector3 mDraggingPos = Camera.main.ScreenToWorldPoint((Vector3)dragInfo.pos);
+            Vector3 mDraggingPos = Camera.main.ScreenToWorldPoint(dragInfo.pos);
 
             if (mDraggingPos.x > minPos && mDraggingPos.x < maxPos)
             {
@@ -622,7 +622,7 @@ using System;
         /// </summary>
         private void onTouchDownE(Vector2 pos)
         {
-            ray = Camera.main.ScreenPointToRay((Vector3)pos);
+            ray = Camera.main.ScreenPointToRay(pos);
             if (Physics.Raycast(ray, out hit, 20))
             {
                 if (instructions.activeSelf && !Constants.isGamePaused)
@@ -841,7 +841,7 @@ using System;
     /// </summary>
     private void touchUp(Vector2 pos)
     {
-        ray = Camera.main.ScreenPointToRay((Vector3)pos);
+        ray = Camera.main.ScreenPointToRay(pos);
         if (Physics.Raycast(ray, out hit, 20f) && hit.transform.name.Contains("00_character"))
         {
             allowMoveFingoo = false;

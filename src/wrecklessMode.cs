@@ -213,7 +213,7 @@ public class wrecklessMode : MonoBehaviour {
 	void onDraggingE(DragInfo dragInfo){
 		if (allowMoveFingoo && allowTouch && !Constants.isGamePaused)
 		{
-			Vector3 pos = (Vector3)dragInfo.pos;
+			Vector3 pos = dragInfo.pos;
 			Vector3 touchPosition = Camera.main.ScreenToWorldPoint(pos);
 			// Drags outside the minPos..maxPos band are ignored rather than clamped, so the
 			// character stops short of the edge.
