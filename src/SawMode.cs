@@ -647,10 +647,8 @@ public class SawMode : MonoBehaviour
 			allowTouch = false;
 			fingerCut = true;
 			StartCoroutine("showBlood");
-			SpriteRenderer sprite = sawBg.GetComponent<SpriteRenderer>();
-			sprite.sprite = sawBloodBg;
-			sprite = saw.GetComponent<SpriteRenderer>();
-			sprite.sprite = sawBlood;
+			sawBg.GetComponent<SpriteRenderer>().sprite = sawBloodBg;
+			saw.GetComponent<SpriteRenderer>().sprite = sawBlood;
 		}
 		else
 		{

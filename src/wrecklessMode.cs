@@ -213,13 +213,11 @@ public class wrecklessMode : MonoBehaviour {
 	void onDraggingE(DragInfo dragInfo){
 		if (allowMoveFingoo && allowTouch && !Constants.isGamePaused)
 		{
-			Vector3 pos = dragInfo.pos;
-			Vector3 touchPosition = Camera.main.ScreenToWorldPoint(pos);
+			Vector3 touchPosition = Camera.main.ScreenToWorldPoint(dragInfo.pos);
 			// Drags outside the minPos..maxPos band are ignored rather than clamped, so the
 			// character stops short of the edge.
 			if (touchPosition.x>minPos && touchPosition.x<maxPos)   {
-				Vector3 position = new Vector3(touchPosition.x, mCharacter.transform.position.y, mCharacter.transform.position.z);
-				mCharacter.transform.position = position;
+				mCharacter.transform.position = new Vector3(touchPosition.x, mCharacter.transform.position.y, mCharacter.transform.position.z);
 			}
 		}
 	}
