@@ -34,7 +34,7 @@ public class RapidFireMode : MonoBehaviour {
 	private SpriteRenderer spriteRendererCountDown, spriteRendererReward, spriteRendererCharacter;
 	public Sprite spriteThree, spriteTwo, spriteOne, spriteGo, spriteGetReady, spriteGold, spriteSilver, spriteRuby, spriteHealth;
 	private string helmetName;
-	private GameObject baseObject, game1, game2;
+	private GameObject baseObject, helmetLeftHalf, helmetRightHalf;
 
 	private int characterHealth = 2;
 
@@ -243,18 +243,18 @@ public class RapidFireMode : MonoBehaviour {
 					reduceHelmetHelath.dimensions = new Vector2 (reduceHelmetHelath.dimensions.x, originalHelmetHealthBar.y * (reducePercent/100f));
 				}else{// helmet broke
 					baseObject = (GameObject)Instantiate(Resources.Load("Prefabs/Helmets/Base"));
-					game1 = transform.FindChild("06_character").GetChild(1).GetChild(0).gameObject;
-					game2 = transform.FindChild("06_character").GetChild(1).GetChild(1).gameObject;
+					helmetLeftHalf = transform.FindChild("06_character").GetChild(1).GetChild(0).gameObject;
+					helmetRightHalf = transform.FindChild("06_character").GetChild(1).GetChild(1).gameObject;
 					 baseObject.transform.position = new Vector3(baseObject.transform.position.x, -4.06f, transform.FindChild("06_character").GetChild(1).position.z);
 					 transform.FindChild("06_character").GetChild(1).renderer.enabled = false;
-					 game1.SetActive(true);
-					 game2.SetActive(true);
-					 game1.GetComponent<Rigidbody>().useGravity = true;
-					 game2.GetComponent<Rigidbody>().useGravity = true;
-					 game1.GetComponent<Rigidbody>().isKinematic = false;
-					 game2.GetComponent<Rigidbody>().isKinematic = false;
-					game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50f,0f,0f));
-					game2.GetComponent<Rigidbody>().AddForce(new Vector3(50f,0f,0f));
+					 helmetLeftHalf.SetActive(true);
+					 helmetRightHalf.SetActive(true);
+					 helmetLeftHalf.GetComponent<Rigidbody>().useGravity = true;
+					 helmetRightHalf.GetComponent<Rigidbody>().useGravity = true;
+					 helmetLeftHalf.GetComponent<Rigidbody>().isKinematic = false;
+					 helmetRightHalf.GetComponent<Rigidbody>().isKinematic = false;
+					helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50f,0f,0f));
+					helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50f,0f,0f));
 					
 					StartCoroutine("deactivateHelmet");
 				}
@@ -388,11 +388,11 @@ public class RapidFireMode : MonoBehaviour {
 	IEnumerator deactivateHelmet(){
 		yield return new WaitForSeconds (0.8f);
 		baseObject.GetComponent<BoxCollider>().material = null;
-		game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50f,0f,0f));
-		game2.GetComponent<Rigidbody>().AddForce(new Vector3(50f,0f,0f));
+		helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50f,0f,0f));
+		helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50f,0f,0f));
 		yield return new WaitForSeconds (0.5f);
-		game1.SetActive(false);
-		game2.SetActive(false);
+		helmetLeftHalf.SetActive(false);
+		helmetRightHalf.SetActive(false);
 		Destroy(baseObject);
 		transform.FindChild("06_character").GetChild(1).gameObject.SetActive(false);
 		transform.FindChild("HelmetProgressBar").gameObject.SetActive(false);	

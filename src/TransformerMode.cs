@@ -108,8 +108,8 @@ using System;
 
     
     private GameObject baseObject;
-    private GameObject game1;
-    private GameObject game2;
+    private GameObject helmetLeftHalf;
+    private GameObject helmetRightHalf;
     
     private int countCountDown;
 
@@ -412,24 +412,24 @@ using System;
                 {
                     baseObject = (GameObject) Instantiate(Resources.Load("Prefabs/Helmets/Base"));
 
-                    game1 = transform.FindChild("06_character").GetChild(1).GetChild(0).gameObject;
-                    game2 = transform.FindChild("06_character").GetChild(1).GetChild(1).gameObject;
+                    helmetLeftHalf = transform.FindChild("06_character").GetChild(1).GetChild(0).gameObject;
+                    helmetRightHalf = transform.FindChild("06_character").GetChild(1).GetChild(1).gameObject;
 
                     baseObject.transform.position = new Vector3(baseObject.transform.position.x, -4.06f,
                         transform.FindChild("06_character").GetChild(1).position.z);
 
                     transform.FindChild("06_character").GetChild(1).renderer.enabled = false;
-                    game1.SetActive(true);
-                    game2.SetActive(true);
+                    helmetLeftHalf.SetActive(true);
+                    helmetRightHalf.SetActive(true);
 
-                    game1.GetComponent<Rigidbody>().useGravity = true;
-                    game2.GetComponent<Rigidbody>().useGravity = true;
+                    helmetLeftHalf.GetComponent<Rigidbody>().useGravity = true;
+                    helmetRightHalf.GetComponent<Rigidbody>().useGravity = true;
 
-                    game1.GetComponent<Rigidbody>().isKinematic = false;
-                    game2.GetComponent<Rigidbody>().isKinematic = false;
+                    helmetLeftHalf.GetComponent<Rigidbody>().isKinematic = false;
+                    helmetRightHalf.GetComponent<Rigidbody>().isKinematic = false;
 
-                    game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
-                    game2.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
+                    helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
+                    helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
 
                     StartCoroutine("deactivateHelmet");
                 }
@@ -602,12 +602,12 @@ using System;
     {
         yield return new WaitForSeconds(0.8f);
         baseObject.GetComponent<BoxCollider>().material = null;
-        game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
-        game2.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
+        helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
+        helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
 
         yield return new WaitForSeconds(0.5f);
-        game1.SetActive(false);
-        game2.SetActive(false);
+        helmetLeftHalf.SetActive(false);
+        helmetRightHalf.SetActive(false);
 
         Destroy(baseObject);
 

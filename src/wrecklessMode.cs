@@ -12,7 +12,7 @@ public class wrecklessMode : MonoBehaviour {
 	public int seconds = 1;
 	GameObject bladeFall;
 	GameObject blade, wheel_1, wheel_2, wheel_3, wheel_4, mCharacter, countDown;
-	GameObject baseObject,game1, game2,bloodBg;
+	GameObject baseObject,helmetLeftHalf, helmetRightHalf,bloodBg;
 	GameObject reward, rewardStars, textRewardAnimation, instructions, mCharacterBlood;
 	public Sprite spriteThree, spriteTwo, spriteOne, spriteGo, spriteGetReady,spriteGold,spriteSilver, spriteRuby,spriteHealth;
 	public AudioClip audioThree, audioTwo, audioOne, audioGo, audioGetReady,audioFingooCut,audioFingooHappy;
@@ -721,22 +721,22 @@ public class wrecklessMode : MonoBehaviour {
 					reduceHelmetHelath.dimensions = new Vector2(reduceHelmetHelath.dimensions.x, originalHelmetHealthBar.y * (reducePercent / 100f));
 				} else {
 					baseObject = (GameObject) Instantiate(Resources.Load("Prefabs/Helmets/Base"));
-					game1 = transform.FindChild("03_character").GetChild (1).GetChild (0).gameObject;
-					game2 = transform.FindChild("03_character").GetChild (1).GetChild (1).gameObject;
+					helmetLeftHalf = transform.FindChild("03_character").GetChild (1).GetChild (0).gameObject;
+					helmetRightHalf = transform.FindChild("03_character").GetChild (1).GetChild (1).gameObject;
 					baseObject.transform.position = new Vector3(baseObject.transform.position.x,-4.06f,transform.FindChild("03_character").GetChild (1).position.z);
 					transform.FindChild("03_character").GetChild (1).renderer.enabled = false;
 					
-					game1.SetActive(true);
-					game2.SetActive(true);
+					helmetLeftHalf.SetActive(true);
+					helmetRightHalf.SetActive(true);
 					
-					game1.GetComponent<Rigidbody>().useGravity = true;
-					game2.GetComponent<Rigidbody>().useGravity = true;
+					helmetLeftHalf.GetComponent<Rigidbody>().useGravity = true;
+					helmetRightHalf.GetComponent<Rigidbody>().useGravity = true;
 					
-					game1.GetComponent<Rigidbody>().isKinematic = false;
-					game2.GetComponent<Rigidbody>().isKinematic = false;
+					helmetLeftHalf.GetComponent<Rigidbody>().isKinematic = false;
+					helmetRightHalf.GetComponent<Rigidbody>().isKinematic = false;
 					
-					game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50f,0f,0f));
-					game2.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
+					helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50f,0f,0f));
+					helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
 					StartCoroutine("deactivateHelmet");
 				}
 				if(Constants.SOUND_STATUS==0)
@@ -832,11 +832,11 @@ public class wrecklessMode : MonoBehaviour {
 		// Removing the physics material lets the broken helmet pieces slide off before they are
 		// hidden.
 		baseObject.GetComponent<BoxCollider>().material = null;
-		game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
-		game2.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
+		helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
+		helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
 		yield return new WaitForSeconds(0.5f);
-		game1.SetActive(false);
-		game2.SetActive(false);
+		helmetLeftHalf.SetActive(false);
+		helmetRightHalf.SetActive(false);
 		Destroy(baseObject);
 		transform.FindChild("03_character").GetChild (1).gameObject.SetActive(false);
 		// Found by the name given to the helmet bar in Start.
