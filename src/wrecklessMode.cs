@@ -23,7 +23,7 @@ public class wrecklessMode : MonoBehaviour {
 	float playTime = 0.5f, minPos = -2.86f, maxPos = 2.87f,buttonEffectTime=0.5f, bladeSpeed = 0.5f;
 	float countDownTime = 0.5f, bladeFallY = -1.83f, degree = 1000f, startDegree = 500f;
 	float reducePercent, dimensionY;
-	int countCountDown, characterHealth, helmetHealth, coinsType, constantsSuccessCount,fingooSound;
+	int countCountDown, characterHealth, helmetHealth, coinsType, consecutiveSuccessCount,fingooSound;
 	
 	[HideInInspector]
 	public int score,bestScore, successCount, onceShown;
@@ -96,18 +96,18 @@ public class wrecklessMode : MonoBehaviour {
 		
 		// The character sprite is a spawned child named "00_character" so that touch raycasts can
 		// match it by name.
-		GameObject dummy = (GameObject) Instantiate(Resources.Load("Prefabs/Characters/00_character_0"));
-		dummy.transform.parent = mCharacter.transform;
-		dummy.name = "00_character";
-		dummy.transform.localPosition = new Vector3(0f,0.1f,0f);
-		spriteRendererCharacter = dummy.transform.GetComponent<SpriteRenderer>();
+		GameObject character = (GameObject) Instantiate(Resources.Load("Prefabs/Characters/00_character_0"));
+		character.transform.parent = mCharacter.transform;
+		character.name = "00_character";
+		character.transform.localPosition = new Vector3(0f,0.1f,0f);
+		spriteRendererCharacter = character.transform.GetComponent<SpriteRenderer>();
 		spriteRendererCharacter.sprite = Resources.Load<Sprite>("CharactersSprite/damagecharacter-" + Constants.character + "-" + 0);
 		Constants.damageCharacter = spriteRendererCharacter.sprite;
 		
 		countDown = transform.GetChild(6).gameObject;
 		spriteRendererCountDown = countDown.GetComponent<SpriteRenderer>();
 		
-		GameObject child = transform.GetChild(5).GetChild(0).gameObject;
+		GameObject healthBar = transform.GetChild(5).GetChild(0).gameObject;
 		reduceHealth = transform.GetChild(5).GetChild(0).gameObject.GetComponent<tk2dSlicedSprite>();
 		originalHealthBar = reduceHealth.dimensions;
 		dimensionY = reduceHealth.dimensions.y;
@@ -129,7 +129,7 @@ public class wrecklessMode : MonoBehaviour {
 			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Bronze/BronzeHelmetHealth");
 			helmet.transform.parent = transform;
 			// Uses the health bar's world x as the local x of the helmet bar.
-			helmet.transform.localPosition = new Vector3 (child.transform.position.x, helmet.transform.localPosition.y, 0.1f);
+			helmet.transform.localPosition = new Vector3 (healthBar.transform.position.x, helmet.transform.localPosition.y, 0.1f);
 			helmet.transform.name = "HelmetProgressBar";
 			// The helmet bar was just parented here, so it is the last child.
 			reduceHelmetHelath = transform.GetChild(transform.childCount-1).GetChild (0).gameObject.GetComponent<tk2dSlicedSprite>();
@@ -143,7 +143,7 @@ public class wrecklessMode : MonoBehaviour {
 			helmet.transform.localPosition = new Vector3 (0.03f, 0.62f, -0.3f);
 			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Silver/SilverHelmetHealth");
 			helmet.transform.parent = transform;
-			helmet.transform.localPosition = new Vector3 (child.transform.position.x, helmet.transform.localPosition.y, 0.1f);
+			helmet.transform.localPosition = new Vector3 (healthBar.transform.position.x, helmet.transform.localPosition.y, 0.1f);
 			helmet.transform.name = "HelmetProgressBar";
 			reduceHelmetHelath = transform.GetChild(transform.childCount-1).GetChild (0).gameObject.GetComponent<tk2dSlicedSprite>();
 			mHelmet = transform.FindChild("03_character").FindChild("SilverHelmet").gameObject.GetComponent<tk2dSprite>();
@@ -156,7 +156,7 @@ public class wrecklessMode : MonoBehaviour {
 			helmet.transform.localPosition = new Vector3 (0.03f, 0.62f, -0.3f);
 			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Gold/GoldHelmetHealth");
 			helmet.transform.parent = transform;
-			helmet.transform.localPosition = new Vector3 (child.transform.position.x, helmet.transform.localPosition.y, 0.1f);
+			helmet.transform.localPosition = new Vector3 (healthBar.transform.position.x, helmet.transform.localPosition.y, 0.1f);
 			helmet.transform.name = "HelmetProgressBar";
 			reduceHelmetHelath = transform.GetChild(transform.childCount-1).GetChild (0).gameObject.GetComponent<tk2dSlicedSprite>();
 			mHelmet = transform.FindChild("03_character").FindChild("GoldHelmet").gameObject.GetComponent<tk2dSprite>();
@@ -169,7 +169,7 @@ public class wrecklessMode : MonoBehaviour {
 			helmet.transform.localPosition = new Vector3 (0.03f, 0.62f, -0.3f);
 			helmet = GameController.instance.SpawnUIWindowFromResources ("Prefabs/Helmets/Iron/IronHelmetHealth");
 			helmet.transform.parent = transform;
-			helmet.transform.localPosition = new Vector3 (child.transform.position.x, helmet.transform.localPosition.y, 0.1f);
+			helmet.transform.localPosition = new Vector3 (healthBar.transform.position.x, helmet.transform.localPosition.y, 0.1f);
 			helmet.transform.name = "HelmetProgressBar";
 			reduceHelmetHelath = transform.GetChild(transform.childCount-1).GetChild (0).gameObject.GetComponent<tk2dSlicedSprite>();
 			mHelmet = transform.FindChild("03_character").FindChild("IronHelmet").gameObject.GetComponent<tk2dSprite>();
@@ -432,7 +432,7 @@ public class wrecklessMode : MonoBehaviour {
 		if (Constants.SOUND_STATUS == 0) 
 			gameObject.audio.PlayOneShot(audioBladeReverse);
 		if (characterHealth > 0) {
-			constantsSuccessCount++;
+			consecutiveSuccessCount++;
 			successCount++;
 			StartCoroutine("scoreUpdate");
 		}
@@ -448,7 +448,7 @@ public class wrecklessMode : MonoBehaviour {
 		// directly.
 		if (successCount % 3 == 0)
 			iTween.MoveTo(bladeFall, iTween.Hash("y", 2.66, "time", 0.5, "easeType", iTween.EaseType.linear, "onComplete", "getReadyAnimation", "onCompleteTarget", gameObject));
-		else if(constantsSuccessCount!=0 && constantsSuccessCount%5==0)
+		else if(consecutiveSuccessCount!=0 && consecutiveSuccessCount%5==0)
 			iTween.MoveTo(bladeFall, iTween.Hash("y", 2.66, "time", 0.5, "easeType", iTween.EaseType.linear, "onComplete", "nonStopSuccessCount", "onCompleteTarget", gameObject));
 		else
 			iTween.MoveTo(bladeFall, iTween.Hash("y", 2.66, "time", 0.5, "easeType", iTween.EaseType.linear, "onComplete", "moveBladeAndFall", "onCompleteTarget", gameObject));
@@ -612,13 +612,13 @@ public class wrecklessMode : MonoBehaviour {
 	
 
 	IEnumerator highScoreAnimation() {
-		GameObject coins1 = null, coins2 = null, coins3 = null,coins4=null,game = null;
-		game = transform.GetChild(12).gameObject;
-		game.SetActive(true);
-		coins1 = game.transform.GetChild (1).gameObject;
-		coins2 = game.transform.GetChild (2).gameObject;
-		coins3 = game.transform.GetChild (3).gameObject;
-		coins4 = game.transform.GetChild (4).gameObject;
+		GameObject coins1 = null, coins2 = null, coins3 = null,coins4=null,highScoreObject = null;
+		highScoreObject = transform.GetChild(12).gameObject;
+		highScoreObject.SetActive(true);
+		coins1 = highScoreObject.transform.GetChild (1).gameObject;
+		coins2 = highScoreObject.transform.GetChild (2).gameObject;
+		coins3 = highScoreObject.transform.GetChild (3).gameObject;
+		coins4 = highScoreObject.transform.GetChild (4).gameObject;
 		coins1.SetActive (true);
 		coins2.SetActive (true);
 		coins3.SetActive (true);
@@ -632,9 +632,9 @@ public class wrecklessMode : MonoBehaviour {
 		iTween.MoveTo(coins3,iTween.Hash("y", -2.92, "time",0.5f,"easeType",iTween.EaseType.linear,"loopType",iTween.LoopType.loop));
 		iTween.MoveTo(coins4,iTween.Hash("y", -2.92, "time",0.5f,"easeType",iTween.EaseType.linear,"loopType",iTween.LoopType.loop));
 		yield return new WaitForSeconds(0.5f);
-		iTween.MoveTo (game, iTween.Hash ("y", -2.92, "time", 0.5f, "easeType", iTween.EaseType.linear));
+		iTween.MoveTo (highScoreObject, iTween.Hash ("y", -2.92, "time", 0.5f, "easeType", iTween.EaseType.linear));
 		yield return new WaitForSeconds (0.25f);
-		game.SetActive(false);
+		highScoreObject.SetActive(false);
 	}
 	
 	void unlockMode(){
@@ -661,7 +661,7 @@ public class wrecklessMode : MonoBehaviour {
 			fingerCutOnce = false;
 			fingeNotCut = false;
 			// Any hit breaks the uninterrupted-success streak used for the praise message.
-			constantsSuccessCount = 0;
+			consecutiveSuccessCount = 0;
 			if (helmetHealth == 0) {
 				if (Constants.SOUND_STATUS == 0)  {
 					if (audioFingooCut == null)
@@ -779,8 +779,8 @@ public class wrecklessMode : MonoBehaviour {
 		// Set before the screen is shown, so a later game over in the same run goes straight to
 		// the game-over screen.
 		onceShown = 1;
-		GameObject dummy = GameController.instance.SpawnUIWindowFromResources("Prefabs/secondChance");
-		GameController.instance.PushWindow(dummy);
+		GameObject secondChance = GameController.instance.SpawnUIWindowFromResources("Prefabs/secondChance");
+		GameController.instance.PushWindow(secondChance);
 	}
 
 	public void secondChanceResult(bool result) {
