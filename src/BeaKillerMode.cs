@@ -225,17 +225,17 @@ public class BeaKillerMode : MonoBehaviour {
 	{
 		// The sprite is picked from the health value before it is raised. Health stops at 3, so
 		// from then on sprite 3 repeats.
-		Sprite damageret = (Sprite)Resources.Load ("CharactersSprite/damagecharacter-"+character+"-"+characterHealth, typeof(Sprite));
+		Sprite damageCharacter = (Sprite)Resources.Load ("CharactersSprite/damagecharacter-"+character+"-"+characterHealth, typeof(Sprite));
 
 		if (characterHealth < 3) {
 			characterHealth++;
 		}
 		// A missing resource leaves the current sprite as it is.
-		if (damageret != null) {
-			spriteRendererCharacter.sprite = damageret;
+		if (damageCharacter != null) {
+			spriteRendererCharacter.sprite = damageCharacter;
 			Constants.damageCharacter = spriteRendererCharacter.sprite;
 		}
-		damageret = null;
+		damageCharacter = null;
 	}
 	
 	public void restartGamePlay()

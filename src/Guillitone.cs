@@ -693,10 +693,10 @@ public class Guillitone : MonoBehaviour
 		yield return new WaitForSeconds(.5f);
 		GameController.isbackButtonAvailable = true;
 		if (GameObject.Find ("ClassicGameOver") == null) {
-			GameObject game = GameController.instance.SpawnUIWindowFromResources ("Prefabs/GameOver/ClassicGameOver");
+			GameObject gameOverScreen = GameController.instance.SpawnUIWindowFromResources ("Prefabs/GameOver/ClassicGameOver");
 			
-			game.AddComponent<ClassicGameOver>();
-			GameController.instance.PushWindow (game);
+			gameOverScreen.AddComponent<ClassicGameOver>();
+			GameController.instance.PushWindow (gameOverScreen);
 
 			
 			

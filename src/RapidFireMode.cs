@@ -347,12 +347,12 @@ public class RapidFireMode : MonoBehaviour {
 	
 	private void changeDamageCharacter(int characterHealth){
 		
-		Sprite temp = Resources.Load<Sprite>("CharactersSprite/damagecharacter-"+Constants.character+"-"+ (Constants.characterHealth-characterHealth));
-		if(temp != null){
-		spriteRendererCharacter.sprite = temp;
+		Sprite damageCharacter = Resources.Load<Sprite>("CharactersSprite/damagecharacter-"+Constants.character+"-"+ (Constants.characterHealth-characterHealth));
+		if(damageCharacter != null){
+		spriteRendererCharacter.sprite = damageCharacter;
 		Constants.damageCharacter = spriteRendererCharacter.sprite;
 		}
-		temp = null;
+		damageCharacter = null;
 	}
 	
 	

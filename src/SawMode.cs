@@ -114,15 +114,15 @@ public class SawMode : MonoBehaviour
 	[HideInInspector]
 	public int onceShown;
 
-	private tk2dSprite top_Button_1;
+	private tk2dSprite top_Light_1;
 
-	private tk2dSprite top_Button_2;
+	private tk2dSprite top_Light_2;
 
-	private tk2dSprite top_Button_3;
+	private tk2dSprite top_Light_3;
 
-	private tk2dSprite top_Button_4;
+	private tk2dSprite top_Light_4;
 
-	private tk2dSprite top_Button_5;
+	private tk2dSprite top_Light_5;
 
 	private int countCountDown;
 
@@ -195,11 +195,11 @@ public class SawMode : MonoBehaviour
 		txtBestScore = base.transform.GetChild(10).GetChild(3).gameObject.GetComponent<TextMesh>();
 		bestScore = PlayerPrefs.GetInt("SawBestScore", 0);
 		txtBestScore.text = bestScore.ToString();
-		top_Button_1 = base.transform.GetChild(3).GetChild(0).gameObject.GetComponent<tk2dSprite>();
-		top_Button_2 = base.transform.GetChild(3).GetChild(1).gameObject.GetComponent<tk2dSprite>();
-		top_Button_3 = base.transform.GetChild(3).GetChild(2).gameObject.GetComponent<tk2dSprite>();
-		top_Button_4 = base.transform.GetChild(3).GetChild(3).gameObject.GetComponent<tk2dSprite>();
-		top_Button_5 = base.transform.GetChild(3).GetChild(4).gameObject.GetComponent<tk2dSprite>();
+		top_Light_1 = base.transform.GetChild(3).GetChild(0).gameObject.GetComponent<tk2dSprite>();
+		top_Light_2 = base.transform.GetChild(3).GetChild(1).gameObject.GetComponent<tk2dSprite>();
+		top_Light_3 = base.transform.GetChild(3).GetChild(2).gameObject.GetComponent<tk2dSprite>();
+		top_Light_4 = base.transform.GetChild(3).GetChild(3).gameObject.GetComponent<tk2dSprite>();
+		top_Light_5 = base.transform.GetChild(3).GetChild(4).gameObject.GetComponent<tk2dSprite>();
 		if (Constants.SOUND_STATUS == 0)
 		{
 			StartCoroutine("playScreameSound");
@@ -218,11 +218,11 @@ public class SawMode : MonoBehaviour
 	/// </summary>
 	private IEnumerator playingScreameSound()
 	{
-		GameObject game = base.transform.GetChild(0).gameObject;
+		GameObject sawBackground = base.transform.GetChild(0).gameObject;
 		while (true)
 		{
 			yield return new WaitForSeconds(15f);
-			game.audio.Play();
+			sawBackground.audio.Play();
 		}
 	}
 
@@ -687,17 +687,17 @@ public class SawMode : MonoBehaviour
 
 	private IEnumerator lightsOnAnimation()
 	{
-		top_Button_1.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
-		top_Button_2.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
-		top_Button_3.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
-		top_Button_4.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
-		top_Button_5.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
+		top_Light_1.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
+		top_Light_2.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
+		top_Light_3.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
+		top_Light_4.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
+		top_Light_5.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
 		yield return new WaitForSeconds(1.4f);
-		top_Button_1.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
-		top_Button_2.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
-		top_Button_3.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
-		top_Button_4.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
-		top_Button_5.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
+		top_Light_1.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
+		top_Light_2.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
+		top_Light_3.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
+		top_Light_4.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
+		top_Light_5.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
 	}
 
 	private IEnumerator showBlood()
@@ -716,9 +716,9 @@ public class SawMode : MonoBehaviour
 		GameController.isbackButtonAvailable = true;
 		if (GameObject.Find("ClassicGameOver") == null)
 		{
-			GameObject game = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
-			game.AddComponent<ClassicGameOver>();
-			GameController.instance.PushWindow(game);
+			GameObject gameOverScreen = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
+			gameOverScreen.AddComponent<ClassicGameOver>();
+			GameController.instance.PushWindow(gameOverScreen);
 		}
 	}
 
