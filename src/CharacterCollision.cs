@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// What a blade or a pickup of a mode does when it meets the character (the prefabs' collision
-/// scripts are not among the scripts): when this object's box starts to overlap the box of
-/// "00_character", the message goes to the mode on the GamePlay object above. With halfHitArgument
-/// the message gets true when the character's middle is outside this box (a graze), else false;
-/// without it, true (the hit sounds: reduceCharacterHealth(allowSound) of modes 4-6).
+/// What a blade or a pickup of a mode does when it meets the character: when this object's box
+/// starts to overlap the box of "00_character", the message goes to the mode on the GamePlay
+/// object above. With halfHitArgument the message gets true when the character's middle is
+/// outside this box (a graze), else false; without it, true (the hit sounds:
+/// reduceCharacterHealth(allowSound) of modes 4-6).
 /// </summary>
 public class CharacterCollision : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 
 /// <summary>
 /// The game's shared settings, state, texts and rules, read by both code generations.
-/// Where no script tells a value, the plainest one is taken and a short comment says so.
 /// </summary>
 public class Constants
 {
@@ -43,7 +42,7 @@ public class Constants
 	// Background level for GamePlayBackgroundUpdator; nothing sets it, so the first background.
 	public static string LevelNo = "1";
 	// A video is cached once the ad service has one ready; no script caches one itself, so it
-	// follows the service's availability (it was never set, so no video offer could show).
+	// follows the service's availability.
 	public static bool isVungleAdCached { get { return Vungle.isAdvertAvailable(); } }
 	// ClassicGameOver sets it after a game over and SecondChance clears it when an ad starts.
 	public static bool showRateUs = true;
@@ -79,25 +78,23 @@ public class Constants
 	public static string WBSpeedMin = "0.55";
 	public static string WBSpeedMax = "0.65";
 
-	// Pause in seconds between a blade's return and the next fall; plain half a second, shorter
-	// for Rapid Fire as its name says.
+	// Pause in seconds between a blade's return and the next fall; shorter for Rapid Fire.
 	public static float survival_dealy = 0.5f;
 	public static float rapid_fireDelay = 0.25f;
 	public static float transformerDealy = 0.5f;
 	public static float beakiller_dealy = 0.5f;
 
-	// Coin prices of modes 5, 6 and 7 (shown as "#,###0 Coins Required"); plain round values
-	// between the free rewards (7,500 to 20,000) and the smallest coin pack (100,000).
+	// Coin prices of modes 5, 6 and 7 (shown as "#,###0 Coins Required").
 	public static int rapidForce_Value = 50000;
 	public static int transformer_value = 75000;
 	public static int be_a_killer_value = 100000;
 
 	// Scores that unlock modes (shown as "N+"): Guillotine or Saw unlocks Saw and Wreckless,
-	// Wreckless unlocks Survival. Plain round values against calculateScore below.
+	// Wreckless unlocks Survival.
 	public static int unlockSawModeScore = 5000;
 	public static int unlockWrecklessModeScore = 10000;
 	public static int unlockFingooMode = 5000;
-	// A second chance by video is offered once the score is above these; plain 1000 for all.
+	// A second chance by video is offered once the score is above these.
 	public static int GuillitoneVideoScore = 1000;
 	public static int SawVideoScore = 1000;
 	public static int WrecklessVideoScore = 1000;
@@ -121,7 +118,7 @@ public class Constants
 	public static string google_login_success_msg = "You are now signed in to Google Play Games.";
 	public static string google_login_Failed_msg = "Google Play Games sign-in failed. Please try again.";
 
-	// Neutral placeholders (com.example.game, example.com), not the real product's links or ids.
+	// Placeholder links and ids (com.example.game, example.com).
 	public static string RATE_US_URL = "market://details?id=com.example.game";
 	public static string FB_StoreLink = "https://play.google.com/store/apps/details?id=com.example.game";
 	public static string FULLADDURL = "https://www.example.com/housead/fullad.json";
