@@ -149,10 +149,10 @@ public class SawMode : MonoBehaviour
 		Gesture.onMouse1DownE += onTouchDownE;
 		Gesture.onTouchUpE += touchUp;
 		Gesture.onMouse1UpE += touchUp;
-		GameObject gameObject = GameObject.Find("BannerAd");
-		if (gameObject != null)
+		GameObject bannerAd = GameObject.Find("BannerAd");
+		if (bannerAd != null)
 		{
-			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -0.1f);
+			bannerAd.transform.position = new Vector3(bannerAd.transform.position.x, bannerAd.transform.position.y, -0.1f);
 		}
 	}
 
@@ -166,10 +166,10 @@ public class SawMode : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(unlockBanner);
 		}
-		GameObject gameObject = GameObject.Find("BannerAd");
-		if (gameObject != null)
+		GameObject bannerAd = GameObject.Find("BannerAd");
+		if (bannerAd != null)
 		{
-			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 8.9f);
+			bannerAd.transform.position = new Vector3(bannerAd.transform.position.x, bannerAd.transform.position.y, 8.9f);
 		}
 	}
 
@@ -418,9 +418,9 @@ public class SawMode : MonoBehaviour
 		if (GameObject.Find("ClassicGameOver") == null)
 		{
 			GameController.isbackButtonAvailable = true;
-			GameObject gameObject = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
-			gameObject.AddComponent<ClassicGameOver>();
-			GameController.instance.PushWindow(gameObject);
+			GameObject gameOverScreen = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
+			gameOverScreen.AddComponent<ClassicGameOver>();
+			GameController.instance.PushWindow(gameOverScreen);
 		}
 	}
 
@@ -481,9 +481,9 @@ public class SawMode : MonoBehaviour
 			}
 			if (GameObject.Find("ClassicGameOver") == null)
 			{
-				GameObject gameObject = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
-				gameObject.AddComponent<ClassicGameOver>();
-				GameController.instance.PushWindow(gameObject);
+				GameObject gameOverScreen = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
+				gameOverScreen.AddComponent<ClassicGameOver>();
+				GameController.instance.PushWindow(gameOverScreen);
 			}
 		}
 		saw.transform.audio.Stop();
