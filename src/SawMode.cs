@@ -114,15 +114,15 @@ public class SawMode : MonoBehaviour
 	[HideInInspector]
 	public int onceShown;
 
-	private tk2dSprite top_Button_1;
+	private tk2dSprite top_Light_1;
 
-	private tk2dSprite top_Button_2;
+	private tk2dSprite top_Light_2;
 
-	private tk2dSprite top_Button_3;
+	private tk2dSprite top_Light_3;
 
-	private tk2dSprite top_Button_4;
+	private tk2dSprite top_Light_4;
 
-	private tk2dSprite top_Button_5;
+	private tk2dSprite top_Light_5;
 
 	private int countCountDown;
 
@@ -149,10 +149,10 @@ public class SawMode : MonoBehaviour
 		Gesture.onMouse1DownE += onTouchDownE;
 		Gesture.onTouchUpE += touchUp;
 		Gesture.onMouse1UpE += touchUp;
-		GameObject gameObject = GameObject.Find("BannerAd");
-		if (gameObject != null)
+		GameObject bannerAd = GameObject.Find("BannerAd");
+		if (bannerAd != null)
 		{
-			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -0.1f);
+			bannerAd.transform.position = new Vector3(bannerAd.transform.position.x, bannerAd.transform.position.y, -0.1f);
 		}
 	}
 
@@ -166,10 +166,10 @@ public class SawMode : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(unlockBanner);
 		}
-		GameObject gameObject = GameObject.Find("BannerAd");
-		if (gameObject != null)
+		GameObject bannerAd = GameObject.Find("BannerAd");
+		if (bannerAd != null)
 		{
-			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 8.9f);
+			bannerAd.transform.position = new Vector3(bannerAd.transform.position.x, bannerAd.transform.position.y, 8.9f);
 		}
 	}
 
@@ -195,11 +195,11 @@ public class SawMode : MonoBehaviour
 		txtBestScore = base.transform.GetChild(10).GetChild(3).gameObject.GetComponent<TextMesh>();
 		bestScore = PlayerPrefs.GetInt("SawBestScore", 0);
 		txtBestScore.text = bestScore.ToString();
-		top_Button_1 = base.transform.GetChild(3).GetChild(0).gameObject.GetComponent<tk2dSprite>();
-		top_Button_2 = base.transform.GetChild(3).GetChild(1).gameObject.GetComponent<tk2dSprite>();
-		top_Button_3 = base.transform.GetChild(3).GetChild(2).gameObject.GetComponent<tk2dSprite>();
-		top_Button_4 = base.transform.GetChild(3).GetChild(3).gameObject.GetComponent<tk2dSprite>();
-		top_Button_5 = base.transform.GetChild(3).GetChild(4).gameObject.GetComponent<tk2dSprite>();
+		top_Light_1 = base.transform.GetChild(3).GetChild(0).gameObject.GetComponent<tk2dSprite>();
+		top_Light_2 = base.transform.GetChild(3).GetChild(1).gameObject.GetComponent<tk2dSprite>();
+		top_Light_3 = base.transform.GetChild(3).GetChild(2).gameObject.GetComponent<tk2dSprite>();
+		top_Light_4 = base.transform.GetChild(3).GetChild(3).gameObject.GetComponent<tk2dSprite>();
+		top_Light_5 = base.transform.GetChild(3).GetChild(4).gameObject.GetComponent<tk2dSprite>();
 		if (Constants.SOUND_STATUS == 0)
 		{
 			StartCoroutine("playScreameSound");
@@ -218,11 +218,11 @@ public class SawMode : MonoBehaviour
 	/// </summary>
 	private IEnumerator playingScreameSound()
 	{
-		GameObject game = base.transform.GetChild(0).gameObject;
+		GameObject sawBackground = base.transform.GetChild(0).gameObject;
 		while (true)
 		{
 			yield return new WaitForSeconds(15f);
-			game.audio.Play();
+			sawBackground.audio.Play();
 		}
 	}
 
@@ -418,9 +418,9 @@ public class SawMode : MonoBehaviour
 		if (GameObject.Find("ClassicGameOver") == null)
 		{
 			GameController.isbackButtonAvailable = true;
-			GameObject gameObject = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
-			gameObject.AddComponent<ClassicGameOver>();
-			GameController.instance.PushWindow(gameObject);
+			GameObject gameOverScreen = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
+			gameOverScreen.AddComponent<ClassicGameOver>();
+			GameController.instance.PushWindow(gameOverScreen);
 		}
 	}
 
@@ -481,9 +481,9 @@ public class SawMode : MonoBehaviour
 			}
 			if (GameObject.Find("ClassicGameOver") == null)
 			{
-				GameObject gameObject = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
-				gameObject.AddComponent<ClassicGameOver>();
-				GameController.instance.PushWindow(gameObject);
+				GameObject gameOverScreen = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
+				gameOverScreen.AddComponent<ClassicGameOver>();
+				GameController.instance.PushWindow(gameOverScreen);
 			}
 		}
 		saw.transform.audio.Stop();
@@ -647,10 +647,8 @@ public class SawMode : MonoBehaviour
 			allowTouch = false;
 			fingerCut = true;
 			StartCoroutine("showBlood");
-			SpriteRenderer sprite = sawBg.GetComponent<SpriteRenderer>();
-			sprite.sprite = sawBloodBg;
-			sprite = saw.GetComponent<SpriteRenderer>();
-			sprite.sprite = sawBlood;
+			sawBg.GetComponent<SpriteRenderer>().sprite = sawBloodBg;
+			saw.GetComponent<SpriteRenderer>().sprite = sawBlood;
 		}
 		else
 		{
@@ -689,17 +687,17 @@ public class SawMode : MonoBehaviour
 
 	private IEnumerator lightsOnAnimation()
 	{
-		top_Button_1.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
-		top_Button_2.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
-		top_Button_3.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
-		top_Button_4.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
-		top_Button_5.spriteId = top_Button_1.GetSpriteIdByName("lights-on");
+		top_Light_1.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
+		top_Light_2.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
+		top_Light_3.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
+		top_Light_4.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
+		top_Light_5.spriteId = top_Light_1.GetSpriteIdByName("lights-on");
 		yield return new WaitForSeconds(1.4f);
-		top_Button_1.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
-		top_Button_2.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
-		top_Button_3.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
-		top_Button_4.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
-		top_Button_5.spriteId = top_Button_1.GetSpriteIdByName("lights-off");
+		top_Light_1.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
+		top_Light_2.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
+		top_Light_3.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
+		top_Light_4.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
+		top_Light_5.spriteId = top_Light_1.GetSpriteIdByName("lights-off");
 	}
 
 	private IEnumerator showBlood()
@@ -718,9 +716,9 @@ public class SawMode : MonoBehaviour
 		GameController.isbackButtonAvailable = true;
 		if (GameObject.Find("ClassicGameOver") == null)
 		{
-			GameObject game = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
-			game.AddComponent<ClassicGameOver>();
-			GameController.instance.PushWindow(game);
+			GameObject gameOverScreen = GameController.instance.SpawnUIWindowFromResources("Prefabs/GameOver/ClassicGameOver");
+			gameOverScreen.AddComponent<ClassicGameOver>();
+			GameController.instance.PushWindow(gameOverScreen);
 		}
 	}
 
@@ -765,7 +763,7 @@ public class SawMode : MonoBehaviour
 	private void unlockMode()
 	{
 		unlockBanner = GameController.instance.SpawnUIWindowFromResources("Prefabs/Unlock/UnlockBanner");
-		TextMesh textMesh = ((Component)unlockBanner.transform.FindChild("02_Text")).gameObject.GetComponent<TextMesh>();
+		TextMesh textMesh = unlockBanner.transform.FindChild("02_Text").gameObject.GetComponent<TextMesh>();
 		textMesh.text = "Unlocked Fun Mode";
 		iTween.MoveTo(unlockBanner, iTween.Hash("y", 4.41f * CameraAspectSetter.CurrentCameraAspectMultiplier, "time", 1f, "easeType", iTween.EaseType.linear, "onComplete", "completeUnlockAnimation", "onCompleteTarget", base.gameObject));
 		GameController.instance.UICamera.GetComponent<Gamedata_Manager>().unlock_other_mode("Score");
@@ -775,7 +773,7 @@ public class SawMode : MonoBehaviour
 	private void completeUnlockAnimation()
 	{
 		// The banner holds for 0.5 s, then moves off-screen and is destroyed.
-		iTween.MoveTo(unlockBanner, iTween.Hash("y", 6.02 * (double)CameraAspectSetter.CurrentCameraAspectMultiplier, "time", 0.5f, "delay", 0.5f, "easeType", iTween.EaseType.linear, "onComplete", "destroyBanner", "onCompleteTarget", base.gameObject));
+		iTween.MoveTo(unlockBanner, iTween.Hash("y", 6.02 * CameraAspectSetter.CurrentCameraAspectMultiplier, "time", 0.5f, "delay", 0.5f, "easeType", iTween.EaseType.linear, "onComplete", "destroyBanner", "onCompleteTarget", base.gameObject));
 	}
 
 	private void destroyBanner()

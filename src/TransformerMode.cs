@@ -108,8 +108,8 @@ using System;
 
     
     private GameObject baseObject;
-    private GameObject game1;
-    private GameObject game2;
+    private GameObject helmetLeftHalf;
+    private GameObject helmetRightHalf;
     
     private int countCountDown;
 
@@ -161,7 +161,7 @@ using System;
     {
         if (allowMoveFingoo && allowTouch && !Constants.isGamePaused)
         {
-            Vector3 mDraggingPos = Camera.main.ScreenToWorldPoint((Vector3)dragInfo.pos);
+            Vector3 mDraggingPos = Camera.main.ScreenToWorldPoint(dragInfo.pos);
 
             if (mDraggingPos.x > minPos && mDraggingPos.x < maxPos)
             {
@@ -412,24 +412,24 @@ using System;
                 {
                     baseObject = (GameObject) Instantiate(Resources.Load("Prefabs/Helmets/Base"));
 
-                    game1 = transform.FindChild("06_character").GetChild(1).GetChild(0).gameObject;
-                    game2 = transform.FindChild("06_character").GetChild(1).GetChild(1).gameObject;
+                    helmetLeftHalf = transform.FindChild("06_character").GetChild(1).GetChild(0).gameObject;
+                    helmetRightHalf = transform.FindChild("06_character").GetChild(1).GetChild(1).gameObject;
 
                     baseObject.transform.position = new Vector3(baseObject.transform.position.x, -4.06f,
                         transform.FindChild("06_character").GetChild(1).position.z);
 
                     transform.FindChild("06_character").GetChild(1).renderer.enabled = false;
-                    game1.SetActive(true);
-                    game2.SetActive(true);
+                    helmetLeftHalf.SetActive(true);
+                    helmetRightHalf.SetActive(true);
 
-                    game1.GetComponent<Rigidbody>().useGravity = true;
-                    game2.GetComponent<Rigidbody>().useGravity = true;
+                    helmetLeftHalf.GetComponent<Rigidbody>().useGravity = true;
+                    helmetRightHalf.GetComponent<Rigidbody>().useGravity = true;
 
-                    game1.GetComponent<Rigidbody>().isKinematic = false;
-                    game2.GetComponent<Rigidbody>().isKinematic = false;
+                    helmetLeftHalf.GetComponent<Rigidbody>().isKinematic = false;
+                    helmetRightHalf.GetComponent<Rigidbody>().isKinematic = false;
 
-                    game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
-                    game2.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
+                    helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
+                    helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
 
                     StartCoroutine("deactivateHelmet");
                 }
@@ -602,12 +602,12 @@ using System;
     {
         yield return new WaitForSeconds(0.8f);
         baseObject.GetComponent<BoxCollider>().material = null;
-        game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
-        game2.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
+        helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50f, 0f, 0f));
+        helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50f, 0f, 0f));
 
         yield return new WaitForSeconds(0.5f);
-        game1.SetActive(false);
-        game2.SetActive(false);
+        helmetLeftHalf.SetActive(false);
+        helmetRightHalf.SetActive(false);
 
         Destroy(baseObject);
 
@@ -622,7 +622,7 @@ using System;
         /// </summary>
         private void onTouchDownE(Vector2 pos)
         {
-            ray = Camera.main.ScreenPointToRay((Vector3)pos);
+            ray = Camera.main.ScreenPointToRay(pos);
             if (Physics.Raycast(ray, out hit, 20))
             {
                 if (instructions.activeSelf && !Constants.isGamePaused)
@@ -841,7 +841,7 @@ using System;
     /// </summary>
     private void touchUp(Vector2 pos)
     {
-        ray = Camera.main.ScreenPointToRay((Vector3)pos);
+        ray = Camera.main.ScreenPointToRay(pos);
         if (Physics.Raycast(ray, out hit, 20f) && hit.transform.name.Contains("00_character"))
         {
             allowMoveFingoo = false;
