@@ -195,11 +195,6 @@ public class GamePlay_BeaKiller : MonoBehaviour
 
 
     /// <summary>
-    /// Puts every per-round value back to its start, including fresh speed-tier limits. It does not
-    /// reset checkAnimationStarted or countCountDown, which the round-end path and startBladeFall
-    /// already reset.
-    /// </summary>
-    /// <summary>
     /// A revive (Rescue): the round starts again as on retry, keeping the score reached.
     /// </summary>
     public void RescueGame()
@@ -210,6 +205,11 @@ public class GamePlay_BeaKiller : MonoBehaviour
         txtScore.text = score.ToString();
     }
 
+    /// <summary>
+    /// Puts every per-round value back to its start, including fresh speed-tier limits. It does not
+    /// reset checkAnimationStarted or countCountDown, which the round-end path and startBladeFall
+    /// already reset.
+    /// </summary>
     public void retryGame()
     {
         Constants.BAKBSpeedMin = "0.45";

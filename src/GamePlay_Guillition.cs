@@ -632,10 +632,6 @@ public class GamePlay_Guillition : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Resets run state for a new round on this board. UnlockBladeId is zeroed here; OpenGift and
-    /// StartGetReady read it again from GameDataManager.
-    /// </summary>
     public void HideBlood()
     {
         blood.SetActive(false);
@@ -652,6 +648,10 @@ public class GamePlay_Guillition : MonoBehaviour
         txtScore.text = score.ToString();
     }
 
+    /// <summary>
+    /// Resets run state for a new round on this board. UnlockBladeId is zeroed here; OpenGift and
+    /// StartGetReady read it again from GameDataManager.
+    /// </summary>
     public void retryGame()
     {
         iTween.Stop(imgBlade);

@@ -105,10 +105,6 @@ public class GamePlay_Survival : MonoBehaviour {
 		iTween.MoveBy(mountain6, iTween.Hash("islocal", true, "y", -0.07f, "time", 2.5f,"loopType",iTween.LoopType.pingPong,"easeType",iTween.EaseType.linear));
 	}
 
-	/// <summary>
-	/// This does not reset countCountDown, helmet state or the blade iTweens. It relies on game
-	/// over having already stopped the drop chain.
-	/// </summary>
 	public void HideBlood(){
 		bloodBg.SetActive(false);
 	}
@@ -123,6 +119,10 @@ public class GamePlay_Survival : MonoBehaviour {
 		txtScore.text = score.ToString();
 	}
 
+	/// <summary>
+	/// This does not reset countCountDown, helmet state or the blade iTweens. It relies on game
+	/// over having already stopped the drop chain.
+	/// </summary>
 	public void retryGame(){
 		Constants.SurvivalBSpeedMin = "0.6";
 		Constants.SurvivalBSpeedMax = "0.75";

@@ -103,10 +103,6 @@ public class GamePlay_Transformer : MonoBehaviour {
 		iTween.MoveBy (mountain6, iTween.Hash ("islocal", true, "y", -0.07f, "time", 2.5f, "loopType", iTween.LoopType.pingPong, "easeType", iTween.EaseType.linear));
 	}
 
-	/// <summary>
-	/// Puts a finished round back to its starting state. Speed strings, score, coins, the health
-	/// bar, the blades, and the character's size, position and sprite are reset.
-	/// </summary>
 	public void HideBlood(){
 		bloodBg.SetActive(false);
 	}
@@ -121,6 +117,10 @@ public class GamePlay_Transformer : MonoBehaviour {
 		txtScore.text = score.ToString();
 	}
 
+	/// <summary>
+	/// Puts a finished round back to its starting state. Speed strings, score, coins, the health
+	/// bar, the blades, and the character's size, position and sprite are reset.
+	/// </summary>
 	public void retryGame(){
 		highScoreRibbonFallFlag = true;
 		highScoreRibbonFall.SetActive (false);
