@@ -380,7 +380,7 @@ public class GamePlay_Guillition : MonoBehaviour
     {
 
         GameObject checkPoint = transform.FindChild("BarFill/chkPoint").gameObject;
-        GameObject newCheckPoint = Instantiate(checkPoint) as GameObject;
+        GameObject newCheckPoint = Instantiate(checkPoint);
         newCheckPoint.transform.SetParent(checkPoint.transform.parent);
         newCheckPoint.GetComponent<RectTransform>().anchoredPosition3D = checkPoint.GetComponent<RectTransform>().anchoredPosition3D;
         newCheckPoint.GetComponent<RectTransform>().localScale = checkPoint.GetComponent<RectTransform>().localScale;
@@ -1478,10 +1478,10 @@ public class GamePlay_Guillition : MonoBehaviour
     {
         float fillValue = 0f;
 
-        fillValue = (float)barfillCount / (float)BarFillMoves;
+        fillValue = barfillCount / BarFillMoves;
 
         float prevHeight = Bar_enable.GetComponent<RectTransform>().sizeDelta.y;
-        float maxHeight = (float)fillValue * 153f;
+        float maxHeight = fillValue * 153f;
 
         PlayerPrefs.SetFloat("BarHeight", maxHeight);
         if (!Bar_enable.transform.FindChild("barParticle").gameObject.activeInHierarchy)

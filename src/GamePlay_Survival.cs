@@ -178,7 +178,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		GameController.instance.isGamePlay = true;
 
 		if(game==null){
-			game=(GameObject)Instantiate(Resources.Load("Prefabs/Characters/00_character_0") as GameObject);
+			game=Instantiate(Resources.Load("Prefabs/Characters/00_character_0") as GameObject);
 			game.transform.parent=mCharacter.transform;
 			game.transform.name="00_character";
 			if(GamePlayController.instance.currentcharacter == 5){
@@ -229,12 +229,12 @@ public class GamePlay_Survival : MonoBehaviour {
 		bestScore = int.Parse(GameDataManager.instance.getlevelDataField(4,"bestScore"));
 		
 		if(GameController.instance.isSoundEnabled){
-			audioGameOver_1=Resources.Load<AudioClip>("Sounds/fcfinger_cut_scream") as AudioClip;
-			audioGameOver_2=Resources.Load<AudioClip>("Sounds/soundfcfingercut") as AudioClip;
+			audioGameOver_1=Resources.Load<AudioClip>("Sounds/fcfinger_cut_scream");
+			audioGameOver_2=Resources.Load<AudioClip>("Sounds/soundfcfingercut");
 		}
 		GameObject helmet=null;
 		if(GameController.instance.isSoundEnabled && GamePlayController.instance.current_helmet_weapon>0){
-			audioHelmetCollide=Resources.Load<AudioClip>("Sounds/FSS-newmode-Collide-Helmet") as AudioClip;
+			audioHelmetCollide=Resources.Load<AudioClip>("Sounds/FSS-newmode-Collide-Helmet");
 		}
 		
 		switch (GamePlayController.instance.current_helmet_weapon){
@@ -648,7 +648,7 @@ public class GamePlay_Survival : MonoBehaviour {
 				// instead.
 				if(GameController.instance.isSoundEnabled && allowSound && characterHealth!=0){
 					if(audioFingooCut==null){
-						audioFingooCut=Resources.Load<AudioClip>("Sounds/CharacterCut/FSS-Each-Fingo-CutSound-"+GamePlayController.instance.currentcharacter) as AudioClip;
+						audioFingooCut=Resources.Load<AudioClip>("Sounds/CharacterCut/FSS-Each-Fingo-CutSound-"+GamePlayController.instance.currentcharacter);
 					}
 					GameController.instance.GetComponent<AudioSource>().PlayOneShot(audioFingooCut);
 
@@ -718,7 +718,7 @@ public class GamePlay_Survival : MonoBehaviour {
 						helmetHealth
 						);
 					
-					baseObject = (GameObject)Instantiate( Resources.Load("Prefabs/Helmets/Base") as GameObject );
+					baseObject = Instantiate( Resources.Load("Prefabs/Helmets/Base") as GameObject );
 					// Child 1 of the character is taken to be the helmet, and its first two
 					// children the halves that split apart. This depends on the order of children
 					// in the prefab hierarchy.
@@ -827,7 +827,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		// 3.
 		if(fingerNotCut){
 			if(GameController.instance.isSoundEnabled && allowSound){
-				audioFingooHappy=Resources.Load<AudioClip>("Sounds/pumpkinlaugh"+fingooSound) as AudioClip;
+				audioFingooHappy=Resources.Load<AudioClip>("Sounds/pumpkinlaugh"+fingooSound);
 				GameController.instance.GetComponent<AudioSource>().PlayOneShot(audioFingooHappy);
 			}
 			fingooSound++;
@@ -865,7 +865,7 @@ public class GamePlay_Survival : MonoBehaviour {
 		
 		if(fingerNotCut){
 			if(GameController.instance.isSoundEnabled){
-				audioFingooHappy=Resources.Load<AudioClip>("Sounds/pumpkinlaugh"+fingooSound) as AudioClip;
+				audioFingooHappy=Resources.Load<AudioClip>("Sounds/pumpkinlaugh"+fingooSound);
 				GameController.instance.GetComponent<AudioSource>().PlayOneShot(audioFingooHappy);
 			}
 			fingooSound++;

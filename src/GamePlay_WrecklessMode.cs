@@ -488,7 +488,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 		{		
 			// Moves outside the range -2.35 to 2.35 are dropped rather than clamped, so the
 			// character stays where it last was.
-			Vector3 pos=(Vector3)Camera.main.ScreenToWorldPoint((Vector3)dragInfo.pos);
+			Vector3 pos=Camera.main.ScreenToWorldPoint(dragInfo.pos);
 			if(pos.x>minPos && pos.x<maxPos)
 			{
 				mCharacter.transform.position= new Vector3(pos.x,mCharacter.transform.position.y,mCharacter.transform.position.z);
@@ -498,7 +498,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 
 	void touchUp(Vector2 pos)
 	{
-		Ray ray = GameController.instance.UICamera.ScreenPointToRay((Vector3)pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit2D hit2D = Physics2D.Raycast(ray.origin, ray.direction, 10f);
 		if (hit2D.collider != null)
 		{
@@ -516,7 +516,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	/// </summary>
 	void onTouchDownE(Vector2 pos)
 	{
-		Ray ray = GameController.instance.UICamera.ScreenPointToRay((Vector3)pos);
+		Ray ray = GameController.instance.UICamera.ScreenPointToRay(pos);
 		RaycastHit2D hit2D = Physics2D.Raycast(ray.origin, ray.direction, 10f);
 		if (hit2D.collider != null)
 		{
@@ -1321,7 +1321,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 		// The damage sprite index is the health lost. Example: max 5 and health 3 load "-2".
 		// Overhealing makes this negative, so the undamaged "-0" sprite is used instead. If a
 		// frame is missing, the one for one less damage is tried.
-		Sprite damageCharacter = Resources.Load<Sprite>("CharactersSprite/damagecharacter-"+GamePlayController.instance.currentcharacter+"-"+ ((int)(GamePlayController.instance.currenrCharacterHealth-characterHealth)));
+		Sprite damageCharacter = Resources.Load<Sprite>("CharactersSprite/damagecharacter-"+GamePlayController.instance.currentcharacter+"-"+ (GamePlayController.instance.currenrCharacterHealth-characterHealth));
 		if(GamePlayController.instance.currenrCharacterHealth-characterHealth < 0)
 		{
 			damageCharacter = Resources.Load<Sprite>("CharactersSprite/damagecharacter-"+GamePlayController.instance.currentcharacter+"-0");
@@ -1332,7 +1332,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 		}
 		else
 		{
-			damageCharacter = Resources.Load<Sprite>("CharactersSprite/damagecharacter-"+GamePlayController.instance.currentcharacter+"-"+ ((int)(GamePlayController.instance.currenrCharacterHealth-characterHealth-1)));
+			damageCharacter = Resources.Load<Sprite>("CharactersSprite/damagecharacter-"+GamePlayController.instance.currentcharacter+"-"+ (GamePlayController.instance.currenrCharacterHealth-characterHealth-1));
 			if(damageCharacter != null)
 			spriteRendererCharacter.sprite = damageCharacter;
 		}
