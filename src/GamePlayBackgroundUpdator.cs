@@ -11,9 +11,7 @@ public class GamePlayBackgroundUpdator : MonoBehaviour {
 
 		int backgroundid = 0;
 		// If LevelNo does not parse, backgroundid stays 0 and is clamped to 1.
-		bool isIntoConversion = int.TryParse(Constants.LevelNo,out level);
-
-		if (isIntoConversion) {
+		if (int.TryParse(Constants.LevelNo,out level)) {
 			// Ten levels per background, for example level 25 gives 3, and 40 and up clamp to 5.
 			backgroundid = (level / 10) + 1;
 		}

@@ -1196,8 +1196,7 @@ public class GamePlay_Guillition : MonoBehaviour
             coinsToGive = Mathf.RoundToInt(5 * barCoinMultiplier + 0.001f);
             StartCoroutine("coinBlast", coinsToGive);
             yield return new WaitForSeconds(3f);
-            string multiplierText = (1f + successCount * 0.1f).ToString() + "X";
-            txt2XCoins.text = multiplierText;
+            txt2XCoins.text = (1f + successCount * 0.1f).ToString() + "X";
             transform.FindChild("TopContainer/img_Coins/txt2X/shine").gameObject.SetActive(true);
             yield return new WaitForSeconds(1f);
             transform.FindChild("TopContainer/img_Coins/txt2X/shine").gameObject.SetActive(false);
