@@ -292,8 +292,8 @@ public class GamePlay_BeaKiller : MonoBehaviour
 
     void instructionShow()
     {
-        GameObject goTo = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Help_BeaKiller");
-        GameController.instance.PushWindow(goTo);
+        GameObject helpWindow = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Help_BeaKiller");
+        GameController.instance.PushWindow(helpWindow);
     }
 
     IEnumerator DisplayStart()
@@ -433,8 +433,8 @@ public class GamePlay_BeaKiller : MonoBehaviour
 
     private void showPauseDialog()
     {
-        GameObject goTo = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
-        GameController.instance.PushWindow(goTo);
+        GameObject pauseWindow = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
+        GameController.instance.PushWindow(pauseWindow);
     }
 
     IEnumerator enableClick()
@@ -733,10 +733,10 @@ public class GamePlay_BeaKiller : MonoBehaviour
     {
         if (GameObject.Find("gameOver_Ios") == null)
         {
-            GameObject goTo = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
-            GameController.instance.PushWindow(goTo);
-            goTo.GetComponent<RectTransform>().SetSiblingIndex(0);
-            goTo.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();
+            GameObject gameOverWindow = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
+            GameController.instance.PushWindow(gameOverWindow);
+            gameOverWindow.GetComponent<RectTransform>().SetSiblingIndex(0);
+            gameOverWindow.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();
         }
     }
 

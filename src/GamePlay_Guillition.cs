@@ -392,8 +392,8 @@ public class GamePlay_Guillition : MonoBehaviour
         if (GameController.instance.isTouchAvailable && allowTouch)
         {
             GameController.instance.DisableTouchForDelay(1.5f, true);
-            GameObject _tutPage = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Select-Blade");
-            GameController.instance.PushWindow(_tutPage);
+            GameObject _selectBlade = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Select-Blade");
+            GameController.instance.PushWindow(_selectBlade);
         }
 
     }
@@ -787,8 +787,8 @@ public class GamePlay_Guillition : MonoBehaviour
     {
         if (!blood.activeInHierarchy)
         {
-            GameObject _tutPage = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
-            GameController.instance.PushWindow(_tutPage);
+            GameObject _pauseDialog = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
+            GameController.instance.PushWindow(_pauseDialog);
         }
     }
     #endregion

@@ -426,8 +426,8 @@ public class GamePlay_RapidForce : MonoBehaviour {
 	void showPauseDialog(){
 		// No pause dialog opens once the game-over blood screen is showing.
 		if (!bloodBg.activeInHierarchy) {
-			GameObject dialogPlay = GameController.instance.SpawnUIWindowFromResources ("Prefabs/UI/Pause");
-			GameController.instance.PushWindow (dialogPlay);
+			GameObject dialogPause = GameController.instance.SpawnUIWindowFromResources ("Prefabs/UI/Pause");
+			GameController.instance.PushWindow (dialogPause);
 		}
 	}
 

@@ -371,16 +371,16 @@ public class GamePlay_Saw : MonoBehaviour
 	}
 	
 	public void showgameOverScreen(){
-		GameObject levelCompleted = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
-		levelCompleted.transform.SetSiblingIndex(0);
-		GameController.instance.PushWindow(levelCompleted);
+		GameObject gameOverWindow = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
+		gameOverWindow.transform.SetSiblingIndex(0);
+		GameController.instance.PushWindow(gameOverWindow);
 	}
 
 	private void showPauseDialog(){
 		
 		 if(blood.activeInHierarchy == false){
-			GameObject levelCompleted = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
-			GameController.instance.PushWindow(levelCompleted);
+			GameObject pauseWindow = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
+			GameController.instance.PushWindow(pauseWindow);
 		 }
 	}
 	

@@ -406,8 +406,8 @@ public class GamePlay_Transformer : MonoBehaviour {
 	/// checkAnimationStarted is set back. Every touch on the character enables dragging.
 	/// </summary>
 	void onTouchDownE (Vector2 pos) {
-		Ray touchpos1 = GameController.instance.UICamera.ScreenPointToRay (pos);
-		RaycastHit2D hit = Physics2D.Raycast(touchpos1.origin, touchpos1.direction, 10f);
+		Ray touchRay = GameController.instance.UICamera.ScreenPointToRay (pos);
+		RaycastHit2D hit = Physics2D.Raycast(touchRay.origin, touchRay.direction, 10f);
 		if (hit.collider != null) {
 			if(hit.transform.name.Contains("00_character") && allowTouch  && !GameController.instance.isGamePaused){
 				if(checkAnimationStarted){
@@ -444,8 +444,8 @@ public class GamePlay_Transformer : MonoBehaviour {
 	/// Dragging ends only when the finger lifts over the character itself.
 	/// </summary>
 	void touchUp (Vector2 pos) {
-		Ray touchpos11 = GameController.instance.UICamera.ScreenPointToRay (pos);
-		RaycastHit2D hit = Physics2D.Raycast(touchpos11.origin, touchpos11.direction, 10f);
+		Ray touchRay = GameController.instance.UICamera.ScreenPointToRay (pos);
+		RaycastHit2D hit = Physics2D.Raycast(touchRay.origin, touchRay.direction, 10f);
 
 		if (hit.collider != null) {
 			if(hit.transform.name.Contains("00_character")){
