@@ -77,7 +77,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 
 	/// <summary>
 	/// Random.Range with int bounds excludes the upper bound, so R_No1 is 3 or 4, R_No2 7 or 8,
-	/// R_No3 11 or 12. R_No4 is never read in the shown code. retryGame rolls these again for each
+	/// R_No3 11 or 12. R_No4 is never read. retryGame rolls these again for each
 	/// run.
 	/// </summary>
 	private int R_No1;
