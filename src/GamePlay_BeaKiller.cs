@@ -195,11 +195,6 @@ public class GamePlay_BeaKiller : MonoBehaviour
 
 
     /// <summary>
-    /// Puts every per-round value back to its start, including fresh speed-tier limits. It does not
-    /// reset checkAnimationStarted or countCountDown, which the round-end path and startBladeFall
-    /// already reset.
-    /// </summary>
-    /// <summary>
     /// A revive (Rescue): the round starts again as on retry, keeping the score reached.
     /// </summary>
     public void RescueGame()
@@ -210,6 +205,11 @@ public class GamePlay_BeaKiller : MonoBehaviour
         txtScore.text = score.ToString();
     }
 
+    /// <summary>
+    /// Puts every per-round value back to its start, including fresh speed-tier limits. It does not
+    /// reset checkAnimationStarted or countCountDown, which the round-end path and startBladeFall
+    /// already reset.
+    /// </summary>
     public void retryGame()
     {
         Constants.BAKBSpeedMin = "0.45";
@@ -292,8 +292,8 @@ public class GamePlay_BeaKiller : MonoBehaviour
 
     void instructionShow()
     {
-        GameObject goTo = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Help_BeaKiller");
-        GameController.instance.PushWindow(goTo);
+        GameObject helpWindow = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Help_BeaKiller");
+        GameController.instance.PushWindow(helpWindow);
     }
 
     IEnumerator DisplayStart()
@@ -433,8 +433,8 @@ public class GamePlay_BeaKiller : MonoBehaviour
 
     private void showPauseDialog()
     {
-        GameObject goTo = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
-        GameController.instance.PushWindow(goTo);
+        GameObject pauseWindow = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
+        GameController.instance.PushWindow(pauseWindow);
     }
 
     IEnumerator enableClick()
@@ -733,10 +733,10 @@ public class GamePlay_BeaKiller : MonoBehaviour
     {
         if (GameObject.Find("gameOver_Ios") == null)
         {
-            GameObject goTo = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
-            GameController.instance.PushWindow(goTo);
-            goTo.GetComponent<RectTransform>().SetSiblingIndex(0);
-            goTo.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();
+            GameObject gameOverWindow = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/gameOver_Ios");
+            GameController.instance.PushWindow(gameOverWindow);
+            gameOverWindow.GetComponent<RectTransform>().SetSiblingIndex(0);
+            gameOverWindow.GetComponent<gameOver>().txtCoins.text = animationCoins.ToString();
         }
     }
 

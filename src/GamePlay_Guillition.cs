@@ -380,7 +380,7 @@ public class GamePlay_Guillition : MonoBehaviour
     {
 
         GameObject checkPoint = transform.FindChild("BarFill/chkPoint").gameObject;
-        GameObject newCheckPoint = Instantiate(checkPoint) as GameObject;
+        GameObject newCheckPoint = Instantiate(checkPoint);
         newCheckPoint.transform.SetParent(checkPoint.transform.parent);
         newCheckPoint.GetComponent<RectTransform>().anchoredPosition3D = checkPoint.GetComponent<RectTransform>().anchoredPosition3D;
         newCheckPoint.GetComponent<RectTransform>().localScale = checkPoint.GetComponent<RectTransform>().localScale;
@@ -392,8 +392,8 @@ public class GamePlay_Guillition : MonoBehaviour
         if (GameController.instance.isTouchAvailable && allowTouch)
         {
             GameController.instance.DisableTouchForDelay(1.5f, true);
-            GameObject _tutPage = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Select-Blade");
-            GameController.instance.PushWindow(_tutPage);
+            GameObject _selectBlade = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Select-Blade");
+            GameController.instance.PushWindow(_selectBlade);
         }
 
     }
@@ -632,10 +632,6 @@ public class GamePlay_Guillition : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Resets run state for a new round on this board. UnlockBladeId is zeroed here; OpenGift and
-    /// StartGetReady read it again from GameDataManager.
-    /// </summary>
     public void HideBlood()
     {
         blood.SetActive(false);
@@ -652,6 +648,10 @@ public class GamePlay_Guillition : MonoBehaviour
         txtScore.text = score.ToString();
     }
 
+    /// <summary>
+    /// Resets run state for a new round on this board. UnlockBladeId is zeroed here; OpenGift and
+    /// StartGetReady read it again from GameDataManager.
+    /// </summary>
     public void retryGame()
     {
         iTween.Stop(imgBlade);
@@ -787,8 +787,8 @@ public class GamePlay_Guillition : MonoBehaviour
     {
         if (!blood.activeInHierarchy)
         {
-            GameObject _tutPage = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
-            GameController.instance.PushWindow(_tutPage);
+            GameObject _pauseDialog = GameController.instance.SpawnUIWindowFromResources("Prefabs/UI/Pause");
+            GameController.instance.PushWindow(_pauseDialog);
         }
     }
     #endregion
@@ -1196,8 +1196,7 @@ public class GamePlay_Guillition : MonoBehaviour
             coinsToGive = Mathf.RoundToInt(5 * barCoinMultiplier + 0.001f);
             StartCoroutine("coinBlast", coinsToGive);
             yield return new WaitForSeconds(3f);
-            string multiplierText = (1f + successCount * 0.1f).ToString() + "X";
-            txt2XCoins.text = multiplierText;
+            txt2XCoins.text = (1f + successCount * 0.1f).ToString() + "X";
             transform.FindChild("TopContainer/img_Coins/txt2X/shine").gameObject.SetActive(true);
             yield return new WaitForSeconds(1f);
             transform.FindChild("TopContainer/img_Coins/txt2X/shine").gameObject.SetActive(false);
@@ -1478,10 +1477,10 @@ public class GamePlay_Guillition : MonoBehaviour
     {
         float fillValue = 0f;
 
-        fillValue = (float)barfillCount / (float)BarFillMoves;
+        fillValue = barfillCount / BarFillMoves;
 
         float prevHeight = Bar_enable.GetComponent<RectTransform>().sizeDelta.y;
-        float maxHeight = (float)fillValue * 153f;
+        float maxHeight = fillValue * 153f;
 
         PlayerPrefs.SetFloat("BarHeight", maxHeight);
         if (!Bar_enable.transform.FindChild("barParticle").gameObject.activeInHierarchy)
