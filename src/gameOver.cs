@@ -287,7 +287,7 @@ public class gameOver : MonoBehaviour {
 				// Leaderboard index per mode: Guillotine 1, Saw 2, Wreckless 3, Survival 4,
 				// RapidForce 5, Transformer 6, BeaKiller 7. Scores of 0 are never submitted.
 				Leaderboard_ID = GameDataManager.GetLeaderboard_MarketPlaceId(1);
-				PlayGameServices.submitScore (Leaderboard_ID, (long)Score, string.Empty);
+				PlayGameServices.submitScore (Leaderboard_ID, Score, string.Empty);
 			}
 			break;
 
@@ -301,7 +301,7 @@ public class gameOver : MonoBehaviour {
 			if(Score>0)
 			{
 				Leaderboard_ID = GameDataManager.GetLeaderboard_MarketPlaceId(2);
-				PlayGameServices.submitScore (Leaderboard_ID, (long)Score, string.Empty);
+				PlayGameServices.submitScore (Leaderboard_ID, Score, string.Empty);
 			}
 			break;
 			//Third Mode
@@ -316,7 +316,7 @@ public class gameOver : MonoBehaviour {
 			if(Score>0)
 			{
 				Leaderboard_ID = GameDataManager.GetLeaderboard_MarketPlaceId(4);
-				PlayGameServices.submitScore (Leaderboard_ID, (long)Score, string.Empty);
+				PlayGameServices.submitScore (Leaderboard_ID, Score, string.Empty);
 			}
 			break;
 			//fourth mode
@@ -329,7 +329,7 @@ public class gameOver : MonoBehaviour {
 			if(Score>0)
 			{
 				Leaderboard_ID = GameDataManager.GetLeaderboard_MarketPlaceId(5);
-				PlayGameServices.submitScore (Leaderboard_ID, (long)Score, string.Empty);
+				PlayGameServices.submitScore (Leaderboard_ID, Score, string.Empty);
 			}
 			break;
 			//fifth mode
@@ -342,7 +342,7 @@ public class gameOver : MonoBehaviour {
 			if(Score>0)
 			{
 				Leaderboard_ID = GameDataManager.GetLeaderboard_MarketPlaceId(6);
-				PlayGameServices.submitScore (Leaderboard_ID, (long)Score, string.Empty);
+				PlayGameServices.submitScore (Leaderboard_ID, Score, string.Empty);
 			}
 			break;
 			//Sixth mode
@@ -355,7 +355,7 @@ public class gameOver : MonoBehaviour {
 			if(Score>0)
 			{
 				Leaderboard_ID = GameDataManager.GetLeaderboard_MarketPlaceId(7);
-				PlayGameServices.submitScore (Leaderboard_ID, (long)Score, string.Empty);
+				PlayGameServices.submitScore (Leaderboard_ID, Score, string.Empty);
 			}
 			break;
 			//Seventh mode
@@ -368,7 +368,7 @@ public class gameOver : MonoBehaviour {
 			if(Score>0)
 			{
 				Leaderboard_ID = GameDataManager.GetLeaderboard_MarketPlaceId(3);
-				PlayGameServices.submitScore (Leaderboard_ID, (long)Score, string.Empty);
+				PlayGameServices.submitScore (Leaderboard_ID, Score, string.Empty);
 			}
 			break;
 		}
