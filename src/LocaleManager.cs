@@ -72,7 +72,7 @@ public class LocaleManager : MonoBehaviour {
 		int localeIndex = (int)locale;
 		// Saved on every change, so the startup load in Awake also writes the pref back.
 		PlayerPrefs.SetInt("LastSelectedLanguage", localeIndex);
-		currentLocale = (Locales)localeIndex;
+		currentLocale = locale;
 		if(MainScreen.instance != null)
 		{
 		  // Upper-cased, so ZHtr loads "Flags/ZHTR".
@@ -80,7 +80,7 @@ public class LocaleManager : MonoBehaviour {
 		}
 		// Matched by name because the enum values are scales. Casting would turn EN (index 1) into
 		// 1 instead of 100.
-		currentLocaleScale = (LocaleTextScales)((int)Enum.Parse(typeof(LocaleTextScales),locale.ToString()));
+		currentLocaleScale = (LocaleTextScales)Enum.Parse(typeof(LocaleTextScales),locale.ToString());
 		// Needs a text asset at "Locales/Strings-<CODE>", e.g. "Locales/Strings-RU". If it is
 		// absent, the load returns null and this throws before listeners are told.
 		xDocLocale = XDocument.Parse(Resources.Load("Locales/Strings-"+ locale.ToString().ToUpper()).ToString());
