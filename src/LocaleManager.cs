@@ -50,7 +50,7 @@ public class LocaleManager : MonoBehaviour {
 		instance = GetComponent<LocaleManager>();
 		int _currentLocale = PlayerPrefs.GetInt("LastSelectedLanguage", -1);
 		// -1 means nothing was saved yet, and index 1 is EN.
-		currentLocale = (Locales)((_currentLocale == -1 ) ? 1 : _currentLocale);
+		currentLocale = (_currentLocale == -1 ) ? Locales.EN : (Locales)_currentLocale;
 		// Runs before totalLanguage is set; ChangeLocale does not read it.
 		ChangeLocale(currentLocale);
 		totalLanguage = Enum.GetNames(typeof(Locales)).Length;
