@@ -664,7 +664,7 @@ public class GameDataManager : MonoBehaviour {
 
         XDocument xdoc_lbManager = XDocument.Parse(Resources.Load("Xmls/Data_xml/leaderBoardManager").ToString());
 
-        leaderboardId = xdoc_lbManager.Descendants("leaderboard").Where(levelIndex => int.Parse(levelIndex.Attribute("id").Value.ToString()) == LeaderboardId).First().Attribute(recordtypeval).Value;
+        leaderboardId = xdoc_lbManager.Descendants("leaderboard").Where(levelIndex => int.Parse(levelIndex.Attribute("id").Value) == LeaderboardId).First().Attribute(recordtypeval).Value;
 
         xdoc_lbManager = null;
 
@@ -682,7 +682,7 @@ public class GameDataManager : MonoBehaviour {
 
         XDocument xdoc_lbManager = XDocument.Parse(Resources.Load("Xmls/Data_xml/leaderBoardManager").ToString());
 
-        leaderboardId = xdoc_lbManager.Descendants("leaderboard").Where(levelIndex => levelIndex.Attribute(IDS).Value.ToString() == MarketPlaceID).First().Attribute("id").Value;
+        leaderboardId = xdoc_lbManager.Descendants("leaderboard").Where(levelIndex => levelIndex.Attribute(IDS).Value == MarketPlaceID).First().Attribute("id").Value;
         int Id = 0;
         if(leaderboardId!=null)
             Id =int.Parse(leaderboardId);
