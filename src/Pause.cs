@@ -105,25 +105,25 @@ public class Pause : MonoBehaviour {
                     // Pop before push keeps the screen stack holding one entry for the outgoing
                     // screen and one for MainMenu.
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
-                    GameObject panel1 = GameObject.Find("GUI_Guillotine");
+                    GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
+                    GameObject modeScreen = GameObject.Find("GUI_Guillotine");
                     GameController.instance.PushScreen("Prefabs/MainScreen");
                     // The old screen moves to x = -6.7 while the menu comes in from x = 6.7, so
                     // over 0.01 s the menu replaces it from the right.
-                    iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveTo(modeScreen, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     // MoveFrom places the menu at x = 6.7 at once and tweens it back to its
                     // spawned position.
-                    iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveFrom(mainScreen, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     GameController.instance.DespawnUIScreen(GameObject.Find("GUI_Guillotine").transform);
                 } else {
 
                     if (GameObject.Find("GamePlay_Guillition") != null) {
                         GameController.instance.PopScreeen();
-                        GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
-                        GameObject panel1 = GameObject.Find("GamePlay_Guillition");
+                        GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
+                        GameObject modeScreen = GameObject.Find("GamePlay_Guillition");
                         GameController.instance.PushScreen("Prefabs/MainScreen");
-                        iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
-                        iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                        iTween.MoveTo(modeScreen, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                        iTween.MoveFrom(mainScreen, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                     }
                     // Runs even when the Find above returned null; a missing screen object throws
                     // here.
@@ -134,11 +134,11 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_Saw") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
-                    GameObject panel1 = GameObject.Find("GamePlay_Saw");
+                    GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
+                    GameObject modeScreen = GameObject.Find("GamePlay_Saw");
                     GameController.instance.PushScreen("Prefabs/MainScreen");
-                    iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
-                    iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveTo(modeScreen, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveFrom(mainScreen, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
                 // Despawned right after the tween starts; the 0.01 s tween has no time to show
                 // before the screen goes.
@@ -148,11 +148,11 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_Survival") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
-                    GameObject panel1 = GameObject.Find("GamePlay_Survival");
+                    GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
+                    GameObject modeScreen = GameObject.Find("GamePlay_Survival");
                     GameController.instance.PushScreen("Prefabs/MainScreen");
-                    iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
-                    iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveTo(modeScreen, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveFrom(mainScreen, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
                 GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_Survival").transform);
 
@@ -161,11 +161,11 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_RapidForce") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
-                    GameObject panel1 = GameObject.Find("GamePlay_RapidForce");
+                    GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
+                    GameObject modeScreen = GameObject.Find("GamePlay_RapidForce");
                     GameController.instance.PushScreen("Prefabs/MainScreen");
-                    iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
-                    iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveTo(modeScreen, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveFrom(mainScreen, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
                 GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_RapidForce").transform);
 
@@ -174,11 +174,11 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_Transformer") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
-                    GameObject panel1 = GameObject.Find("GamePlay_Transformer");
+                    GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
+                    GameObject modeScreen = GameObject.Find("GamePlay_Transformer");
                     GameController.instance.PushScreen("Prefabs/MainScreen");
-                    iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
-                    iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveTo(modeScreen, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveFrom(mainScreen, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
                 GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_Transformer").transform);
 
@@ -186,11 +186,11 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_BeaKiller") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
-                    GameObject panel1 = GameObject.Find("GamePlay_BeaKiller");
+                    GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
+                    GameObject modeScreen = GameObject.Find("GamePlay_BeaKiller");
                     GameController.instance.PushScreen("Prefabs/MainScreen");
-                    iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
-                    iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveTo(modeScreen, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveFrom(mainScreen, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
                 GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_BeaKiller").transform);
 
@@ -198,11 +198,11 @@ public class Pause : MonoBehaviour {
 
                 if (GameObject.Find("GamePlay_WrecklessMode") != null) {
                     GameController.instance.PopScreeen();
-                    GameObject panel2 = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
-                    GameObject panel1 = GameObject.Find("GamePlay_WrecklessMode");
+                    GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
+                    GameObject modeScreen = GameObject.Find("GamePlay_WrecklessMode");
                     GameController.instance.PushScreen("Prefabs/MainScreen");
-                    iTween.MoveTo(panel1, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
-                    iTween.MoveFrom(panel2, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveTo(modeScreen, iTween.Hash("x", -6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
+                    iTween.MoveFrom(mainScreen, iTween.Hash("x", 6.7f, "time", 0.01f, "easeType", iTween.EaseType.easeInBack, "ignoretimescale", true));
                 }
                 GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_WrecklessMode").transform);
 
