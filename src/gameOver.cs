@@ -412,11 +412,11 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GUI_Guillotine") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainMeunscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
-					GameObject otherMeuscreen = GameObject.Find("GUI_Guillotine");
+					GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
+					GameObject modeScreen = GameObject.Find("GUI_Guillotine");
 					GameController.instance.PushScreen("Prefabs/MainScreen");
-					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
-					iTween.MoveFrom(mainMeunscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveTo(modeScreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveFrom(mainScreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					GameController.instance.DespawnUIScreen(GameObject.Find("GUI_Guillotine").transform);
 				}
 				else
@@ -424,11 +424,11 @@ public class gameOver : MonoBehaviour {
 					if(GameObject.Find("GamePlay_Guillition") != null)
 					{
 						GameController.instance.PopScreeen();
-						GameObject mainMeunscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
-						GameObject otherMeuscreen = GameObject.Find("GamePlay_Guillition");
+						GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
+						GameObject modeScreen = GameObject.Find("GamePlay_Guillition");
 						GameController.instance.PushScreen("Prefabs/MainScreen");
-						iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
-						iTween.MoveFrom(mainMeunscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+						iTween.MoveTo(modeScreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+						iTween.MoveFrom(mainScreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 					}
 					GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_Guillition").transform);
 				}
@@ -438,11 +438,11 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_Saw") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
-					GameObject otherMeuscreen = GameObject.Find("GamePlay_Saw");
+					GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
+					GameObject modeScreen = GameObject.Find("GamePlay_Saw");
 					GameController.instance.PushScreen("Prefabs/MainScreen");
-					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
-					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveTo(modeScreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveFrom(mainScreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
 				GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_Saw").transform);
 			}
@@ -451,11 +451,11 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_Survival") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
-					GameObject otherMeuscreen = GameObject.Find("GamePlay_Survival");
+					GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
+					GameObject modeScreen = GameObject.Find("GamePlay_Survival");
 					GameController.instance.PushScreen("Prefabs/MainScreen");
-					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
-					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveTo(modeScreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveFrom(mainScreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
 				GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_Survival").transform);
 			}
@@ -464,11 +464,11 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_RapidForce") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
-					GameObject otherMeuscreen = GameObject.Find("GamePlay_RapidForce");
+					GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
+					GameObject modeScreen = GameObject.Find("GamePlay_RapidForce");
 					GameController.instance.PushScreen("Prefabs/MainScreen");
-					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
-					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveTo(modeScreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveFrom(mainScreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
 				GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_RapidForce").transform);
 			}
@@ -477,11 +477,11 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_Transformer") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
-					GameObject otherMeuscreen = GameObject.Find("GamePlay_Transformer");
+					GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
+					GameObject modeScreen = GameObject.Find("GamePlay_Transformer");
 					GameController.instance.PushScreen("Prefabs/MainScreen");
-					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
-					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveTo(modeScreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveFrom(mainScreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
 				GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_Transformer").transform);
 			}
@@ -490,11 +490,11 @@ public class gameOver : MonoBehaviour {
 				if(GameObject.Find("GamePlay_BeaKiller") != null)
 				{
 					GameController.instance.PopScreeen();
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
-					GameObject otherMeuscreen = GameObject.Find("GamePlay_BeaKiller");
+					GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
+					GameObject modeScreen = GameObject.Find("GamePlay_BeaKiller");
 					GameController.instance.PushScreen("Prefabs/MainScreen");
-					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
-					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveTo(modeScreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveFrom(mainScreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
 				GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_BeaKiller").transform);
 			}
@@ -502,11 +502,11 @@ public class gameOver : MonoBehaviour {
 			{
 				if(GameObject.Find("GamePlay_WrecklessMode") != null)
 				{
-					GameObject mainModscreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
-					GameObject otherMeuscreen = GameObject.Find("GamePlay_WrecklessMode");
+					GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen",true);
+					GameObject modeScreen = GameObject.Find("GamePlay_WrecklessMode");
 					GameController.instance.PushScreen("Prefabs/MainScreen");
-					iTween.MoveTo(otherMeuscreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
-					iTween.MoveFrom(mainModscreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveTo(modeScreen,iTween.Hash("x",-6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
+					iTween.MoveFrom(mainScreen,iTween.Hash("x",6.7f,"time",0.01f,"easeType",iTween.EaseType.easeInBack,"ignoretimescale",true));
 				}
 				GameController.instance.DespawnUIScreen(GameObject.Find("GamePlay_WrecklessMode").transform);
 			}
