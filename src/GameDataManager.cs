@@ -358,8 +358,8 @@ public class GameDataManager : MonoBehaviour {
     public int GetGameDataField(string Field, int id, string AttributeName)
     {
         string value = xdoc_gameData.Descendants(Field).Where(x => int.Parse(x.Attribute("id").Value) == id).Attributes(AttributeName).FirstOrDefault().Value;
-        int aa;
-        bool isInt = int.TryParse(value, out aa);
+        int parsed;
+        bool isInt = int.TryParse(value, out parsed);
 
         if (isInt == true)
             return int.Parse(value);
