@@ -60,9 +60,6 @@ public class Messaging : MonoBehaviour
         Debug.LogError("exce push : OnTokenReceived Called");
         if (!string.IsNullOrEmpty(token.Token))
         {
-#pragma warning disable CS0219 // The variable 'tokenText' is assigned but its value is never used
-            string tokenText = token.Token;
-#pragma warning restore CS0219 // The variable 'tokenText' is assigned but its value is never used
         }
     }
 
