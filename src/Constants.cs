@@ -3,6 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The game's shared settings, state, texts and rules, read by both code generations.
+/// Where no script tells a value, the plainest one is taken and a short comment says so.
 /// </summary>
 public class Constants
 {
@@ -78,23 +79,25 @@ public class Constants
 	public static string WBSpeedMin = "0.55";
 	public static string WBSpeedMax = "0.65";
 
-	// Pause in seconds between a blade's return and the next fall; shorter for Rapid Fire.
+	// Pause in seconds between a blade's return and the next fall; plain half a second, shorter
+	// for Rapid Fire as its name says.
 	public static float survival_dealy = 0.5f;
 	public static float rapid_fireDelay = 0.25f;
 	public static float transformerDealy = 0.5f;
 	public static float beakiller_dealy = 0.5f;
 
-	// Coin prices of modes 5, 6 and 7 (shown as "#,###0 Coins Required").
+	// Coin prices of modes 5, 6 and 7 (shown as "#,###0 Coins Required"); plain round values
+	// between the free rewards (7,500 to 20,000) and the smallest coin pack (100,000).
 	public static int rapidForce_Value = 50000;
 	public static int transformer_value = 75000;
 	public static int be_a_killer_value = 100000;
 
 	// Scores that unlock modes (shown as "N+"): Guillotine or Saw unlocks Saw and Wreckless,
-	// Wreckless unlocks Survival.
+	// Wreckless unlocks Survival. Plain round values against calculateScore below.
 	public static int unlockSawModeScore = 5000;
 	public static int unlockWrecklessModeScore = 10000;
 	public static int unlockFingooMode = 5000;
-	// A second chance by video is offered once the score is above these.
+	// A second chance by video is offered once the score is above these; plain 1000 for all.
 	public static int GuillitoneVideoScore = 1000;
 	public static int SawVideoScore = 1000;
 	public static int WrecklessVideoScore = 1000;
