@@ -547,8 +547,7 @@ public class s_FBInviteFriend : MonoBehaviour {
                     FBData.transform.FindChild("FBLevelFRImg").renderer.material.mainTexture = FD.UserPhoto;
                     FBData.transform.FindChild("FBLevelFRImg").gameObject.SetActive(true);
                 }
-                // All rows come in with SendInvite 0, so every row starts unselected as 1? No: 0
-                // maps to SendInvite 1, so every row starts selected.
+                // All rows come in with SendInvite 0, which maps to 1: every row starts selected.
                 if (FD.SendInvite == 0)
                 {
                     SendInvite = 1;
