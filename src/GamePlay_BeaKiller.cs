@@ -130,8 +130,8 @@ public class GamePlay_BeaKiller : MonoBehaviour
     private GameObject game;
     private int countCountDown = 0;
     private GameObject baseObject;
-    private GameObject game1;
-    private GameObject game2;
+    private GameObject helmetLeftHalf;
+    private GameObject helmetRightHalf;
 
 
     /// <summary>
@@ -694,11 +694,11 @@ public class GamePlay_BeaKiller : MonoBehaviour
     IEnumerator deactivateHelmet() {
         yield return new WaitForSeconds(0.8f);
         baseObject.GetComponent<BoxCollider>().material = null;
-        game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50, 0, 0));;
-        game2.GetComponent<Rigidbody>().AddForce(new Vector3(50, 0, 0));;
+        helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50, 0, 0));;
+        helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50, 0, 0));;
         yield return new WaitForSeconds(0.5f);
-        game1.SetActive(false);
-        game2.SetActive(false);
+        helmetLeftHalf.SetActive(false);
+        helmetRightHalf.SetActive(false);
         Destroy(GameObject.Find("Base"));
         mCharacter.transform.GetChild(1).gameObject.SetActive(false);
         transform.FindChild("HelmetProgressBar").gameObject.SetActive(false);

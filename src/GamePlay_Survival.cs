@@ -21,7 +21,7 @@ public class GamePlay_Survival : MonoBehaviour {
 	float dimensionY,reducePercent,minPos=-2.25f,maxPos=2.25f,countDownTime=0.5f,playTime;
 	public float originalBladePosition, bladeFallY, bladeStopDown;
 	float bladeSpeed=1, bladeYPosition,GoAnimRandomDelay_Min, GoAnimRandomDelay_Max=3f;
-	GameObject blade,game,baseObject,game1,game2;
+	GameObject blade,game,baseObject,helmetLeftHalf,helmetRightHalf;
 	public bool isSuperStarMode;
 
 	public GameObject mCharacter;
@@ -722,22 +722,22 @@ public class GamePlay_Survival : MonoBehaviour {
 					// Child 1 of the character is taken to be the helmet, and its first two
 					// children the halves that split apart. This depends on the order of children
 					// in the prefab hierarchy.
-					game1 = mCharacter.transform.GetChild(1).GetChild(0).gameObject;
-					game2 = mCharacter.transform.GetChild(1).GetChild(1).gameObject;
+					helmetLeftHalf = mCharacter.transform.GetChild(1).GetChild(0).gameObject;
+					helmetRightHalf = mCharacter.transform.GetChild(1).GetChild(1).gameObject;
 					baseObject.transform.position=new Vector3(baseObject.transform.position.x,-4.06f,GameObject.Find("img-Character").transform.GetChild(1).position.z);
 					mCharacter.transform.GetChild (1).GetComponent<Renderer> ().enabled = false;
 					
-					game1.SetActive(true);
-					game2.SetActive(true);
+					helmetLeftHalf.SetActive(true);
+					helmetRightHalf.SetActive(true);
 					
-					game1.GetComponent<Rigidbody>().useGravity = true;
-					game2.GetComponent<Rigidbody>().useGravity = true;
+					helmetLeftHalf.GetComponent<Rigidbody>().useGravity = true;
+					helmetRightHalf.GetComponent<Rigidbody>().useGravity = true;
 					
-					game1.GetComponent<Rigidbody>().isKinematic = false;
-					game2.GetComponent<Rigidbody>().isKinematic = false;
+					helmetLeftHalf.GetComponent<Rigidbody>().isKinematic = false;
+					helmetRightHalf.GetComponent<Rigidbody>().isKinematic = false;
 					
-					game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50,0,0));
-					game2.GetComponent<Rigidbody>().AddForce(new Vector3(50,0,0));
+					helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50,0,0));
+					helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50,0,0));
 					StartCoroutine("deactivateHelmet");
 				}
 				if(GameController.instance.isSoundEnabled && allowSound){
@@ -758,11 +758,11 @@ public class GamePlay_Survival : MonoBehaviour {
 	IEnumerator deactivateHelmet(){
 		yield return new WaitForSeconds(0.8f);
 		baseObject.GetComponent<BoxCollider> ().material = null; 
-		game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50,0,0));
-		game2.GetComponent<Rigidbody>().AddForce(new Vector3(50,0,0));
+		helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50,0,0));
+		helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50,0,0));
 		yield return new WaitForSeconds(0.5f);
-		game1.SetActive(false);
-		game2.SetActive(false);
+		helmetLeftHalf.SetActive(false);
+		helmetRightHalf.SetActive(false);
 		Destroy(baseObject);
 		mCharacter.transform.GetChild(1).gameObject.SetActive(false);
 		GameObject.Find("HelmetProgressBar").transform.gameObject.SetActive(false);

@@ -51,7 +51,7 @@ public class GamePlay_Transformer : MonoBehaviour {
     string helmetName;
 	GameObject game;
 	int countCountDown;
-	GameObject baseObject, game1, game2;
+	GameObject baseObject, helmetLeftHalf, helmetRightHalf;
 	float minPos = -2.25f;
 	float maxPos = 2.25f;
 	float countDownTime = 0.5f;
@@ -716,18 +716,18 @@ public class GamePlay_Transformer : MonoBehaviour {
                     reduceHelmetHelath.dimensions = new Vector2(reduceHelmetHelath.dimensions.x, helmetHealth);
 
                     baseObject = (GameObject)Instantiate(Resources.Load("Prefabs/Helmets/Base"));
-                    game1 = mCharacter.transform.GetChild(1).GetChild(0).gameObject;
-                    game2 = mCharacter.transform.GetChild(1).GetChild(1).gameObject;
+                    helmetLeftHalf = mCharacter.transform.GetChild(1).GetChild(0).gameObject;
+                    helmetRightHalf = mCharacter.transform.GetChild(1).GetChild(1).gameObject;
                     baseObject.transform.position = new Vector3(baseObject.transform.position.x, -4.06f, GameObject.Find("img-Character").transform.GetChild(1).position.z);
                     mCharacter.transform.GetChild(1).GetComponent<Renderer>().enabled = false;
-                    game1.SetActive(true);
-                    game2.SetActive(true);
-                    game1.GetComponent<Rigidbody>().useGravity = true;
-                    game2.GetComponent<Rigidbody>().useGravity = true;
-                    game1.GetComponent<Rigidbody>().isKinematic = false;
-                    game2.GetComponent<Rigidbody>().isKinematic = false;
-                    game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50, 0, 0));
-                    game2.GetComponent<Rigidbody>().AddForce(new Vector3(50, 0, 0));
+                    helmetLeftHalf.SetActive(true);
+                    helmetRightHalf.SetActive(true);
+                    helmetLeftHalf.GetComponent<Rigidbody>().useGravity = true;
+                    helmetRightHalf.GetComponent<Rigidbody>().useGravity = true;
+                    helmetLeftHalf.GetComponent<Rigidbody>().isKinematic = false;
+                    helmetRightHalf.GetComponent<Rigidbody>().isKinematic = false;
+                    helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50, 0, 0));
+                    helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50, 0, 0));
                     StartCoroutine("deactivateHelmet");
                 }
                 if (GameController.instance.isSoundEnabled && allowSound) {
@@ -749,11 +749,11 @@ public class GamePlay_Transformer : MonoBehaviour {
 	IEnumerator deactivateHelmet () {
 		yield return new WaitForSeconds (0.8f);
 		baseObject.GetComponent<BoxCollider> ().material = null;
-		game1.GetComponent<Rigidbody> ().AddForce (new Vector3 (-50, 0, 0));
-		game2.GetComponent<Rigidbody> ().AddForce (new Vector3 (50, 0, 0));
+		helmetLeftHalf.GetComponent<Rigidbody> ().AddForce (new Vector3 (-50, 0, 0));
+		helmetRightHalf.GetComponent<Rigidbody> ().AddForce (new Vector3 (50, 0, 0));
 		yield return new WaitForSeconds (0.5f);
-		game1.SetActive (false);
-		game2.SetActive (false);
+		helmetLeftHalf.SetActive (false);
+		helmetRightHalf.SetActive (false);
 		Destroy (baseObject);
 		mCharacter.transform.GetChild(1).gameObject.SetActive (false);
 		GameObject.Find ("HelmetProgressBar").transform.gameObject.SetActive (false);

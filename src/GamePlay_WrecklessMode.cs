@@ -38,7 +38,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	
 	public GameObject bladeFall,blade,wheel_1,wheel_2,wheel_3,wheel_4,mCharacter, countDown,bloodBg,reward, rewardStars,textRewardAnimation,mCharacterBlood;
 	public GameObject coins1, coins2, coins3, coins4, newHighScore;
-	private GameObject baseObject, game1, game2;
+	private GameObject baseObject, helmetLeftHalf, helmetRightHalf;
 
 	private GameObject instructions;
 
@@ -1233,22 +1233,22 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 					baseObject = (GameObject) Instantiate(Resources.Load("Prefabs/Helmets/Base"));
 					// The fall-apart pieces are read by child index, which relies on the helmet
 					// being the character's second child with two children of its own.
-					game1 = mCharacter.transform.GetChild(1).GetChild(0).gameObject;
-					game2 = mCharacter.transform.GetChild(1).GetChild(1).gameObject;
+					helmetLeftHalf = mCharacter.transform.GetChild(1).GetChild(0).gameObject;
+					helmetRightHalf = mCharacter.transform.GetChild(1).GetChild(1).gameObject;
 					
 					baseObject.transform.position = new Vector3(baseObject.transform.position.x,-4.06f,GameObject.Find("img-Character").transform.GetChild(1).position.z);
 					mCharacter.transform.GetChild(1).GetComponent<Renderer>().enabled = false;
 					
-					game1.SetActive(true);
-					game2.SetActive(true);
-					game1.GetComponent<Rigidbody>().useGravity = true;
-					game2.GetComponent<Rigidbody>().useGravity = true;
+					helmetLeftHalf.SetActive(true);
+					helmetRightHalf.SetActive(true);
+					helmetLeftHalf.GetComponent<Rigidbody>().useGravity = true;
+					helmetRightHalf.GetComponent<Rigidbody>().useGravity = true;
 					
-					game1.GetComponent<Rigidbody>().isKinematic = false;
-					game2.GetComponent<Rigidbody>().isKinematic = false;
+					helmetLeftHalf.GetComponent<Rigidbody>().isKinematic = false;
+					helmetRightHalf.GetComponent<Rigidbody>().isKinematic = false;
 					
-					game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50,0,0));
-					game2.GetComponent<Rigidbody>().AddForce(new Vector3(50,0,0));
+					helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50,0,0));
+					helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50,0,0));
 					
 					StartCoroutine("deactivateHelmet");
 				}
@@ -1343,11 +1343,11 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.8f);
 		baseObject.GetComponent<BoxCollider>().material = null;
-		game1.GetComponent<Rigidbody>().AddForce(new Vector3(-50,0,0));
-		game2.GetComponent<Rigidbody>().AddForce(new Vector3(50,0,0));
+		helmetLeftHalf.GetComponent<Rigidbody>().AddForce(new Vector3(-50,0,0));
+		helmetRightHalf.GetComponent<Rigidbody>().AddForce(new Vector3(50,0,0));
 		yield return new WaitForSeconds(0.5f);
-		game1.SetActive(false);
-		game2.SetActive(false);
+		helmetLeftHalf.SetActive(false);
+		helmetRightHalf.SetActive(false);
 		Destroy(baseObject);
 		mCharacter.transform.GetChild(1).gameObject.SetActive(false);
 		GameObject.Find("HelmetProgressBar").transform.gameObject.SetActive(false);
