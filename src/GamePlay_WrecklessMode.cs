@@ -66,7 +66,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 	private int helmetHealth = 0;
 	private int coinsType = 0;
 
-	private int constantsSuccessCount = 0;
+	private int consecutiveSuccessCount = 0;
 
 	private bool fingeNotCut = true;
 
@@ -873,7 +873,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 		// during the fall has already lowered characterHealth.
 		if(characterHealth > 0)
 		{
-			constantsSuccessCount++;
+			consecutiveSuccessCount++;
 			successCount++;
 			StartCoroutine("scoreUpdate");
 		}
@@ -895,7 +895,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 		{
 			iTween.MoveTo(bladeFall, iTween.Hash("y",originalBladePosition,"time",0.5f,"easeType",iTween.EaseType.linear,"onComplete","getReadyAnimation","onCompleteTarget",gameObject));
 		}
-		else if(constantsSuccessCount != 0 && constantsSuccessCount % 5 == 0)
+		else if(consecutiveSuccessCount != 0 && consecutiveSuccessCount % 5 == 0)
 		{
 			iTween.MoveTo(bladeFall, iTween.Hash("y",originalBladePosition,"time",0.5f,"easeType",iTween.EaseType.linear,"onComplete","nonStopSuccessCount","onCompleteTarget",gameObject));
 		}
@@ -1149,7 +1149,7 @@ public class GamePlay_WrecklessMode : MonoBehaviour {
 		{
 			fingerCutOnce = false;
 			fingeNotCut = false;
-			constantsSuccessCount = 0;
+			consecutiveSuccessCount = 0;
 			// While the helmet has health it takes the whole hit, and character health is
 			// untouched.
 			if(helmetHealth == 0)
