@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The game's shared settings, state, texts and rules, read by both code generations.
+/// The game's shared settings, state, texts and rules, read by the modes and the screens.
 /// Where no script tells a value, the plainest one is taken and a short comment says so.
 /// </summary>
 public class Constants
@@ -51,9 +51,9 @@ public class Constants
 
 	// ---- Tuning ----
 
-	// Family A's Guillotine and Saw: fall time and Go delay in seconds, kept as strings and read
+	// GamePlay_Guillition and GamePlay_Saw: fall time and Go delay in seconds, kept as strings and read
 	// with float.Parse. Their first rounds use 0.18 / 0.16 as minimums, so these go a bit lower;
-	// the maxima shrink by the *Minus steps down to the *ToMin floors. The bands follow B's
+	// the maxima shrink by the *Minus steps down to the *ToMin floors. The bands follow
 	// Guillitone and SawMode (0.25 at first, down to 0.15).
 	public static string BSpeedMin = "0.15";
 	public static string BSpeedMax = "0.25";

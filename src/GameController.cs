@@ -97,7 +97,7 @@ public class GameController : MonoBehaviour
 		return go;
 	}
 
-	/// <summary>A full screen of the later UI; shown at once when show is true.</summary>
+	/// <summary>A full screen; shown at once when show is true.</summary>
 	public GameObject SpawnUIScreenFromResources(string path, bool show)
 	{
 		GameObject go = Spawn(path);

@@ -2,12 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// The hub screen, at the bottom of the screen stack: it opens the mode pickers, the shop, the
-/// settings and the leaderboard, and shows the coin count. The later UI calls it MainMenu.
+/// settings and the leaderboard, and shows the coin count.
 /// </summary>
 public class MainScreen : MonoBehaviour
 {
 	public static MainScreen instance;
-	// The lock over mode 3 and its status, as the later data manager sets them once mode 3 is unlocked.
+	// The lock over mode 3 and its status, as GameDataManager sets them once mode 3 is unlocked.
 	public GameObject FunLock;
 	public int FunModeStatus;
 	public GameObject SelectLanguageFlag;
