@@ -88,7 +88,7 @@ public class Pause : MonoBehaviour {
     }
     /// <summary>
     /// Leaves the game for the main menu: closes the pause window, swaps the current mode's screen
-    /// for MainMenu with a slide, then despawns the old screen.
+    /// for MainScreen with a slide, then despawns the old screen.
     /// </summary>
     public void OnCloseClick() {
         if (GameController.instance.isTouchAvailable) {
@@ -103,7 +103,7 @@ public class Pause : MonoBehaviour {
                 // tried first and only it is despawned in that case.
                 if (GameObject.Find("GUI_Guillotine") != null) {
                     // Pop before push keeps the screen stack holding one entry for the outgoing
-                    // screen and one for MainMenu.
+                    // screen and one for MainScreen.
                     GameController.instance.PopScreeen();
                     GameObject mainScreen = GameController.instance.SpawnUIScreenFromResources("Prefabs/MainScreen", true);
                     GameObject modeScreen = GameObject.Find("GUI_Guillotine");
