@@ -116,19 +116,19 @@ public class s_shopScreen : MonoBehaviour
 
 	void set_Data ()
 	{
-		Transform mtrm, first;
+		Transform priceBar, item;
 		// Slot N maps to child "ch_N" and list index N - 1, so the rows must come back in id order
 		// with no gaps. Up to 21 characters and 4 helmets and 4 lives are laid out. Rows beyond
 		// the scene's slots are ignored, and missing rows leave their slots untouched.
-		for (int ich = 1; ich <= 21; ich ++) {
-			if (mlist_ch_details.Count >= ich) {
-				first = character_container.FindChild ("ch_" + ich);
-				mtrm = first.FindChild ("price_bar");
-				if (mlist_ch_details [ich - 1].ch_status > 0) {
-					mtrm.gameObject.SetActive (false);
-					tk2dSprite sold = first.FindChild ("sold_out").GetComponent<tk2dSprite> ();
+		for (int slot = 1; slot <= 21; slot ++) {
+			if (mlist_ch_details.Count >= slot) {
+				item = character_container.FindChild ("ch_" + slot);
+				priceBar = item.FindChild ("price_bar");
+				if (mlist_ch_details [slot - 1].ch_status > 0) {
+					priceBar.gameObject.SetActive (false);
+					tk2dSprite sold = item.FindChild ("sold_out").GetComponent<tk2dSprite> ();
 					sold.gameObject.SetActive (true);
-					if (current_character_id == ich) {
+					if (current_character_id == slot) {
 						// Owned items show a "sold" sprite. The selected one swaps to the sprite
 						// whose name has "active" in place of "sold", so both sprite names must
 						// exist in the collection.
@@ -136,63 +136,63 @@ public class s_shopScreen : MonoBehaviour
 						light_ch.gameObject.SetActive (true);
 						// One highlight object is shared per list and reparented onto the selected
 						// slot, so only one item per list can look selected.
-						light_ch.parent = first.transform;
+						light_ch.parent = item.transform;
 						light_ch.localPosition = new Vector3 (-0.25f, 0.12f, 0.15f);
 					}
 					sold = null;
 				} else {
-					TextMesh mess = mtrm.GetChild (0).GetComponent<TextMesh> ();
+					TextMesh priceText = priceBar.GetChild (0).GetComponent<TextMesh> ();
 					// Price text uses invariant grouping, for example 12000 becomes "12,000"
 					// regardless of device locale.
-					mess.text = mlist_ch_details [ich - 1].ch_unlock_value.ToString ("##,#", CultureInfo.InvariantCulture);
-					mess = null;
+					priceText.text = mlist_ch_details [slot - 1].ch_unlock_value.ToString ("##,#", CultureInfo.InvariantCulture);
+					priceText = null;
 				}
-				first = null;
-				mtrm = null;
+				item = null;
+				priceBar = null;
 			}
-			if (ich <= 4) {
-				if (mlist_wp_details.Count >= ich) {
-					first = weapon_container.FindChild ("weapon_" + ich);
-					mtrm = first.FindChild ("price_bar");
-					if (mlist_wp_details [ich - 1].ch_status > 0) {
-						mtrm.gameObject.SetActive (false);
-						tk2dSprite sold = first.FindChild ("sold_out").GetComponent<tk2dSprite> ();
+			if (slot <= 4) {
+				if (mlist_wp_details.Count >= slot) {
+					item = weapon_container.FindChild ("weapon_" + slot);
+					priceBar = item.FindChild ("price_bar");
+					if (mlist_wp_details [slot - 1].ch_status > 0) {
+						priceBar.gameObject.SetActive (false);
+						tk2dSprite sold = item.FindChild ("sold_out").GetComponent<tk2dSprite> ();
 						sold.gameObject.SetActive (true);
-						if (mlist_wp_details [ich - 1].ch_id == Constants.current_helmet_weapon) {
+						if (mlist_wp_details [slot - 1].ch_id == Constants.current_helmet_weapon) {
 							// Re-saves the selected helmet so PlayerPrefs agrees with Constants
 							// when the shop opens.
 							PlayerPrefs.SetInt ("current_helmet", Constants.current_helmet_weapon);
 							sold.spriteId = sold.GetSpriteIdByName (sold.CurrentSprite.name.Replace ("sold", "active"));
 							light_wp.gameObject.SetActive (true);
-							light_wp.parent = first.transform;
+							light_wp.parent = item.transform;
 							light_wp.localPosition = new Vector3 (-0.14f, 0.07f, 0.15f);
 						}
 						sold = null;
 					} else {
-						TextMesh mess = mtrm.GetChild (0).GetComponent<TextMesh> ();
-						mess.text = mlist_wp_details [ich - 1].ch_unlock_value.ToString ("##,#", CultureInfo.InvariantCulture);
-						mess = null;
+						TextMesh priceText = priceBar.GetChild (0).GetComponent<TextMesh> ();
+						priceText.text = mlist_wp_details [slot - 1].ch_unlock_value.ToString ("##,#", CultureInfo.InvariantCulture);
+						priceText = null;
 					}
 				}
-				if (mlist_pwr_details.Count >= ich) {
-					first = power_container.FindChild ("power_" + ich);
-					mtrm = first.FindChild ("price_bar");
-					if (mlist_pwr_details [ich - 1].ch_status > 0) {
-						mtrm.gameObject.SetActive (false);
-						tk2dSprite sold = first.FindChild ("sold_out").GetComponent<tk2dSprite> ();
+				if (mlist_pwr_details.Count >= slot) {
+					item = power_container.FindChild ("power_" + slot);
+					priceBar = item.FindChild ("price_bar");
+					if (mlist_pwr_details [slot - 1].ch_status > 0) {
+						priceBar.gameObject.SetActive (false);
+						tk2dSprite sold = item.FindChild ("sold_out").GetComponent<tk2dSprite> ();
 						sold.gameObject.SetActive (true);
-						if (mlist_pwr_details [ich - 1].ch_id == Constants.current_health_power) {
+						if (mlist_pwr_details [slot - 1].ch_id == Constants.current_health_power) {
 							PlayerPrefs.SetInt ("current_health", Constants.current_health_power);
 							sold.spriteId = sold.GetSpriteIdByName (sold.CurrentSprite.name.Replace ("sold", "active"));
 							light_pw.gameObject.SetActive (true);
-							light_pw.parent = first.transform;
+							light_pw.parent = item.transform;
 							light_pw.localPosition = new Vector3 (-0.2f, 0.2f, 0.15f);
 						}
 						sold = null;
 					} else {
-						TextMesh mess = mtrm.GetChild (0).GetComponent<TextMesh> ();
-						mess.text = mlist_pwr_details [ich - 1].ch_unlock_value.ToString ("##,#", CultureInfo.InvariantCulture);
-						mess = null;
+						TextMesh priceText = priceBar.GetChild (0).GetComponent<TextMesh> ();
+						priceText.text = mlist_pwr_details [slot - 1].ch_unlock_value.ToString ("##,#", CultureInfo.InvariantCulture);
+						priceText = null;
 					}
 				}
 			}
@@ -501,10 +501,10 @@ public class s_shopScreen : MonoBehaviour
 
 	void OnClose ()
 	{
-		string obc = GameController.instance.getItemOnStack ();
+		string topItem = GameController.instance.getItemOnStack ();
 		// The weapons tab has its own screen on the popup stack. Pop and destroy it first so the
 		// back action closes the shop itself.
-		if (obc.Contains ("weapons")) {
+		if (topItem.Contains ("weapons")) {
 			Destroy (GameController.instance.PopWindow ());
 		}
 		GameController.instance.OnBackButtonPressed ();
@@ -521,8 +521,8 @@ public class s_shopScreen : MonoBehaviour
 			temp2dSprite.spriteId = temp2dSprite.GetSpriteIdByName (temp2dSprite.CurrentSprite.name.Replace ("active", "disable"));
 			// Leaving the weapons tab pops its stacked screen if it is on top, matching the push
 			// made when that tab opens.
-			string obc = GameController.instance.getItemOnStack ();
-			if (obc.Contains ("weapons")) {
+			string topItem = GameController.instance.getItemOnStack ();
+			if (topItem.Contains ("weapons")) {
 				Destroy (GameController.instance.PopWindow ());
 			}
 			weapon_tab.gameObject.SetActive (false);
